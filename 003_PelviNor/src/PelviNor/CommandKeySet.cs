@@ -1,0 +1,13 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Summary description for CommandKeySet.
+	/// </summary>
+	public enum CommandKeySet
+	{
+        Basic,
+        Extended,
+        Escape
+
+    }
+}

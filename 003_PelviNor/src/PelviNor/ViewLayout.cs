@@ -1,0 +1,12 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Summary description for ViewLayout.
+	/// </summary>
+	public enum ViewLayout
+	{
+		SingleView,
+		QuadView,
+		Undefined
+	}
+}

@@ -1,0 +1,6 @@
+namespace PelviNor
+{
+    partial class ImportBlockModelStep1
+    {
+    }
+}

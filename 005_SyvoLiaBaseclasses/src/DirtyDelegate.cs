@@ -1,0 +1,6 @@
+/*
+ * Parameterless notification signature with no data and no return value.
+ */
+namespace SyvoLia.Baseclasses {
+    public delegate void DirtyDelegate();
+}

@@ -1,0 +1,15 @@
+/*
+ * Finer location kinds than LocationTypeEnum, including two loading bays, backfill sites and
+ * master and slave roles, numbered from zero in declaration order.
+ */
+namespace SyvoLia.Baseclasses {
+    public enum LocationEnum {
+        Development, Recipient, HP,
+        WorkShop, TTP, BTP, LoadingBay1, LoadingBay2,
+        Tent, BackfillRecipient, CementStation,
+        BackfillPlant, ProductionEasy, ProductionAdvanced,
+        ProcessLocation, SpecialPass, MeetingLocation,
+        Master, Slave, Silo,
+		Conveyor,
+    }
+}

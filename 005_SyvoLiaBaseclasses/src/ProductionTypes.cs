@@ -1,0 +1,3 @@
+namespace SyvoLia.Baseclasses
+{
+}

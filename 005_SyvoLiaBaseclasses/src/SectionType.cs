@@ -1,0 +1,8 @@
+/*
+ * Shapes of mine sections: drift, shaft, or chamber.
+ */
+namespace SyvoLia.Baseclasses {
+    public enum SectionType {
+        Drift, Shaft, Chamber
+    }
+}

@@ -1,0 +1,12 @@
+using System.Linq;
+
+namespace SyvoLia.Core
+{
+    public enum ReportType
+    {
+        /// <summary> Optimize the whole plan </summary>
+        CompleteOptimization,
+        /// <summary> Optimize from current time </summary>
+        CurrentOptimization
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyvoLia.Core.Settings
+{
+    public enum SourceType
+    {
+        File,
+        Registry
+    }
+}

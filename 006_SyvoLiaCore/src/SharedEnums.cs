@@ -1,0 +1,36 @@
+namespace SyvoLia.Core
+{
+	public enum DirectionEnum
+	{
+		In,
+		Out,
+		InOut
+	}
+
+	public enum CategoryEnum
+	{
+		None,
+		Development,
+		Production
+	}
+
+	public enum GlobalsDataEnum
+	{
+		All,
+		Vehicles,
+		ActivityCycles,
+		UserDefinedActivities,
+		FaceProfiles,
+		RockProperties,
+		RockSubProperties,
+		ShiftSchedules,
+		ShiftExceptions,
+		Materials,
+		OperatorCosts,
+		DrillPatterns,
+		Minerals,
+		LightVehicleDisturbances,
+		Attributes,
+		ActivityPrecheckConfigurations
+	}
+}

@@ -1,0 +1,8 @@
+namespace SyvoLia.Core
+{
+	public enum SimulationFinishStateEnum
+	{
+		OK,
+		Error
+	}
+}

@@ -1,0 +1,12 @@
+using System.Drawing;
+
+namespace PelviNor
+{
+    public interface GLFramework
+    {
+        void Clear();
+        void Clear(Color colour);
+        void ClearColour(Color colour);
+        void EnableCullFace(bool enable);
+    }
+}
