@@ -8,7 +8,10 @@ namespace SyvoLia.Core
 		ArrayInt,
 		ArrayDouble,
 		CombiArray,
-		BasicEnum
+		BasicEnum,
+		ArrayClass,
+		Category,
+		Variable
 	}
 
 	[System.Runtime.Serialization.DataContract]

@@ -1,7 +1,4 @@
-using ViewPort;
-using ViewPort.Elements;
 using SyvoLia.Graphics.Base;
-using ViewPort.Utils;
 
 namespace PelviNor
 {
