@@ -24,12 +24,12 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Edge ID fetched from Verteces
 		/// </summary>
-		public int StartID;
+		public Guid StartID;
 		
 		/// <summary>
 		/// Edge ID fetched from Verteces
 		/// </summary>
-		public int EndID;
+		public Guid EndID;
 		
 		/// <summary>
 		/// Beginning vertex
@@ -138,8 +138,8 @@ namespace SyvoLia.Baseclasses
 					}
 					else
 					{
-						StartID = info.GetInt32("startID");
-						EndID = info.GetInt32("endID");
+						StartID = Helper.CreateGuidFromID(info.GetInt32("startID"));
+						EndID = Helper.CreateGuidFromID(info.GetInt32("endID"));
 					}
 					DataSaved = false;
 					break;
@@ -223,7 +223,7 @@ namespace SyvoLia.Baseclasses
 		
 		private void Serialize(SerializationWriter writer, object context)
 		{
-			writer.WriteOptimized((short) 1);
+			writer.WriteOptimized((short) 2);
 			writer.Write(!DataSaved);
 			if (!DataSaved)
 			{
@@ -242,7 +242,7 @@ namespace SyvoLia.Baseclasses
 		{
 			try
 			{
-				reader.ReadOptimizedInt16();
+				short version = reader.ReadOptimizedInt16();
 				DataSaved = reader.ReadBoolean();
 				if (DataSaved)
 				{
@@ -254,8 +254,9 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
-					StartID = reader.ReadInt32();
-					EndID = reader.ReadInt32();
+					// Version 1 stored integer IDs.
+					StartID = version == 1 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
+					EndID = version == 1 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
 				}
 			}
 			catch

@@ -1,10 +1,9 @@
 /*
- * Keeps the network's Graph elements, vertices and edges, in an ArrayList sorted by ascending ID,
- * so FindElement can binary-search by ID while the coordinate lookups scan linearly. Add inserts
- * each new element at its ID position. Saving writes a version-2 blob through SerializationWriter,
- * after first appending any endpoint vertices and connected edges that are not yet in the list.
- * Loading reads the elements back in stored order without re-sorting, so it depends on them having
- * been written in sorted order.
+ * Keeps the network's Graph elements, vertices and edges, in an ordered dictionary keyed by their
+ * Guid IDs, so FindElement looks them up by ID while the coordinate lookups scan linearly. Saving
+ * writes a version-2 blob through SerializationWriter, after first appending any endpoint vertices
+ * and connected edges that are not yet in the list. Loading reads the elements back in stored
+ * order.
  */
 #region Using Directives
 
@@ -16,6 +15,7 @@ using System.Runtime.Serialization;
 using SyvoLia.Baseclasses;
 
 using Framework.Serialization;
+using SyvoLia.Baseclasses.Collections;
 
 #endregion
 
@@ -24,11 +24,11 @@ namespace SyvoLia.Baseclasses {
     /// Description of ElementList.
     /// </summary>
     [Serializable()]
-    public class ElementList : ArrayList , ISerializable, IOwnedDataSerializable {
+    public class ElementList : OrderedDictionary<Guid, Graph>, ISerializable, IOwnedDataSerializable {
         #region Fields
 
         /// <summary>
-        /// Whether Add inserts elements sorted by their ID.
+        /// Kept for callers that switch it around loading; elements are keyed by ID either way.
         /// </summary>
         public bool SortAtOnce = true;
 
@@ -40,6 +40,18 @@ namespace SyvoLia.Baseclasses {
         /// Constructor that must be present for it to be a valid ISerializable
         /// </summary>
         public ElementList() : base() {}
+
+        /// <summary>
+        /// A list of the graph elements in the collection, keyed by their IDs.
+        /// </summary>
+        public ElementList(IEnumerable elements) {
+            foreach (object element in elements) {
+                Graph g = element is System.Collections.Generic.KeyValuePair<Guid, Graph> pair ? pair.Value : (Graph)element;
+                if (!ContainsKey(g.ID)) {
+                    Add(g.ID, g);
+                }
+            }
+        }
 
         /// <summary>
         /// Constructor that must be present for a serializable class to compile
@@ -56,9 +68,8 @@ namespace SyvoLia.Baseclasses {
 
                     SortAtOnce = false;
                     for (int i = 0; i < count; i++) {
-                        // Version 1 elements go through base.Add, which skips the sorted insert,
-                        // so the stored order is kept exactly.
-                        base.Add(info.GetValue(string.Format("el{0}", i), typeof(object)));
+                        // Version 1 elements are added in the stored order.
+                        Add((Graph)info.GetValue(string.Format("el{0}", i), typeof(object)));
                     }
                     SortAtOnce = true;
                     break;
@@ -253,99 +264,18 @@ namespace SyvoLia.Baseclasses {
         #region Overrides
 
         /// <summary>
-        /// Removes only the first element that IndexOf finds by Equals. An element that is not in
-        /// the list is ignored.
+        /// Removes the element with the ID of the given one. An element that is not in the list is
+        /// ignored.
         /// </summary>
-        public override void Remove(object obj) {
-            
-            int index = IndexOf(obj);
-
-            if (index < 0) {
-                return;
-            }
-
-            this.RemoveAt(index);
+        public void Remove(Graph obj) {
+            Remove(obj.ID);
         }
 
         /// <summary>
-        /// value must be a Vertex or an Edge, because anything else fails the Edge cast. The method
-        /// returns 0 wherever the element lands, unlike ArrayList.Add, which returns the index.
+        /// Adds the element under its ID and returns its position.
         /// </summary>
-        public override int Add(object value) {            
-            
-            // With SortAtOnce off, elements are appended in call order and the list can leave ID
-            // order, which FindElement relies on.
-            if (SortAtOnce) {                
-                //Looking for insert positions
-                int searchID = 0;
-
-                if (value is Vertex) {
-                    searchID = ((Vertex)value).ID;
-                } else {
-                    searchID = ((Edge)value).ID;
-                }
-
-                //Binary search
-                int lower = 0;
-                // On an empty list higher is -1, so the loop is skipped and the element is
-                // appended.
-                int higher = Count-1;
-                int pos = 0;
-
-                int compID = int.MaxValue;
-                // -1 stands for "no predecessor" at position 0, so any ID of 0 or more that is
-                // below the first element's ID is inserted at the front.
-                int compID_lower = -1;
-            
-                bool found = false;                
-
-                while (lower <= higher && !found) {                    
-                    //Calculate the center
-                    pos = (lower+higher)/2;
-
-                    //Get comp values
-                    if (this[pos] is Vertex) {
-                        compID = ((Vertex)this[pos]).ID;
-                    } else {
-                        compID = ((Edge)this[pos]).ID;
-                    }
-
-                    if (pos > 0) {
-                        if (this[pos-1] is Vertex) {
-                            compID_lower = ((Vertex)this[pos-1]).ID;
-                        } else {
-                            compID_lower = ((Edge)this[pos-1]).ID;
-                        }
-                    } else {
-                        compID_lower = -1;
-                    }
-                
-                    //Verify whether it's between two elements
-                    if (searchID > compID_lower && searchID < compID) {
-                        // The ID lies strictly between the predecessor's ID and the ID at pos, so
-                        // pos is its slot. Example with IDs 2, 5, 9 and new ID 7: pos 1 holds 5, 7
-                        // is not below 5, so lower becomes 2. pos 2 holds 9 with predecessor 5, 7
-                        // lies between them, and 7 is inserted at index 2.
-                        found = true;
-                    } else if (compID > searchID) {
-                        higher = pos-1;
-                    } else {
-                        lower = pos+1;
-                    }                    
-                }
-            
-                if (found) {
-                    this.Insert(pos, value);
-                } else {
-                    // No slot qualifies when the ID is above every element, equal to an existing
-                    // ID, or negative, so the element is appended at the end.
-                    base.Add(value);
-                }
-            } else {
-                base.Add(value);
-            }
-
-            return 0;
+        public int Add(Graph value) {
+            return Add(value.ID, value);
         }
 
         #endregion
@@ -353,60 +283,16 @@ namespace SyvoLia.Baseclasses {
         #region Search
 
         /// <summary>
-        /// Binary search for an exact ID, returning the element or null. It is correct only while
-        /// the list is sorted by ascending ID. Example with IDs 2, 5, 9 searching 9: pos 1 holds 5,
-        /// which is below 9, so lower becomes 2. pos 2 then matches and 9 is returned.
+        /// The element with the given ID, or null.
         /// </summary>
-        public object FindElement(int searchID) {
-            //Binary search
-            int lower  = 0;
-            int higher = Count-1;
-            int pos    = 0;
-
-            int compID = 0;
-
-            bool found = false;                
-
-            while (lower <= higher && !found) {                    
-                //Calculate the center
-                pos = (lower+higher)/2;
-
-                //Get comp values
-                if (this[pos] is Vertex) {
-                    compID = ((Vertex)this[pos]).ID;
-                } else {
-                    compID = ((Edge)this[pos]).ID;
-                }
-            
-                //Verify whether it's between two elements
-                if (compID == searchID) {
-                    found = true;
-                } else if (compID > searchID) {
-                    higher = pos-1;
-                } else {
-                    lower = pos+1;
-                }                    
-            }
-
-            if (found) {            
-                return this[pos];
-            }
-
-            return null;
+        public object FindElement(Guid searchID) {
+            Graph g;
+            return TryGetValue(searchID, out g) ? g : null;
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Read-only view that casts each entry to Graph, so every element must derive from Graph.
-        /// </summary>
-        public new Graph this[int index] {
-            get {
-                return (Graph)base[index];
-            }
-        }
 
         /// <summary>
         /// Linear scan that returns the first Vertex for which IsPositionedAt(point) holds, or
@@ -497,16 +383,11 @@ namespace SyvoLia.Baseclasses {
             
             int count = reader.ReadOptimizedInt32();
 
-            // Setting Capacity below the current Count throws, so this expects an empty list, as
-            // in the deserializing constructor.
-            this.Capacity = count;
-
             Graph g = null;
             for (int i = 0; i < count; i++) {
                 g = (Graph)reader.ReadObject();
-                // base.Add keeps the stored order, which was ID order if the saved list was kept
-                // sorted.
-                base.Add(g);
+                // Add keeps the stored order.
+                Add(g.ID, g);
             }
         }
 

@@ -1,5 +1,5 @@
 /*
- * Defines a serializable scene object that carries an integer ID from UniqueID, a name, an RGBA
+ * Defines a serializable scene object that carries a Guid ID, a name, an RGBA
  * colour, visibility and up-to-date flags, and a list of SectionAppearance progress states
  * measured along a section's length. Saving always writes outer version 4, which is a byte blob
  * produced by Serialize. Loading accepts keyed versions 1 to 3 or that blob, and the blob carries
@@ -73,7 +73,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// unique identification number
         /// </summary>
-        private int mID;
+        private Guid mID;
 
         /// <summary>
         /// flag determinig whether given object is ready for redrawn to scene or not
@@ -86,7 +86,7 @@ namespace SyvoLia.Baseclasses
         protected float[] colour = { 1.0f, 1.0f, 1.0f, 1.0f };
 
         /// <summary>
-        /// Takes a fresh ID from UniqueID and starts with an empty appearance list; the
+        /// Takes a fresh ID and starts with an empty appearance list; the
         /// serialization constructor does not chain to this one, so loaded objects keep their
         /// stored ID instead.
         /// </summary>
@@ -94,7 +94,7 @@ namespace SyvoLia.Baseclasses
         {
             count = 0;
             upToDate = true;
-            mID = UniqueID.GetID();
+            mID = Guid.NewGuid();
 
             Appearances = new AppearanceList();
         }
@@ -150,9 +150,8 @@ namespace SyvoLia.Baseclasses
             switch (version)
             {
                 case 1:
-                    mID = info.GetInt32("seID");
-                    // Every load path, like SetID, reports the loaded ID to UniqueID.SetMinID.
-                    UniqueID.SetMinID(mID);
+                    // Integer IDs of older data map to Guids.
+                    mID = Helper.CreateGuidFromID(info.GetInt32("seID"));
                     Name = info.GetString("elemDescription");
                     count = info.GetInt32("elemCount");
                     break;
@@ -198,12 +197,12 @@ namespace SyvoLia.Baseclasses
         #endregion
 
         /// <summary>
-        /// Inner version 2 layout, in order: ID, name, flag bits, count, colour array; Deserialize
+        /// Inner version 3 layout, in order: ID, name, flag bits, count, colour array; Deserialize
         /// reads these fields in the same sequence.
         /// </summary>
         private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
         {
-            writer.WriteOptimized((short)2);
+            writer.WriteOptimized((short)3);
             writer.Write(mID);
             writer.Write(Name);
             System.Collections.Specialized.BitVector32 bits = new System.Collections.Specialized.BitVector32();
@@ -228,8 +227,7 @@ namespace SyvoLia.Baseclasses
             {
                 case 1: //version 2 used in release 2.0.0
                     System.Collections.Specialized.BitVector32 bits;
-                    mID = reader.ReadInt32();
-                    UniqueID.SetMinID(mID);
+                    mID = Helper.CreateGuidFromID(reader.ReadInt32());
                     Name = reader.ReadString();
                     bits = reader.ReadOptimizedBitVector32();
                     // Inner version 1 data may embed a graphics object; only its colour is kept.
@@ -262,10 +260,11 @@ namespace SyvoLia.Baseclasses
                     upToDate = bits[UpToDateFlag];
                     visible = bits[VisibleFlag];
                     VisibleByUser = visible;
+                    count = reader.ReadOptimizedInt32();
                     break;
                 case 2:
-                    mID = reader.ReadInt32();
-                    UniqueID.SetMinID(mID);
+                case 3:
+                    mID = ver == 2 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
                     Name = reader.ReadString();
                     bits = reader.ReadOptimizedBitVector32();
                     upToDate = bits[UpToDateFlag];
@@ -276,8 +275,6 @@ namespace SyvoLia.Baseclasses
                     this.colour = reader.ReadSingleArray();
                     break;
             }
-
-            count = reader.ReadOptimizedInt32();
         }
 
         #region Public interface
@@ -317,18 +314,15 @@ namespace SyvoLia.Baseclasses
 
         public virtual void GenerateNewID()
         {
-            mID = UniqueID.GetID();
+            mID = Guid.NewGuid();
         }
 
-        public void SetID(int id)
+        public void SetID(Guid id)
         {
-            // Unlike ResetID, this also reports the ID to UniqueID.SetMinID; ResetID only
-            // overwrites the field.
             mID = id;
-            UniqueID.SetMinID(mID);
         }
 
-        public void ResetID(int id)
+        public void ResetID(Guid id)
         {
             mID = id;
         }
@@ -346,7 +340,7 @@ namespace SyvoLia.Baseclasses
             // and nothing else is copied here.
             element.Name = Name + " " + count++;
 
-            element.mID = UniqueID.GetID();
+            element.mID = Guid.NewGuid();
 
             return element;
         }
@@ -598,7 +592,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        public int ID
+        public Guid ID
         {
             get
             {

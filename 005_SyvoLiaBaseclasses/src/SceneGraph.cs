@@ -613,7 +613,8 @@ namespace SyvoLia.Baseclasses
         {
             writer.WriteOptimized ((short) 2);
             writer.Write (scene != null);
-            writer.Write (scene, null);
+            if (scene != null)
+                writer.WriteObject (scene);
             writer.WriteOptimized ((int ) SaveType);
             if (SaveType == SaveInfo.SaveTypeEnum.All)
             {
@@ -624,7 +625,7 @@ namespace SyvoLia.Baseclasses
             if (defaults != null)
             {
                 defaults.SaveType = SaveInfo.SaveTypeEnum.All;
-                writer.Write (defaults, null);
+                writer.WriteObject (defaults);
             }
             writer.Write (modified);
             writer.Write (imageObjects);

@@ -21,7 +21,7 @@ namespace SyvoLia.Baseclasses
     {
         private static log4net.ILog logger = log4net.LogManager.GetLogger(typeof(Vertex));
 
-        public int[] connectionIDs = null;
+        public Guid[] connectionIDs = null;
         public ArrayList Connections = new ArrayList();
         public double[] Coord = null;
 
@@ -54,21 +54,21 @@ namespace SyvoLia.Baseclasses
                     this.Coord = (double[])info.GetValue("coord", typeof(double[]));
 
                     int nConn = info.GetInt32("connectionCount");
-                    int id = 0;
+                    Guid id = Guid.Empty;
                     int newCount = 0;
-                    this.connectionIDs = new int[nConn];
+                    this.connectionIDs = new Guid[nConn];
 
                     for (int i = 0; i < nConn; i++)
                     {
-                        id = info.GetInt32(String.Format("connectionID{0}", i));
+                        id = Helper.CreateGuidFromID(info.GetInt32(String.Format("connectionID{0}", i)));
                         if (Array.IndexOf(connectionIDs, id) < 0)
                             connectionIDs[newCount++] = id;
                         else
-                            id = 0;
+                            id = Guid.Empty;
                     }
                     if (newCount < nConn)
                     {
-                        int[] tempconnectionIDs = new int[newCount];
+                        Guid[] tempconnectionIDs = new Guid[newCount];
                         Array.Copy(connectionIDs, tempconnectionIDs, newCount);
                         connectionIDs = tempconnectionIDs;
                     }
@@ -143,7 +143,7 @@ namespace SyvoLia.Baseclasses
 
         private void Serialize(SerializationWriter writer, object context)
         {
-            writer.WriteOptimized((short)1);
+            writer.WriteOptimized((short)2);
             writer.Write(Coord);
             writer.WriteOptimized(Connections.Count);
             // Have to serialize the IDs for the connections, since the graphobjects aren't set 
@@ -163,21 +163,22 @@ namespace SyvoLia.Baseclasses
                 this.Coord = reader.ReadDoubleArray();
 
                 int nConn = reader.ReadOptimizedInt32();
-                int id = 0;
+                Guid id = Guid.Empty;
                 int newCount = 0;
-                this.connectionIDs = new int[nConn];
+                this.connectionIDs = new Guid[nConn];
 
                 for (int i = 0; i < nConn; i++)
                 {
-                    id = reader.ReadInt32();
+                    // Version 1 stored integer IDs.
+                    id = serVersion == 1 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
                     if (Array.IndexOf(connectionIDs, id) < 0)
                         connectionIDs[newCount++] = id;
                     else
-                        id = 0;
+                        id = Guid.Empty;
                 }
                 if (newCount < nConn)
                 {
-                    int[] tempconnectionIDs = new int[newCount];
+                    Guid[] tempconnectionIDs = new Guid[newCount];
                     Array.Copy(connectionIDs, tempconnectionIDs, newCount);
                     connectionIDs = tempconnectionIDs;
                 }

@@ -354,7 +354,7 @@ public class DevelopmentSection :
     DirectedFlag         = BitVector32.CreateMask(AvailableFlag),
     ReversedFlag         = BitVector32.CreateMask(DirectedFlag);
 
-  protected int startingPointID = 0;
+  protected Guid startingPointID = Guid.Empty;
 
   private Section planned;
   private Section completed;
@@ -398,10 +398,10 @@ public class DevelopmentSection :
         completed = (Section) info.GetValue("devsecCompleted", typeof(Section));
         bool startpointExists = info.GetBoolean("devsecSartingPointExist");
         if(startpointExists) {
-          startingPointID = info.GetInt32("devsecSartingPointID");
+          startingPointID = Helper.CreateGuidFromID(info.GetInt32("devsecSartingPointID"));
         }
         else {
-          startingPointID = -1;
+          startingPointID = Guid.Empty;
         }
         development = info.GetBoolean("devsecDevelopment");
         available = info.GetBoolean("devsecAvailable");
@@ -413,10 +413,10 @@ public class DevelopmentSection :
         completed = (Section) info.GetValue("devsecCompleted", typeof(Section));
         startpointExists = info.GetBoolean("devsecSartingPointExist");
         if(startpointExists) {
-          startingPointID = info.GetInt32("devsecSartingPointID");
+          startingPointID = Helper.CreateGuidFromID(info.GetInt32("devsecSartingPointID"));
         }
         else {
-          startingPointID = -1;
+          startingPointID = Guid.Empty;
         }
         development = info.GetBoolean("devsecDevelopment");
         available = info.GetBoolean("devsecAvailable");
@@ -466,7 +466,7 @@ public class DevelopmentSection :
 
   private void Serialize(SerializationWriter writer, object context)
   {
-    writer.WriteOptimized((short)1);
+    writer.WriteOptimized((short)2);
 
     writer.WriteObject(planned);
     writer.WriteObject(completed);
@@ -486,17 +486,18 @@ public class DevelopmentSection :
 
   private void Deserialize(SerializationReader reader, object context)
   {
-    reader.ReadOptimizedInt16();
+    short version = reader.ReadOptimizedInt16();
 
     planned = (Section)reader.ReadObject();
     completed = (Section)reader.ReadObject();
 
     BitVector32 bits = reader.ReadBitVector32();
     if(bits[StartPointExistFlag]) {
-      startingPointID = reader.ReadInt32();
+      // Version 1 stored an integer ID.
+      startingPointID = version == 1 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
     }
     else {
-      startingPointID = -1;
+      startingPointID = Guid.Empty;
     }
     development = bits[DevelopmentFlag];
     available = bits[AvailableFlag];

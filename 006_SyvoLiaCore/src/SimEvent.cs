@@ -32,6 +32,16 @@ namespace SyvoLia.Core
 			   Vehicle,
 			   [EnumMember]
 			   Object,
+      [EnumMember]
+      Graph,
+      [EnumMember]
+      GraphicsUpdate,
+      [EnumMember]
+      DEVELOPMENT,
+      [EnumMember]
+      MOVEMENT,
+      [EnumMember]
+      LOCATION,
     }
     /// <summary> Event OOP - Simulation Events Clip By Index
     /// </summary> 
@@ -57,7 +67,31 @@ namespace SyvoLia.Core
       [EnumMember]
       ObjectProgress,
       [EnumMember]
-      VehicleAnimationState
+      VehicleAnimationState,
+      [EnumMember]
+      AddMeters,
+      [EnumMember]
+      SubtractMeters,
+      [EnumMember]
+      Development_Start,
+      [EnumMember]
+      Development_Excavate,
+      [EnumMember]
+      Development_End,
+      [EnumMember]
+      Vehicle_Place,
+      [EnumMember]
+      Vehicle_Travel,
+      [EnumMember]
+      Vehicle_Excavate,
+      [EnumMember]
+      Vehicle_UseAnimation,
+      [EnumMember]
+      Vehicle_SetIsVisible,
+      [EnumMember]
+      Location_Colour,
+      [EnumMember]
+      Location_Progress
     }
     /// <summary> Action of the vehicle
     /// </summary> 

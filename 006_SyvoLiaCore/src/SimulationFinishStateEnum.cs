@@ -2,7 +2,7 @@ namespace SyvoLia.Core
 {
 	public enum SimulationFinishStateEnum
 	{
-		OK,
-		Error
+		FINISHED_SUCCESSFULLY,
+		FINISHED_WITH_ERROR
 	}
 }

@@ -3,14 +3,16 @@ namespace PelviNor
     /// <summary>
     /// Features that are switched off in this build.
     /// </summary>
-    public class RestrictedFeatures
+    public class AdvancedFeatures
     {
         public const bool EnableSectionWidth = false;
         public const bool EnableVehicleAnimationStates = false;
         public const bool EnableTexturedSurfaces = false;
         public const bool EnableM4DImport = false;
+        public const bool EnableDCADImport = false;
+        public const bool EnableTestMode = false;
 
-        public RestrictedFeatures()
+        public AdvancedFeatures()
         {
         }
     }

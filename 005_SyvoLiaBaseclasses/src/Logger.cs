@@ -1,0 +1,33 @@
+using System;
+
+namespace SyvoLia.Baseclasses
+{
+    /// <summary>
+    /// How serious a logged message is. Some callers use other spellings of the same levels.
+    /// </summary>
+    public enum MessageTypeEnum
+    {
+        Debug,
+        Info,
+        Information = Info,
+        Warning,
+        Error,
+        ERROR = Error,
+        Fatal,
+        FatalError = Fatal
+    }
+
+    /// <summary>
+    /// Writes the program's log messages to the console; debug messages only when DebugLogging is on.
+    /// </summary>
+    public static class Logger
+    {
+        public static bool DebugLogging = false;
+
+        public static void WriteLog(MessageTypeEnum type, string message)
+        {
+            if (type != MessageTypeEnum.Debug || DebugLogging)
+                Console.WriteLine("{0:HH:mm:ss} {1}: {2}", DateTime.Now, type, message);
+        }
+    }
+}
