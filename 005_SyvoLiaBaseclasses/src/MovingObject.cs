@@ -227,7 +227,7 @@ namespace SyvoLia.Baseclasses
             {
                 space.GetPosition().DataSaved = false;
             }
-            ArrayList graph = GetGraph();
+            GraphList graph = GetGraph();
             if (graph != null)
             {
                 for (int i = 0; i < graph.Count; i++)
@@ -257,7 +257,7 @@ namespace SyvoLia.Baseclasses
         /// Gets the graph.
         /// </summary>
         /// <returns></returns>
-        public override ArrayList GetGraph()
+        public override GraphList GetGraph()
         {
             return base.GetGraph();
         }
@@ -266,7 +266,7 @@ namespace SyvoLia.Baseclasses
         /// Sets the graph.
         /// </summary>
         /// <param name="graph">The graph.</param>
-        public override void SetGraph(ArrayList graph)
+        public override void SetGraph(GraphList graph)
         {
             base.SetGraph(graph);
         }
@@ -466,7 +466,7 @@ namespace SyvoLia.Baseclasses
         /// <returns>Resulting bounding box</returns>
         public Cube CalcBoundingBox()
         {
-            ArrayList graph = GetGraph();
+            GraphList graph = GetGraph();
             List<Coordinate> coords = Coordinate.ExtractCoordinates(graph);
             return Cube.CreateFromCoordinates(coords);
         }
@@ -671,7 +671,7 @@ namespace SyvoLia.Baseclasses
         {
             base.CopyTo(element);
             MovingObject mo = (MovingObject)element;
-            mo.SetGraph((ArrayList)Cloner.Clone(GetGraph()));
+            mo.SetGraph((GraphList)Cloner.Clone(GetGraph()));
             if (GetFaces() != null)
             {
                 mo.SetFaces((List<Face>)Cloner.Clone(GetFaces()));

@@ -17,11 +17,11 @@ namespace SyvoLia.Baseclasses
 	public class Section : SceneElement, ISerializable, IDisposable
 	{
 		protected bool ShallowCopy = false;
-		protected int[] vertexIDs = null;
+		protected Guid[] vertexIDs = null;
 		/// <summary>
 		/// The IDs of the edges in the section.
 		/// </summary>
-		public int[] EdgeIDs = null;
+		public Guid[] EdgeIDs = null;
 		/// <summary>
 		/// Used only when the section will be serialized.
 		/// </summary>
@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
 		// section data
 		public bool Disabled = false;
 
-		private ArrayList graph = null;
+		private GraphList graph = null;
 		protected bool fixedLength = false;
 		private SectionType type = SectionType.DEFAULT;
 		private double distance = -1;
@@ -77,8 +77,8 @@ namespace SyvoLia.Baseclasses
 
 					if ( !( this is MovingObject ) && this.SaveGraphData && this.graph != null )
 					{
-						ArrayList verticesTemp = new ArrayList();
-						ArrayList edgeTemp = new ArrayList();
+						List<Guid> verticesTemp = new List<Guid>();
+						List<Guid> edgeTemp = new List<Guid>();
 						for ( int i = 0 ; i < this.graph.Count ; i++ )
 						{
 							if ( this.graph[ i ] is Edge )
@@ -86,10 +86,8 @@ namespace SyvoLia.Baseclasses
 							else
 								verticesTemp.Add( ( (Graph)this.graph[ i ] ).ID );
 						}
-						this.vertexIDs = new int[ verticesTemp.Count ];
-						verticesTemp.CopyTo( this.vertexIDs );
-						this.EdgeIDs = new int[ edgeTemp.Count ];
-						edgeTemp.CopyTo( this.EdgeIDs );
+						this.vertexIDs = verticesTemp.ToArray();
+						this.EdgeIDs = edgeTemp.ToArray();
 
 						this.SaveGraphData = false;
 						this.graph = null;
@@ -108,7 +106,7 @@ namespace SyvoLia.Baseclasses
 							( (Graph)this.graph[ i ] ).DataSaved = false;
 						}
 
-						this.graph = (ArrayList)Cloner.Clone( this.graph );
+						this.graph = (GraphList)Cloner.Clone( this.graph );
 					}
 					return;
 
@@ -143,26 +141,26 @@ namespace SyvoLia.Baseclasses
 					this.SaveGraphData = info.GetBoolean( "saveGraph" );
 					if ( this.SaveGraphData )
 					{
-						this.graph = (ArrayList)info.GetValue( "secGraph", typeof( ArrayList ) );
+						this.graph = new GraphList( (ArrayList)info.GetValue( "secGraph", typeof( ArrayList ) ) );
 					}
 					else
 					{
 						int objCount = info.GetInt32( "secVertexCount" );
 						if ( objCount > 0 )
 						{
-							this.vertexIDs = new int[ objCount ];
+							this.vertexIDs = new Guid[ objCount ];
 							for ( int i = 0 ; i < objCount ; i++ )
 							{
-								this.vertexIDs[ i ] = info.GetInt32( string.Format( "secVertex{0}", i ) );
+								this.vertexIDs[ i ] = Helper.CreateGuidFromID( info.GetInt32( string.Format( "secVertex{0}", i ) ) );
 							}
 						}
 						objCount = info.GetInt32( "secEdgeCount" );
 						if ( objCount > 0 )
 						{
-							this.EdgeIDs = new int[ objCount ];
+							this.EdgeIDs = new Guid[ objCount ];
 							for ( int i = 0 ; i < objCount ; i++ )
 							{
-								this.EdgeIDs[ i ] = info.GetInt32( string.Format( "secEdge{0}", i ) );
+								this.EdgeIDs[ i ] = Helper.CreateGuidFromID( info.GetInt32( string.Format( "secEdge{0}", i ) ) );
 							}
 						}
 					}
@@ -215,7 +213,7 @@ namespace SyvoLia.Baseclasses
 		public virtual void SetReferences( ElementList list )
 		{
 			if ( this.vertexIDs != null || this.EdgeIDs != null )
-				this.graph = new ArrayList();
+				this.graph = new GraphList();
 
 			int i;
 			Vertex vertex = null;
@@ -260,7 +258,8 @@ namespace SyvoLia.Baseclasses
 			// Version + Change
 			// 1 - Initial version
 			// 2 - Introduced BitVector32 data for saving bool values (3-4bytes) reduced to 0-4bytes.
-			writer.WriteOptimized( (short)2 );
+			// 3 - Guid IDs of the graph elements.
+			writer.WriteOptimized( (short)3 );
 
 			BitVector32 data = new BitVector32();
 			data[ DisabledFlag ] = this.Disabled;
@@ -281,7 +280,6 @@ namespace SyvoLia.Baseclasses
 				}
 
 				( (BinaryWriter)writer ).Write( -1.0 );
-				( (BinaryWriter)writer ).Write( false );
 			}
 			else
 			{
@@ -291,8 +289,8 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
-					List<int> vertexTemp = new List<int>( 10 );
-					List<int> edgeTemp = new List<int>( 10 );
+					List<Guid> vertexTemp = new List<Guid>( 10 );
+					List<Guid> edgeTemp = new List<Guid>( 10 );
 					if ( this.graph != null )
 					{
 						for ( int i = 0 ; i < this.graph.Count ; i++ )
@@ -305,10 +303,10 @@ namespace SyvoLia.Baseclasses
 					}
 					writer.WriteOptimized( (int)vertexTemp.Count );
 					if ( vertexTemp.Count > 0 )
-						writer.Write<int>( vertexTemp );
+						writer.Write<Guid>( vertexTemp );
 					writer.WriteOptimized( (int)edgeTemp.Count );
 					if ( edgeTemp.Count > 0 )
-						writer.Write<int>( edgeTemp );
+						writer.Write<Guid>( edgeTemp );
 				}
 
 				( (BinaryWriter)writer ).Write( this.distance );
@@ -326,22 +324,19 @@ namespace SyvoLia.Baseclasses
 					this.SaveGraphData = reader.ReadBoolean();
 					if ( this.SaveGraphData )
 					{
-						this.graph = reader.ReadArrayList();
+						this.graph = new GraphList( (IEnumerable)reader.ReadObject() );
 					}
 					else
 					{
-						List<int> idTemp = null;
 						int count = reader.ReadOptimizedInt32();
 						if ( count > 0 )
 						{
-							idTemp = reader.ReadList<int>();
-							this.vertexIDs = idTemp.ToArray();
+							this.vertexIDs = ReadIDs( reader, version );
 						}
 						count = reader.ReadOptimizedInt32();
 						if ( count > 0 )
 						{
-							idTemp = reader.ReadList<int>();
-							this.EdgeIDs = idTemp.ToArray();
+							this.EdgeIDs = ReadIDs( reader, version );
 						}
 					}
 
@@ -351,28 +346,26 @@ namespace SyvoLia.Baseclasses
 					return;
 
 				case 2 :
+				case 3 :
 					BitVector32 data = reader.ReadBitVector32();
 					this.SaveGraphData = data[ SaveGraphDataFlag ];
 					this.Disabled = data[ DisabledFlag ];
 
 					if ( this.SaveGraphData )
 					{
-						this.graph = reader.ReadArrayList();
+						this.graph = new GraphList( (IEnumerable)reader.ReadObject() );
 					}
 					else
 					{
-						List<int> idTemp = null;
 						int count = reader.ReadOptimizedInt32();
 						if ( count > 0 )
 						{
-							idTemp = reader.ReadList<int>();
-							this.vertexIDs = idTemp.ToArray();
+							this.vertexIDs = ReadIDs( reader, version );
 						}
 						count = reader.ReadOptimizedInt32();
 						if ( count > 0 )
 						{
-							idTemp = reader.ReadList<int>();
-							this.EdgeIDs = idTemp.ToArray();
+							this.EdgeIDs = ReadIDs( reader, version );
 						}
 					}
 
@@ -381,6 +374,16 @@ namespace SyvoLia.Baseclasses
 					this.type = (SectionType)reader.ReadOptimizedInt32();
 					return;
 			}
+		}
+
+		/// <summary>
+		/// Reads a list of graph element IDs; before version 3 they were integers.
+		/// </summary>
+		private static Guid[] ReadIDs( SerializationReader reader, short version )
+		{
+			if ( version >= 3 )
+				return reader.ReadList<Guid>().ToArray();
+			return reader.ReadList<int>().ConvertAll( Helper.CreateGuidFromID ).ToArray();
 		}
 
 		#endregion Binary Serialization
@@ -491,7 +494,7 @@ namespace SyvoLia.Baseclasses
 			return this.graph.Count;
 		}
 
-		public virtual ArrayList GetGraph()
+		public virtual GraphList GetGraph()
 		{
 			return this.graph;
 		}
@@ -675,20 +678,20 @@ namespace SyvoLia.Baseclasses
 
 		#region Modification functions
 
-		public void AddGraph( ArrayList graph )
+		public void AddGraph( IList graph )
 		{
-			ArrayList localGraph = this.graph;
+			GraphList localGraph = this.graph;
 			int count = graph.Count;
 			for ( int i = 0 ; i < count ; i++ )
 			{
-				localGraph.Add( graph[ i ] );
+				localGraph.Add( (Graph)graph[ i ] );
 			}
 			this.Invalidate();
 		}
 
 		public void AddGraph( Graph[] graph )
 		{
-			ArrayList localGraph = this.graph;
+			GraphList localGraph = this.graph;
 			int count = graph.Length;
 			for ( int i = 0 ; i < count ; i++ )
 			{
@@ -783,7 +786,7 @@ namespace SyvoLia.Baseclasses
 			this.Invalidate();
 		}
 
-		public virtual void SetGraph( ArrayList graph )
+		public virtual void SetGraph( GraphList graph )
 		{
 			this.graph = graph;
 			this.Invalidate();
@@ -791,7 +794,7 @@ namespace SyvoLia.Baseclasses
 
 		public void SetGraph( Graph[] graph )
 		{
-			this.SetGraph( new ArrayList() );
+			this.SetGraph( new GraphList() );
 			this.AddGraph( graph );
 		}
 
@@ -1103,12 +1106,12 @@ namespace SyvoLia.Baseclasses
 			return true;
 		}
 
-		protected bool Equals( ArrayList section )
+		protected bool Equals( IList section )
 		{
 			return Equals( this.GetGraph(), section );
 		}
 
-		private bool Equals( ArrayList section1, ArrayList section2 )
+		private bool Equals( IList section1, IList section2 )
 		{
 			// test count to see if there is any points with unexplainable NOT_IN_SECTION flags
 			int count1 = section1.Count;
