@@ -6,5 +6,7 @@ namespace SyvoLia.Baseclasses {
         NotApplicable,
         Development,
         LongHoleProduction,
+        LoadingTransport,
+        Proccessing,
     }
 }

@@ -3,6 +3,6 @@
  */
 namespace SyvoLia.Baseclasses {
     public enum ActivityFeaturesEnum {
-        Bolting, DrillingAndBolting, All, Wiring
+        Bolting, DrillingAndBolting, All, Wiring, None
     }
 }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization;
 using System.Net.Sockets;
-using IMP.Common;
 
-using IMP.Common.Calendar;
 
 #region Schedule classes
 
@@ -134,7 +132,7 @@ namespace SyvoLia.Baseclasses
         protected Appointment(SerializationInfo info, StreamingContext context)
         {
             int ver = info.GetInt32("apVer");
-            IMP.Common.Calendar.ReportLengthEnum rle;
+            ReportLengthEnum rle;
             switch (ver)
             {
 
@@ -146,22 +144,22 @@ namespace SyvoLia.Baseclasses
                     this.EndtimeSpecified = info.GetBoolean("apETS");
 
                     this.MaxRepeat = info.GetInt16("apMR");
-                    rle = (ReportLengthEnum)info.GetValue("apFIU", typeof(IMP.Common.Calendar.ReportLengthEnum));
+                    rle = (ReportLengthEnum)info.GetValue("apFIU", typeof(ReportLengthEnum));
                     switch (rle)
                     {
-                        case IMP.Common.Calendar.ReportLengthEnum.OneDay:
+                        case ReportLengthEnum.OneDay:
                             this.FrequenceIntervalUnit = FrequenceEnum.Daily;
                             break;
-                        case IMP.Common.Calendar.ReportLengthEnum.OneMonth:
+                        case ReportLengthEnum.OneMonth:
                             this.FrequenceIntervalUnit = FrequenceEnum.Monthly;
                             break;
-                        case IMP.Common.Calendar.ReportLengthEnum.OneWeek:
+                        case ReportLengthEnum.OneWeek:
                             this.FrequenceIntervalUnit = FrequenceEnum.Weekly;
                             break;
-                        case IMP.Common.Calendar.ReportLengthEnum.OneYear:
+                        case ReportLengthEnum.OneYear:
                             this.FrequenceIntervalUnit = FrequenceEnum.Yearly;
                             break;
-                        case IMP.Common.Calendar.ReportLengthEnum.ThreeMonth:
+                        case ReportLengthEnum.ThreeMonth:
                             this.FrequenceIntervalUnit = FrequenceEnum.Monthly;
                             break;                        
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Framework.Misc;
 
 #region SyvoLia.Baseclasses
 namespace SyvoLia.Baseclasses

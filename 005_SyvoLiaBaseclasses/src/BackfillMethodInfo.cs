@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Framework.System;
 
 namespace SyvoLia.Baseclasses
 {

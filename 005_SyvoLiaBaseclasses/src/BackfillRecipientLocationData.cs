@@ -47,12 +47,12 @@ namespace SyvoLia.Baseclasses
       base(LocationTypeEnum.Recipient)
     {
       AllowNoRock();
-      AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = true;
+      AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = true;
 
       GraphicResource = "SyvoLia.Baseclasses.Resources.cross_square.DXF";
       LocationSpecificType = LocationEnum.BackfillRecipient;
 
-      AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = true;
+      AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = true;
       StartDelay = new DistributionInfoList(ValueBasisEnum.AsSet, false);
       StartDelay.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Triangular));
 
@@ -68,7 +68,7 @@ namespace SyvoLia.Baseclasses
       base(info ,context)
     {
       AllowNoRock();
-      AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = true;
+      AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = true;
       canRecieveRock = true;
       LocationSpecificType = LocationEnum.BackfillRecipient;
 
@@ -76,14 +76,14 @@ namespace SyvoLia.Baseclasses
       switch (ver)
       {
         case 1:
-          AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = true;
+          AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = true;
           amountToRecieve = info.GetInt64("gbfrATR");
           UseStartDelay = info.GetBoolean("gbfrUSD");
           type = LocationTypeEnum.Recipient;
           break;
 
         case 2:
-          AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = true;
+          AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = true;
           amountToRecieve = info.GetInt64("gbfrATR");
           UseStartDelay = info.GetBoolean("gbfrUSD");
           type = LocationTypeEnum.Recipient;

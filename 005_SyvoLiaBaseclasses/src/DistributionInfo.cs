@@ -4,11 +4,6 @@ using System.Linq;
 using Framework.Serialization;
 using System.Runtime.Serialization;
 using System.Collections.Specialized;
-using SyvoLia.Simulation;
-using SyvoLia.Properties;
-using Framework.Base;
-using SyvoLia.DataTypes;
-using Framework.Base.Exceptions;
 
 namespace SyvoLia.Baseclasses
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SyvoLia.TPKComponents;
-using SyvoLia.Maps;
 
 namespace SyvoLia.Baseclasses
 {

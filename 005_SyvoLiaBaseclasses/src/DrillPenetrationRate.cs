@@ -60,7 +60,7 @@ namespace SyvoLia.Baseclasses {
         /// <param name="rate">The drill rate in meters/minute.</param>
         /// <exception cref="Exception">Only drill bits can have a penetration rate!</exception>
         public PenetrationRateInfo(MaterialInfo material, double rate) {
-            if (material.Type != MaterialTypeEnum.Drillbit) throw new Exception("Only drill bits can have a penetration rate!");
+            if (material.Type != MaterialInfo.MaterialType.Bit) throw new Exception("Only drill bits can have a penetration rate!");
 
             drillBitID = material.ID;
             drillRate = rate;

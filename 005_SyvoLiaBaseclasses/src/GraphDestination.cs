@@ -8,7 +8,6 @@
 using Framework.Serialization;
 
 using SyvoLia.Core;
-using SyvoLia.Core.Initializations;
 
 #endregion
 

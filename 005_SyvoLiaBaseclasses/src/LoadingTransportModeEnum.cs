@@ -6,6 +6,7 @@ namespace SyvoLia.Baseclasses {
         NormalNoBackfill,
         OnlyBackfill,
         All,
-        None
+        None,
+        OnlyOreWaste = NormalNoBackfill
     }
 }

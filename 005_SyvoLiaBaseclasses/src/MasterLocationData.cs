@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses
       GraphicResource = "SyvoLia.Baseclasses.Resources.cross_square.DXF";
       LocationSpecificType = LocationEnum.Master;
 
-      AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = false;
+      AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = false;
       canRecieveRock = false;
       StartDelay = new DistributionInfoList(ValueBasisEnum.AsSet, false);
       StartDelay.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Triangular));
@@ -76,7 +76,7 @@ namespace SyvoLia.Baseclasses
       switch (ver)
       {
         case 1:
-          AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = false;
+          AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = false;
           canRecieveRock = false;
           ActiveProductionModules = info.GetInt32("gmlAPM");
           ProductionModules = (List<IProduction>)info.GetValue("gmlPM", typeof(List<IProduction>));
@@ -85,7 +85,7 @@ namespace SyvoLia.Baseclasses
           break;
 
         case 2:
-          AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = false;
+          AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = false;
           canRecieveRock = false;
           ActiveProductionModules = info.GetInt32("gmlAPM");
           ProductionModules = (List<IProduction>)info.GetValue("gmlPM", typeof(List<IProduction>));

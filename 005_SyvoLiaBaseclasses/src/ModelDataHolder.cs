@@ -774,7 +774,7 @@ namespace SyvoLia.Baseclasses
                 {
                     foreach (KeyValuePair<int, object> it in UserData)
                     {
-                        res.UserData.Add(it.Key, SyvoLia.Core.Cloner.Clone(it.Value));
+                        res.UserData.Add(it.Key, Cloner.Clone(it.Value));
                     }
                 }
 

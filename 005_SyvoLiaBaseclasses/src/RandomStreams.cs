@@ -1,5 +1,7 @@
 using System;
 using Troschuetz.Random;
+using Troschuetz.Random.Generators;
+using Troschuetz.Random.Distributions.Continuous;
 
 namespace SyvoLia.Baseclasses
 {
@@ -285,7 +287,8 @@ namespace SyvoLia.Baseclasses
         {
             if (mgSeed != originalMSeed || lcgSeed != originalLSeed || standardGenerator == null)
             {
-                standardGenerator.seed = (int)mgSeed;
+                standardGenerator = new StandardGenerator((int)mgSeed);
+                logNormal = new LognormalDistribution(standardGenerator);
             }
             standardGenerator.Reset();
 

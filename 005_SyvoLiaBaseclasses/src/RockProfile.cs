@@ -1,5 +1,4 @@
 using System;
-using SyvoLia.Baseclasses.Serialization;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Framework.Misc;
 using Framework.Serialization;
 
 #region SyvoLia.Baseclasses

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using IMP.Common;
 using System.Runtime.Serialization.Formatters.Binary;
 
 

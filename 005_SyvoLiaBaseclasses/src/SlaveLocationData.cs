@@ -32,7 +32,7 @@ namespace SyvoLia.Baseclasses
       GraphicResource = "SyvoLia.Baseclasses.Resources.cross_square.DXF";
       LocationSpecificType = LocationEnum.Slave;
 
-      AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = false;
+      AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = false;
       canRecieveRock = false;
       StartDelay = new DistributionInfoList(ValueBasisEnum.AsSet, false);
       StartDelay.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Triangular));
@@ -54,7 +54,7 @@ namespace SyvoLia.Baseclasses
       switch (ver)
       {
         case 1:
-          AllowedRockTypeToRecieve[(int)SyvoLiaTypes.RockTypeEnum.Back_Fill] = false;
+          AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = false;
           canRecieveRock = false;
           MasterLocationID = info.GetInt32("gslML");
           LocationSpecificType = LocationEnum.Slave;

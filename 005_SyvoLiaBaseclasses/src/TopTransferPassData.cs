@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
-using ACD = SyvoLia.Baseclasses.ActivityCycleData;
 using SyvoLia.Baseclasses.OldFormat;
 
 namespace SyvoLia.Baseclasses

@@ -1,5 +1,6 @@
 /*
- * Haulage choices: loader alone, loader feeding a truck, truck alone, or none.
+ * Haulage choices: loader alone, loader feeding a truck, truck alone, none, or a loader driving its
+ * load to a truck.
  */
 namespace SyvoLia.Baseclasses {
 
@@ -7,6 +8,7 @@ namespace SyvoLia.Baseclasses {
         Loader,
         Loader2Truck,
         Truck,
-        None
+        None,
+        LoaderDrivesToTruck
     }
 }

@@ -48,8 +48,11 @@ namespace SyvoLia.Baseclasses
 
         #region Fields and properties
 
-        /// <summary>Position identification.</summary>
+        /// <summary>Position identification: -1 none, -2 a position of its own, 0 or above a vertex of a section.</summary>
         public int PositionID;
+
+        /// <summary>The ID of the section vertex that SetReferences looks up when PositionID is 0 or above.</summary>
+        private Guid positionGuid;
 
         /// <summary>Description of the vector space.</summary>
         public string Description;
@@ -74,8 +77,13 @@ namespace SyvoLia.Baseclasses
             switch (version)
             {
                 case 1:
+                case 2:
                     this.lcs = (double[])info.GetValue("lcs", typeof(double[]));
                     this.PositionID = info.GetInt32("positionID");
+                    if (this.PositionID >= 0)
+                    {
+                        this.positionGuid = (version == 1) ? Helper.CreateGuidFromID(this.PositionID) : (Guid)info.GetValue("vsPosGuid", typeof(Guid));
+                    }
                     if (this.PositionID == -2)
                     {
                         this.position = (Vertex)info.GetValue("vsPosition", typeof(Vertex));
@@ -93,7 +101,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="context">Serialization context.</param>
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("vsVersion", 1);
+            info.AddValue("vsVersion", 2);
             info.AddValue("lcs", this.lcs);
             if (this.position == null)
                 info.AddValue("positionID", -1);
@@ -104,7 +112,10 @@ namespace SyvoLia.Baseclasses
                     info.AddValue("vsPosition", this.position);
                 }
                 else
-                    info.AddValue("positionID", this.position.ID);
+                {
+                    info.AddValue("positionID", 0);
+                    info.AddValue("vsPosGuid", this.position.ID);
+                }
             info.AddValue("vsDesc", this.Description);
             info.AddValue("vsType", this.type);
         }
@@ -119,7 +130,7 @@ namespace SyvoLia.Baseclasses
                     if (list[i] is Vertex)
                     {
                         v = (Vertex)list[i];
-                        if (v.ID == PositionID)
+                        if (v.ID == positionGuid)
                         {
                             this.position = v;
                             break;

@@ -559,12 +559,12 @@ namespace SyvoLia.Baseclasses
                             {
                                 if (this[i].IsActive)
                                 {
-                                    newInfo = new CommonInfo(InfoEnum.Category, string.Format("{0}", this[i].Name), this[i].TypeGUID, DirectionEnum.FromBottomToTop, null);
+                                    newInfo = new CommonInfo(InfoEnum.Category, string.Format("{0}", this[i].Name), this[i].TypeGUID, SyvoLia.Core.DirectionEnum.FromBottomToTop, null);
                                     infos.Add(newInfo);
                                 }
                             }
                         }
-                        newInfo = new CommonInfo(CategoryEnum.Summary, InfoEnum.Variable, "Total work hours", new Guid("3cea6da1-7e77-42bd-b98a-2d19014e410b"), DirectionEnum.FromTopToBottom, null, null, "Hours");
+                        newInfo = new CommonInfo(CategoryEnum.Summary, InfoEnum.Variable, "Total work hours", new Guid("3cea6da1-7e77-42bd-b98a-2d19014e410b"), SyvoLia.Core.DirectionEnum.FromTopToBottom, null, null, "Hours");
                         infos.Add(newInfo);
                         return infos;
                     }
@@ -591,12 +591,12 @@ namespace SyvoLia.Baseclasses
                             {
                                 if (this[i].IsActive)
                                 {
-                                    newInfo = new CommonInfo(InfoEnum.Category, string.Format("{0}", this[i].Name), this[i].UniqueGuid, DirectionEnum.FromBottomToTop, null);
+                                    newInfo = new CommonInfo(InfoEnum.Category, string.Format("{0}", this[i].Name), this[i].UniqueGuid, SyvoLia.Core.DirectionEnum.FromBottomToTop, null);
                                     infos.Add(newInfo);
                                 }
                             }
                         }
-                        newInfo = new CommonInfo(CategoryEnum.Summary, InfoEnum.Variable, "Total work hours", new Guid("3cea6da1-7e77-42bd-b98a-2d19014e410b"), DirectionEnum.FromTopToBottom, null, null, "Hours");
+                        newInfo = new CommonInfo(CategoryEnum.Summary, InfoEnum.Variable, "Total work hours", new Guid("3cea6da1-7e77-42bd-b98a-2d19014e410b"), SyvoLia.Core.DirectionEnum.FromTopToBottom, null, null, "Hours");
                         infos.Add(newInfo);
                         return infos;
                     }

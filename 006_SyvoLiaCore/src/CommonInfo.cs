@@ -2,8 +2,7 @@
  * Describes one simulation variable: its kind, name, GUID, direction, an optional extra value, an
  * optional numeric value range and chart axis captions. Both constructors switch both limits off
  * with a default range of 0 to 1. An ArrayClass item gets an empty SubItems list to hold the
- * fields of a collection item. Being a struct, it is copied on assignment, so limits set on a copy
- * do not reach the stored item.
+ * fields of a collection item. It is a class, so a variable may hold null until an item is made.
  */
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -11,7 +10,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace SyvoLia.Core
 {
   [Serializable()]
-  public struct CommonInfo
+  public class CommonInfo
   {
     public InfoEnum InfoType;
     public string Name;

@@ -1,5 +1,5 @@
 /*
- * Holds the CommonInfo descriptions of a variable set; the indexer returns a copy of the struct,
+ * Holds the CommonInfo descriptions of a variable set; the indexer returns the stored item,
  * and Clone makes a deep copy by binary serializing the list and reading it back.
  */
 using System;
@@ -17,7 +17,7 @@ namespace SyvoLia.Core
     /// Add methods for working with the list
     /// </summary>
     /// <param name="index">The index you request</param>
-    /// <returns>A copy of the CommonInfo at the index</returns>
+    /// <returns>The CommonInfo at the index</returns>
     public new CommonInfo this[int index] { get { return base[index]; } }
     /// <summary>
     /// Create a complete deep copy of the objects

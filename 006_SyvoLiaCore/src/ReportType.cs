@@ -7,6 +7,10 @@ namespace SyvoLia.Core
         /// <summary> Optimize the whole plan </summary>
         CompleteOptimization,
         /// <summary> Optimize from current time </summary>
-        CurrentOptimization
+        CurrentOptimization,
+        /// <summary> A table report </summary>
+        Table,
+        /// <summary> A list report </summary>
+        List
     }
 }

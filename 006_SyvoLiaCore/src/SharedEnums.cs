@@ -4,14 +4,17 @@ namespace SyvoLia.Core
 	{
 		In,
 		Out,
-		InOut
+		InOut,
+		FromBottomToTop,
+		FromTopToBottom
 	}
 
 	public enum CategoryEnum
 	{
 		None,
 		Development,
-		Production
+		Production,
+		Summary
 	}
 
 	public enum GlobalsDataEnum

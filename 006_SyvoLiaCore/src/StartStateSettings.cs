@@ -66,7 +66,19 @@ namespace SyvoLia.Core
 			[EnumMember]
 			StartDateAndTime,
 			[EnumMember]
-			VehicleState
+			VehicleState,
+			[EnumMember]
+			StartsToWorkAt,
+			[EnumMember]
+			StartsToWorkOn,
+			[EnumMember]
+			StartPositionID,
+			[EnumMember]
+			UsePositionFromPreviousSimulation,
+			[EnumMember]
+			IsActive,
+			[EnumMember]
+			PlannedMaintenance
 		}
 
 		[DataContract]

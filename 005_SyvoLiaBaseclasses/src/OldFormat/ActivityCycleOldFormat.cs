@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.Serialization;
 
 using Framework.Serialization;
-using Framework.Serialization.Surrogates;
 
 namespace SyvoLia.Baseclasses.OldFormat
 {

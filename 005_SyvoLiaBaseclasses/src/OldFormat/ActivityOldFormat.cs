@@ -7,7 +7,6 @@ namespace SyvoLia.Baseclasses.OldFormat
     using Framework;
     using System.Diagnostics;
     using System.Collections.Specialized;
-    using SyvoLia.OldFormat;
     using System.Collections.Generic;
 
     /// <summary>
@@ -278,7 +277,7 @@ namespace SyvoLia.Baseclasses.OldFormat
                         }
                         catch
                         {
-                            if (this.Type == ActivityTypeEnum.DrillFaceExplosiveCharges)
+                            if (this.Type == ActivityTypeEnum.Drilling)
                                 this.drillLengthWithoutVehicle = DefaultFaceDrillLength;
                         }
 
