@@ -12,7 +12,7 @@ namespace SyvoLia.Baseclasses
         // ArrayList for vertices
         ArrayList elements;
 
-        int[] elementIDs;
+        Guid[] elementIDs;
         string name;
         bool visible;
 
@@ -48,7 +48,9 @@ namespace SyvoLia.Baseclasses
                 case 1:
                     this.name = info.GetString("lyrName");
                     this.visible = info.GetBoolean("lyrVisible");
-                    this.elementIDs =(int[])info.GetValue("elmtIDs", typeof(int[]));
+                    // Older files hold integer IDs, which map to Guids.
+                    object ids = info.GetValue("elmtIDs", typeof(object));
+                    this.elementIDs = ids is int[] intIDs ? Array.ConvertAll(intIDs, Helper.CreateGuidFromID) : (Guid[])ids;
                     break;
                 default:
                     break;
@@ -66,7 +68,7 @@ namespace SyvoLia.Baseclasses
                 int nElements = elements.Count;
                 if (nElements > 0)
                 {
-                    elementIDs = new int[nElements];
+                    elementIDs = new Guid[nElements];
                     for (int i = 0; i < nElements; i++)
                     {
                         elementIDs[i] = ((Graph)elements[i]).ID;

@@ -1493,7 +1493,7 @@ namespace SyvoLia.Baseclasses
 		public bool DataSaved;
 		public Guid LoadedSectionID;
 		public string Handle;
-		public int LayerID;
+		public Guid LayerID;
 		public bool Selected;
 
 		// For struchuring into undirected/directed graphs (routing)
@@ -1617,8 +1617,7 @@ namespace SyvoLia.Baseclasses
 				case 2:
 					mID = Helper.CreateGuidFromID(reader.ReadInt32());
 					Handle = reader.ReadString();
-					LayerID = reader.ReadOptimizedInt32();
-					UniqueID.SetMinID(LayerID);
+					LayerID = Helper.CreateGuidFromID(reader.ReadOptimizedInt32());
 					LoadedSectionID = Helper.CreateGuidFromID(reader.ReadInt32());
 					traversed = reader.ReadBoolean();
 					unreal = reader.ReadBoolean();
@@ -1626,8 +1625,7 @@ namespace SyvoLia.Baseclasses
 				case 3:
 					mID = Helper.CreateGuidFromID(reader.ReadInt32());
 					Handle = reader.ReadString();
-					LayerID = reader.ReadInt32();
-					UniqueID.SetMinID(LayerID);
+					LayerID = Helper.CreateGuidFromID(reader.ReadInt32());
 					LoadedSectionID = Helper.CreateGuidFromID(reader.ReadInt32());
 					traversed = reader.ReadBoolean();
 					unreal = reader.ReadBoolean();
@@ -1635,8 +1633,7 @@ namespace SyvoLia.Baseclasses
 				case 4:
 					mID = reader.ReadGuid();
 					Handle = reader.ReadString();
-					LayerID = reader.ReadInt32();
-					UniqueID.SetMinID(LayerID);
+					LayerID = reader.ReadGuid();
 					LoadedSectionID = reader.ReadGuid();
 					traversed = reader.ReadBoolean();
 					unreal = reader.ReadBoolean();

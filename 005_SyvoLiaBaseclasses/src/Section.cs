@@ -856,7 +856,7 @@ namespace SyvoLia.Baseclasses
 			return false;
 		}
 
-		public void FilterLayers( List<int> acceptedLayers )
+		public void FilterLayers( List<Guid> acceptedLayers )
 		{
 			int layerCount = acceptedLayers.Count;
 			switch ( layerCount )

@@ -3,6 +3,7 @@
  */
 namespace SyvoLia.Baseclasses {
     public enum SectionType {
-        Drift, Shaft, Chamber
+        Drift, Shaft, Chamber, TYPE_0, TYPE_1, Parallel, Orthogonal,
+        DEFAULT = Drift
     }
 }
