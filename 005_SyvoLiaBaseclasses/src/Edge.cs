@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Framework.Serialization;
-using Framework.Interface.Animation;
-using Framework.System;
 using log4net;
 using SyvoLia.Core;
 
@@ -179,7 +178,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="sections">Sections</param>
 		/// <param name="graphObjects">Graph objects</param>
-		public override void SetReferences(ArrayList sections, ElementList graphObjects)
+		public override void SetReferences(Dictionary<Guid, Section> sections, ElementList graphObjects)
 		{
 			if (Begin == null)
 			{

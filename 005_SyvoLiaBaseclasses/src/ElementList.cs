@@ -272,6 +272,13 @@ namespace SyvoLia.Baseclasses {
         }
 
         /// <summary>
+        /// Whether the element with the ID of the given one is in the list.
+        /// </summary>
+        public bool Contains(Graph obj) {
+            return ContainsKey(obj.ID);
+        }
+
+        /// <summary>
         /// Adds the element under its ID and returns its position.
         /// </summary>
         public int Add(Graph value) {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Framework.Serialization;
-using Framework.System;
 using PelviNor;
 
 namespace SyvoLia.Baseclasses
@@ -191,7 +191,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="sections">Sections</param>
 		/// <param name="graphObjects">Graph objects</param>
-		public override void SetReferences(ArrayList sections, ElementList graphObjects)
+		public override void SetReferences(Dictionary<Guid, Section> sections, ElementList graphObjects)
 		{
 			base.SetReferences (sections, graphObjects);
 		}

@@ -1556,18 +1556,12 @@ namespace SyvoLia.Baseclasses
 		}
 
 		//---------------------------------------------------------
-		public virtual void SetReferences(ArrayList sections, ElementList graphObjects)
+		public virtual void SetReferences(Dictionary<Guid, Section> sections, ElementList graphObjects)
 		{
-			if (sections != null && LoadedSectionID != Guid.Empty)
+			Section section;
+			if (sections != null && LoadedSectionID != Guid.Empty && sections.TryGetValue(LoadedSectionID, out section))
 			{
-				for (int section = 0; section < sections.Count; section++)
-				{
-					if (((Section)sections[section]).ID == LoadedSectionID)
-					{
-						this.Section = (Section)sections[section];
-						break;
-					}
-				}
+				this.Section = section;
 			}
 		}
 

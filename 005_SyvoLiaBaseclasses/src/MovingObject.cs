@@ -246,7 +246,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="list">The list to search for reference elements in - the structural list</param>
         public override void SetReferences(ElementList list)
         {
-            space.SetReferences(list);
+            space.SetReferences(list.GetAsList());
             if (GetSpace().GetPosition() != null)
             {
                 level = GetSpace().GetPosition().Coord[2];
@@ -433,7 +433,7 @@ namespace SyvoLia.Baseclasses
 
             GetSpace().SetPosition((Vertex)positionList[0]);
 
-            SetGraph(ToRelative(positionList));
+            SetGraph(new GraphList(ToRelative(positionList)));
         }
         
         /// <summary>
@@ -443,7 +443,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="faces">The faces.</param>
         public void Set3DModel(ArrayList graph, ArrayList faces, bool wireframeOnly)
         {
-            SetGraph(graph);
+            SetGraph(new GraphList(graph));
             if (!wireframeOnly)
             {
                 SetFaces(faces.OfType<Face>().ToList());

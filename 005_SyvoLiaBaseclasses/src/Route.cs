@@ -32,7 +32,7 @@ namespace SyvoLia.Baseclasses {
   }
 //--------------------------------------------------------------------------------------------
   public Route(Section path) {
-     ArrayList graph = path.GetGraph();
+     GraphList graph = path.GetGraph();
      int last = graph.Count;
      Path = new Graph[last];
      Length = 0;

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using log4net;
 using PelviNor;
@@ -57,12 +58,12 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// 
 		/// </summary>
-		protected System.Collections.ArrayList sections;
+		protected List<Section> sections;
 
 		/// <summary>
 		/// 
 		/// </summary>
-		protected System.Collections.ArrayList stations;
+		protected List<MovingObject> stations;
 
 		/// <summary>
 		/// 
@@ -149,8 +150,8 @@ namespace SyvoLia.Baseclasses
         private SceneGraph(bool initialise)
         {
             scene = new ElementList();
-            sections = new System.Collections.ArrayList();
-            stations = new System.Collections.ArrayList();
+            sections = new List<Section>();
+            stations = new List<MovingObject>();
             imageObjects = new System.Collections.ArrayList();
             layers = new System.Collections.ArrayList();
             manager = this;
@@ -196,7 +197,7 @@ namespace SyvoLia.Baseclasses
 				scene.SortAtOnce = true;
 				for (int i = 0; i < drawingArray.Count; i++)
 				{
-					scene.Add(drawingArray[i]);
+					scene.Add((Graph)drawingArray[i]);
 				}
 
 				drawingArray = (ArrayList) info.GetValue("drawing", typeof(ArrayList));
@@ -271,8 +272,8 @@ namespace SyvoLia.Baseclasses
 			}
 			if (type == SaveInfo.SaveTypeEnum.All)
 			{
-				sections = (ArrayList) info.GetValue("sections", typeof(ArrayList));
-				stations = (ArrayList) info.GetValue("stations", typeof(ArrayList));
+				sections = ToList<Section>(info.GetValue("sections", typeof(object)));
+				stations = ToList<MovingObject>(info.GetValue("stations", typeof(object)));
 			}
 			defaults = (SceneGraph) info.GetValue("defaults", typeof(SceneGraph));
 		}
@@ -401,10 +402,16 @@ namespace SyvoLia.Baseclasses
 		/// <param name="list"></param>
 		/// <param name="validateContent"></param>
 		/// <param name="sect"></param>
-		public virtual void SetReferences(bool validateContent, ArrayList sect, ElementList list)
+		public virtual void SetReferences(bool validateContent = false, Dictionary<Guid, Section> sect = null, ElementList list = null)
 		{
 			ElementList localScene = list == null ? scene : list;
-			ArrayList localSections = sect == null ? sections : sect;
+			Dictionary<Guid, Section> localSections = sect;
+			if (localSections == null && sections != null)
+			{
+				localSections = new Dictionary<Guid, Section>();
+				foreach (Section section in sections)
+					localSections[section.ID] = section;
+			}
 
 			localScene.SortAtOnce = true;
 			for (int i = 0; i < localScene.Count; i++)
@@ -418,15 +425,15 @@ namespace SyvoLia.Baseclasses
 			}
 			if (localSections != null)
 			{
-				for (int i = 0; i < localSections.Count; i++)
+				foreach (Section section in localSections.Values)
 				{
 					try
 					{
-						((Section) localSections[i]).SetReferences(localScene);
+						section.SetReferences(localScene);
 					}
 					catch(Exception e)
 					{
-						Console.WriteLine("Section references error at \"" + ((Section) localSections[i]).Name + "\": " + e.Message);
+						Console.WriteLine("Section references error at \"" + section.Name + "\": " + e.Message);
 					}
 				}
 			}
@@ -512,7 +519,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// 
         /// </summary>
-        public Vertex FindVector (int id)
+        public Vertex FindVector (Guid id)
         {
             return (Vertex) scene.FindElement (id);
         }
@@ -656,8 +663,8 @@ namespace SyvoLia.Baseclasses
                     SaveType = (SaveInfo.SaveTypeEnum) reader.ReadOptimizedInt32 ();
                     if (SaveType == SaveInfo.SaveTypeEnum.All)
                     {
-                        sections = (ArrayList)reader.ReadObject ();
-                        stations = (ArrayList)reader.ReadObject ();
+                        sections = ToList<Section>(reader.ReadObject ());
+                        stations = ToList<MovingObject>(reader.ReadObject ());
                     }
                     isset = reader.ReadBoolean ();
                     if (isset)
@@ -678,8 +685,8 @@ namespace SyvoLia.Baseclasses
                     SaveType = (SaveInfo.SaveTypeEnum) reader.ReadOptimizedInt32 ();
                     if (SaveType == SaveInfo.SaveTypeEnum.All)
                     {
-                        sections = (ArrayList)reader.ReadObject ();
-                        stations = (ArrayList)reader.ReadObject ();
+                        sections = ToList<Section>(reader.ReadObject ());
+                        stations = ToList<MovingObject>(reader.ReadObject ());
                     }
                     isset = reader.ReadBoolean ();
                     if (isset)
@@ -707,7 +714,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="section"></param>
         public virtual void AddSection(SceneElement section)
 		{
-			sections.Add(section);
+			sections.Add((Section)section);
 			Log(new SceneEvent (SceneEvent.EventSet.Sections, SceneEvent.EventType.Added, section));
 		}
 
@@ -816,7 +823,7 @@ namespace SyvoLia.Baseclasses
 			for (int i = SectionCount, j = 0; j < i; j++)
 			{
 				Section iterSection = GetSection(j);
-                if (iterSection.ID == id)
+                if (iterSection.ID == Helper.CreateGuidFromID(id))
 				{
 					return iterSection;
 				}
@@ -828,7 +835,7 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <returns></returns>
-		public ArrayList GetSections()
+		public List<Section> GetSections()
 		{
 			return sections;
 		}
@@ -984,7 +991,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="section"></param>
 		public virtual void RemoveSection(SceneElement section)
 		{
-			sections.Remove(section);
+			sections.Remove((Section)section);
 			Log(new SceneEvent (SceneEvent.EventSet.Sections, SceneEvent.EventType.Removed, section));
 		}
 
@@ -1020,7 +1027,7 @@ namespace SyvoLia.Baseclasses
 						}
 					}
 				}
-				ArrayList newSections = new ArrayList();
+				List<Section> newSections = new List<Section>();
 				max = SectionCount;
 				for (int i = 0; i < max; i++)
 				{
@@ -1028,7 +1035,7 @@ namespace SyvoLia.Baseclasses
 					if (iterSection is SegmentedSection)
 					{
 						ArrayList localSegments = ((SegmentedSection) iterSection).ResetSegments();
-						newSections.AddRange(localSegments);
+						newSections.AddRange(localSegments.Cast<Section>());
 					}
 					else
 					{
@@ -1107,14 +1114,14 @@ namespace SyvoLia.Baseclasses
 		/// <param name="section"></param>
 		public void SetSection (int index, SceneElement section)
 		{
-			sections[index] = section;
+			sections[index] = (Section)section;
 		}
 
 		/// <summary>
 		/// 
 		/// </summary>
 		/// <param name="sections"></param>
-		public void SetSections(ArrayList sections)
+		public void SetSections(List<Section> sections)
 		{
 			this.sections = sections;
 		}
@@ -1129,7 +1136,7 @@ namespace SyvoLia.Baseclasses
 			{
 				GetSection(i).ValidateSectionContent(GetGraph());
 			}
-			ArrayList localGraph = (ArrayList) GetGraph().Clone();
+			ElementList localGraph = new ElementList(GetGraph());
 			max = localGraph.Count;
 			for (int i = 0; i < max; i++)
 			{
@@ -1175,7 +1182,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="id"></param>
 		/// <returns></returns>
-		public Section FindSection(int id)
+		public Section FindSection(Guid id)
 		{
 			for (int i = SectionCount, j = 0; j < i; j++)
 			{
@@ -1209,7 +1216,7 @@ namespace SyvoLia.Baseclasses
 		public virtual void AddObject(SceneElement station)
 		{
 			((MovingObject) station).WinColour = Color.Red;
-			stations.Add(station);
+			stations.Add((MovingObject)station);
 			Log(new SceneEvent (SceneEvent.EventSet.Installations, SceneEvent.EventType.Added, station));
 		}
 
@@ -1244,9 +1251,17 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <returns></returns>
-		public ArrayList GetObjects()
+		public List<MovingObject> GetObjects()
 		{
 			return stations;
+		}
+
+		/// <summary>
+		/// The items of a stored list, or null.
+		/// </summary>
+		private static List<T> ToList<T>(object stored)
+		{
+			return stored == null ? null : ((IEnumerable)stored).Cast<T>().ToList();
 		}
 	
 		/// <summary>
@@ -1284,7 +1299,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="station"></param>
 		public virtual void RemoveObject(SceneElement station)
 		{
-			int objectToRemove = stations.IndexOf(station);
+			int objectToRemove = stations.IndexOf((MovingObject)station);
 			if (objectToRemove >= 0)
 			{
 				stations.RemoveAt(objectToRemove);
@@ -1296,7 +1311,7 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <param name="stations"></param>
-		public void SetObjects(ArrayList stations)
+		public void SetObjects(List<MovingObject> stations)
 		{
 			// highlighting color
             for (int i = 0; i < stations.Count; i++)
@@ -1464,7 +1479,7 @@ namespace SyvoLia.Baseclasses
 		{
 			Edge edge = (Edge) v.Connections[0];
 			Edge newEdge = edge.SplitAt(v);
-			ArrayList graph = GetGraph();
+			ElementList graph = GetGraph();
 			graph.Add(v);
 			graph.Add(newEdge);
 			Section section = edge.Section;
@@ -1761,7 +1776,7 @@ namespace SyvoLia.Baseclasses
 		/// <returns></returns>
 		public ArrayList GetBoundary()
 		{
-			ArrayList localGraph = GetGraph();
+			ElementList localGraph = GetGraph();
 			ArrayList boundary = new ArrayList();
 			int max = localGraph.Count;
 			for (int i = 0; i < max; i++)
@@ -1938,7 +1953,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="graph">The graph to be merged.</param>
         /// <param name="tolerance">The comparison accuracy.</param>
         /// <returns>The newly introduced list elements added to the current drawing array.</returns>
-        public ArrayList MergeGraph(ArrayList graph, double tolerance)
+        public ElementList MergeGraph(IList graph, double tolerance)
         {            
             ElementList list = new ElementList (); // for added elements
             for (int i = graph.Count, j = 0; j < i; j++)
@@ -2093,7 +2108,6 @@ namespace SyvoLia.Baseclasses
 		public void SetGraph(ArrayList graph)
 		{
 			Clear();
-			scene.Capacity = graph.Count;
 			AddGraph(graph);
 		}
 		#endregion
@@ -2266,7 +2280,7 @@ namespace SyvoLia.Baseclasses
 		public SceneElement GetNearestSceneElement(double[] coord, double radius)
 		{
 			SceneElement retVal = null;
-			var secCnt = GetSections();
+			IList secCnt = GetSections();
 			double distance = 0;
 			var leastDistance = radius;
 			secCnt = GetObjects();
@@ -2291,7 +2305,7 @@ namespace SyvoLia.Baseclasses
 				if (! (secCnt[secInt] is Vertex || secCnt[secInt] is Edge))
 				{
 					Section section = (Section)secCnt[secInt];
-					ArrayList Segment = section.GetGraph();
+					GraphList Segment = section.GetGraph();
 					for (int sInt = 0; sInt < Segment.Count; sInt++)
 					{
 						if (Segment[sInt] is Edge)
@@ -2316,7 +2330,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public MovingObject FindItem (int id)
+        public MovingObject FindItem (Guid id)
         {
             int max = GetObjects().Count;
             for (int i = 0; i < max; i++)
@@ -2511,7 +2525,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
             }
-            ArrayList graphCopy2 = (ArrayList)localScene.Clone();
+            ElementList graphCopy2 = new ElementList(localScene);
             sceneCount = graphCopy2.Count;
             for (i = 0; i < sceneCount; i++)
             {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 using PelviNor;
@@ -46,7 +47,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// The section from which this section was created from (e.g. Module->Shuttle->Truck)
 		/// </summary>
-		public int CreatedFromID = -1;
+		public Guid CreatedFromID = Guid.Empty;
 
 		#region Constructors, Serialization and Dispose
 
@@ -564,7 +565,7 @@ namespace SyvoLia.Baseclasses
 
 		public Graph[] ToArray()
 		{
-			return (Graph[])this.graph.ToArray( typeof( Graph ) );
+			return this.graph.ToArray();
 		}
 
 		public override bool Validate()
@@ -575,7 +576,7 @@ namespace SyvoLia.Baseclasses
 			return result;
 		}
 
-		public void ValidateSectionContent( ArrayList elements )
+		public void ValidateSectionContent( ElementList elements )
 		{
 			int count = elements.Count;
 			for ( int i = 0 ; i < count ; i++ )
@@ -850,7 +851,7 @@ namespace SyvoLia.Baseclasses
 			if ( tempGraph.Count == this.graph.Count )
 			{
 				this.graph.Clear();
-				this.graph.AddRange( tempGraph );
+				this.graph.AddRange( tempGraph.Cast<Graph>() );
 				return true;
 			}
 			return false;
@@ -986,7 +987,7 @@ namespace SyvoLia.Baseclasses
 		public Edge Overlap( Section section )
 		{
 			int count = this.GetElementCount();
-			ArrayList secGraph = section.GetGraph();
+			GraphList secGraph = section.GetGraph();
 			for ( int i = 0 ; i < count ; i++ )
 			{
 				Graph u = this.GetElementAt( i );

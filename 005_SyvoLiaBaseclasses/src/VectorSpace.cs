@@ -120,7 +120,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("vsType", this.type);
         }
 
-        public void SetReferences(ArrayList list)
+        public void SetReferences(IList list)
         {
             if (PositionID >= 0)
             {

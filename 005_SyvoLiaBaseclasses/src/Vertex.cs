@@ -22,7 +22,7 @@ namespace SyvoLia.Baseclasses
         private static log4net.ILog logger = log4net.LogManager.GetLogger(typeof(Vertex));
 
         public Guid[] connectionIDs = null;
-        public ArrayList Connections = new ArrayList();
+        public List<Edge> Connections = new List<Edge>();
         public double[] Coord = null;
 
         public Vertex(double x, double y, double z)
@@ -97,7 +97,7 @@ namespace SyvoLia.Baseclasses
         }
         #endregion
 
-        public override void SetReferences(ArrayList sections, ElementList graphObjects)
+        public override void SetReferences(Dictionary<Guid, Section> sections, ElementList graphObjects)
         {
             Edge conn = null;
             if (connectionIDs != null)

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using Framework.Serialization;
-using PelviNor.Spatial;
 
 public class GraphIterator
 {

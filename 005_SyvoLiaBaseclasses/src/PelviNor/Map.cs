@@ -7,6 +7,7 @@
 #region Using Directives
 
 
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -37,9 +38,9 @@ namespace PelviNor {
         /// throw, and a non-Graph entry fails the cast. Example: elements with IDs 4, 7 and 9 give
         /// three entries keyed 4, 7 and 9.
         /// </summary>
-        public static Dictionary<int, SyvoLia.Baseclasses.Graph> CreateDictionary(ArrayList drawingContent) {
+        public static Dictionary<Guid, SyvoLia.Baseclasses.Graph> CreateDictionary(ArrayList drawingContent) {
             // Add all graph elements with all elements into a hashtable for better access times
-            Dictionary<int, SyvoLia.Baseclasses.Graph> dict = new Dictionary<int, SyvoLia.Baseclasses.Graph>();
+            Dictionary<Guid, SyvoLia.Baseclasses.Graph> dict = new Dictionary<Guid, SyvoLia.Baseclasses.Graph>();
             {
                 SyvoLia.Baseclasses.Graph g;
 
@@ -58,7 +59,7 @@ namespace PelviNor {
         /// whether it is already there, so repeated calls on the same content list edges again.
         /// </summary>
         public static void SetReferences(ArrayList drawingContent) {            
-            Dictionary<int, SyvoLia.Baseclasses.Graph> dict = CreateDictionary(drawingContent);
+            Dictionary<Guid, SyvoLia.Baseclasses.Graph> dict = CreateDictionary(drawingContent);
 
             {
                 int count = drawingContent.Count;
@@ -101,8 +102,8 @@ namespace PelviNor {
         /// Starts the section on a new empty ArrayList through SetGraph, then adds edges in EdgeIDs
         /// order. IDs with no entry in dict are skipped, and a non-Edge entry fails the cast.
         /// </summary>
-        public static void SetReferences(SyvoLia.Baseclasses.SectionData sectionContent, Dictionary<int, SyvoLia.Baseclasses.Graph> dict) {
-            sectionContent.SetGraph(new System.Collections.ArrayList());
+        public static void SetReferences(SyvoLia.Baseclasses.SectionData sectionContent, Dictionary<Guid, SyvoLia.Baseclasses.Graph> dict) {
+            sectionContent.SetGraph(new SyvoLia.Baseclasses.GraphList());
             SyvoLia.Baseclasses.Graph g;
 
             int count = sectionContent.EdgeIDs.Length;
