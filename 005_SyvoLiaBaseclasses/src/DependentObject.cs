@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using Framework.Serialization;
+using PelviNor;
 
 namespace SyvoLia.Baseclasses
 {
 	[Serializable]
 	public class DependentObjectList : List<DependentObject>, IOwnedDataSerializableAndRecreatable
 	{
-		public DependentObject FindObject(int id)
+		public DependentObject FindObject(Guid id)
 		{
 			for (int i=0; i < this.Count; i++)
 				if (this[i].DependentID == id)
@@ -17,7 +18,7 @@ namespace SyvoLia.Baseclasses
 			return null;
 		}
 
-		public bool ObjectIDExist(int id)
+		public bool ObjectIDExist(Guid id)
 		{
 			for (int i=0; i < this.Count; i++)
 				if (this[i].DependentID == id)
@@ -101,19 +102,20 @@ namespace SyvoLia.Baseclasses
 			StartToStart
 		}
 
-		public int DependentID = -1;
+		public Guid DependentID = Guid.Empty;
 		public TriggerTypeEnum DependentType = TriggerTypeEnum.EnableObject;
 		public TriggerOnEnum TriggerOn;
 		public int TimeFromEvent;
 		public bool ObjectTypeIsSection = true;
 		public LinkTypeEnum LinkType;
+		public LinkActionTypeEnum LinkAction;
 
 
 		public DependentObject()
 		{
 		}
 
-		public DependentObject(int dependentID, bool typeIsSection, TriggerTypeEnum depType, LinkTypeEnum linkType, int timeFromEvent)
+		public DependentObject(Guid dependentID, bool typeIsSection, TriggerTypeEnum depType, LinkTypeEnum linkType, int timeFromEvent)
 		{
 			DependentID = dependentID;
 			DependentType = depType;
@@ -133,7 +135,7 @@ namespace SyvoLia.Baseclasses
 			switch (doVer)
 			{
 			case 0:
-				DependentID = info.GetInt32("DependentID");
+				DependentID = Helper.CreateGuidFromID(info.GetInt32("DependentID"));
 				DependentType = (TriggerTypeEnum) info.GetValue("DependentType", typeof(TriggerTypeEnum));
 				try
 				{
@@ -192,13 +194,14 @@ namespace SyvoLia.Baseclasses
 		void Serialize( SerializationWriter writer, object context )
 		{
 			//This is an "outside" line used to categorize a version of data which follows:
-			writer.WriteOptimized((short)2);
-			((BinaryWriter)writer).Write( DependentID );
+			writer.WriteOptimized((short)3);
+			writer.Write( DependentID );
 			writer.WriteOptimized((int)DependentType);
 			writer.WriteOptimized((int)TriggerOn);
 			writer.WriteOptimized((int)LinkType);
 			writer.WriteOptimized( TimeFromEvent );
 			((BinaryWriter)writer).Write(ObjectTypeIsSection);
+			writer.WriteOptimized((int)LinkAction);
 		}
 
 		void Deserialize( SerializationReader reader, object context )
@@ -208,19 +211,23 @@ namespace SyvoLia.Baseclasses
 			switch(startValue)
 			{
 			case 1:
-				DependentID = reader.ReadInt32();
+				DependentID = Helper.CreateGuidFromID(reader.ReadInt32());
 				DependentType = (TriggerTypeEnum) reader.ReadOptimizedInt32();
 				TriggerOn = (TriggerOnEnum) reader.ReadOptimizedInt32();
 				LinkType = (LinkTypeEnum) reader.ReadOptimizedInt32();
 				TimeFromEvent = reader.ReadOptimizedInt32();
 				break;
 			case 2:
-				DependentID = reader.ReadInt32();
+			case 3:
+				// Version 3 holds a Guid ID and the link action.
+				DependentID = startValue == 2 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
 				DependentType = (TriggerTypeEnum) reader.ReadOptimizedInt32();
 				TriggerOn = (TriggerOnEnum) reader.ReadOptimizedInt32();
 				LinkType = (LinkTypeEnum) reader.ReadOptimizedInt32();
 				TimeFromEvent = reader.ReadOptimizedInt32();
 				ObjectTypeIsSection = reader.ReadBoolean();
+				if (startValue == 3)
+					LinkAction = (LinkActionTypeEnum) reader.ReadOptimizedInt32();
 				break;
 			}
 		}

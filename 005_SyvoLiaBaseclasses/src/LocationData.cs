@@ -461,6 +461,14 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// Whether rock can be taken to this location.
+        /// </summary>
+        internal bool CanRecieveRock
+        {
+            get { return canRecieveRock; }
+        }
+
+        /// <summary>
         /// The mine area this location belongs to.
         /// </summary>
         public int Area

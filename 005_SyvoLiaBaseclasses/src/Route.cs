@@ -81,7 +81,7 @@ namespace SyvoLia.Baseclasses {
      return null; // PROBLEM: The end point is not connected to the starting point
   }
 //--------------------------------------------------------------------------------------------
-   public static Route ShortestPath(Vertex point1, ArrayList area2) { // Dijkstra algorithm
+   public static Route ShortestPath(Vertex point1, IList area2) { // Dijkstra algorithm
      if (area2.Count > 0) {
          
      Route path = new Route(); 

@@ -818,12 +818,12 @@ namespace SyvoLia.Baseclasses
 		/// <param name="id">The id of the searched Section.</param>
 		/// <returns>The section with the specified id or null
 		/// if none found in the current scene graph.</returns>
-		public Section GetSectionBy(int id)
+		public Section GetSectionBy(Guid id)
 		{
 			for (int i = SectionCount, j = 0; j < i; j++)
 			{
 				Section iterSection = GetSection(j);
-                if (iterSection.ID == Helper.CreateGuidFromID(id))
+                if (iterSection.ID == id)
 				{
 					return iterSection;
 				}
@@ -845,14 +845,15 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="intersection"></param>
 		/// <returns></returns>
-		public ArrayList GetSegmentsAt (Vertex intersection)
+		public List<Section> GetSegmentsAt (Vertex intersection, bool includeInvisible = true)
 		{
-			ArrayList segments = new ArrayList ();
+			List<Section> segments = new List<Section> ();
 			for (int i = intersection.Connections.Count, j = 0; j < i; j++)
 			{
 				Edge cursor = (Edge) intersection.Connections[j];
 				Section section = cursor.Section;
-				if (section != null)
+				// Invisible edges are the disposable connections between sections.
+				if (section != null && (includeInvisible || cursor.IsVisible()))
 				{
 					if ((section is SegmentedSection)  &&  ((SegmentedSection) section).IsSegmented())
 					{
@@ -1386,7 +1387,7 @@ namespace SyvoLia.Baseclasses
                         begin.Weight = 0.0;
                         begin.Predecessor = null;
                         jobQueue.Add(begin);
-                        ArrayList validObject = sec.GetGraph();
+                        GraphList validObject = sec.GetGraph();
                         string basename = "AutoLoc";
                         int name = 1;
                         while (jobQueue.Count > 0)

@@ -979,9 +979,9 @@ namespace SyvoLia.Baseclasses
 		/// Determines whether this instance is fixed length.
 		/// </summary>
 		/// <returns><c>true</c> if [is fixed length]; otherwise, <c>false</c>.</returns>
-		public bool IsFixedLength()
+		public bool IsFixedLength
 		{
-			return this.fixedLength;
+			get { return this.fixedLength; }
 		}
 
 		public Edge Overlap( Section section )
@@ -1081,7 +1081,7 @@ namespace SyvoLia.Baseclasses
 
 		private void UpdateLength()
 		{
-			if ( this.IsFixedLength() )
+			if ( this.IsFixedLength )
 			{
 				if ( this.distance < 0 )
 				{

@@ -720,8 +720,8 @@ public class DevelopmentSection :
 
   public bool Excavate(double advance)
   {
-    ArrayList mine = completed.GetGraph();
-    ArrayList plan = planned.GetGraph();
+    GraphList mine = completed.GetGraph();
+    GraphList plan = planned.GetGraph();
 
     if(ongoing == null)
     {
@@ -760,8 +760,8 @@ public class DevelopmentSection :
 
   public void Complete()
   {
-    ArrayList mine = completed.GetGraph();
-    ArrayList plan = planned.GetGraph();
+    GraphList mine = completed.GetGraph();
+    GraphList plan = planned.GetGraph();
 
     if(ongoing != null)
     {
@@ -884,13 +884,13 @@ public class DevelopmentSection :
     ongoing.End.Connections.Add(ongoing);
   }
 
-  private void PushFirst(ArrayList mine, Edge e)
+  private void PushFirst(GraphList mine, Edge e)
   {
     mine.Insert(0, e.Begin);
     mine.Insert(1, e);
   }
 
-  private Edge PopFirst(ArrayList mine)
+  private Edge PopFirst(GraphList mine)
   {
     mine.RemoveAt(0);
     Edge e = (Edge) mine[0];
@@ -898,13 +898,13 @@ public class DevelopmentSection :
     return e;
   }
 
-  private void PushLast(ArrayList mine, Edge e)
+  private void PushLast(GraphList mine, Edge e)
   {
     mine.Add(e);
     mine.Add(e.End);
   }
 
-  private Edge PopLast(ArrayList mine)
+  private Edge PopLast(GraphList mine)
   {
     int lastPos = mine.Count - 1;
 
