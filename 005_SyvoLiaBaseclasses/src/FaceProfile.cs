@@ -118,6 +118,17 @@ namespace SyvoLia.Baseclasses
             }
         }
 
+        /// <summary>
+        /// The height of the face: its area over its width.
+        /// </summary>
+        public double Height
+        {
+            get
+            {
+                return m_Area / width;
+            }
+        }
+
         public Guid GUID
         {
             get

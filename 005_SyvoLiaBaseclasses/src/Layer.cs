@@ -115,6 +115,11 @@ namespace SyvoLia.Baseclasses
         {
             return visible;
         }
+        public bool Visible
+        {
+            get { return visible; }
+            set { visible = value; }
+        }
         public void SetName(string name)
         {
             this.name = name;

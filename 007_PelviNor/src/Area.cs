@@ -3,6 +3,7 @@
  * point, SetExtent stretches them by the drag distance, and Display outlines them flat over the
  * panel where the drag began.
  */
+using SyvoLia.Baseclasses;
 using PelviNor;
 
 namespace PelviNor

@@ -1,3 +1,4 @@
+using SyvoLia.Baseclasses;
 namespace PelviNor
 {
 	using System;

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 using SyvoLia.Graphics.Base;
-using Rotation = SyvoLia.Baseclasses.Collections.Rotation;
 
 namespace PelviNor
 {

@@ -1,9 +1,7 @@
 using System;
-using Framework.Runtime;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 using SyvoLia.Graphics.Base;
-using Rotation = SyvoLia.Baseclasses.Collections.Rotation;
 using Buffer = System.Buffer;
 
 namespace PelviNor

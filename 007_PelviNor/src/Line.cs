@@ -1,8 +1,6 @@
 using System;
-using Framework.Runtime;
 using SyvoLia.Baseclasses;
 using SyvoLia.Graphics.Base;
-using Rotation = SyvoLia.Baseclasses.Collections.Rotation;
 using Framework.Serialization;
 
 namespace PelviNor

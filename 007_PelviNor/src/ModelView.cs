@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using Framework.Runtime;
 using SyvoLia.Baseclasses;
 using SyvoLia.Graphics.Base;
-using Rotation = SyvoLia.Baseclasses.Collections.Rotation;
 using System.Drawing;
 
 namespace PelviNor

@@ -1,15 +1,12 @@
 using System;
 using System.Drawing;
-using Framework.Collections;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Progression;
 using SyvoLia.Graphics.Base;
 using SyvoLia.Baseclasses.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
-using Rotation = SyvoLia.Baseclasses.Collections.Rotation;
 
 
 namespace PelviNor

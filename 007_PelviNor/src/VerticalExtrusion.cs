@@ -74,7 +74,7 @@ namespace PelviNor
 				double[] begin = e.Begin.Coord;
 				double[] end = e.End.Coord;
 
-				PelviNor.math.Sub(end, begin);
+				this.math.Sub(end, begin);
 
 				double[][] beginCrossSection = CrossSection(begin);
 				double[][] endCrossSection = CrossSection(end);
@@ -136,7 +136,7 @@ namespace PelviNor
             double[] begin = e.Begin.Coord;
             double[] end = e.End.Coord;
 
-            PelviNor.math.Sub(end, begin);
+            this.math.Sub(end, begin);
 
             cs1 = CrossSection(begin);
             cs2 = CrossSection(end);
@@ -159,10 +159,10 @@ namespace PelviNor
 																			
 				//if override is set apply and it is not the default
 				if (this.WidthOverride > 0)
-					p = PelviNor.math.Mul(p, this.WidthOverride);
+					p = this.math.Mul(p, this.WidthOverride);
 
 				//add the coordinates to our profile
-				cs[i] = PelviNor.math.AddVectors(point, p);
+				cs[i] = this.math.AddVectors(point, p);
 			}
 
 			return cs;

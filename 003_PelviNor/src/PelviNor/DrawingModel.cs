@@ -8,6 +8,12 @@ namespace PelviNor
 		Standard,
 		Fork,
 		TripleFork,
-		Parallel
+		Parallel,
+		RAMP,
+		// The names the sample layouts of the command handler use.
+		Straight = Standard,
+		MINING_DRIFT = Fork,
+		INTERSECTION = TripleFork,
+		MINE = Parallel
 	}
 }

@@ -3,13 +3,26 @@ namespace PelviNor
 	/// <summary>
 	/// Summary description for Enumerations.
 	/// </summary>
+	/// <summary>
+	/// The drawing library of the views; the other names that parts of the code use for the same
+	/// library stand as aliases.
+	/// </summary>
 	public enum GraphicsLibrary
 	{
-		OpenGL,DirectX,OpenTK
+		OpenGL,DirectX,OpenTK,Hybrid,WPF,
+		NeHe = OpenGL, OPENGL = OpenGL, lib_OpenGL = OpenGL,
+		SlimDX = DirectX, DIRECTX10 = DirectX, lib_SlimDX = DirectX
 	}
+	/// <summary>
+	/// The IDs of the view graphics; a graphic's ID and the name its users ask for stand for the
+	/// same value.
+	/// </summary>
 	public enum ViewFeatures
 	{
-		Axis, Grid, Direction, Snap, Area, Stack, PivotPoint, DirectionS, Distance
+		Axis, Grid, Direction, Snap, Area, Stack, PivotPoint, DirectionS, Distance,
+		AXIS = Axis, GRID = Grid, grid = Grid, Gridlines = Grid, Updateable = Direction,
+		Ruler = Snap, ZoomWindow = Area, RubberbandView = Area, WaitPHID = Stack, ProgressBar = Stack,
+		Wait = PivotPoint, DistanceMeasurer = Distance
 	}
 	public enum InstructionSet
 	{
@@ -23,9 +36,16 @@ namespace PelviNor
 	{
 		Layers
 	}
+	/// <summary>
+	/// What a selection picks; the command listener and the command handler name the levels
+	/// differently.
+	/// </summary>
 	public enum SelectionLevel
 	{
-		CompleteObjects, PartialObjects, KeyPoints, Intersections
+		CompleteObjects, PartialObjects, KeyPoints, Intersections, Lines, OBJECT,
+		SECTION = CompleteObjects, Section = CompleteObjects, STATION = CompleteObjects,
+		PARTIAL = PartialObjects, Subsection = PartialObjects,
+		GRAPH = Lines, PATH = Lines, POINT = KeyPoints, Sectors = Intersections
 	}
 	public enum Instruction
 	{
@@ -43,7 +63,22 @@ namespace PelviNor
 		ZoomWindow,
 		ShowAxis,
 		WhiteBackground,
-		BlackBackground
+		BlackBackground,
+		zoomOut = ObjectSizeIncrease,
+		zoomIn = ObjectSizeDecrease,
+		create3D = ShowAll,
+		selectFull = Select,
+		selectPartial = SelectPart,
+		selectKeyPoints = SelectLine,
+		pan = Pan,
+		rotate3D = Rotate3D,
+		rotate2D = Rotate2D,
+		zoomStep = ZoomStep,
+		zoomFloat = ZoomFloat,
+		zoomWindow = ZoomWindow,
+		showAxis = ShowAxis,
+		setWhite = WhiteBackground,
+		setBlack = BlackBackground
 	}
 	public enum AttachMode
 	{
@@ -60,7 +95,8 @@ namespace PelviNor
 		WireframeFace,
 		SolidFace,
 		TranslucentFace,
-		Hidden = -1
+		Hidden = -1,
+		Section = SolidFace
 	}
 	
 	public enum SectionProfileTypeEnum

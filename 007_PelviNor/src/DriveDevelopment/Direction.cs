@@ -429,7 +429,7 @@ namespace DriveDevelopment
                 Vp.SetScene();
                 lines.DrawLineStrip(def);
             }
-            else if (PelviNor.ViewPanel.libType == PelviNor.GraphicsLibrary.OPENGL || PelviNor.ViewPanel.libType == PelviNor.GraphicsLibrary.WPF)
+            else if (PelviNor.ViewPanel.libType == PelviNor.GraphicsLibrary.OPENGL || PelviNor.ViewPanel.libType == PelviNor.GraphicsLibrary.OpenTK || PelviNor.ViewPanel.libType == PelviNor.GraphicsLibrary.WPF)
             {
                 Vp.GLDrawingMethods.PushMatrix();
                 SetPosition(p1, p2);
