@@ -34,8 +34,9 @@ namespace SyvoLia.Core
 			   Object,
       [EnumMember]
       Graph,
-      [EnumMember]
-      GraphicsUpdate,
+      // The recorder keeps the graphics updates, which are the graph's metering events that
+      // the Player plays: one value under both names.
+      GraphicsUpdate = Graph,
       [EnumMember]
       DEVELOPMENT,
       [EnumMember]

@@ -107,11 +107,10 @@ namespace Extensions
 		public void SimFinished(bool bSave)
 		{
 			// The flag is cleared before Set, so the woken worker sees false and goes on to write
-			// the trailer.
+			// the trailer; Join returns once the file is complete.
 			recordIsOn = false;
 			eventQueue.Set();
-			while (recordThread.ThreadState == ThreadState.Running) {
-			}
+			recordThread.Join();
 		}
 		#endregion
 
