@@ -81,15 +81,17 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// The positions of the vertices in a graph, and of the endpoints of its edges.
+        /// The positions of the vertices in a graph, and of the endpoints of its edges. The graph
+        /// may be a list of its elements or an ElementList of them keyed by ID.
         /// </summary>
         public static List<Coordinate> ExtractCoordinates(IEnumerable graph)
         {
             List<Coordinate> coordinates = new List<Coordinate>();
             if (graph == null)
                 return coordinates;
-            foreach (object element in graph)
+            foreach (object item in graph)
             {
+                object element = item is KeyValuePair<Guid, Graph> pair ? pair.Value : item;
                 if (element is Vertex vertex && vertex.Coord != null)
                     coordinates.Add(new Coordinate(vertex.Coord));
                 else if (element is Edge edge)

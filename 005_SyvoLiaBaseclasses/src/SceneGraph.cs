@@ -77,7 +77,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// 
 		/// </summary>
-		private System.Collections.ArrayList imageObjects;
+		private List<MovingObject> imageObjects;
 
 		/// <summary>
 		/// 
@@ -152,7 +152,7 @@ namespace SyvoLia.Baseclasses
             scene = new ElementList();
             sections = new List<Section>();
             stations = new List<MovingObject>();
-            imageObjects = new System.Collections.ArrayList();
+            imageObjects = new List<MovingObject>();
             layers = new System.Collections.ArrayList();
             manager = this;
             if (initialise)
@@ -208,23 +208,23 @@ namespace SyvoLia.Baseclasses
 			{
 				case 1:
 					modified = false;
-					imageObjects = new System.Collections.ArrayList ();
+					imageObjects = new List<MovingObject>();
 					layers = new ArrayList();
 					break;
 
 				case 2: 
 					modified = false;
-					imageObjects = new System.Collections.ArrayList();
+					imageObjects = new List<MovingObject>();
 					layers = new ArrayList();
 					break;
 
 				case 3: 
-					imageObjects = new System.Collections.ArrayList ();
+					imageObjects = new List<MovingObject>();
 					layers = new ArrayList();
 					break;
 
 				case 4: 
-					imageObjects = new System.Collections.ArrayList();
+					imageObjects = new List<MovingObject>();
 					layers = new ArrayList();
 					break;
 
@@ -313,14 +313,14 @@ namespace SyvoLia.Baseclasses
                     ReadLayout(info, context);
                     scene = (ElementList)info.GetValue("scene", typeof(ElementList));
                     modified = info.GetBoolean("modified");
-                    imageObjects = (System.Collections.ArrayList)info.GetValue("images", typeof(System.Collections.ArrayList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
                     break;
 
                 case 6:
                     ReadLayout(info, context);
                     scene = (ElementList)info.GetValue("scene", typeof(ElementList));
                     modified = info.GetBoolean("modified");
-                    imageObjects = (System.Collections.ArrayList)info.GetValue("images", typeof(System.Collections.ArrayList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
                     break;
 
                 case 7:
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses
                     ReadLayout(info, context);
                     modified = info.GetBoolean("modified");
                     scene = (ElementList)info.GetValue("scene", typeof(ElementList));
-                    imageObjects = (System.Collections.ArrayList)info.GetValue("images", typeof(System.Collections.ArrayList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
                     layers = (System.Collections.ArrayList)info.GetValue("layers", typeof(System.Collections.ArrayList));
                     break;
 
@@ -337,13 +337,13 @@ namespace SyvoLia.Baseclasses
                     ReadLayout(info, context);
                     modified = info.GetBoolean("modified");
                     scene = (ElementList)info.GetValue("scene", typeof(ElementList));
-                    imageObjects = (System.Collections.ArrayList)info.GetValue("images", typeof(System.Collections.ArrayList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
                     layers = (System.Collections.ArrayList)info.GetValue("layers", typeof(System.Collections.ArrayList));
                     vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
                     break;
                 case 9: // Use Framework.Serialization.Serializable-framework
                     modified = info.GetBoolean("modified");
-                    imageObjects = (System.Collections.ArrayList)info.GetValue("images", typeof(System.Collections.ArrayList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
                     layers = (System.Collections.ArrayList)info.GetValue("layers", typeof(System.Collections.ArrayList));
                     vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
 
@@ -672,7 +672,7 @@ namespace SyvoLia.Baseclasses
                         defaults = (SceneGraph) reader.ReadObject ();
                     }
                     modified = reader.ReadBoolean ();
-                    imageObjects = (ArrayList)reader.ReadObject ();
+                    imageObjects = ToList<MovingObject>(reader.ReadObject ());
                     layers = (ArrayList)reader.ReadObject ();
                     vehicles = (List<MovingObject>) reader.ReadObject ();
                     break;
@@ -694,7 +694,7 @@ namespace SyvoLia.Baseclasses
                         defaults = (SceneGraph) reader.ReadObject ();
                     }
                     modified = reader.ReadBoolean ();
-                    imageObjects = (ArrayList)reader.ReadObject ();
+                    imageObjects = ToList<MovingObject>(reader.ReadObject ());
                     layers = (ArrayList)reader.ReadObject ();
                     vehicles = (List<MovingObject>) reader.ReadObject ();
                     isset = reader.ReadBoolean ();
@@ -1582,7 +1582,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="floatingObject"></param>
 		public void AddImage(SceneElement floatingObject)
 		{
-			imageObjects.Add(floatingObject);
+			imageObjects.Add((MovingObject)floatingObject);
 			Log (new SceneEvent (SceneEvent.EventSet.Surroundings, SceneEvent.EventType.Added, floatingObject));
 		}
 
@@ -1608,7 +1608,7 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <returns></returns>
-		public ArrayList GetImages()
+		public List<MovingObject> GetImages()
 		{
 			return imageObjects;
 		}
@@ -1619,7 +1619,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="floatingObject"></param>
 		public void RemoveImage(SceneElement floatingObject)
 		{
-			imageObjects.Remove(floatingObject);
+			imageObjects.Remove((MovingObject)floatingObject);
 			Log (new SceneEvent (SceneEvent.EventSet.Surroundings, SceneEvent.EventType.Removed, floatingObject));
 
 		}

@@ -1020,6 +1020,32 @@ public class ImportExportFormat
     this.PerformStepCallback = performStepCallback;
   }
 
+  public delegate IImportExportStep CreateStepControlWithErrorDelegate(ImportExportFormat format, int step, out string error);
+  public delegate PelviNor.ImportStepResultEnum PerformImportStepDelegate(ImportExportDataHolder importExportInfo, ImportExportFormat importFormat, int step, out string message);
+
+  /// <summary>
+  /// True for an import format, false for an export format.
+  /// </summary>
+  public bool IsImport;
+  /// <summary>
+  /// Numbers the tool attaches to the format, such as { 24 }; null when it attaches none.
+  /// </summary>
+  public System.Collections.Generic.List<int> Options;
+
+  /// <summary>
+  /// The form the import and export tools use: a step succeeds only when the tool reports Success.
+  /// </summary>
+  public ImportExportFormat(string title, string description, bool isImport, int steps, byte id,
+  System.Collections.Generic.List<int> options, CreateStepControlWithErrorDelegate createStepCallback, PerformImportStepDelegate performStepCallback)
+    : this(title, description, steps, id,
+      (format, step) => { string error; return createStepCallback(format, step, out error); },
+      (ImportExportDataHolder info, ImportExportFormat format, int step, out string error) =>
+        performStepCallback(info, format, step, out error) == PelviNor.ImportStepResultEnum.Success)
+  {
+    this.IsImport = isImport;
+    this.Options = options;
+  }
+
   public override string ToString()
   {
     return this.Title;

@@ -128,7 +128,7 @@ namespace PelviNor
             base.SetScene();
         }
 
-        public void Draw(MyEdge e, bool bSelected)
+        public override void Draw(MyEdge e, bool bSelected)
         {
             try
             {
@@ -230,7 +230,7 @@ namespace PelviNor
 
         public void DrawBuffer(Face f, float[] col, double[] n, ref ArrayList FaceArray)
         {
-            if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_OpenGL)
+            if (ViewPanel.libType == GraphicsLibrary.lib_OpenGL)
             {
                 DrawFace(f, col, n);
                 return;
@@ -292,7 +292,7 @@ namespace PelviNor
 
         public void DrawBuffer(double[][] coord, float[] col, double[] n, ref ArrayList FaceArray)
         {
-            if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_OpenGL)
+            if (ViewPanel.libType == GraphicsLibrary.lib_OpenGL)
             {
                 DrawFace(coord, col, n);
                 return;
@@ -352,7 +352,7 @@ namespace PelviNor
 
         public void DrawBuffer(Edge e, float[] col, ref ArrayList EdgeArray)
         {
-            if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_OpenGL)
+            if (ViewPanel.libType == GraphicsLibrary.lib_OpenGL)
             {
                 DrawEdge(e, col);
                 return;
@@ -378,7 +378,7 @@ namespace PelviNor
 
         public void DrawBuffer(double[] from, double[] to, float[] col, ref ArrayList EdgeArray)
         {
-            if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_OpenGL)
+            if (ViewPanel.libType == GraphicsLibrary.lib_OpenGL)
             {
                 DrawLine(from, to, col);
                 return;
@@ -503,7 +503,7 @@ namespace PelviNor
             mDevice.SetTransform(TransformState.View, worldMatrix); // SlimDX
         }
 
-        public void ApplyLocalCoordinates(VectorSpace space, bool bDraw, double scale, float[] rotmatrix, out object mtx)
+        public override void ApplyLocalCoordinates(VectorSpace space, bool bDraw, double scale, float[] rotmatrix, out object mtx)
         {
             double[] vector = space.GetTransform();
             double[] offset = space.GetPosition().Coord;
@@ -593,7 +593,7 @@ namespace PelviNor
         {
             try
             {
-                if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_SlimDX)
+                if (ViewPanel.libType == GraphicsLibrary.lib_SlimDX)
                 {
 
                     ClearScreen();
@@ -617,7 +617,7 @@ namespace PelviNor
             catch (Exception)
             {
                 Logger.WriteLog(MessageTypeEnum.Warning, "Device is lost! Initializing DirectX renderer...");
-                if (ViewPanel.libType == ViewPanel.GraphicsLibrary.lib_SlimDX)
+                if (ViewPanel.libType == GraphicsLibrary.lib_SlimDX)
                     InitializeGL(this, null);
             }
         }

@@ -12,7 +12,11 @@ namespace PelviNor
 		{
 			ImmediateMode = 0,
 			VertexArrays = 1,
-			BufferObjects = 2
+			BufferObjects = 2,
+			// The names the appearance settings use: hardware acceleration draws from buffer
+			// objects, software rendering in immediate mode.
+			HardwareAcceleration = BufferObjects,
+			Software = ImmediateMode
 		} ;
 		
 		// Draw vertex and normal data using vertex arrays for better performance

@@ -154,7 +154,7 @@ namespace PelviNor
                 if (visibleGrid[iView])
                 {
                     if (ViewPanel.libType == GraphicsLibrary.OpenGL ||
-                        ViewPanel.libType == GraphicsLibrary.NeHe)
+                        ViewPanel.libType == GraphicsLibrary.NeHe || ViewPanel.libType == GraphicsLibrary.OpenTK)
                         view.GLDrawingMethods.PushMatrix(); // always restores orig. proj.
                     if (absoluteSize)
                         view.SetGrid(iView, horisontalAxis, verticalAxis, normalAxis,
@@ -164,7 +164,7 @@ namespace PelviNor
                                      normalScale, gridCentre, groundLevel);
                     DisplayGrid(horisontalAxis, verticalAxis);
                     if (ViewPanel.libType == GraphicsLibrary.OpenGL ||
-                        ViewPanel.libType == GraphicsLibrary.NeHe)
+                        ViewPanel.libType == GraphicsLibrary.NeHe || ViewPanel.libType == GraphicsLibrary.OpenTK)
                         view.GLDrawingMethods.PopMatrix();
                 }
             }

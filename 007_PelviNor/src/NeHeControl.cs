@@ -593,7 +593,7 @@ namespace PelviNor {
 			}
 			catch (Exception ex) {
 				Console.WriteLine("Warning: Drawing of the 3D view failed due to \"" + ex.Message + "\".");
-				Logger.WriteLog(MessageTypeEnum.Error, "Painting the 3D-view failed.", ex);
+				Logger.WriteLog(MessageTypeEnum.Error, string.Format("Painting the 3D-view failed. Error: {0}", ex));
 			}
 			PaintBorder();
 		}

@@ -12,6 +12,7 @@ namespace PelviNor
     using OpenTK.Graphics;
     using OpenTK.Graphics.OpenGL;
     using OpenGL;
+    using GL = OpenTK.Graphics.OpenGL.GL;
     using SyvoLia.Baseclasses;
     using SyvoLia.Baseclasses.Collections;
 

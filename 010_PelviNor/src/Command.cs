@@ -78,7 +78,7 @@ namespace PelviNor
 
 		public enum SectionListContentTypeEnum
 		{
-			DefinedSections,
+			Segments,
 			ConstructedSections
 		}
 

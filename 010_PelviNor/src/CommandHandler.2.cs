@@ -11,23 +11,6 @@ namespace PelviNor
 	public partial class CommandHandler
 	{
 		/// <summary>
-		/// Alternate sections kept to switch between different routes or paths.
-		/// </summary>
-		public List<SyvoLia.Baseclasses.Section> AlternateRoutes = null;
-
-		private SceneGraph sceneGraph;
-		private Rectangle mouseTracker;
-		private double angle = 0;
-		private double angle2 = 0;
-		private SceneElement toCreate;
-
-		/// <summary>
-		/// Rubber band selection works either for the AABB rectangle (not necessrily containing exactly a whole
-		/// item) or the tight region spanned by an item.
-		/// </summary>
-		private bool fullyWithin = false;
-
-		/// <summary>
 		/// Validates the connections of a list of vertices in an attempt to remove unneeded edges.
 		/// </summary>
 		/// <returns>the number of elements removed.</returns>

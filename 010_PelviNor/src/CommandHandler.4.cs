@@ -92,7 +92,7 @@ namespace PelviNor
                             if (!begin.ConnectionTo(end).IsVisible())
                                 ids.Add(end.ID);
                         }
-                        else if (searchInfo.AttachMode != AttachMode.ENDPOINTS || end.IsEndpoint())
+                        else if (searchInfo.AttachMode != AttachMode.Endpoints || end.IsEndpoint())
                         {
                             if (begin.CloserThan(searchInfo.Distance, end, true))
                             {
@@ -108,7 +108,7 @@ namespace PelviNor
                     }
                 }
 
-                if (searchInfo.AttachMode != AttachMode.ENDPOINTS || begin.IsEndpoint())
+                if (searchInfo.AttachMode != AttachMode.Endpoints || begin.IsEndpoint())
                 {
                     // Compare all vertices with vertices and edges in the list if distance between points is small
                     if (searchInfo.EdgesToCompareAgainst != null)
@@ -158,7 +158,7 @@ namespace PelviNor
                 nextProgressLimit += callProgressprogressIntervalUpdate;
             }
 
-            if (searchInfo.AttachMode != AttachMode.ENDPOINTS && edgeList != null)
+            if (searchInfo.AttachMode != AttachMode.Endpoints && edgeList != null)
             {
                 // Compare all edges with other edges in the list if they are close together
                 for (i = 0; i < edgeList.Count; i++)

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using Number = System.Double;
 using Double = System.Double;
-using DotNetPlugin;
 
 namespace PelviNor
 {
@@ -679,7 +678,7 @@ namespace PelviNor
 		{
 			GraphList graph = new GraphList();
 			DXFReader reader = new DXFReader();
-			if (reader.Open(source))
+			if (reader.Open(source, null))
 			{
 				try
 				{

@@ -276,10 +276,10 @@ namespace PelviNor
 
       if ((mouseTracker.Width != 0) || (mouseTracker.Height != 0))
       {
-        if (RotationTool.ConstrainedOrbit && MiningTool.IsHandled(CommandsAndStates.Rotate))
+        if (RotationTool.ConstrainedOrbit && MiningTool.IsHandled(CommandsAndStates.ROTATE_EYE))
         {
           RotationTool tool;
-          tool = (RotationTool) MiningTool.CommandHandlerFor(CommandsAndStates.Rotate, null);
+          tool = (RotationTool) MiningTool.CommandHandlerFor(CommandsAndStates.ROTATE_EYE, null);
           tool.RotateView(currentView, mouseTracker);
         }
         else

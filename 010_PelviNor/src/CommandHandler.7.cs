@@ -8,7 +8,6 @@ namespace PelviNor
     using System.Linq;
     using SyvoLia.Baseclasses;
     using SyvoLia.Baseclasses.Collections;
-    using SyvoLia.DirectX;
     using SyvoLia.Graphics;
 
     public partial class CommandHandler

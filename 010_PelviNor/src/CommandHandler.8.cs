@@ -1,6 +1,5 @@
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
-using SyvoLia.Baseclasses.Geometry;
 using SyvoLia.Graphics.Base;
 using System;
 using System.Collections.Concurrent;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using PelviNor.Properties;
 using SyvoLia.Baseclasses;
 using SyvoLia.Graphics.Base;
 

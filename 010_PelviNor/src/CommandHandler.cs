@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using static MoreLinq.Extensions.DistinctByExtension;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 
@@ -11,7 +12,10 @@ namespace PelviNor
     public partial class CommandHandler
     {
         public static bool CheckHierarchy;
-        public List<Section> AlternateRoutes;
+        /// <summary>
+        /// Alternate sections kept to switch between different routes or paths.
+        /// </summary>
+        public List<Section> AlternateRoutes = null;
         private SceneGraph sceneGraph;
 
         public double ImportTolerance;
@@ -23,8 +27,8 @@ namespace PelviNor
         private int selectedObject;
         private System.Drawing.Rectangle mouseTracker;
         private double zoom;
-        private double angle;
-        private double angle2;
+        private double angle = 0;
+        private double angle2 = 0;
         private SceneElement toCreate;
         private GraphList vertices;
         private bool snapToLine;
@@ -34,7 +38,11 @@ namespace PelviNor
         private bool mergeDrawing;
         private bool fillToEndpoints;
         private bool allRoutes;
-        private bool fullyWithin;
+        /// <summary>
+        /// Rubber band selection works either for the AABB rectangle (not necessrily containing exactly a whole
+        /// item) or the tight region spanned by an item.
+        /// </summary>
+        private bool fullyWithin = false;
         private Vertex moveSectionOffset;
 
         #region ctors

@@ -1,5 +1,4 @@
 using SyvoLia.Graphics;
-using SyvoLia.DirectX.Core;
 using SyvoLia.Baseclasses;
 
 

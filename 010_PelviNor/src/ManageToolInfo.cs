@@ -10,23 +10,23 @@ namespace PelviNor
         public enum Action
         {
             OpenTool,
-            CloseTool,
-            IsOpen,
-            AvailableFormats
+            CloseTools,
+            ClobberableFlag,
+            QueryFormat
         }
         public enum ToolStatus
         {
             OK, 
-            NotAvailable, 
-            Yes, 
-            No
+            Error, 
+            OverlayStatus, 
+            NotPresent
         }
         public enum DefinedTools
         {
-            Layers,
-            Import,
-            UpdateImport,
-            Export
+            Layering,
+            ImportDXF,
+            ImportFBX,
+            Export3D
         }
         public ToolStatus Result;
         public string Message;

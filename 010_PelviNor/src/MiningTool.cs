@@ -10,7 +10,8 @@ namespace PelviNor
             ModifierTool,
             CameraTool,
             UtilityTool,
-            SelectTool
+            SelectTool,
+            ImportExport
         }
         public MiningTool(ToolCategoryEnum toolCategory)
         {

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using SyvoLia.Graphics.DXBase;
 using SyvoLia.Baseclasses;
 
 namespace PelviNor

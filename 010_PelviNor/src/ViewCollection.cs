@@ -6,11 +6,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
-using SyvoLia.Graphics.DXBase;
 using SyvoLia.Baseclasses;
 using SyvoLia.Graphics.Base;
 
-using SyvoLia.Graphics.OGLBase;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using SyvoLia.Baseclasses.Collections;
@@ -61,12 +59,12 @@ namespace PelviNor
                         {
                             case ViewCollection.SingleView:
                                 {
-                                    this.state = ViewLayout.Single;
+                                    this.state = ViewLayout.SingleView;
                                     break;
                                 }
                             case ViewCollection.QuadView:
                                 {
-                                    this.state = ViewLayout.Quad;
+                                    this.state = ViewLayout.QuadView;
                                     break;
                                 }
                         }
@@ -172,14 +170,14 @@ namespace PelviNor
             {
                 switch (mode)
                 {
-                    case ViewLayout.Single:
+                    case ViewLayout.SingleView:
                         {
                             padding = 3;
                             viewArea.Controls.Clear();
                             viewArea.Controls.Add(views[0]);
                             break;
                         }
-                    case ViewLayout.Quad:
+                    case ViewLayout.QuadView:
                         {
                             padding = 1;
                             viewArea.Controls.Clear();
@@ -196,7 +194,7 @@ namespace PelviNor
 
         public void SetDisplayMode(Projection face, bool fixedProjection)
         {
-            SetDisplayMode(ViewLayout.Single);
+            SetDisplayMode(ViewLayout.SingleView);
             GetViews()[0].SetFixedProjection(face,fixedProjection);
         }
 
@@ -215,16 +213,33 @@ namespace PelviNor
         public void SetMouseListener(bool activate)
         {
             int NUM_COMPONENTS = views.Length;
+            MouseListener listener = eventHandler as MouseListener;
+            if (listener == null)
+                return;
             if (activate)
             {
                 for (int c = 0; c < NUM_COMPONENTS; c++)
                 {
+                    views[c].MouseEnter += listener.MouseEntered;
+                    views[c].MouseLeave += listener.MouseExited;
+                    views[c].MouseDown += listener.MousePressed;
+                    views[c].MouseUp += listener.MouseReleased;
+                    views[c].MouseMove += listener.MouseMoved;
+                    views[c].Click += listener.MouseClicked;
+                    views[c].MouseWheel += listener.MouseWheel;
                 }
             }
             else
             {
                 for (int c = 0; c < NUM_COMPONENTS; c++)
                 {
+                    views[c].MouseEnter -= listener.MouseEntered;
+                    views[c].MouseLeave -= listener.MouseExited;
+                    views[c].MouseDown -= listener.MousePressed;
+                    views[c].MouseUp -= listener.MouseReleased;
+                    views[c].MouseMove -= listener.MouseMoved;
+                    views[c].Click -= listener.MouseClicked;
+                    views[c].MouseWheel -= listener.MouseWheel;
                 }
             }
         }
@@ -232,16 +247,25 @@ namespace PelviNor
         public void SetKeyListener(bool activate)
         {
             var NUM_COMPONENTS = views.Length;
+            var listener = eventHandler as KeyListener;
+            if (listener == null)
+                return;
             if (activate)
             {
                 for (var c = 0; c < NUM_COMPONENTS; c++)
                 {
+                    views[c].KeyDown += listener.KeyPressed;
+                    views[c].KeyPress += listener.KeyPressed;
+                    views[c].KeyUp += listener.KeyReleased;
                 }
             }
             else
             {
                 for (var c = 0; c < NUM_COMPONENTS; c++)
                 {
+                    views[c].KeyDown -= listener.KeyPressed;
+                    views[c].KeyPress -= listener.KeyPressed;
+                    views[c].KeyUp -= listener.KeyReleased;
                 }
             }
         }
@@ -382,7 +406,7 @@ namespace PelviNor
                         views[i].DrawUsingTexture = value;
             }
         }
-        public SyvoLia.Graphics.Base.GraphicsLibrary EngineType3D
+        public PelviNor.GraphicsLibrary EngineType3D
         {
             set {
                 if (views != null)
@@ -425,12 +449,12 @@ namespace PelviNor
         {
             switch (state)
             {
-                case ViewLayout.Single:
+                case ViewLayout.SingleView:
                     {
                         SetSingleViewSize(viewArea);
                         break;
                     }
-                case ViewLayout.Quad:
+                case ViewLayout.QuadView:
                     {
                         SetQuadViewSize(viewArea);
                         break;

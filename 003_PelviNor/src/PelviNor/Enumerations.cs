@@ -96,7 +96,13 @@ namespace PelviNor
 		SolidFace,
 		TranslucentFace,
 		Hidden = -1,
-		Section = SolidFace
+		WIREFRAME,
+		HORISONTAL,
+		HORISONTAL_COLOUR,
+		HORISONTAL_FRAME,
+		HORISONTAL_SIXCOLOUR,
+		Default,
+		Section = SolidFace, CIRCULAR = SolidFace
 	}
 	
 	public enum SectionProfileTypeEnum
@@ -104,12 +110,14 @@ namespace PelviNor
 		UndelevelopedDesignMode,
 		DevelopedDesignMode = 3,
 		UndeveleopedAnimationMode = 2,
-		DevelopedAnimationMode = 1
+		DevelopedAnimationMode = 1,
+		// The names the settings screens and the command handler use for the same modes.
+		UndevelopedDesign = UndelevelopedDesignMode, DESIGN_UNAPPLIED = UndelevelopedDesignMode,
+		DevelopedDesign = DevelopedDesignMode, DESIGN_APPLIED = DevelopedDesignMode,
+		UndevelopedAnimation = UndeveleopedAnimationMode, ANIMATION_UNAPPLIED = UndeveleopedAnimationMode,
+		DevelopedAnimation = DevelopedAnimationMode, ANIMATION_APPLIED = DevelopedAnimationMode,
+		DEVELOPED = DevelopedDesignMode, UNDEVELOPED = UndelevelopedDesignMode,
+		UNSECTIONED = 4, STARTPOINT = 5
 	}
-
-	public enum ItemPropertyLocation
-	{
-		Right, Floating
-	}		
 
 }

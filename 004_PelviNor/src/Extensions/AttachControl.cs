@@ -5,9 +5,7 @@ using System.Drawing;
 
 using PelviNor;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.GUI;
 using SyvoLia.Core;
-using SyvoLia.Core.GUI;
 using SimLink.Properties;
 using Menu = C1.Win.C1Command.C1ContextMenu;
 namespace Extensions {

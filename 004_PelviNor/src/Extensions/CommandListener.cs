@@ -5,7 +5,6 @@ using System.IO;
 
 using PelviNor;
 using SyvoLia.Graphics.Base;
-using SyvoLia.Graphics.Panel;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core.Settings;
 using DriveDevelopment;

@@ -7,21 +7,15 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using SyvoLia.SyvoLiaModel;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using C1.Win.C1Input;
-using NeHe;
-using nsACP;
 using System.Security.Permissions;
-using SyvoLia.Mine3D;
 using System.Collections.Generic;
 using RibbonButton = C1.Win.C1Ribbon.RibbonButton;
 using SyvoLia.Core.Settings;
 using SyvoLia.Baseclasses;
-using SyvoLia.Mine3D.Events;
 using Animation;
-using Modules.Reporting;
 using System.Linq;
 
 #endregion
@@ -458,7 +452,7 @@ namespace Extensions
             get { return c1CommandAttachSelected.Visible; }
             set 
             {
-                c1CommandAttachSelected.Visible = false;
+                c1CommandAttachSelected.Visible = value;
             }
         }
 
@@ -808,7 +802,7 @@ namespace Extensions
 
         private void C1IntersectionProperties_Click(object sender, ClickEventArgs e)
         {
-            IntersectionChanged?.Invoke(currentIntersection);
+            IntersectionChanged?.Invoke(currentIntersection.Select(id => ModelContent.GetGraph().FindElement(id)).OfType<Vertex>().FirstOrDefault());
         }
 
         public bool CheckIntersection(Guid vertexID)
@@ -842,7 +836,7 @@ namespace Extensions
         private void C1ShowHideImage_Click(object sender, ClickEventArgs e)
         {
             SceneGraph selection = ModelContent.GetSelection();
-            List<MovingObject> images = selection.GetImages();
+            List<MovingObject> images = selection.GetImages().Cast<MovingObject>().ToList();
             // Hide images in the selection
             for (int i = 0; i < images.Count; i++)
             {

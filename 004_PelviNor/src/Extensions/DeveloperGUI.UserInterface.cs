@@ -342,7 +342,7 @@ namespace Extensions
                 RepaintAll();
                 return section;
             }
-            Graph icon = scene.GetGraph().FindElement(id);
+            Graph icon = scene.GetGraph().FindElement(id) as Graph;
             if (icon != null)
             {
                 scene.GetSelection().AddGraph(icon);
@@ -548,11 +548,11 @@ namespace Extensions
         {
             switch (option)
             {
-                case MenuBar.FileMenu:
+                case MenuBar.File:
                     if (c1CommandLinkFileMenu.Command.Enabled)
                         return c1CommandLinkFileMenu;
                     break;
-                case MenuBar.DisplayMenu:
+                case MenuBar.Visualisation:
                     if (c1CommandLink3DMenu.Command.Enabled)
                         return c1CommandLink3DMenu;
                     break;
@@ -569,9 +569,9 @@ namespace Extensions
         {
             switch (option)
             {
-                case MenuBar.FileMenu:
+                case MenuBar.File:
                     break;
-                case MenuBar.DisplayMenu:
+                case MenuBar.Visualisation:
                     if (c1CommandLink3DMenu.Command.Enabled)
                         return ribbonGroupVisualization;
                     break;

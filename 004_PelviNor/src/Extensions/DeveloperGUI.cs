@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using PelviNor;
 using SyvoLia.Core;
-using SyvoLia.DirectX.Core.Bobcat;
 
 namespace Extensions
 {

@@ -391,7 +391,7 @@ namespace Extensions
         }
         public void ToArgbToStringExample(PaintEventArgs e)
         {
-            Graphics graphics = e.Graphics;
+            System.Drawing.Graphics graphics = e.Graphics;
             Color color = Color.FromArgb(0);
 
             // Array knownColorCount will hold all colors, that
@@ -504,7 +504,7 @@ namespace Extensions
             }
 
             Bitmap icon = new Bitmap(16, 16);
-            Graphics icongraphics = Graphics.FromImage(icon);
+            System.Drawing.Graphics icongraphics = System.Drawing.Graphics.FromImage(icon);
             Brush brush = new SolidBrush(colour);
             icongraphics.FillRectangle(brush, 0, 0, 15, 15);
             buttonColour.Image = icon;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ExtendedPanel;
 using PelviNor;
-using SyvoLia.Controls;
 using SyvoLia.Core.Settings;
 using ComboBox = System.Windows.Forms.ComboBox;
 

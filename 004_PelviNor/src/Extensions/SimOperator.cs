@@ -8,6 +8,7 @@ using PelviNor;
 using DriveDevelopment;
 using SyvoLia.Baseclasses;
 using Transport;
+using SyvoLia.Core;
 
 // The SimOperatior class is responsible for carrying out the events of the 
 // simulation.
@@ -40,7 +41,7 @@ namespace Extensions
 			work = new Dictionary<Guid, object>();
 
 			// Create a timer that ticks every 40ms.
-			timer = new BlockingTimer(40);
+			timer = new BlockingTimer(40, null);
 
 			// Set the simulation speed.
 			this.SetSimulationSpeed(60);

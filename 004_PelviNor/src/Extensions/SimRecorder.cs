@@ -18,6 +18,7 @@ namespace Extensions
 	using Framework.Serialization;
 	using PelviNor;
 	using SyvoLia.Baseclasses;
+	using static MoreLinq.Extensions.DistinctByExtension;
 
 	/// <summary>
 	/// Class for recording to and viewing simulation record files.

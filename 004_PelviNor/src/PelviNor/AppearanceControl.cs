@@ -73,7 +73,7 @@ namespace PelviNor
             panelDrawUsingAppearance.Enabled = checkBoxDrawUsingAppearance.Checked;
             if (IsEnabled())
             {
-                Trigger(CommandsAndStates.VIEWSETTING_APPEARANCEMETERMARKINGS, checkBoxDrawUsingAppearance.Checked);
+                Trigger(CommandsAndStates.UsingSegments, checkBoxDrawUsingAppearance.Checked);
             }
         }
 

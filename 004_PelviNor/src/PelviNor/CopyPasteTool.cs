@@ -15,7 +15,7 @@ namespace PelviNor
         private Extensions.DeveloperGUI mainControl = null;
 
         public CopyPasteTool()
-            : base(ToolCategoryEnum.Control)
+            : base(ToolCategoryEnum.ModifierTool)
         {
 
         }
@@ -57,14 +57,14 @@ namespace PelviNor
 
                 switch (state)
                 {
-                    case CommandsAndStates.copySelected:
+                    case CommandsAndStates.CopySection:
                         {
 
                             CopySelectedToClipboard(drawingModel);
 
                         }
                         break;
-                    case CommandsAndStates.pasteIntoView:
+                    case CommandsAndStates.PasteSection:
                         {
                             PasteFromClipboard(drawingModel);
                             mainControl.RepaintAll();
@@ -78,7 +78,7 @@ namespace PelviNor
 
         protected override bool Handles(CommandsAndStates command)
         {
-            return command == CommandsAndStates.copySelected || command == CommandsAndStates.pasteIntoView;
+            return command == CommandsAndStates.CopySection || command == CommandsAndStates.PasteSection;
         }
 
         public static DataFormats.Format SMFormat = DataFormats.GetFormat("SyvoLiaFormat");
@@ -275,7 +275,7 @@ namespace PelviNor
 
         protected override CommandsAndStates handledCommand
         {
-            get { return CommandsAndStates.copySelected; }
+            get { return CommandsAndStates.CopySection; }
         }
 
         protected override object localContext

@@ -33,7 +33,7 @@ namespace PelviNor
 
 		#region Constructor
 
-		public DistanceTool() : base(ToolCategoryEnum.Interface)
+		public DistanceTool() : base(ToolCategoryEnum.UtilityTool)
 		{
 		}
 
@@ -219,7 +219,7 @@ namespace PelviNor
 
 		protected override CommandsAndStates handledCommand
 		{
-			get { return CommandsAndStates.SYVOLIA_DISTANCE; }
+			get { return CommandsAndStates.ShowDistance; }
 		}
 
 		protected override object localContext

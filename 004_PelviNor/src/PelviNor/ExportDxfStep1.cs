@@ -10,8 +10,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using SyvoLia.Graphics.Base;
-using SyvoLia.DirectX.Core;
-using SyvoLia.Baseclasses.Plan;
 
 using Transport;
 
@@ -109,7 +107,7 @@ namespace PelviNor
         private void buttonCentrelineFile_Click(object sender, EventArgs e)
         {
             SaveFileDialog d = new SaveFileDialog();
-            d.Filter = ImportData.FileFilterOf(ImportData.Format.Dxf);
+            d.Filter = ImportData.FileFilterOf(ImportData.Format.AutoCADdxf);
             DialogResult r = d.ShowDialog();
             // Cancelling the dialog leaves the current path unchanged.
             if (r == System.Windows.Forms.DialogResult.OK)

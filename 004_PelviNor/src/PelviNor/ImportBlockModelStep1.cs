@@ -11,8 +11,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using SyvoLia.Graphics.Base;
-using SyvoLia.DirectX.Core;
-using SyvoLia.Baseclasses.Plan;
 
 using Transport;
 using SyvoLia.Core;
@@ -129,7 +127,7 @@ namespace PelviNor
         private void buttonObjectModelFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog d = new OpenFileDialog();
-            d.Filter = ImportData.FileFilterOf(ImportData.Format.ModeRockBlockModel);
+            d.Filter = ImportData.FileFilterOf(ImportData.Format.BlockModel);
             // With Multiselect off, FileNames has at most one entry, so the join loop yields just
             // that path.
             d.Multiselect = false;
@@ -153,7 +151,7 @@ namespace PelviNor
         private void buttonDotPlotFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog d = new OpenFileDialog();
-            d.Filter = ImportData.FileFilterOf(ImportData.Format.DotPlotBlockModel);
+            d.Filter = ImportData.FileFilterOf(ImportData.Format.DotPlot);
             // As with the model file, only one dot plot file can be picked, and its path replaces
             // the box text.
             d.Multiselect = false;

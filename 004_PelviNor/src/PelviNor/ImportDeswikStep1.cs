@@ -151,7 +151,7 @@ namespace PelviNor {
             OpenFileDialog openDialog = new OpenFileDialog();
             // The centreline, task and dependency pickers all use the same filter and allow only
             // one file.
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.Deswik);
+            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
             openDialog.Multiselect = false;
             if (openDialog.ShowDialog() == DialogResult.OK)
                 textBoxCentrelineFile.Text = openDialog.FileName;
@@ -167,7 +167,7 @@ namespace PelviNor {
 
         private void buttonDependencyFile_Click(object sender, EventArgs e) {
             OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.Deswik);
+            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
             openDialog.Multiselect = false;
             if (openDialog.ShowDialog() == DialogResult.OK)
                 textBoxDependencyFile.Text = openDialog.FileName;
@@ -176,7 +176,7 @@ namespace PelviNor {
 
         private void buttonTaskFile_Click(object sender, EventArgs e) {
             OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.Deswik);
+            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
             openDialog.Multiselect = false;
             if (openDialog.ShowDialog() == DialogResult.OK)
                 textBoxTaskFile.Text = openDialog.FileName;

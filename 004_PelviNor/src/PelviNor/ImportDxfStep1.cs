@@ -183,7 +183,7 @@ namespace PelviNor
         private void buttonCentrelineFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.Filter = ImportData.FileFilterOf( ImportData.Format.DXF);
+            openDialog.Filter = ImportData.FileFilterOf( ImportData.Format.AutoCADdxf);
             openDialog.Multiselect = true;
 
             bool validated = false;

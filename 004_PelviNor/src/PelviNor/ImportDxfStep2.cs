@@ -56,9 +56,9 @@ namespace PelviNor
     {
       var importDataInfo = ImportDataInfo ?? (ImportData)ImportInfo.UserData;
 
-      // Per-layer sectioning maps to BoundingBox and per-file sectioning to Centreline, and
-      // SaveData applies the reverse mapping.
-      radioButtonSectionByLayer.Checked = importDataInfo.ImportMethod == ImportMethodEnum.BoundingBox;
+      // Per-layer sectioning maps to OneSectionPerLayer and per-file sectioning to OneSectionOnly,
+      // and SaveData applies the reverse mapping.
+      radioButtonSectionByLayer.Checked = importDataInfo.ImportMethod == ImportMethodEnum.OneSectionPerLayer;
 
       // A null or empty layer list leaves the list view and the all-layers box as they were.
       if (importDataInfo.LayerList != null 
@@ -90,7 +90,7 @@ namespace PelviNor
       var importDataInfo = ImportDataInfo ?? (ImportData)ImportInfo.UserData;
 
       importDataInfo.ImportMethod = radioButtonSectionByLayer.Checked 
-        ? ImportMethodEnum.BoundingBox : ImportMethodEnum.Centreline;
+        ? ImportMethodEnum.OneSectionPerLayer : ImportMethodEnum.OneSectionOnly;
 
       ListViewItem item = null;
       int layerCount = listViewLayers.Items.Count;

@@ -116,7 +116,7 @@ namespace PelviNor
             listViewSelectAction.Size = new Size(425, 160);
             listViewSelectAction.TabIndex = 4;
             listViewSelectAction.UseCompatibleStateImageBehavior = false;
-            listViewSelectAction.View = View.List;
+            listViewSelectAction.View = System.Windows.Forms.View.List;
             listViewSelectAction.SelectedIndexChanged += new EventHandler(listViewSelectAction_SelectedIndexChanged);
             // 
             // groupBoxDescription

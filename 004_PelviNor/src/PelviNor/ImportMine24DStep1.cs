@@ -124,7 +124,7 @@ namespace PelviNor
     private void buttonCentrelineFile_Click(object sender, EventArgs e)
     {
       OpenFileDialog centrelineFile = new OpenFileDialog();
-      centrelineFile.Filter = ImportData.FileFilterOf(ImportData.Format.Mine24D);
+      centrelineFile.Filter = ImportData.FileFilterOf(ImportData.Format.Mine24d);
       centrelineFile.Multiselect = false;
 
       if (centrelineFile.ShowDialog() == DialogResult.OK)

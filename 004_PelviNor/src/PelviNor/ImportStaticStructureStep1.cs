@@ -113,7 +113,7 @@ namespace PelviNor
         private void buttonObjectModelFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFile = new OpenFileDialog();
-            openFile.Filter = ImportData.FileFilterOf(ImportData.Format.StaticStructures);
+            openFile.Filter = ImportData.FileFilterOf(ImportData.Format.StaticStructure);
             // With single selection, FileNames holds just the chosen file after OK, so the join
             // below yields that path alone; on Cancel the text box keeps its previous value.
             openFile.Multiselect = false;

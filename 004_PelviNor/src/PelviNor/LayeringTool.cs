@@ -27,7 +27,7 @@ namespace PelviNor
 
 		#region Constructor
 
-		public LayeringTool() : base(ToolCategoryEnum.Interface)
+		public LayeringTool() : base(ToolCategoryEnum.UtilityTool)
 		{
 			layers = new List<DrawingLayer>();
 			layers.Add(new DrawingLayer("Default"));
@@ -68,7 +68,7 @@ namespace PelviNor
 			}
 
 			Repaint();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER);
+			context.ShowCommand(CommandsAndStates.ShowLayers);
 		}
 
 		/// <summary>
@@ -85,7 +85,7 @@ namespace PelviNor
 				form.Close();
 				context.LayerGUI = layerGUI;
 			}
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER);
+			context.ShowCommand(CommandsAndStates.ShowLayers);
 		}
 
 		/// <summary>
@@ -104,7 +104,7 @@ namespace PelviNor
 		{
 			if (eventManager != null)
 			{
-				eventManager.ActionPerformed(CommandsAndStates.SYVOLIA_ZOOM_TO_SELECTION, null);			
+				eventManager.ActionPerformed(CommandsAndStates.ZoomSelect, null);			
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER);
+			context.ShowCommand(CommandsAndStates.ShowLayers);
 		}
 
 		public void ToggleLayerVisibility(int index)
@@ -126,7 +126,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER);
+			context.ShowCommand(CommandsAndStates.ShowLayers);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_SELECT_LAYER);
+			context.ShowCommand(CommandsAndStates.SelectLayer);
 		}
 
 		/// <summary>
@@ -151,7 +151,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER_CHANGES);
+			context.ShowCommand(CommandsAndStates.AddLayer);
 		}
 
 		/// <summary>
@@ -163,7 +163,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER_UPDATE);
+			context.ShowCommand(CommandsAndStates.ClearLayer);
 		}
 
 		/// <summary>
@@ -176,7 +176,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER_CHANGES);
+			context.ShowCommand(CommandsAndStates.AddLayer);
 		}
 
 		/// <summary>
@@ -189,7 +189,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER_UPDATE);
+			context.ShowCommand(CommandsAndStates.ClearLayer);
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace PelviNor
 			DevManager context = mainControl.GetManager();
 			Repaint();
 			context.RepaintAll();
-			context.ShowCommand(CommandsAndStates.SYVOLIA_LAYER_CHANGED);
+			context.ShowCommand(CommandsAndStates.MergeLayers);
 		}
 
 		#endregion
@@ -210,7 +210,7 @@ namespace PelviNor
 
 		protected override CommandsAndStates handledCommand
 		{
-			get { return CommandsAndStates.SYVOLIA_LAYER; }
+			get { return CommandsAndStates.ShowLayers; }
 		}
 
 		protected override object localContext

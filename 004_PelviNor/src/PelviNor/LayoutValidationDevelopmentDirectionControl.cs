@@ -1,6 +1,6 @@
 /*
  * Sets the development direction of every development segment in the host layout and shows the
- * result in two lists. Pressing Start runs SetDevelopmentDirectionAutomatically on a worker
+ * result in two lists. Pressing Start runs DrawingModelValidationTool.SetDevelopmentDirectionAutomatically on a worker
  * thread. That method first handles segments that end at a dead-end vertex. It then walks the
  * graph breadth-first from the reachable headings, flipping segments that point against the walk,
  * and returns the reversed segments together with those it never reached. The click handler lists
@@ -88,209 +88,6 @@ namespace PelviNor
             return null;
         }
 
-        /// <summary>
-        /// Go through all segments of the layout and try to find a development direction for all segments that don't have
-        /// it set. Finally check continuity for the whole layout. 
-        /// </summary>
-        public List<SectionData> SetDevelopmentDirectionAutomatically(SyvoLia.Graphics.Base.ProgressControl2 progressControl, out Dictionary<Guid, SectionData> segmentsNotChecked, out string error)
-        {
-            // error is left null on every path of this method.
-            error = null;
-            segmentsNotChecked = null;
-            if (progressControl != null)
-                progressControl.Clear();
-            List<SyvoLia.Baseclasses.SectionData> list = new List<SectionData>();
-            SyvoLia.Baseclasses.LayoutData layoutData = (SyvoLia.Baseclasses.LayoutData)ToolHost.Layout;
-
-            // Default progress step: the bar advances once per checked segment.
-            int progress = 1;
-
-            /* Find all vertices that have only one segment connected to them.
-             * */
-            if (progressControl != null)
-            {
-                int segmentCount = 0;
-                var developmentSections = layoutData.FindDevelopmentSections();
-                if (developmentSections != null)
-                    segmentCount = developmentSections.Sum(o => o.SegmentCount);
-                progressControl.Maximum = segmentCount;
-                // Larger layouts advance the bar in coarser steps, for example 600 segments gives
-                // 10, 5000 gives 100 and 20000 gives 200; at 500 or fewer the step stays 1.
-                if (segmentCount > 500)
-                    progress = segmentCount > 10000 ? 200 : (segmentCount > 3000 ? 100 : 10);
-            }
-
-
-            List<SyvoLia.Baseclasses.Graph> graphAsList = ToolHost.Layout.GetGraph().GetAsList();
-            List<Vertex> vertices = null;
-            int nextProgress = 0, progressCount = 0;
-            bool modified;
-            if (graphAsList != null)
-            {
-                /* We assume that heading segments point in the correct direction already.*/
-                vertices = (from o1 in graphAsList where o1 is SyvoLia.Baseclasses.Vertex select o1 as SyvoLia.Baseclasses.Vertex into sc where ToolHost.Layout.GetSegmentsAt(sc).Count() == 1 select sc).ToList();
-                // Dead-end pass: every vertex here has exactly one segment, so index 0 below is
-                // always that segment.
-                if (vertices != null)
-                {
-                    for (int i = 0; i < vertices.Count; i++)
-                    {
-                        var s = (SectionData)ToolHost.Layout.GetSegmentsAt(vertices[i])[0];
-                        if (((SectionData)s.Parent).DevelopmentSection)
-                        {
-                            // The segment is aligned to the dead end first, so the start point
-                            // computed next is judged against that vertex.
-                            s.Align(vertices[i]);
-
-                            /* Set development head vertex */
-                            Vertex start = layoutData.GetStartPointForDevelopment(s, out modified);
-                            // Only segments whose start lies at the dead end, or whose start
-                            // lookup reported a modification, are recorded as changed.
-                            if ((start == vertices[i]) || modified)
-                            {
-                                list.Add(s);
-                                if (modified)
-                                {
-                                    // After marking the segment Directed the start point is asked
-                                    // for again, and the flip below uses that second answer.
-                                    s.Directed = true;
-                                    start = layoutData.GetStartPointForDevelopment(s, out modified);
-                                }
-                                if (start == vertices[i])
-                                {
-                                    /* Reverse the section */
-                                    s.Reversed = !s.Reversed;
-                                }
-                            }
-                        }
-                    }
-                }
-                // IDs of segments the walk reached; any development segment missing from this set
-                // at the end is reported as not checked.
-                HashSet<Guid> segmentsChecked = new HashSet<Guid>();
-
-                /* Proceed setting development direction going backwards.*/
-                List<Vertex> heads = layoutData.GetReachableHeadings();
-                Vertex v1, v2, v3;
-                // visitedVertexes keeps a vertex from being expanded twice. cumulusSections holds
-                // segments that point against the walk, keyed by segment ID, and cumulusVertexes
-                // holds their far vertices. Both are acted on only when the queue runs dry.
-                HashSet<Guid> visitedVertexes = new HashSet<Guid>();
-                HashSet<Guid> cumulusVertexes = new HashSet<Guid>();
-                Dictionary<Guid, SectionData> cumulusSections = new Dictionary<Guid, SectionData>();
-                List<SectionData> sections;
-                int counter = 0;
-                if (heads != null && heads.Count > 0)
-                {
-                    nextProgress = progress;
-                    while (heads.Count > 0)
-                    {
-                        counter++;
-                        // heads works as a FIFO queue (taken from index 0, appended at the end),
-                        // so the walk spreads breadth-first from all headings at once.
-                        v1 = heads[0];
-                        heads.RemoveAt(0);
-                        if (!visitedVertexes.Contains(v1.ID))
-                        {
-                            visitedVertexes.Add(v1.ID);
-                            sections = ToolHost.Layout.GetSegmentsAt(v1, false).Cast<SectionData>().ToList();
-
-                            /* If the vertex is in the cumulus vertices, then remove the sections from the index 
-                             * and remove the vertex.*/
-                            if (cumulusVertexes.Contains(v1.ID))
-                            {
-                                // Reaching a pending segment's far vertex through correctly
-                                // directed segments cancels its flip, because its ID is dropped
-                                // here before the queue empties.
-                                foreach (var section in sections)
-                                    cumulusSections.Remove(section.ID);
-                                cumulusVertexes.Remove(v1.ID);
-                            }
-
-                            for (int i = 0; i < sections.Count; i++)
-                            {
-                                // Disabled sections and non-development sections are skipped, so
-                                // their segments end up in the not-checked set.
-                                if (!((Section)((SectionData)sections[i]).Parent).Disabled && ((SectionData)sections[i].Parent).DevelopmentSection)
-                                {
-                                    // Aligning to v1 makes GetLastVertex return the opposite end,
-                                    // which is the vertex the walk moves to next.
-                                    sections[i].Align(v1);
-
-                                    v2 = layoutData.GetStartPointForDevelopment((SectionData)sections[i], out modified);
-                                    v3 = sections[i].GetLastVertex();
-
-                                    // A segment whose far end is already visited was reached from
-                                    // that side, so it is not counted or queued again.
-                                    if (!visitedVertexes.Contains(v3.ID))
-                                    {
-                                        segmentsChecked.Add(sections[i].ID);
-                                        if (progressControl != null)
-                                        {
-                                            // With a step of 100, the bar moves by 100 at the
-                                            // 100th, 200th and later checked segments.
-                                            if (++progressCount == nextProgress)
-                                            {
-                                                progressControl.IncreaseProgress(progress);
-                                                nextProgress += progress;
-                                            }
-                                        }
-                                        // If development already leaves v1, or the lookup modified
-                                        // the start, the walk continues through v3. Otherwise the
-                                        // segment is deferred as pointing the wrong way.
-                                        if ((modified || (v2 == v1)))
-                                        {
-                                            heads.Add(v3);
-                                        }
-                                        else
-                                        {
-                                            cumulusSections.Add(sections[i].ID, sections[i]);
-                                            cumulusVertexes.Add(v3.ID);
-                                        }
-                                    }
-                                }
-                            }
-
-                        }
-
-                        // Refills the queue at most once per pass. Deferred segments are all
-                        // reversed and recorded as changed, and their far vertices become the new
-                        // heads; with nothing deferred the walk ends.
-                        while (heads.Count == 0)
-                        {
-                            if (cumulusSections.Count > 0)
-                            {
-                                foreach (var keyValuePair in cumulusSections)
-                                {
-                                    keyValuePair.Value.Reversed = !keyValuePair.Value.Reversed;
-                                    list.Add(keyValuePair.Value);
-                                }
-                                foreach (var id in cumulusVertexes)
-                                {
-                                    heads.Add((Vertex)ToolHost.Layout.GetGraph()[id]);
-                                }
-                                cumulusVertexes.Clear();
-                                cumulusSections.Clear();
-                            }
-                            else
-                                break;
-                        }
-                    }
-                    // segmentsNotChecked is every segment of every development section minus the
-                    // checked ones. It stays null when there are no reachable headings.
-                    var sections1 = layoutData.FindDevelopmentSections();
-                    if (sections1 != null)
-                    {
-                        var allSections = sections1.SelectMany(o => o.GetSegmentList(), (p, c) => new { ID = c.ID, Segment = c }).ToDictionary(x => x.ID, x => x.Segment);
-                        segmentsNotChecked = allSections.Where(o => !segmentsChecked.Contains(o.Key)).ToDictionary(x => x.Key, x => x.Value);
-                    }
-                }
-            }
-            if (progressControl != null)
-                progressControl.SetAsComplete();
-            return list;
-        }
-
         public bool LastStep
         {
             get { return true; }
@@ -318,7 +115,8 @@ namespace PelviNor
             System.Collections.Generic.Dictionary<System.Guid, SectionData> segmentsNotChecked = null;
             // The out values are written into the captured locals and are read only after the
             // await completes.
-            var task = System.Threading.Tasks.Task.Run(()=> this.SetDevelopmentDirectionAutomatically(progressControl21, out segmentsNotChecked, out error));
+            var tool = new DrawingModelValidationTool(ToolHost);
+            var task = System.Threading.Tasks.Task.Run(()=> tool.SetDevelopmentDirectionAutomatically(progressControl21, out segmentsNotChecked, out error));
             await task;
             if (string.IsNullOrEmpty(error))
             {
@@ -347,7 +145,7 @@ namespace PelviNor
                     // The host handler groups the unchecked segments into fragments. Each item
                     // shows its number and its length to two decimals, for example "Fragment
                     // 1:12.50m".
-                    List<SectionData> sections = this.ToolHost.Handler.CalculateFragmentation(segmentsNotChecked.Select(o => o.Value).ToList());
+                    List<SectionData> sections = tool.CalcFragmentation(segmentsNotChecked.Select(o => o.Value).ToList());
                     this.labelFragmentsNotChecked.Text = string.Format("Fragments not checked ({0})", sections == null ? "none" : sections.Count.ToString());
                     if (sections != null)
                     {
@@ -452,7 +250,7 @@ namespace PelviNor
         private void c1CommandHideAllExceptThisAndAdjacent_Click(object sender, ClickEventArgs e)
         {
             var list = this.GetSelectedFragments();
-            this.ToolHost.Handler.HideAllExceptSelected(list.Cast<Section>().ToList<Section>(), CommandHandler.SectionListContentTypeEnum.FragmentWithoutConnections, true);
+            this.ToolHost.Handler.HideAllExceptSelected(list.Cast<Section>().ToList<Section>(), CommandHandler.SectionListContentTypeEnum.ConstructedSections, true);
             this.ToolHost.LayoutControl.RepaintAll();
         }
 

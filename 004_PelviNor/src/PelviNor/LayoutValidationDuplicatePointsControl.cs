@@ -158,7 +158,7 @@ namespace PelviNor
             selectedEdges.Add((Edge)keyLines[x].Tag);
           }
 
-          ToolHost.Handler.MergePoints(selectedEdges);
+          Tool.MergeDuplicatePoints(selectedEdges);
           break;
         }
         case ModeEnum.ConnectPointsAndLines:
@@ -473,190 +473,6 @@ namespace PelviNor
     }
 
     /// <summary>
-    /// Collects pairs of vertices within distance of each other as hidden Edges from t1 to t2. The
-    /// sorted vertex list is split into contiguous ranges, and parallel tasks scan those ranges
-    /// against the whole list. The task results are then merged so that no vertex pairing already
-    /// recorded is contradicted. Returns null when there are no vertices to search.
-    /// </summary>
-    private async Task<List<Edge>> FindDuplicatePointsMultipleThreads(double distance, bool invisibleParts,
-      bool connectedPoints, bool endPoints, bool selectedPoints)
-    {
-      var completeGapList = new List<Edge>();
-      // The maximum is raised to the vertex count once the list is known; the window is closed on
-      // both return paths.
-      var progressWindow = new ProgressClass(new[] { "Searching for duplicates" }) { Maximum = 1L };
-      progressWindow.SetProgressValue(0L);
-
-      List<Vertex> vertexList = null;
-
-      var layout = ToolHost.Layout;
-      if (selectedPoints)
-      {
-        // Selected drawing elements take precedence over selected sections; sections are expanded
-        // to their content before vertices are collected.
-        if (layout.GetSelection().ContainsDrawingElements)
-          vertexList = Vertex.SortedVertexArray(layout.GetSelection().GetGraph());
-        else if (layout.GetSelection().ContainsSections)
-        {
-          var content = layout.GetSelection().GetSectionContent(
-            layout.GetSelection().GetSections());
-          vertexList = Vertex.SortedVertexArray(new ElementList(
-            new GraphList(content)));
-        }
-        else
-        {
-          vertexList = new List<Vertex>();
-        }
-
-        // In selection mode the typed distance is replaced by double.MaxValue as the limit passed
-        // to CloserThan.
-        distance = double.MaxValue;
-      }
-      else {
-        vertexList = Vertex.SortedVertexArray(layout.GetGraph());
-      }
-
-      // Returning null makes ButtonFind_Click leave both lists as they were.
-      if (vertexList.Count == 0)
-      {
-        progressWindow.Close();
-        return null;
-      }
-
-      progressWindow.Maximum = vertexList.Count;
-      progressWindow.IncreaseProgressValue(0L);
-      await Task.Run(() =>
-      {
-        // One core is left free and one task is used per 10000 vertices: 25000 vertices on 8 cores
-        // gives min(7, 2) = 2 tasks, and fewer than 10000 vertices always gives 1.
-        int numThreads = Environment.ProcessorCount - 1;
-        int size = vertexList.Count / 10000;
-        numThreads = Math.Min(numThreads, size);
-        if (numThreads < 1)
-          numThreads = 1;
-
-        // Integer division, with the last task also taking the remainder: 25001 vertices over 2
-        // tasks gives ranges of 12500 and 12501.
-        int numElementsPerThread = vertexList.Count / numThreads;
-
-        // Start threads that each find duplicates within one part of linefeatures.
-        List<Task<List<Edge>>> spawnedTasks = new List<Task<List<Edge>>>();
-        // Each task advances the shared progress window in steps of this interval, not once per
-        // vertex.
-        int callProgressIntervalUpdate = Constants.GetProgressIntervalUpdate(vertexList.Count);
-        for (int index = 0; index < numThreads; index++)
-        {
-          Params taskParams = new Params
-          {
-            vertexStart = index * numElementsPerThread,
-            vertexCount = numElementsPerThread + ((index == numThreads - 1) ? vertexList.Count % numElementsPerThread : 0)
-          };
-          Task<List<Edge>> t;
-          t = Task<List<Edge>>.Factory.StartNew((obj) =>
-          {
-            int progressIntervalTimer = 0;
-            int callProgressIntervalDelegateIncrease = callProgressIntervalUpdate;
-            Params p = (Params)obj;
-            var completeEdgeList = new List<Edge>();
-            // verticesChecked belongs to one task. A vertex already used as t1 or already paired
-            // as t2 is skipped both as a later t1 and as a partner, so within a task each vertex
-            // is the End of at most one Edge; tasks do not see each other's marks.
-            var verticesChecked = new HashSet<Guid>();
-            for (int i = p.vertexStart; i < p.vertexStart + p.vertexCount; i++)
-            {
-              Vertex t1 = vertexList[i];
-              if (progressWindow != null)
-              {
-                if (++progressIntervalTimer == callProgressIntervalDelegateIncrease)
-                {
-                  progressWindow.IncreaseProgressValue(callProgressIntervalUpdate);
-                  callProgressIntervalDelegateIncrease += callProgressIntervalUpdate;
-                }
-              }
-              if (!verticesChecked.Contains(t1.ID))
-              { // Check all unvisited points againt this point.
-                verticesChecked.Add(t1.ID);
-                // Scanning the whole list rather than only this task's range means a pair that
-                // straddles two ranges may be found by both tasks; the merge after WaitAll
-                // reconciles such pairs.
-                for (int i2 = 0; i2 < vertexList.Count; i2++)
-                {
-                  Vertex t2 = vertexList[i2];
-                  if (!verticesChecked.Contains(t2.ID))
-                  {
-                    // Pairs already joined by a visible element are skipped unless connectedPoints
-                    // is set; a joining element that is hidden does not count as a connection.
-                    if (connectedPoints || (!t1.ConnectsTo(t2) || !((Graph)t1.ConnectionTo(t2)).IsVisible()))
-                    { // Don't list points that are connected already.
-                      // With endPoints set, only t2 has to be an endpoint; t1 is not tested.
-                      if (!endPoints || t2.IsEndpoint())
-                      { // Check only endpoints if wanted.
-                        if (t1.CloserThan(distance, t2, true))
-                        {
-                          // Apply later passes these Edges to MergePoints; Begin is always the
-                          // scanned vertex t1.
-                          var newEdge = new Edge(t1, t2);
-                          newEdge.SetVisible(false);
-                          completeEdgeList.Add(newEdge);
-                          verticesChecked.Add(t2.ID);
-                        }
-                      }
-                    }
-                  }
-                }
-              }
-            }
-            return completeEdgeList;
-          }, taskParams);
-          spawnedTasks.Add(t);
-        }
-
-        // An AggregateException from a faulted task is caught here, but reading that task's Result
-        // below throws again.
-        try
-        {
-          Task[] waitingTasks = spawnedTasks.ToArray();
-          Task.WaitAll(waitingTasks);
-        }
-        catch (AggregateException)
-        {
-        }
-
-        // Results are merged in task order.
-        foreach (var task in spawnedTasks)
-        {
-          if (completeGapList.Count > 0)
-          {
-            // A later task's Edge is kept only if its Begin is not already an End and its End is
-            // not already a Begin in the merged list. With (a,b) merged, a later (b,a) is dropped
-            // because b is already an End, while an unrelated (c,d) is kept. Distinct runs before
-            // ToDictionary to avoid duplicate-key exceptions.
-            var pointsToKeep = completeGapList.Select(o => o.Begin.ID).Distinct().ToDictionary(x => x, x => x);
-            var pointsToRemove = task.Result.Select(o => o.End.ID);
-            var resultingPointsToRemove = pointsToRemove.Where(o => !pointsToKeep.ContainsKey(o)).Distinct().ToDictionary(x => x, x => x);
-
-            var pointToRemoveAlready = completeGapList.Select(o => o.End.ID).Distinct().ToDictionary(x => x, x => x);
-            var pointsToKeepAlready = task.Result.Select(o => o.Begin.ID);
-            var resultingPointsToKeep = pointsToKeepAlready.Where(o => !pointToRemoveAlready.ContainsKey(o)).Distinct().ToDictionary(x => x, x => x);
-
-            // Remove gaps between points that are already merged within any thread.
-            var actualNewOesToSave = task.Result.Where(o => resultingPointsToKeep.ContainsKey(o.Begin.ID) && resultingPointsToRemove.ContainsKey(o.End.ID));
-
-            completeGapList.AddRange(actualNewOesToSave);
-          }
-          else
-          {
-            // Until something has been merged, a task's results are taken whole, so the first
-            // non-empty task is never filtered.
-            completeGapList.AddRange(task.Result);
-          }
-        }
-      });
-      progressWindow.Close();
-      return completeGapList;
-    }
-
-    /// <summary>
     /// Finds vertices lying within distance of an unconnected visible edge, and pairs of visible
     /// edges passing within distance of each other, box by box so each check only sees nearby
     /// elements. A continuation on the UI thread closes the progress window, computes fragments and
@@ -719,7 +535,7 @@ namespace PelviNor
 
         int callProgressIntervalUpdate = Constants.GetProgressIntervalUpdate(edgeList.Count);
         // Only Distance is read from searchInfo below.
-        var searchInfo = new SearchGapsInfo(null, edgeList, AttachMode.Unattached, distance);
+        var searchInfo = new SearchGapsInfo(null, edgeList, AttachMode.All, distance);
         await Task.Run(() =>
         {
           var em = VectorSpace.LinearAlgebra();
@@ -1057,9 +873,7 @@ namespace PelviNor
     /// </summary>
     public void SelectPointsInLayout(List<Edge> edges)
     {
-      ToolHost.Handler.SelectPoints(edges);
-      ToolHost.ShowSelection();
-      ToolHost.LayoutControl.RepaintAll();
+      Tool.SelectDuplicates(edges);
     }
 
     /// <summary>
@@ -1140,14 +954,29 @@ namespace PelviNor
         keyLines = new List<Edge>();
       }
 
-      var actualFragments = ToolHost.Handler.RecalculateFragmentsWithConnectedGaps(keyLines, false);
+      var actualFragments = Tool.CalcFragmentation(keyLines);
 
       SetDrawingFragments(actualFragments);
-      ToolHost.Layout.GetSelection().GetSections().Clear();
-      ToolHost.LayoutControl.SetDisplayMode(Extensions.DevManager.Display.AttachChanged);
+      Tool.AttachModified();
     }
 
     public IToolWithUserInterfaceHost ToolHost { get; set; }
+
+    /// <summary>
+    /// The validation logic shared with the development-direction control, working on ToolHost.
+    /// </summary>
+    private DrawingModelValidationTool Tool
+    {
+      get
+      {
+        if (tool == null || tool.Host != ToolHost)
+        {
+          tool = new DrawingModelValidationTool(ToolHost);
+        }
+        return tool;
+      }
+    }
+    private DrawingModelValidationTool tool;
 
     /// <summary>
     /// True when a layout is loaded and its selection holds drawing elements or sections; the Load
@@ -1264,12 +1093,12 @@ namespace PelviNor
         case ModeEnum.DuplicatePoints:
           // In duplicates mode this handler fills both lists after the await; a null result leaves
           // them as they were.
-          tResult = FindDuplicatePointsMultipleThreads(distance, false, checkBoxConnectedPoints.Checked, false, checkBoxSelection.Checked);
+          tResult = Tool.FindDuplicatePointsMultipleThreads(distance, false, checkBoxConnectedPoints.Checked, false, checkBoxSelection.Checked);
           await tResult;
           if (tResult.Result != null)
           {
             FillListOfFoundGaps(tResult.Result);
-            var actualFragments = ToolHost.Handler.CalculateFragmentation(null);
+            var actualFragments = Tool.CalcFragmentation();
             SetDrawingFragments(actualFragments);
           }
           buttonFind.Enabled = true;
@@ -1368,7 +1197,7 @@ namespace PelviNor
         var sectionList = GetSelectedFragments();
         ToolHost.Handler.HideAllExceptSelected(
           sectionList.Cast<Section>().ToList(),
-          CommandHandler.SectionListContentTypeEnum.AllContent,
+          CommandHandler.SectionListContentTypeEnum.Segments,
           false
         );
       }
@@ -1534,7 +1363,7 @@ namespace PelviNor
       listViewFragments.Size = new Size(328, 83);
       listViewFragments.TabIndex = 23;
       listViewFragments.UseCompatibleStateImageBehavior = false;
-      listViewFragments.View = View.List;
+      listViewFragments.View = System.Windows.Forms.View.List;
       listViewFragments.SelectedIndexChanged += ListViewFragments_SelectedIndexChanged;
       listViewFragments.MouseUp += ListViewFragments_MouseUp;
       //
@@ -1675,7 +1504,7 @@ namespace PelviNor
       listViewKeyPoints.Size = new Size(328, 181);
       listViewKeyPoints.TabIndex = 23;
       listViewKeyPoints.UseCompatibleStateImageBehavior = false;
-      listViewKeyPoints.View = View.List;
+      listViewKeyPoints.View = System.Windows.Forms.View.List;
       listViewKeyPoints.ItemChecked += ListViewKeyPoints_ItemChecked;
       listViewKeyPoints.SelectedIndexChanged += ListViewKeyPoints_SelectedIndexChanged;
       listViewKeyPoints.MouseUp += ListViewKeyPoints_MouseUp;

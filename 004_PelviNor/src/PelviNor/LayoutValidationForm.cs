@@ -75,7 +75,7 @@ namespace PelviNor
 
             if (listener != null)
             {
-                listener.ActionPerformed(SyvoLia.Graphics.Base.CommandsAndStates.RefreshSelectionPolyline, 1);
+                listener.ActionPerformed(CommandsAndStates.Repaint, null);
             }
 
             this.LayoutControl.RepaintAll();
@@ -87,7 +87,7 @@ namespace PelviNor
 
             if (listener != null)
             {
-                listener.ActionPerformed(SyvoLia.Graphics.Base.CommandsAndStates.MakeToolFrontPlane, null);
+                listener.ActionPerformed(CommandsAndStates.ZoomSelect, null);
             }
 
             this.LayoutControl.RepaintAll();

@@ -43,17 +43,17 @@ namespace PelviNor
                 handler = new CommandHandler(currentDrawingModel);
                 List<ImportExportFormat> formats = new List<ImportExportFormat>();
 
-                ImportExportFormat exportFormat = new ImportExportFormat("Import " + ImportData.NameOf(ImportData.Format.AUTOCADdxf),
-                    ImportData.DescriptionOf(ImportData.Format.AUTOCADdxf),
-                    true, 2, (byte)ImportData.Format.AUTOCADdxf, null,
+                ImportExportFormat exportFormat = new ImportExportFormat("Import " + ImportData.NameOf(ImportData.Format.AutoCADdxf),
+                    ImportData.DescriptionOf(ImportData.Format.AutoCADdxf),
+                    true, 2, (byte)ImportData.Format.AutoCADdxf, null,
                         CreateStepControl, this.PerformStep);
                 formats.Add(exportFormat);
 
                 if (AdvancedFeatures.EnableM4DImport)
                 {
-                    exportFormat = new ImportExportFormat("Import " + ImportData.NameOf(ImportData.Format.Mine24Dxml),
-                        ImportData.DescriptionOf(ImportData.Format.Mine24Dxml),
-                        true, 1, (byte)ImportData.Format.Mine24Dxml, new List<int>() { 24 },
+                    exportFormat = new ImportExportFormat("Import " + ImportData.NameOf(ImportData.Format.Mine24d),
+                        ImportData.DescriptionOf(ImportData.Format.Mine24d),
+                        true, 1, (byte)ImportData.Format.Mine24d, new List<int>() { 24 },
                             CreateStepControl, this.PerformStep);
                     formats.Add(exportFormat);
                 }
@@ -90,32 +90,32 @@ namespace PelviNor
             error = "";
             switch ((ImportData.Format)format.ID)
             {
-                case ImportData.Format.AUTOCADdxf:
+                case ImportData.Format.AutoCADdxf:
                     //First Data File
                     switch (step)
                     {
                         case 0:
                             ImportDxfStep1 dxfModule = new ImportDxfStep1();
-                            var dxfData = new ImportData(ImportData.Format.AUTOCADdxf, currentDrawingModel.IsEmpty(), ImportMethodEnum.Default);
+                            var dxfData = new ImportData(ImportData.Format.AutoCADdxf, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes);
                             dxfModule.Initialize(dxfData);
                             return dxfModule;
                         case 1:
                             return new ImportDxfStep2();
                     }
                     break;
-                case ImportData.Format.Mine24Dxml:
+                case ImportData.Format.Mine24d:
                     ImportMine24DStep1 mine24DModule = new ImportMine24DStep1();
-                    mine24DModule.Initialize(new ImportData(ImportData.Format.Mine24Dxml, currentDrawingModel.IsEmpty(), ImportMethodEnum.Exact));
+                    mine24DModule.Initialize(new ImportData(ImportData.Format.Mine24d, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes));
                     return mine24DModule;
-                case ImportData.Format.Studio5File:
+                case ImportData.Format.Studio5:
                     ImportStudio5Step1 studio5Module = new ImportStudio5Step1();
-                    studio5Module.Initialize(new ImportData(ImportData.Format.Studio5File, currentDrawingModel.IsEmpty(), ImportMethodEnum.Exact));
+                    studio5Module.Initialize(new ImportData(ImportData.Format.Studio5, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes));
                     return studio5Module;
                 case ImportData.Format.DeswikCADxml:
                     switch (step) {
                         case 0:
                             ImportDeswikStep1 deswikModule = new ImportDeswikStep1();
-                            var deswikData = new ImportData(ImportData.Format.DeswikCADxml, currentDrawingModel.IsEmpty(), ImportMethodEnum.Exact) {
+                            var deswikData = new ImportData(ImportData.Format.DeswikCADxml, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes) {
                                 CurrentLayout = mainControl.ModelContent
                             };
                             deswikModule.Initialize(deswikData);
@@ -126,14 +126,14 @@ namespace PelviNor
                     break;
                 case ImportData.Format.StaticStructure:
                     ImportStaticStructureStep1 staticStructureModule = new ImportStaticStructureStep1();
-                    staticStructureModule.Initialize(new ImportData(ImportData.Format.StaticStructure, currentDrawingModel.IsEmpty(), ImportMethodEnum.Default));
+                    staticStructureModule.Initialize(new ImportData(ImportData.Format.StaticStructure, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes));
                     return staticStructureModule;
                 case ImportData.Format.BlockModel:
                     switch (step)
                     {
                         case 0:
                             ImportBlockModelStep1 blockModelModule = new ImportBlockModelStep1();
-                            blockModelModule.Initialize(new ImportData(ImportData.Format.BlockModel, currentDrawingModel.IsEmpty(), ImportMethodEnum.Default));
+                            blockModelModule.Initialize(new ImportData(ImportData.Format.BlockModel, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes));
                             return blockModelModule;
                         case 1:
                             return new ImportDeswikStep2();
@@ -164,7 +164,7 @@ namespace PelviNor
             switch (importData.DataType)
             {
                 #region DXF
-                case ImportData.Format.AUTOCADdxf:
+                case ImportData.Format.AutoCADdxf:
                     switch (currentStep)
                     {
                         case 0:
@@ -174,7 +174,7 @@ namespace PelviNor
                                 OpenFile(importData, out resultMessage);
 
                                 importData.LayerList = readLayers;
-                                importData.ImportMethod = ImportMethodEnum.Default;
+                                importData.ImportMethod = ImportMethodEnum.AsFoundRoutes;
 
                                 step = readLayers != null ? ImportStepResultEnum.Success : ImportStepResultEnum.IncorrectInput;
                                 break;
@@ -193,7 +193,7 @@ namespace PelviNor
                     break;
                 #endregion
                 #region M24D
-                case ImportData.Format.Mine24Dxml:
+                case ImportData.Format.Mine24d:
                     if (currentStep == 0)
                     {
                         formatReaderPlugin = new M24DConnection();
@@ -208,7 +208,7 @@ namespace PelviNor
                     break;
                 #endregion
                 #region S5
-                case ImportData.Format.Studio5File:
+                case ImportData.Format.Studio5:
                     if (currentStep == 0)
                     {
                         formatReaderPlugin = new S5Connection();
@@ -454,7 +454,7 @@ namespace PelviNor
                     if (result.Length != 0)
                     {
                         ApplyToDrawingModel(sections, path, form.UnitLength,
-                                result, form.SectionByLayer ? ImportMethodEnum.Default : ImportMethodEnum.SectionByLayer, false, importInfo);
+                                result, form.SectionByLayer ? ImportMethodEnum.OneSectionPerLayer : ImportMethodEnum.OneSectionOnly, false, importInfo);
                     }
                 }
                 else //store data to be used through the step wizard
@@ -626,13 +626,13 @@ namespace PelviNor
 
         protected override bool Handles(CommandsAndStates command)
         {
-            return command == CommandsAndStates.OPENDB;
+            return command == CommandsAndStates.OpenFile;
         }
 
 
         protected override CommandsAndStates handledCommand
         {
-            get { return CommandsAndStates.OPENDB; }
+            get { return CommandsAndStates.OpenFile; }
         }
 
         protected override object localContext

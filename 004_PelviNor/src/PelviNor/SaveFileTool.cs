@@ -32,9 +32,9 @@ namespace PelviNor
                 List<ImportExportFormat> formats = new List<ImportExportFormat>();
 
                 string exportDescription = "Saves a centreline model to a dxf-file. No dependencies nor any properties are saved - only the centrelines.";
-                ImportExportFormat exportFormat = new ImportExportFormat("Export layout to " + ImportData.NameOf(ImportData.Format.AUTOCADdxf),
+                ImportExportFormat exportFormat = new ImportExportFormat("Export layout to " + ImportData.NameOf(ImportData.Format.AutoCADdxf),
                     exportDescription,
-                    false, 1, (byte)ImportData.Format.AUTOCADdxf, new List<int>() { 1 },
+                    false, 1, (byte)ImportData.Format.AutoCADdxf, new List<int>() { 1 },
                         CreateStepControl, this.PerformStep);
                 formats.Add(exportFormat);
 
@@ -46,14 +46,14 @@ namespace PelviNor
         public IImportExportStep CreateStepControl(ImportExportFormat format, int step, out string error)
         {
             error = "";
-            if (format.ID == (byte)ImportData.Format.AUTOCADdxf)
+            if (format.ID == (byte)ImportData.Format.AutoCADdxf)
             {
                 //First Data File
                 switch (step)
                 {
                     case 0:
                         ExportDxfStep1 module = new ExportDxfStep1();
-                        var importData = new ImportData(ImportData.Format.AUTOCADdxf, currentDrawingModel.IsEmpty(), ImportMethodEnum.Default);
+                        var importData = new ImportData(ImportData.Format.AutoCADdxf, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes);
                         module.Initialize(importData);
                         return module;
                 }
@@ -86,7 +86,7 @@ namespace PelviNor
         public bool NextStep(ImportData exportData, int step)
         {
             bool success = true;
-            if (exportData.DataType == ImportData.Format.AUTOCADdxf && step == 0)
+            if (exportData.DataType == ImportData.Format.AutoCADdxf && step == 0)
             {
                 //Export to DXF
                 string pathToExport = exportData.FileNames[0];
@@ -101,7 +101,7 @@ namespace PelviNor
                         {
                             double[] begin = edge.Begin.Coord;
                             double[] end = edge.End.Coord;
-                            exportList.Add(new Line(new netDxf.Vector3(begin[0],begin[1],begin[2]),
+                            exportList.Add(new netDxf.Entities.Line(new netDxf.Vector3(begin[0],begin[1],begin[2]),
                                                     new netDxf.Vector3(end[0],end[1],end[2])));
                         }
                         
@@ -124,12 +124,12 @@ namespace PelviNor
 
         protected override bool Handles(CommandsAndStates command)
         {
-            return command == CommandsAndStates.SAVEDB;
+            return command == CommandsAndStates.SaveFile;
         }
 
         protected override CommandsAndStates handledCommand
         {
-            get { return CommandsAndStates.SAVEDB; }
+            get { return CommandsAndStates.SaveFile; }
         }
 
         protected override object localContext
