@@ -12,6 +12,7 @@
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using SyvoLia.Baseclasses;
+using SyvoLia.Core;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

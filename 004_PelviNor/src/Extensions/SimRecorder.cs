@@ -18,6 +18,7 @@ namespace Extensions
 	using Framework.Serialization;
 	using PelviNor;
 	using SyvoLia.Baseclasses;
+	using SyvoLia.Core;
 	using static MoreLinq.Extensions.DistinctByExtension;
 
 	/// <summary>
