@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using Framework.Serialization;
 using DriveDevelopment;
 using SyvoLia.Baseclasses;
 using Transport;

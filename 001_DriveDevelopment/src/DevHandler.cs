@@ -157,6 +157,17 @@ namespace DriveDevelopment
 		}
 
 		/// <summary>
+		/// Zeigt oder verbirgt die Richtungsanzeige der Ansicht.
+		/// </summary>
+		/// <param name="currentView">Die Ansicht.</param>
+		/// <param name="visible">Wenn true, wird die Richtung angezeigt.</param>
+		public void ShowDirection( PelviNor.ViewPanel currentView, bool visible ) {
+			PelviNor.ViewGraphics direction = currentView.GetGraphics( PelviNor.ViewFeatures.Direction );
+			if( direction != null )
+				direction.SetVisible( visible );
+		}
+
+		/// <summary>
 		/// Tauscht die Abfahrtsrichtungen aller ausgewählten Sektionen.
 		/// </summary>
 		public void ToggleDirection() {

@@ -39,6 +39,12 @@ namespace SyvoLia.Baseclasses
 		/// Ending vertex
 		/// </summary>
 		public Vertex End;
+
+		/// <summary>
+		/// How many searches have claimed this edge for a new vertex (the layout validation
+		/// counts it up with Interlocked); not saved.
+		/// </summary>
+		public int DividentCount;
 		
 		/// <summary>
 		/// The calibrated length of the edge.
@@ -114,6 +120,15 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public Edge()
 		{
+		}
+
+		/// <summary>
+		/// Constructs a free edge between two new vertices at copies of the given coordinates; the
+		/// vertices are not connected to it or to anything else.
+		/// </summary>
+		public static Edge CreateEdge(double[] begin, double[] end)
+		{
+			return new Edge(new Vertex((double[])begin.Clone()), new Vertex((double[])end.Clone()));
 		}
 		#endregion
 		#region Serialization methods

@@ -2,8 +2,8 @@
  * Keeps the network's Graph elements, vertices and edges, in an ordered dictionary keyed by their
  * Guid IDs, so FindElement looks them up by ID while the coordinate lookups scan linearly. Saving
  * writes a version-2 blob through SerializationWriter, after first appending any endpoint vertices
- * and connected edges that are not yet in the list. Loading reads the elements back in stored
- * order.
+ * and connected edges that are not yet in the list (unless OverrideDataInflation is set). Loading
+ * reads the elements back in stored order.
  */
 #region Using Directives
 
@@ -31,6 +31,12 @@ namespace SyvoLia.Baseclasses {
         /// Kept for callers that switch it around loading; elements are keyed by ID either way.
         /// </summary>
         public bool SortAtOnce = true;
+
+        /// <summary>
+        /// When set, saving writes the elements as they are, without first adding the missing
+        /// endpoint vertices and connected edges (a copied selection stays a selection).
+        /// </summary>
+        public bool OverrideDataInflation = false;
 
         #endregion
 
@@ -285,6 +291,52 @@ namespace SyvoLia.Baseclasses {
             return Add(value.ID, value);
         }
 
+        /// <summary>
+        /// Adds the elements whose IDs are not yet in the list, in the given order.
+        /// </summary>
+        public void AddRange(System.Collections.Generic.IEnumerable<Graph> elements) {
+            foreach (Graph element in elements) {
+                if (!Contains(element)) {
+                    Add(element);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Traversal
+
+        /// <summary>
+        /// Marks every element as traversed, so a graph search passes none of them.
+        /// </summary>
+        public void OpenAll() {
+            for (int i = 0; i < Count; i++) {
+                this[i].Open();
+            }
+        }
+
+        /// <summary>
+        /// Clears the traversed mark of every element.
+        /// </summary>
+        public void CloseAll() {
+            for (int i = 0; i < Count; i++) {
+                this[i].Close();
+            }
+        }
+
+        /// <summary>
+        /// Clears the traversed mark of the elements of this list that are in the given selection,
+        /// so a graph search keeps to them.
+        /// </summary>
+        public void CloseSelectedItems(ElementList selection) {
+            Graph g;
+            for (int i = 0; i < selection.Count; i++) {
+                if (TryGetValue(selection[i].ID, out g)) {
+                    g.Close();
+                }
+            }
+        }
+
         #endregion
 
         #region Search
@@ -351,8 +403,8 @@ namespace SyvoLia.Baseclasses {
             Vertex vertex = null;
 
             // Count is re-read on every pass, so elements appended during this loop are visited as
-            // well. FindElement stops an ID from being added twice.
-            for (int i = 0; i < Count; i++) {
+            // well. FindElement stops an ID from being added twice. OverrideDataInflation skips it.
+            for (int i = 0; i < Count && !OverrideDataInflation; i++) {
                 element = this[i];
                 if (element is Edge) {
                     edge = (Edge)(element);

@@ -120,6 +120,11 @@ namespace SyvoLia.Baseclasses
             get { return visible; }
             set { visible = value; }
         }
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
         public void SetName(string name)
         {
             this.name = name;

@@ -1,9 +1,10 @@
 /*
- * Struct for a layer with an integer ID and a name. Layers compare by ID alone, and Empty, with ID
- * -1 and a null name, stands for no layer.
+ * Struct for a layer with a Guid ID and a name. Layers compare by ID alone, and Empty, with ID
+ * Guid.Empty and a null name, stands for no layer.
  */
 #region Using Directives
 
+using System;
 
 #endregion
 
@@ -14,9 +15,9 @@ namespace SyvoLia.Baseclasses {
     public struct LayerInfo {
         #region Public Fields
 
-        public int ID;
+        public Guid ID;
 
-        public static LayerInfo Empty = new LayerInfo(-1, null);
+        public static LayerInfo Empty = new LayerInfo(Guid.Empty, null);
 
         /// <summary>
         /// Name of this layer.
@@ -29,11 +30,11 @@ namespace SyvoLia.Baseclasses {
 
         public LayerInfo(string name) {
             LayerName = name;
-            // The ID comes from UniqueID.GetID, not from the name.
-            ID = UniqueID.GetID();
+            // The ID is a new Guid, not taken from the name.
+            ID = Guid.NewGuid();
         }
 
-        private LayerInfo(int id, string name) {
+        private LayerInfo(Guid id, string name) {
             LayerName = name;
             ID = id;
         }

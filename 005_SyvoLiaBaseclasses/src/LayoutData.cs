@@ -109,7 +109,7 @@ namespace SyvoLia.Baseclasses
         /// development starts at the end that joins another section, and modified tells that the
         /// start was worked out rather than set.
         /// </summary>
-        public Vertex GetStartPointForDevelopment(SectionData segment, out bool modified)
+        public Vertex GetStartPointForDevelopment(DevelopmentSection segment, out bool modified)
         {
             modified = false;
             Vertex first = segment.GetFirstVertex();
@@ -152,7 +152,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Whether a vertex lies on a visible segment of another section than the given one.
         /// </summary>
-        private bool JoinsOtherSection(Vertex vertex, SectionData segment)
+        private bool JoinsOtherSection(Vertex vertex, DevelopmentSection segment)
         {
             return vertex != null && GetSegmentsAt(vertex, false).Any(s => OwnerOf(s) != OwnerOf(segment));
         }

@@ -1,6 +1,7 @@
 /*
  * Finer location kinds than LocationTypeEnum, including two loading bays, backfill sites and
- * master and slave roles, numbered from zero in declaration order.
+ * master and slave roles, numbered from zero in declaration order; the names after Conveyor's
+ * new kinds are other names for kinds above.
  */
 namespace SyvoLia.Baseclasses {
     public enum LocationEnum {
@@ -11,5 +12,8 @@ namespace SyvoLia.Baseclasses {
         ProcessLocation, SpecialPass, MeetingLocation,
         Master, Slave, Silo,
 		Conveyor,
+		PreparationPlant_Top, PreparationPlant_Bottom, BatteryStation,
+		Workshop = WorkShop, TopTransfer = TTP, Chute = BTP, LoadingBay = LoadingBay1,
+		ProductionPlan = ProductionAdvanced, MeetingPoint = MeetingLocation,
     }
 }

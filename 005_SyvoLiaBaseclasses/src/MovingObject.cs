@@ -46,6 +46,12 @@ namespace SyvoLia.Baseclasses
         public List<ItemVisualisationModel> VisualisationModels;
 
         /// <summary>
+        /// Start of the handle of an image's (or imported model's) position vertex; the object's
+        /// name follows it.
+        /// </summary>
+        public const string ImagePositionHandle = "ImagePosition:";
+
+        /// <summary>
         /// The source of the model
         /// </summary>
         public byte[] Source;
@@ -300,12 +306,12 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Gets the position list.
+        /// Gets the position list (a copy; null for a single-position object).
         /// </summary>
         /// <returns></returns>
-        public ArrayList GetPosition()
+        public List<Vertex> GetPosition()
         {
-            return positionList;
+            return positionList == null ? null : positionList.Cast<Vertex>().ToList();
         }
 
         /// <summary>
@@ -417,7 +423,7 @@ namespace SyvoLia.Baseclasses
         /// positions may be set. Is set with the ordering of lowest z value first within the ArrayList
         /// </summary>
         /// <param name="pos">The single or the array positions for this moving object's space.</param>
-        public void SetPosition(ArrayList pos)
+        public void SetPosition(IList pos)
         {
             positionList = new ArrayList();
             for (int i = pos.Count, j = 0; j < i; j++)
@@ -440,11 +446,11 @@ namespace SyvoLia.Baseclasses
         /// Sets the 3D model.
         /// </summary>
         /// <param name="graph">The graph.</param>
-        /// <param name="faces">The faces.</param>
-        public void Set3DModel(ArrayList graph, ArrayList faces, bool wireframeOnly)
+        /// <param name="faces">The faces; null leaves the faces as they are.</param>
+        public void Set3DModel(IEnumerable graph, IEnumerable faces, bool wireframeOnly = false)
         {
             SetGraph(new GraphList(graph));
-            if (!wireframeOnly)
+            if (!wireframeOnly && faces != null)
             {
                 SetFaces(faces.OfType<Face>().ToList());
             }
@@ -493,6 +499,16 @@ namespace SyvoLia.Baseclasses
             {
                 VisualisationModel.Size = Size;
             }
+        }
+
+        /// <summary>
+        /// Whether the visualisation model at the index is missing or has no faces.
+        /// </summary>
+        /// <param name="index">Index in VisualisationModels</param>
+        public bool Is3DModelEmpty(int index)
+        {
+            return !Contains3DModel || index < 0 || index >= VisualisationModels.Count
+                || VisualisationModels[index].DrawingSurface == null || VisualisationModels[index].DrawingSurface.Count == 0;
         }
 
         /// <summary>

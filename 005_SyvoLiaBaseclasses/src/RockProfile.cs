@@ -78,6 +78,11 @@ namespace SyvoLia.Baseclasses
 
         #region public functions
 
+        public RockProfile(System.Guid guidID, ActivityCycle userDefinedActivities)
+            : this(-1, guidID, userDefinedActivities)
+        {
+        }
+
         public RockProfile(int id, System.Guid guidID, ActivityCycle userDefinedActivities)
         {
             if (guidID != System.Guid.Empty)

@@ -8,11 +8,17 @@ namespace SyvoLia.Baseclasses
     /// Class containing a number of rock profiles.
     /// </summary>
     [Serializable()]
-    public class RockProfileList : ArrayList
+    public class RockProfileList : ArrayList, IEnumerable<RockProfile>
     {
         public System.Guid useAsDefaultGUID = System.Guid.Empty;
 
         #region public functions
+
+        IEnumerator<RockProfile> IEnumerable<RockProfile>.GetEnumerator()
+        {
+            foreach (RockProfile profile in this)
+                yield return profile;
+        }
 
         public void Remove(RockProfile obj)
         {

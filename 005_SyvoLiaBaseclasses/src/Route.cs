@@ -161,7 +161,7 @@ public static Route[] AllPath(Vertex point1, ArrayList area2) { // Iterate on ma
    else return null;
 }
 //--------------------------------------------------------------------------------------------
-   public static ArrayList FloodPath(ArrayList path, ArrayList border) {
+   public static ArrayList FloodPath(IList path, IList border) {
       ArrayList part = new ArrayList();
       int last = path.Count;
       for (int i = 0; i < last; i ++) 

@@ -80,6 +80,11 @@ namespace SyvoLia.Baseclasses
 		private List<MovingObject> imageObjects;
 
 		/// <summary>
+		/// The block models: moving objects kept apart from the images.
+		/// </summary>
+		private List<MovingObject> blockModels = new List<MovingObject>();
+
+		/// <summary>
 		/// 
 		/// </summary>
 		private ArrayList layers;
@@ -239,6 +244,7 @@ namespace SyvoLia.Baseclasses
 				case 7:
                 case 8:
                 case 9:
+                case 10:
 					break;
 
 				default:
@@ -341,6 +347,16 @@ namespace SyvoLia.Baseclasses
                     layers = (System.Collections.ArrayList)info.GetValue("layers", typeof(System.Collections.ArrayList));
                     vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
                     break;
+                case 10:
+                    // add block models
+                    ReadLayout(info, context);
+                    modified = info.GetBoolean("modified");
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
+                    layers = (System.Collections.ArrayList)info.GetValue("layers", typeof(System.Collections.ArrayList));
+                    vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
+                    blockModels = ToList<MovingObject>(info.GetValue("blockModels", typeof(object)));
+                    break;
                 case 9: // Use Framework.Serialization.Serializable-framework
                     modified = info.GetBoolean("modified");
                     imageObjects = ToList<MovingObject>(info.GetValue("images", typeof(object)));
@@ -362,7 +378,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="context"></param>
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("sgVersion", 8);
+            info.AddValue("sgVersion", 10);
             if (Temp)
             {
                 info.AddValue("scene", scene);
@@ -393,6 +409,10 @@ namespace SyvoLia.Baseclasses
             if (Temp)
             {
                 info.AddValue("vehicles", vehicles);
+            }
+            if (Temp)
+            {
+                info.AddValue("blockModels", blockModels);
             }
         }
 
@@ -509,6 +529,11 @@ namespace SyvoLia.Baseclasses
 					((Section) imageObjects[i]).ResetBeforeSave();
 				}
 			}
+			max = blockModels.Count;
+			for (int i = 0; i < max; i++)
+			{
+				blockModels[i].ResetBeforeSave();
+			}
 			if (defaults != null)
 			{
 				defaults.ResetBeforeSave();
@@ -618,7 +643,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="context"></param>
         private void Serialize (SerializationWriter writer, object context)
         {
-            writer.WriteOptimized ((short) 2);
+            writer.WriteOptimized ((short) 3);
             writer.Write (scene != null);
             if (scene != null)
                 writer.WriteObject (scene);
@@ -643,6 +668,7 @@ namespace SyvoLia.Baseclasses
             {
                 writer.Write<LayerInfo> (LayerInfoFromFileList);
             }
+            writer.Write (blockModels);
         }
 
         /// <summary>
@@ -677,6 +703,7 @@ namespace SyvoLia.Baseclasses
                     vehicles = (List<MovingObject>) reader.ReadObject ();
                     break;
                 case 2:
+                case 3:
                     isset = reader.ReadBoolean ();
                     if (isset)
                     {
@@ -701,6 +728,10 @@ namespace SyvoLia.Baseclasses
                     if (isset)
                     {
                         LayerInfoFromFileList = reader.ReadList<LayerInfo> ();
+                    }
+                    if (version == 3)
+                    {
+                        blockModels = ToList<MovingObject>(reader.ReadObject ());
                     }
                     break;
             }
@@ -1116,6 +1147,60 @@ namespace SyvoLia.Baseclasses
 		public void SetSection (int index, SceneElement section)
 		{
 			sections[index] = (Section)section;
+		}
+
+		/// <summary>
+		/// Shows or hides every section, for the user as well.
+		/// </summary>
+		/// <param name="visible"></param>
+		public void SetSectionVisible(bool visible)
+		{
+			for (int i = 0; i < sections.Count; i++)
+			{
+				sections[i].Visible = sections[i].VisibleByUser = visible;
+			}
+		}
+
+		/// <summary>
+		/// The sections of this scene that a constructed section (one put together from the graph,
+		/// not kept in the scene) runs along: the sections of its edges and, with showAdjacent,
+		/// the sections of the other edges at its vertices.
+		/// </summary>
+		public List<Section> GetSegmentsInConstructedSection(Section constructed, bool showAdjacent)
+		{
+			List<Section> result = new List<Section>();
+			GraphList graph = constructed.GetGraph();
+			for (int i = 0; graph != null && i < graph.Count; i++)
+			{
+				if (graph[i] is Edge)
+				{
+					Section s = ((Edge)graph[i]).Section;
+					if (s != null && !result.Contains(s))
+						result.Add(s);
+				}
+				else if (showAdjacent && graph[i] is Vertex)
+				{
+					foreach (Edge e in ((Vertex)graph[i]).Connections)
+					{
+						if (e.Section != null && !result.Contains(e.Section))
+							result.Add(e.Section);
+					}
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The graph elements of the given sections, each once, section by section.
+		/// </summary>
+		public GraphList GetSectionContent(List<Section> content)
+		{
+			ElementList result = new ElementList();
+			for (int i = 0; i < content.Count; i++)
+			{
+				result.AddRange(content[i].GetGraph());
+			}
+			return new GraphList(result.GetAsList());
 		}
 
 		/// <summary>
@@ -1638,6 +1723,56 @@ namespace SyvoLia.Baseclasses
 		}
 		#endregion 
 
+		#region BLOCK MODEL COLLECTION METHODS
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="blockModel"></param>
+		public void AddBlockModel(MovingObject blockModel)
+		{
+			blockModels.Add(blockModel);
+			Log (new SceneEvent (SceneEvent.EventSet.BlockModels, SceneEvent.EventType.Added, blockModel));
+		}
+
+		/// <summary>
+		/// 
+		/// </summary>
+		public void ClearBlockModels()
+		{
+			blockModels.Clear();
+		}
+
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="blockModel"></param>
+		/// <returns></returns>
+		public bool ContainsBlockModel(MovingObject blockModel)
+		{
+			return blockModels.Contains(blockModel);
+		}
+
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="index"></param>
+		/// <returns></returns>
+		public MovingObject GetBlockModelAt(int index)
+		{
+			return blockModels[index];
+		}
+
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="blockModel"></param>
+		public void RemoveBlockModel(MovingObject blockModel)
+		{
+			blockModels.Remove(blockModel);
+			Log (new SceneEvent (SceneEvent.EventSet.BlockModels, SceneEvent.EventType.Removed, blockModel));
+		}
+		#endregion 
+
 		#region LAYERS COLLECTION METHODS
 		/// <summary>
 		/// 
@@ -1681,7 +1816,7 @@ namespace SyvoLia.Baseclasses
         /// Adds a graph.
         /// </summary>
         /// <param name="graph"></param>
-        public void AddGraph(ArrayList graph)
+        public void AddGraph(IList graph)
         {
             var vertexCount = graph.Count;
 
@@ -1809,6 +1944,15 @@ namespace SyvoLia.Baseclasses
 		}
 
 		/// <summary>
+		/// Whether the element (by its ID) is in the graph.
+		/// </summary>
+		/// <returns></returns>
+		public bool ContainsGraphElement(Graph element)
+		{
+			return scene.Contains(element);
+		}
+
+		/// <summary>
 		/// 
 		/// </summary>
 		/// <returns></returns>
@@ -1818,13 +1962,13 @@ namespace SyvoLia.Baseclasses
 		}
 
         /// <summary>
-        /// Finds the graph at the specified index.
+        /// Finds the graph element with the specified ID.
         /// </summary>
-        /// <param name="index">The index in graph list.</param>
-        /// <returns></returns>
-        public Graph GetGraph(int index)
+        /// <param name="id">The ID of the element.</param>
+        /// <returns>The element, or null.</returns>
+        public Graph GetGraph(Guid id)
         {
-            return scene[index];
+            return (Graph)scene.FindElement(id);
         }
 
         /// <summary>
@@ -1832,13 +1976,13 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="index"></param>
         /// <returns></returns>
-        public Graph[] GetGraph(int[] index)
+        public Graph[] GetGraph(Guid[] index)
         {
             int len = index.Length;
             Graph[] copyGrpah = new Graph[len];
             for (int i = 0; i < len; i++)
             {
-                copyGrpah[i] = scene[index[i]];
+                copyGrpah[i] = GetGraph(index[i]);
             }
             return copyGrpah;
         }
@@ -1848,7 +1992,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="sections"></param>
         /// <returns></returns>
-        public Graph[] GetGraphElements(ArrayList sections)
+        public Graph[] GetGraphElements(IList sections)
         {
             List<Graph> al = new List<Graph> ();
             for (int sectionCounter = sections.Count, sectionIterator = 0; sectionIterator < sectionCounter; sectionIterator++)
@@ -1891,9 +2035,9 @@ namespace SyvoLia.Baseclasses
             {
                 for (var i = 0; i < max; i++)
                 {
-                    if (GetGraph(i).Handle == null)
+                    if (scene[i].Handle == null)
                     {
-                        al.Add(GetGraph(i));
+                        al.Add(scene[i]);
                     }
                 }
             }
@@ -1901,9 +2045,9 @@ namespace SyvoLia.Baseclasses
             {
                 for (var i = 0; i < max; i++)
                 {
-                    if (id.Equals(GetGraph(i).Handle))
+                    if (id.Equals(scene[i].Handle))
                     {
-                        al.Add(GetGraph(i));
+                        al.Add(scene[i]);
                     }
                 }
             }
@@ -1919,7 +2063,7 @@ namespace SyvoLia.Baseclasses
 			ArrayList localness = new ArrayList();
 			for (int i = GetGraph().Count, j = 0; j < i; j++)
 			{
-				Graph graph = GetGraph(j);
+				Graph graph = scene[j];
 				if (graph is Vertex  &&  ((Vertex) graph).IsIntersection())
 				{
 					localness.Add(graph);
@@ -2035,7 +2179,7 @@ namespace SyvoLia.Baseclasses
         /// 
         /// </summary>
         /// <param name="graph"></param>
-        public void RemoveGraph(ArrayList graph)
+        public void RemoveGraph(IList graph)
 		{
 			for (int i = graph.Count, j = 0; j < i; j++)
 			{
@@ -2059,9 +2203,9 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <param name="graph"></param>
-		public void RemoveGraph(int graph)
+		public void RemoveGraph(Guid graph)
 		{
-			scene.RemoveAt(graph);
+			scene.Remove(graph);
 		}
 
 		/// <summary>
@@ -2106,7 +2250,7 @@ namespace SyvoLia.Baseclasses
 		/// 
 		/// </summary>
 		/// <param name="graph"></param>
-		public void SetGraph(ArrayList graph)
+		public void SetGraph(IList graph)
 		{
 			Clear();
 			AddGraph(graph);
@@ -2164,6 +2308,7 @@ namespace SyvoLia.Baseclasses
                 vehicles.Clear();
             }
 			imageObjects.Clear();
+			blockModels.Clear();
             if (selection != null)
             {
                 selection.Clear();
@@ -2355,6 +2500,15 @@ namespace SyvoLia.Baseclasses
             for (int i = 0; i < max; i++)
             {
                 MovingObject item = GetImageAt(i);
+                if (item.ID == id)
+                {
+                    return item;
+                }
+            }
+            max = BlockModelCount;
+            for (int i = 0; i < max; i++)
+            {
+                MovingObject item = GetBlockModelAt(i);
                 if (item.ID == id)
                 {
                     return item;
@@ -2773,7 +2927,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                return scene.Count + sections.Count + stations.Count + imageObjects.Count + (vehicles == null ? 0 : vehicles.Count);
+                return scene.Count + sections.Count + stations.Count + imageObjects.Count + blockModels.Count + (vehicles == null ? 0 : vehicles.Count);
             }
         }
 
@@ -2857,6 +3011,51 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// The definition plain locations and images are made from (through InstanceOf): a
+        /// moving object with nothing else set.
+        /// </summary>
+        public MovingObject BaseLocationDefinition
+        {
+            get
+            {
+                return new MovingObject("Location");
+            }
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public bool ContainsDrawingElements
+        {
+            get
+            {
+                return scene.Count > 0;
+            }
+        }
+
+        /// <summary>
+        /// The vertices of the graph, in its order.
+        /// </summary>
+        public List<Vertex> Points
+        {
+            get
+            {
+                return scene.GetAsList().OfType<Vertex>().ToList();
+            }
+        }
+
+        /// <summary>
+        /// The edges of the graph, in its order.
+        /// </summary>
+        public List<Edge> Lines
+        {
+            get
+            {
+                return scene.GetAsList().OfType<Edge>().ToList();
+            }
+        }
+
+        /// <summary>
         /// 
         /// </summary>
         public bool ContainsSections
@@ -2886,6 +3085,28 @@ namespace SyvoLia.Baseclasses
             get
             {
                 return imageObjects.Count > 0;
+            }
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public bool ContainsBlockModels
+        {
+            get
+            {
+                return blockModels.Count > 0;
+            }
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public int BlockModelCount
+        {
+            get
+            {
+                return blockModels.Count;
             }
         }
 

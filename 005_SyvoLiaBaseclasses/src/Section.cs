@@ -738,6 +738,42 @@ namespace SyvoLia.Baseclasses
 			this.Invalidate();
 		}
 
+		/// <summary>
+		/// Adds the elements that are not yet in the section and puts the graph back in path order.
+		/// </summary>
+		public void InsertElementsAndAlign( IList<Graph> elements )
+		{
+			for ( int i = 0 ; i < elements.Count ; i++ )
+			{
+				if ( !this.Contains( elements[ i ] ) )
+				{
+					this.graph.Add( elements[ i ] );
+					elements[ i ].Section = this;
+				}
+			}
+			this.Invalidate();
+			this.Align();
+		}
+
+		/// <summary>
+		/// After an edge of the section moved from one vertex to another: the new vertex takes the
+		/// old one's place in the graph (or stays where it is when already there), and the old
+		/// vertex leaves the graph once no edge of the section uses it.
+		/// </summary>
+		public void ReplaceGraphElements( Vertex current, Vertex replacement )
+		{
+			int index = this.graph.IndexOf( current );
+			if ( !this.Contains( replacement ) )
+			{
+				this.graph.Insert( index < 0 ? this.graph.Count : index, replacement );
+				if ( replacement.Section == null )
+					replacement.Section = this;
+			}
+			if ( index >= 0 && this.IsOrphaned( current ) )
+				this.RemoveGraphElement( current );
+			this.Invalidate();
+		}
+
 		public virtual void RelocateGraphElements( Graph[] elements )
 		{
 			int graphCount = this.GetElementCount();

@@ -202,6 +202,7 @@ namespace SyvoLia.Baseclasses
         public enum LayoutAttributeTypeEnum
         {
             CustomAttributeLayout = 0,
+            LAYOUT_SECTION = CustomAttributeLayout,
         }
         public static AttributeDefinition Empty = new AttributeDefinition();
 

@@ -232,6 +232,13 @@ namespace SyvoLia.Baseclasses
                 math.Abs(v.Coord[2] - this.Coord[2]) <= tolerance);
         }
 
+        public bool CloserThan(double tolerance, double[] point)
+        {
+            return (math.Abs(point[0] - this.Coord[0]) <= tolerance &&
+                math.Abs(point[1] - this.Coord[1]) <= tolerance &&
+                math.Abs(point[2] - this.Coord[2]) <= tolerance);
+        }
+
         public Edge ConnectionTo(Vertex v)
         {
             int nConn = Connections.Count;
@@ -398,7 +405,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="list">The list of vertices that should be sorted.</param>
         /// <returns>Returns a list of vertices sorted by the number of connections.</returns>
-        public static List<Vertex> SortedVertexArray(ArrayList list)
+        public static List<Vertex> SortedVertexArray(ElementList list)
         {
             List<Vertex> points = new List<Vertex>();
 

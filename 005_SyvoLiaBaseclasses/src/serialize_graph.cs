@@ -684,6 +684,17 @@ public class DevelopmentSection :
     }
   }
 
+  /// <summary>
+  /// Sets (or with null clears) the starting point and leaves the direction as it is.
+  /// </summary>
+  public void SetStartPointWithoutRecalculation(Vertex startingPoint)
+  {
+    if(startingPoint == null || Contains((Graph)startingPoint))
+    {
+      this.startingPoint = startingPoint;
+    }
+  }
+
   public void SetAvailability(bool available)
   {
     this.available = available;

@@ -711,9 +711,11 @@ namespace SyvoLiaPlayer
         
         private void MainForm_SizeChanged(object sender, EventArgs e)
         {
-            // Keeps the 3D control as wide as the form and 90 pixels shorter; PlayControl already
-            // exists because Init runs in the constructor.
-            PlayControl.Size = new Size(this.Width, this.Height - 90);
+            // Keeps the 3D control as wide as the form and 90 pixels shorter. Under Mono the
+            // form's auto-scaling in InitializeComponent already resizes it, before Init has
+            // created PlayControl.
+            if (PlayControl != null)
+                PlayControl.Size = new Size(this.Width, this.Height - 90);
         }
         
         private void DevManager_showStatusMessage(string message)

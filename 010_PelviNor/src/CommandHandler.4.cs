@@ -321,7 +321,7 @@ namespace PelviNor
                         }
 
                         // open progress window
-                        progress = new ProgressClass("Creating sections");
+                        progress = new ProgressClass(new[] { "Creating sections" });
                         progress.Maximum = selectedOptions.Count;
 
                         // Create the new sections
@@ -425,7 +425,7 @@ namespace PelviNor
 
                 if (mergeDrawing || AlternateRoutes.Count > 1)
                 {
-                    progress = new ProgressClass("Creating main drawing model");
+                    progress = new ProgressClass(new[] { "Creating main drawing model" });
                     progress.Maximum = AlternateRoutes.Count;
                     progress.SetProgressValue(0);
                 }

@@ -161,12 +161,12 @@ namespace PelviNor
 				AlternateRoutes = null;
 				old.GetSections().AddRange(tmpSections);
 				Section current = old.GetSection(0);
-				vertices = current.GetBoundary();
+				vertices = new GraphList(current.GetBoundary());
 				int c = old.SectionCount;
 				for (int i = 1; i < c; i++)
 				{
 					current = old.GetSection(i);
-					GraphList tmp = current.GetBoundary();
+					GraphList tmp = new GraphList(current.GetBoundary());
 					for (int j = 0; j < tmp.Count; j++)
 					{
 						if (!vertices.Contains(tmp[j]))
@@ -482,7 +482,7 @@ namespace PelviNor
 					tmpAlternateRoute.AddGraph(tmp.GetGraph());
 					toCreate = tmp;
 					AlternateRoutes.Add(tmpAlternateRoute);
-					vertices = tmp.GetBoundary();
+					vertices = new GraphList(tmp.GetBoundary());
 					ClearSelection();
 				}
 				else

@@ -303,7 +303,7 @@ namespace PelviNor
             }
             else
             {
-                GraphList pathVertices = path.Path;
+                GraphList pathVertices = new GraphList(path.Path);
 
                 Console.WriteLine("Path marked from " + previous.Handle + " to " + current.Handle);
 
@@ -853,7 +853,7 @@ namespace PelviNor
                     if (iterator.Open(currentStart))
                     {
                         SyvoLia.Baseclasses.SectionData templateSample = new SyvoLia.Baseclasses.SectionData();
-                        path = iterator.Run();
+                        path = new GraphList(iterator.Run());
 
                         templateSample.SetGraph(path);
                         selection.Add(templateSample);

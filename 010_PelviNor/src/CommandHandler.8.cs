@@ -575,7 +575,7 @@ namespace PelviNor
 			return source;
 		}
 
-		private Edge CreateSample(Vertex point1, Vertex point2, string handle)
+		private Edge CreateSample(Vertex point1, Vertex point2, string handle = null)
 		{
 			Edge edge = new Edge(point1, point2);
 			point1.Connections.Add(edge);
@@ -611,7 +611,7 @@ namespace PelviNor
 		private void Detach(Section section, bool preservSection)
 		{
 			GraphList boundary = null;
-			boundary = section.GetBoundary();
+			boundary = new GraphList(section.GetBoundary());
 			int boundarySize = boundary.Count;
 			for(int i = 0; i < boundarySize; i++)
 			{

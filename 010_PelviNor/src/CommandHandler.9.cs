@@ -545,7 +545,7 @@ namespace PelviNor
                     for (int j = list.Count, i1 = 0; i1 < j; i1++)
                     {
                         boundary = CreateSelection(0);
-                        boundary.SetGraph(list[i1]);
+                        boundary.SetGraph(new GraphList((ArrayList)list[i1]));
                         AlternateRoutes.Add(boundary);
                     }
                 }

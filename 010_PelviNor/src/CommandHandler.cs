@@ -87,7 +87,7 @@ namespace PelviNor
                     if (iter.Open(graph))
                     {
                         SectionData section = new SectionData();
-                        searchResult = iter.Run();
+                        searchResult = new GraphList(iter.Run());
                         section.SetGraph(searchResult);
                         toReturn.Add(section);
                     }

@@ -54,7 +54,7 @@ namespace PelviNor
                 angleOfRotationY = 90;
             }
 
-            currentView.Rotate3DOrbit(angleOfRotationX, angleOfRotationY);
+            currentView.Rotate3DOrbit((float)angleOfRotationX, (float)angleOfRotationY);
         }
         protected override bool Handles(CommandsAndStates command)
         {

@@ -109,12 +109,11 @@ namespace PelviNor
         
         public void AdjustViewScale(SceneGraph graph)
         {
-            ModelView scaleFactors = views[0].Scale(graph, true);
             int numViews = views.Length;
             for (int v = 0; v < numViews; v++)
             {
                 views[v].ResetTransMatrix();
-                views[v].Scale(scaleFactors);
+                views[v].DrawingModel = graph; // fits the scene into the view, the same scale in every view
             }
         }
 

@@ -7,7 +7,8 @@ namespace PelviNor
 	{
         Basic,
         Extended,
-        Escape
-
+        Escape,
+        SHIFT,
+        STANDARD = Basic, SHORTCUTS = Extended
     }
 }

@@ -26,7 +26,8 @@ namespace PelviNor
 	}
 	public enum InstructionSet
 	{
-		Snap, SelectionCommands, ViewCommands
+		Snap, SelectionCommands, ViewCommands,
+		EXTRUDING = SelectionCommands
 	}
 	public enum MenuBar
 	{
@@ -82,7 +83,8 @@ namespace PelviNor
 	}
 	public enum AttachMode
 	{
-		All, Selected, Endpoints
+		All, Selected, Endpoints,
+		AREA = All, KEY = Endpoints
 	}
 	
 	/// <summary>

@@ -7,6 +7,7 @@ namespace PelviNor
 	{
 		SingleView,
 		QuadView,
-		Undefined
+		Undefined,
+		VIEWLAYOUT_IMG_ONE = SingleView, VIEWLAYOUT_IMG_FOUR = QuadView, VIEWLAYOUT_UNDEFINEDFRAME = Undefined
 	}
 }

@@ -465,7 +465,7 @@ namespace Extensions {
 				ActionListener temp = this.eventManager;
 				this.eventManager = null;
 				// Call the eventmanager directly for the last time
-				temp.ActionPerformed(CommandsAndStates.GRAPHS_ATTACH_AREAS, true);
+				temp.ActionPerformed(CommandsAndStates.AttachLines, true);
 			}
 		}
 
@@ -475,7 +475,7 @@ namespace Extensions {
 				ActionListener temp = this.eventManager;
 				this.eventManager = null;
 				// Call the eventmanager directly for the last time
-				temp.ActionPerformed(CommandsAndStates.GRAPHS_ATTACH_AREAS, false);
+				temp.ActionPerformed(CommandsAndStates.AttachLines, false);
 			}
 		}
 		
@@ -588,7 +588,7 @@ namespace Extensions {
 		/// </summary>
 		public void Resume() {
 			if (eventManager != null) {
-				eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SELECTION_CHANGED);
+				eventManager.ActionPerformed(CommandsAndStates.AttachChanged);
 			}
 		}
 		#endregion
@@ -611,7 +611,7 @@ namespace Extensions {
 				this.checkBoxAttach.Checked = false;
 				this.checkBoxAttach.Enabled = true;
 			}
-			eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SET_GAPS);
+			eventManager.ActionPerformed(CommandsAndStates.AttachChanged);
 		}
 
 		/// <summary>
@@ -627,7 +627,7 @@ namespace Extensions {
 				checkedGaps[n] = selected;
 			}
 			listViewKeyPoints.Enabled = true;
-			eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SET_GAPS);
+			eventManager.ActionPerformed(CommandsAndStates.AttachChanged);
 		}
 		
 		
@@ -664,7 +664,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="selected">index of the selected item (&lt;0, if no item).</param>
 		private void SelectFragment(int selected) {
-			eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SET_GAPS, selected);
+			eventManager.ActionPerformed(CommandsAndStates.AttachChanged, selected);
 		}
 		
 		/// <summary>
@@ -672,7 +672,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="selected">index of the selected item (&lt;0, if no item).</param>
 		private void SelectGap(int selected) {
-			eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SELECT_GAP, selected);
+			eventManager.ActionPerformed(CommandsAndStates.SelectDrawingGap, selected);
 		}
 		
 		/// <summary>
@@ -684,7 +684,7 @@ namespace Extensions {
 				value = Convert.ToDouble(this.textBoxAttachValue.Text);
 			} catch (Exception){}
 			if (value >= 0 && value <= 50) {
-				eventManager.ActionPerformed(CommandsAndStates.GRAPHS_SET_DISTANCE, true);
+				eventManager.ActionPerformed(CommandsAndStates.AttachChanged);
 				this.textBoxAttachValue.ForeColor = Color.Black;
 			} else {
 				MessageBox.Show("Wrong value. Correct distance is in the range 0 - 50 meters! Change it, please!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -809,7 +809,7 @@ namespace Extensions {
 		}
 
 		private void c1CommandZoomToFragment_Click(object sender, C1.Win.C1Command.ClickEventArgs e) {
-			eventManager.ActionPerformed(CommandsAndStates.ZOOM_TO_FRAGMENT);
+			eventManager.ActionPerformed(CommandsAndStates.ZoomSelect);
 		}
 		#endregion
 		#endregion

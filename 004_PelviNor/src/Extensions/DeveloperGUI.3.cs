@@ -105,11 +105,11 @@ namespace Extensions
         {
             switch (command)
             {
-                case PelviNor.CommandsAndStates.c_flCommand3DRotate: c1CommandRotate3D.Enabled = enable;  break;
-                case PelviNor.CommandsAndStates.c_flMovingModeSelect: c1CommandDrawLine.Enabled = enable; break;
-                case PelviNor.CommandsAndStates.c_flCommand3DMove2: c1CommandDrawPolyLine.Enabled = enable; break;
-                case PelviNor.CommandsAndStates.c_flCommand3DFront: c1CommandClear.Enabled = enable; break;
-                case PelviNor.CommandsAndStates.c_flValue3DZoomAllButton: c1CommandSelectionMenu.Enabled = enable; break;
+                case PelviNor.CommandsAndStates.View: c1CommandRotate3D.Enabled = enable;  break;
+                case PelviNor.CommandsAndStates.EditLine: c1CommandDrawLine.Enabled = enable; break;
+                case PelviNor.CommandsAndStates.DrawPolylines: c1CommandDrawPolyLine.Enabled = enable; break;
+                case PelviNor.CommandsAndStates.Init: c1CommandClear.Enabled = enable; break;
+                case PelviNor.CommandsAndStates.Selection: c1CommandSelectionMenu.Enabled = enable; break;
             }
         }
 
@@ -117,27 +117,27 @@ namespace Extensions
         {
             switch (command)
             {
-                case PelviNor.CommandsAndStates.c_flCommand3DRotate: 
+                case PelviNor.CommandsAndStates.View: 
                     c1CommandRotate3D.Visible = visible;
                     c1ToolBarBottom.Left = c1CommandDockBottom.Width - c1ToolBarBottom.Width;
                     break;
-                case PelviNor.CommandsAndStates.c_flCommand3DMove: c1CommandMoveObject.Visible = visible; break;
-                case PelviNor.CommandsAndStates.c_flCommand3DMove2: c1CommandDrawPolyLine.Visible = visible; break;
-                case PelviNor.CommandsAndStates.c_flViewFeatureAll: c1CommandRemove.Visible = visible; c1CommandValidateSection.Visible = visible; break;
-                case PelviNor.CommandsAndStates.c_flValue3DDisplayExtendedPanelObjects: c1CommandLink3DMenu3DProperties.Command.Visible = visible; break;
-                case PelviNor.CommandsAndStates.c_flModelPropertiesMenu: 
+                case PelviNor.CommandsAndStates.MovingObject: c1CommandMoveObject.Visible = visible; break;
+                case PelviNor.CommandsAndStates.DrawPolylines: c1CommandDrawPolyLine.Visible = visible; break;
+                case PelviNor.CommandsAndStates.DeleteSection: c1CommandRemove.Visible = visible; c1CommandValidateSection.Visible = visible; break;
+                case PelviNor.CommandsAndStates.OpenViewProperties: c1CommandLink3DMenu3DProperties.Command.Visible = visible; break;
+                case PelviNor.CommandsAndStates.Properties: 
                     c1CommandShowProperties.Visible = visible; 
                     c1CommandLinkToolbarRemove.Delimiter = !visible && c1CommandLinkToolbarProperty.Delimiter;
                     break;
-                case PelviNor.CommandsAndStates.c_flValue3DDisplaySecondaryObjects:
+                case PelviNor.CommandsAndStates.CreateDrift:
                     c1CommandNewSection.Visible = visible;
                     c1CommandAppendSection.Visible = visible;
                     break;
-                case PelviNor.CommandsAndStates.c_flValue3Daskbool_to_enable_dev:
+                case PelviNor.CommandsAndStates.OrientationShow:
                     c1CommandDirection.Visible = visible;
                     ribbonButtonShowDirection.Visible = visible;
                     break;
-                case PelviNor.CommandsAndStates.c_flValueNewObject:
+                case PelviNor.CommandsAndStates.NewStation:
                     c1CommandNewObject.Visible = visible;
                     break;
             }
@@ -259,7 +259,7 @@ namespace Extensions
             {
                 int objectID = item.Index;
                 // select or deselect the object within the drawing
-                eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValueTBTitleA, objectID);
+                eventManager.ActionPerformed(PelviNor.CommandsAndStates.InsertObject, objectID);
             }
         }
 
@@ -343,8 +343,8 @@ namespace Extensions
             get { return c1CommandRemove.Visible; }
             set 
             {
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flViewFeatureAll, value);
-                eventManager.Enable(PelviNor.CommandsAndStates.c_flViewFeatureAll, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.DeleteSection, value);
+                eventManager.Enable(PelviNor.CommandsAndStates.DeleteSection, value);
             }
         }
         /// <summary>
@@ -355,8 +355,8 @@ namespace Extensions
             get { return c1CommandDrawPolyLine.Visible; }
             set 
             {
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flCommand3DMove2, value);
-                eventManager.Enable(PelviNor.CommandsAndStates.c_flCommand3DMove2, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.DrawPolylines, value);
+                eventManager.Enable(PelviNor.CommandsAndStates.DrawPolylines, value);
             }
         }
 
@@ -375,9 +375,9 @@ namespace Extensions
             { 
                 GetObjectArea().Visible = value;
                 GetObjectArea().Enabled = value;
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flCommand3DMove, value);
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flCommand3DMove4, value);
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flValueNewObject, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.MovingObject, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.MoveStation, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.NewStation, value);
 
                 if( value && !c1ToolBarTop.CommandLinks.Contains(c1CommandLinkSelectionMenuTop))
                 {
@@ -390,7 +390,7 @@ namespace Extensions
                     c1ToolBarTop.CommandLinks.Insert(0, c1CommandLinkToolbarSelectTop);
                 }
                 // Enable selection menu also depending on object visibility
-                TriggerEvent(PelviNor.CommandsAndStates.c_flValue3DZoomAllButton);
+                TriggerEvent(PelviNor.CommandsAndStates.Selection);
             }
         }
 
@@ -402,8 +402,8 @@ namespace Extensions
             get { return c1CommandShowProperties.Visible; }
             set
             {
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flModelPropertiesMenu, value);
-                eventManager.Enable(PelviNor.CommandsAndStates.c_flModelPropertiesMenu, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.Properties, value);
+                eventManager.Enable(PelviNor.CommandsAndStates.Properties, value);
             }
         }
         /// <summary>
@@ -424,7 +424,7 @@ namespace Extensions
         public bool EnableSectioning 
         {
             get { return c1CommandNewSection.Visible; }
-            set { SetCommandVisible(PelviNor.CommandsAndStates.c_flValue3DDisplaySecondaryObjects, value); } 
+            set { SetCommandVisible(PelviNor.CommandsAndStates.CreateDrift, value); } 
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace Extensions
                 c1CommandTwoWay.Visible = value;
                 c1CommandChangeDirection.Visible = value;
                 c1CommandSetStartpoint.Visible = value;
-                SetCommandVisible(PelviNor.CommandsAndStates.c_flValue3Daskbool_to_enable_dev, value);
+                SetCommandVisible(PelviNor.CommandsAndStates.OrientationShow, value);
              }
         }
 
@@ -489,7 +489,7 @@ namespace Extensions
             get { return c1CommandShowHideImages.Checked; }
             set 
             {
-                eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DImage, value);
+                eventManager.ActionPerformed(PelviNor.CommandsAndStates.ImagesShowHide, value);
                 c1CommandShowHideImages.Checked = value;
             }
         }
@@ -506,7 +506,7 @@ namespace Extensions
             set
             {
                 ModelView.ShowSectionInterior = value;
-                eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DSection, value);
+                eventManager.ActionPerformed(PelviNor.CommandsAndStates.ShowSectionInterior, value);
                 c1CommandShowSectionInterior.Checked = value;
             }
         }
@@ -557,11 +557,11 @@ namespace Extensions
 
                 SetViewDisplayPattern(settings.ViewDisplayPattern);
 
-                TriggerEvent(PelviNor.CommandsAndStates.c_flValue3Daskbool_to_enable_dev, settings.VisibleDirection);
-                TriggerEvent(PelviNor.CommandsAndStates.c_Values_in_run_front, (int) settings.DesignerDefaultSection);
-                TriggerEvent(PelviNor.CommandsAndStates.c_available_new_development_task_sections, (int) settings.DesignerDevelopedSection);
-                TriggerEvent(PelviNor.CommandsAndStates.c_flValueFlash, (int)settings.AnimationUndevelopedSection);
-                TriggerEvent(PelviNor.CommandsAndStates.c_flValueFlashDrive, (int)settings.AnimationDevelopedSection);
+                TriggerEvent(PelviNor.CommandsAndStates.OrientationShow, settings.VisibleDirection);
+                TriggerEvent(PelviNor.CommandsAndStates.SetDefaultAppearanceUndeveloped, (int) settings.DesignerDefaultSection);
+                TriggerEvent(PelviNor.CommandsAndStates.ProfileSelect, (int) settings.DesignerDevelopedSection);
+                TriggerEvent(PelviNor.CommandsAndStates.SetUndevelopedGraphicsForAnimation, (int)settings.AnimationUndevelopedSection);
+                TriggerEvent(PelviNor.CommandsAndStates.SetDevelopedGraphicsForAnimation, (int)settings.AnimationDevelopedSection);
             }
         }
         public C1.Win.C1Command.C1ToolBar ToolbarItemPositioning { get { return c1ToolBarItemPositioning; } }
@@ -765,7 +765,7 @@ namespace Extensions
         #region command processing
         private void C1CommandZoomAll_Click(object sender, ClickEventArgs e)
         {
-            if (e.CallerLink == clZoomAll) TriggerEvent(PelviNor.CommandsAndStates.c_flCommand3DBack);
+            if (e.CallerLink == clZoomAll) TriggerEvent(PelviNor.CommandsAndStates.ZoomAll);
         }
 
         private void C1CommandScale_Click(object sender, ClickEventArgs e)
@@ -853,17 +853,17 @@ namespace Extensions
 
         private void C1CommandInsertPoint_Click(object sender, ClickEventArgs e)
         {
-            TriggerEvent(PelviNor.CommandsAndStates.c_flValueAddTextureEdge);
+            TriggerEvent(PelviNor.CommandsAndStates.InsertPoint);
         }
 
         private void C1CommandPasteSection_Click(object sender, ClickEventArgs e)
         {
-            TriggerEvent(PelviNor.CommandsAndStates.c_flValue3DCopySimulationSection);
+            TriggerEvent(PelviNor.CommandsAndStates.PasteSection);
         }
 
         private void C1CommandCopySection_Click(object sender, ClickEventArgs e)
         {
-            TriggerEvent(PelviNor.CommandsAndStates.c_flValue3DCopyPrePlanningSection);
+            TriggerEvent(PelviNor.CommandsAndStates.CopySection);
         }
 
         private void C1CommandShowHideIntersections_Click(object sender, ClickEventArgs e)
@@ -896,44 +896,44 @@ namespace Extensions
 
         private void C1CommandShowBottom_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DBottom, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.SetProjection, (int)PelviNor.Projection.Bottom);
         }
 
         private void C1CommandShowRight_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DRight, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.Right, null);
         }
 
         private void C1CommandShowBack_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DBack, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.Rear, null);
         }
 
         private void C1CommandShowPersp_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DPerps, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.SetProjection, (int)PelviNor.Projection.Perspective);
         }
 
         private void C1CommandShowTop_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DTop, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.Top, null);
         }
 
         private void C1CommandShowLeft_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValue3DLeft, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.Left, null);
         }
 
         private void C1CommandShowFront_Click(object sender, ClickEventArgs e)
         {
-            eventManager.ActionPerformed(PelviNor.CommandsAndStates.c_flValueFront, null);
+            eventManager.ActionPerformed(PelviNor.CommandsAndStates.Front, null);
         }
 
         private void ListViewObjects_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (listViewObjects.SelectedItems.Count == 0)
             {
-                TriggerEvent(PelviNor.CommandsAndStates.c_flValue3DAllObjects);
+                TriggerEvent(PelviNor.CommandsAndStates.InsertObject, -1);
             }
         }
 

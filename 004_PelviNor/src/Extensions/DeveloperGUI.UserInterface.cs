@@ -161,9 +161,9 @@ namespace Extensions
                         for (int index = 0; index < numberOfVisibilities; index++)
                             if (index != 3)
                                 features[index].SetVisible(readVisibility[index]); // grid and objects
-                        eventManager.ActionPerformed(CommandsAndStates.show_grid, features[2].Visible);
-                        ShowCommand(CommandsAndStates.show_grid);
-                        ShowCommand(CommandsAndStates.show_axis);
+                        eventManager.ActionPerformed(CommandsAndStates.ShowGrid, features[2].Visible);
+                        ShowCommand(CommandsAndStates.OrientationShow);
+                        ShowCommand(CommandsAndStates.ShowAxis);
                         try
                         {
                             gridClone.IsVisible(Projection.vertical);
@@ -225,7 +225,7 @@ namespace Extensions
         /// <param name="type">model type</param>
         public void TestCreateLayout(DrawingModel type)
         {
-            TriggerEvent(CommandsAndStates.test_new_layouts, (int)type);
+            TriggerEvent(CommandsAndStates.LoadSampleGraph, (int)type);
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace Extensions
             {
                 scene.GetSelection().AddObject(station);
                 if (positionAndZoom)
-                    TriggerEvent(CommandsAndStates.display_selection);
+                    TriggerEvent(CommandsAndStates.ZoomSelect);
                 RepaintAll();
                 return station;
             }
@@ -338,7 +338,7 @@ namespace Extensions
             {
                 scene.GetSelection().AddSection(section);
                 if (positionAndZoom)
-                    TriggerEvent(CommandsAndStates.display_selection);
+                    TriggerEvent(CommandsAndStates.ZoomSelect);
                 RepaintAll();
                 return section;
             }
@@ -347,7 +347,7 @@ namespace Extensions
             {
                 scene.GetSelection().AddGraph(icon);
                 if (positionAndZoom)
-                    TriggerEvent(CommandsAndStates.display_selection);
+                    TriggerEvent(CommandsAndStates.ZoomSelect);
                 RepaintAll();
                 return icon;
             }
@@ -828,19 +828,19 @@ namespace Extensions
             interfaceManager.RunCommand(command);
             switch (command)
             {
-                case Instruction.zoomOut: TriggerEvent(CommandsAndStates.zoom_wheel, 1); break;
-                case Instruction.zoomIn: TriggerEvent(CommandsAndStates.zoom_wheel, -1); break;
-                case Instruction.create3D: TriggerEvent(CommandsAndStates.create_3d); break;
-                case Instruction.selectFull: TriggerEvent(CommandsAndStates.show_selection); break;
-                case Instruction.selectPartial: TriggerEvent(CommandsAndStates.select_partial); break;
-                case Instruction.selectKeyPoints: TriggerEvent(CommandsAndStates.show_keypoints); break;
-                case Instruction.pan: TriggerEvent(CommandsAndStates.pan); break;
-                case Instruction.rotate3D: TriggerEvent(CommandsAndStates.rotate_3d); break;
-                case Instruction.rotate2D: TriggerEvent(CommandsAndStates.rotate_2d); break;
-                case Instruction.zoomStep: TriggerEvent(CommandsAndStates.zoom_step); break;
-                case Instruction.zoomFloat: TriggerEvent(CommandsAndStates.zoom_float); break;
-                case Instruction.zoomWindow: TriggerEvent(CommandsAndStates.zoom_window); break;
-                case Instruction.showAxis: TriggerEvent(CommandsAndStates.show_axis); break;
+                case Instruction.zoomOut: TriggerEvent(CommandsAndStates.Zoom, 1); break;
+                case Instruction.zoomIn: TriggerEvent(CommandsAndStates.Zoom, -1); break;
+                case Instruction.create3D: TriggerEvent(CommandsAndStates.ShowAll); break;
+                case Instruction.selectFull: TriggerEvent(CommandsAndStates.PolygonSelect); break;
+                case Instruction.selectPartial: TriggerEvent(CommandsAndStates.PartialSelect); break;
+                case Instruction.selectKeyPoints: TriggerEvent(CommandsAndStates.AreaSelect); break;
+                case Instruction.pan: TriggerEvent(CommandsAndStates.TranslateView); break;
+                case Instruction.rotate3D: TriggerEvent(CommandsAndStates.View); break;
+                case Instruction.rotate2D: TriggerEvent(CommandsAndStates.ViewRotation); break;
+                case Instruction.zoomStep: TriggerEvent(CommandsAndStates.Zoom); break;
+                case Instruction.zoomFloat: TriggerEvent(CommandsAndStates.ZoomContinuous); break;
+                case Instruction.zoomWindow: TriggerEvent(CommandsAndStates.ZoomFrame); break;
+                case Instruction.showAxis: TriggerEvent(CommandsAndStates.ShowAxis); break;
                 case Instruction.setWhite: interfaceManager.SetDisplayMode(DevManager.Display.WhiteBackground); break;
                 case Instruction.setBlack: interfaceManager.SetDisplayMode(DevManager.Display.BlackBackground); break;
             }
@@ -865,7 +865,7 @@ namespace Extensions
                     switch (action)
                     {
                         case PelviNor.ManageToolInfo.Action.OpenTool:
-                            PelviNor.LayeringTool tool = (PelviNor.LayeringTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.build_layers, this);
+                            PelviNor.LayeringTool tool = (PelviNor.LayeringTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.ShowLayers, this);
                             if (tool != null)
                             {
                                 bool isSC = tool.SelfControlledForm; tool.SelfControlledForm = false;
@@ -903,7 +903,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.ImportDXF:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.import_3d_dxf, this);
+                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else
@@ -919,7 +919,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.ImportFBX:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.import_3d_fbx, this);
+                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else
@@ -935,7 +935,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.Export3D:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.SaveFileTool tool = (PelviNor.SaveFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.export_3d, this);
+                        PelviNor.SaveFileTool tool = (PelviNor.SaveFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.SaveFile, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else
@@ -963,83 +963,83 @@ namespace Extensions
         {
             switch (command)
             {
-                case CommandsAndStates.create_line:
+                case CommandsAndStates.EditLine:
                     Mark(c1CommandDrawLine); return; // draw line decision
-                case CommandsAndStates.create_polygon:
+                case CommandsAndStates.DrawPolylines:
                     MarkSubscreen(c1CommandDrawPolyLine); return; // draw polyline
-                case CommandsAndStates.pan:
+                case CommandsAndStates.TranslateView:
                     Mark(c1CommandPan); return;
-                case CommandsAndStates.rotate_3d:
+                case CommandsAndStates.View:
                     Mark(c1CommandRotate3D); return; // turntable
-                case CommandsAndStates.rotate_2d:
+                case CommandsAndStates.ViewRotation:
                     Mark(c1CommandRotate2D); return; // 3D pivot
-                case CommandsAndStates.zoom_step:
+                case CommandsAndStates.Zoom:
                     Mark(c1CommandZoomStep); return; // zoom decision
-                case CommandsAndStates.zoom_float:
+                case CommandsAndStates.ZoomContinuous:
                     Mark(c1CommandZoomFloat); return;
-                case CommandsAndStates.zoom_window:
+                case CommandsAndStates.ZoomFrame:
                     Mark(c1CommandZoomWindow); return;
-                case CommandsAndStates.show_snap:
+                case CommandsAndStates.MoveMouse:
                     MarkSnap(c1CommandSnap); return;
-                case CommandsAndStates.show_greed:
+                case CommandsAndStates.MoveMouseAttach:
                     MarkSnap(c1CommandSnapSection); return;
-                case CommandsAndStates.new_section:
+                case CommandsAndStates.CreateDrift:
                     MarkSubscreen(c1CommandNewSection); return; // new section
-                case CommandsAndStates.append_section:
+                case CommandsAndStates.AppendClear:
                     MarkSubscreen(c1CommandAppendSection); return; // append section
-                case CommandsAndStates.cancel:
+                case CommandsAndStates.NoSelection:
                     Mark(null); return; // tools inactive
-                case CommandsAndStates.show_axis:
+                case CommandsAndStates.ShowAxis:
                     c1CommandAxis.Checked = ModelView.ViewFeatureSet[0].IsVisible();
                     ribbonButtonAxis.Pressed = ModelView.ViewFeatureSet[0].IsVisible();
                     return;
-                case CommandsAndStates.show_selection:
+                case CommandsAndStates.PolygonSelect:
                     Mark(c1CommandSelectionMenu);
                     MarkSelectionLevel(c1CommandSelectFull);
                     return; // all points
-                case CommandsAndStates.show_keypoints:
+                case CommandsAndStates.AreaSelect:
                     Mark(c1CommandSelectionMenu);
                     MarkSelectionLevel(c1CommandSelectKeyPoints);
                     return; // key points of objects
-                case CommandsAndStates.show_grid:
+                case CommandsAndStates.OrientationShow:
                     ShowDirection(ModelView.ViewFeatureSet[3].IsVisible());
                     return; // object directions
-                case CommandsAndStates.load_section:
+                case CommandsAndStates.SetStartpoint:
                     MarkSubscreen(c1CommandSetStartpoint);
                     return; // adjust cross sections
-                case CommandsAndStates.select_partial:
+                case CommandsAndStates.PartialSelect:
                     Mark(c1CommandSelectionMenu);
                     MarkSelectionLevel(c1CommandSelectPartial);
                     return;
-                case CommandsAndStates.select_intersect:
+                case CommandsAndStates.InterSelection:
                     Mark(c1CommandSelectionMenu);
                     MarkSelectionLevel(c1CommandSelectIntersection);
                     return;
-                case CommandsAndStates.rotate_object:
+                case CommandsAndStates.RotateObject:
                     Mark(c1CommandRotateObject);
                     return; // rotation the object
-                case CommandsAndStates.move_object:
+                case CommandsAndStates.MoveStation:
                     Mark(c1CommandMoveObject);
                     return;
-                case CommandsAndStates.move_point:
+                case CommandsAndStates.MoveLine:
                     Mark(c1CommandMoveObject);
                     return;
-                case CommandsAndStates.set_rot_center:
+                case CommandsAndStates.SetRotateCenter:
                     Mark(c1CommandSetRotCenter);
                     return;
-                case CommandsAndStates.show_background:
+                case CommandsAndStates.ColourBackground:
                     ShowBackground(PelviNor.ViewPanel.BackgroundInt == 1);
                     return; // light or dark background
-                case CommandsAndStates.new_station:
+                case CommandsAndStates.NewStation:
                     MarkSubscreen(c1CommandNewObject);
                     return; // new object
-                case CommandsAndStates.create_object:
+                case CommandsAndStates.CloseLine:
                     MarkSubscreen(null);
                     return;
-                case CommandsAndStates.cancel_station:
+                case CommandsAndStates.NewStationCompleted:
                     MarkSubscreen(null);
                     return;
-                case CommandsAndStates.select_enable:
+                case CommandsAndStates.ImageSensitivity:
                     if (c1CommandSelectionRegion.Checked)
                     {
                         c1CommandSelectionRegion.Checked = false;
@@ -1051,7 +1051,7 @@ namespace Extensions
                         c1CommandSelectionRegion.ImageIndex = 1;
                     }
                     return; // enable selection
-                case CommandsAndStates.remove_station:
+                case CommandsAndStates.InsertDone:
                 {
                     bool enable = c1CommandNewSection.Enabled;
                     MarkSubscreen(null);
@@ -1061,13 +1061,13 @@ namespace Extensions
                     c1CommandInsertPoint.Enabled = enable;
                 }
                     return; // No new object
-                case CommandsAndStates.remove_section:
+                case CommandsAndStates.EndSection:
                     MarkSubscreen(null);
                     return; // No edit section
-                case CommandsAndStates.new_intersection:
+                case CommandsAndStates.InsertPoint:
                     MarkSubscreen(c1CommandInsertPoint);
                     return;
-                case CommandsAndStates.cancel_point:
+                case CommandsAndStates.InsertPointDone:
                     MarkSubscreen(null);
                     return; // No new object
             }

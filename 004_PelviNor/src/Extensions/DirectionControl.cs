@@ -279,7 +279,7 @@ namespace Extensions
 
 		public override void Apply()
 		{
-			Trigger(CommandsAndStates.Apply, false);
+			Trigger(CommandsAndStates.OrientationChanged, 0);
 		}
 
 		public override void Open(object values)
@@ -398,7 +398,7 @@ namespace Extensions
 
 		private void SetVisible(bool visible)
 		{
-			Trigger(CommandsAndStates.DisplayOnFacemap, visible);
+			Trigger(CommandsAndStates.OrientationShow, visible);
 		}
 
 		private void ShowSize()

@@ -366,7 +366,7 @@ namespace Extensions
         /// </summary>
         public override void Close()
         {
-            Close(CommandsAndStates.GridSettings);
+            Close(CommandsAndStates.CloseGrid);
         }
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace Extensions
         private void SetVisible(bool visible)
         {
             panelGridProperties.Enabled = visible;
-            Trigger(CommandsAndStates.GridCommand, visible);
+            Trigger(CommandsAndStates.ShowGrid, visible);
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace Extensions
         /// </summary>
         private void ShowGrid()
         {
-            Trigger(CommandsAndStates.GridCommand);
+            Trigger(CommandsAndStates.ShowGrid);
         }
         private void ShowGridPlane(Projection plane, bool visible)
         {

@@ -456,7 +456,7 @@ namespace Extensions
 				edge = new Edge(null, null);
 				edge.Handle = "Disregard this.";
 				lineArray.Add(edge.ID, edge);
-				Trigger(CommandsAndStates.ADDITEM, true);
+				Trigger(CommandsAndStates.EndLine, true);
 			}
 			else
 			{
@@ -467,7 +467,7 @@ namespace Extensions
 
 		public override void Accept()
 		{
-			Trigger(CommandsAndStates.ADDCOMPLEX, true);
+			Trigger(CommandsAndStates.ClosePolyline, true);
 		}
 
 		public override void Cancel()
@@ -478,7 +478,7 @@ namespace Extensions
 
 		public override void Apply()
 		{
-			Trigger(CommandsAndStates.SHOWITEM);
+			Trigger(CommandsAndStates.Repaint);
 		}
 
 		public override void Open(object values)
@@ -488,12 +488,12 @@ namespace Extensions
 
 		public override void Close()
 		{
-			this.Close(CommandsAndStates.ADDITEM);
+			this.Close(CommandsAndStates.CloseLine);
 		}
 
 		private void Resume()
 		{
-			Trigger(CommandsAndStates.RESUMESIMULATION);
+			Trigger(CommandsAndStates.ResumeCommand);
 		}
 
 		public void ShowPosition(ElementList lines)

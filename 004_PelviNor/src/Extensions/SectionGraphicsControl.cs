@@ -211,7 +211,7 @@ namespace Extensions
 
 		public override void Close()
 		{
-			Close(CommandsAndStates.OptionsGraphicsSection);
+			Close(CommandsAndStates.CancelDisplaySurface);
 		}
 
 		public void SelectAll(int design, int dev, int undev, int devDesign)
@@ -261,19 +261,19 @@ namespace Extensions
 			switch ( profileType )
 			{
 				case SectionProfileTypeEnum.UndevelopedDesign:
-					Trigger(CommandsAndStates.OptionsGraphicsSectionProfileNotExcav, (int) profile);
+					Trigger(CommandsAndStates.SetDefaultAppearanceUndeveloped, (int) profile);
 					break;
 
 				case SectionProfileTypeEnum.DevelopedAnimation:
-					Trigger(CommandsAndStates.OptionsGraphicsSectionProfileExcav, (int) profile);
+					Trigger(CommandsAndStates.SetDevelopedGraphicsForAnimation, (int) profile);
 					break;
 
 				case SectionProfileTypeEnum.UndevelopedAnimation:
-					Trigger(CommandsAndStates.OptionsGraphicsSectionProfileNotExcavAnimation, (int) profile);
+					Trigger(CommandsAndStates.SetUndevelopedGraphicsForAnimation, (int) profile);
 					break;
 
 				case SectionProfileTypeEnum.DevelopedDesign:
-					Trigger(CommandsAndStates.OptionsGraphicsSectionProfileExcavDesign, (int) profile);
+					Trigger(CommandsAndStates.ProfileSelect, (int) profile);
 					break;
 			}
 		}

@@ -2,7 +2,7 @@
  * Holds the colour and size settings for the selection marker and overrides the SettingsControl
  * members. Show takes the colour from a section and puts the size options into fixed-size mode
  * with the percent option locked. A colour picked with OK is written to profile as RGBA when
- * profile is set. Apply then sends SETGRIDVIEW with false through Trigger. Both size checkboxes
+ * profile is set. Apply then sends SetViewGraphics with false through Trigger. Both size checkboxes
  * have AutoCheck off, so their Checked state changes only where code sets it, as in ShowSize.
  */
 using C1.Win.C1Input;
@@ -33,7 +33,7 @@ namespace Extensions {
 		}
 
 		public override void Apply() {
-			Trigger(CommandsAndStates.SETGRIDVIEW, false);
+			Trigger(CommandsAndStates.SetViewGraphics, false);
 		}
 
 		public override void Open(object values) {

@@ -252,7 +252,7 @@ public class StartpointControl: System.Windows.Forms.UserControl, DualBackground
 			ActionListener manager = this.eventManager;
 			this.eventManager = null;
 			try {
-				manager.ActionPerformed( CommandsAndStates.StartPoint, false );
+				manager.ActionPerformed( CommandsAndStates.StartpointDone, false );
 			} catch ( Exception e ){
 				this.eventManager = manager;
 				MessageBox.Show( "Error when assigning start point:"+e.Message, "Start point", MessageBoxButtons.OK, MessageBoxIcon.Error );
@@ -266,7 +266,7 @@ public class StartpointControl: System.Windows.Forms.UserControl, DualBackground
 		ActionListener manager = this.eventManager;
 		this.eventManager = null;
 		try {
-			manager.ActionPerformed( CommandsAndStates.StartPoint, true );
+			manager.ActionPerformed( CommandsAndStates.StartpointDone, true );
 		} catch ( Exception e ){
 			this.eventManager = manager;
 			MessageBox.Show( "Error when assigning start point:"+e.Message, "Start point", MessageBoxButtons.OK, MessageBoxIcon.Error );
@@ -284,7 +284,7 @@ public class StartpointControl: System.Windows.Forms.UserControl, DualBackground
     if( listViewCustom.Items.Count > 0 )
       listViewCustom.Clear();
 
-    eventManager.ActionPerformed( CommandsAndStates.SelectStartPoint, point );
+    eventManager.ActionPerformed( CommandsAndStates.StartpointSelect, point );
   }
 
   public void TriggerSelect( int point )
@@ -345,7 +345,7 @@ public class StartpointControl: System.Windows.Forms.UserControl, DualBackground
       buttonCustom.Text = "Activate";
     }
 
-    eventManager.ActionPerformed( CommandsAndStates.SelectStartPoint, activate );
+    eventManager.ActionPerformed( CommandsAndStates.StartpointSelect, activate );
   }
 	//--------------
 
@@ -363,7 +363,7 @@ public class StartpointControl: System.Windows.Forms.UserControl, DualBackground
 
 	private void Resume()
 	{
-		eventManager.ActionPerformed( CommandsAndStates.NextState, (Control)null );
+		eventManager.ActionPerformed( CommandsAndStates.ResumeCommand, (Control)null );
 	}
 	#endregion service
 

@@ -128,12 +128,12 @@ namespace Extensions
 
         public override void Apply()
         {
-            Trigger(CommandsAndStates.VIEWSETTING_APPLY);
+            Trigger(CommandsAndStates.ViewLayout);
         }
 
         public override void Close()
         {
-            Close(CommandsAndStates.VIEWSETTING_CANCEL);
+            Close(CommandsAndStates.CloseViewLayout);
         }
 
         public ViewLayout GetViewCollection()

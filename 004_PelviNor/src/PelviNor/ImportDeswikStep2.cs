@@ -121,7 +121,7 @@ namespace PelviNor
             // SelectedItem stays null until LoadData has filled and selected the combo box, so
             // SaveData relies on LoadData running first.
             DensityUnitInfo info = (DensityUnitInfo)comboBoxDensityUnit.SelectedItem;
-            importData.DensityUnit = info.DensityUnit;
+            importData.DensityUnit = (ImportData.DensityUnitEnum)info.DensityUnit;
         }
 
         /// <summary>

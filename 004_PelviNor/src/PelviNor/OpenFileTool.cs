@@ -116,7 +116,7 @@ namespace PelviNor
                         case 0:
                             ImportDeswikStep1 deswikModule = new ImportDeswikStep1();
                             var deswikData = new ImportData(ImportData.Format.DeswikCADxml, currentDrawingModel.IsEmpty(), ImportMethodEnum.AsFoundRoutes) {
-                                CurrentLayout = mainControl.ModelContent
+                                CurrentLayout = mainControl.ModelContent as LayoutData
                             };
                             deswikModule.Initialize(deswikData);
                             return deswikModule;

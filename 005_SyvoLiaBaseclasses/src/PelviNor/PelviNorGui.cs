@@ -189,6 +189,12 @@ namespace PelviNor
     {
       get { return new Coordinate((MinX + MaxX) / 2.0, (MinY + MaxY) / 2.0, (MinZ + MaxZ) / 2.0); }
     }
+
+    //---------------------------------------------------------
+    public Coordinate Centerpoint
+    {
+      get { return Centre; }
+    }
   }
 
 }
