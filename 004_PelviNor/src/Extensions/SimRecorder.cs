@@ -133,11 +133,12 @@ namespace Extensions
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Serialize(ms, header);
 
-			while (recordIsOn) {
+			while (recordIsOn || eventList.Count > 0) {
 				while (eventList.Count == 0 && recordIsOn) {	// Wait for incoming events!
 					eventQueue.WaitOne();
 				}
-				if (recordIsOn) {
+				// Events queued before SimFinished are written too, after the run flag is cleared.
+				if (eventList.Count > 0) {
 					// copy all events of eventList to local list for faster write ...
 					lock (lockEventList) {
 						// Batches are taken under the lock but serialized outside it, so
