@@ -167,15 +167,15 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// 
+        /// Creates the selection and the defaults; a loaded graph keeps the defaults it was saved with.
         /// </summary>
         public void InitCollections()
         {
             iter = new GraphIterator ();
-            defaults = new SceneGraph (false);
+            defaults = defaults ?? new SceneGraph (false);
             selection = new SceneGraph (false);
-            defaults.defaults = new SceneGraph (false);
-            defaults.selection = new SceneGraph (false);
+            defaults.defaults = defaults.defaults ?? new SceneGraph (false);
+            defaults.selection = defaults.selection ?? new SceneGraph (false);
         }
 
         /// <summary>

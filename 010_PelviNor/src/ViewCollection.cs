@@ -289,6 +289,7 @@ namespace PelviNor
             int numComponents = viewArea.Controls.Count;
             for (int v = 0; v < numComponents; v++)
             {
+                ((ViewPanel)viewArea.Controls[v]).ResetTransMatrix();
                 ((ViewPanel)viewArea.Controls[v]).ZoomTo(0);
             }
         }

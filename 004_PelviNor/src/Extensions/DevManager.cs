@@ -197,6 +197,9 @@ namespace Extensions
 
         public void SetGraph(SceneGraph graph, bool doValidation = true)
         {
+            // A graph read from a file has no selection yet.
+            if (!graph.Initialised())
+                graph.InitCollections();
             scene = graph;
             handler.SetGraph(graph);
             developer.SetGraph(graph);
