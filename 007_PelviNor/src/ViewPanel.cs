@@ -1465,7 +1465,14 @@ namespace PelviNor
                         sectionPainter.SetColour(section.Colour);
                     }
 
-                    sectionPainter.Display(section);
+                    if (this.ShowSegmentStates && section.Appearances.Count > 0)
+                    {
+                        this.DisplayStates(section, sectionPainter);
+                    }
+                    else
+                    {
+                        sectionPainter.Display(section);
+                    }
                 }
             }
 
@@ -1479,6 +1486,34 @@ namespace PelviNor
             }
 
             this.redraw = false;
+        }
+
+        /// <summary>
+        /// Draws each state of a section (a length measured from its start or from its end) with the
+        /// profile the state names, and the rest of the section with its own profile.
+        /// </summary>
+        private void DisplayStates(Section section, SectionGraphics sectionPainter)
+        {
+            double length = section.Length, fromStart = 0, fromEnd = 0;
+            for (int i = 0; i < section.Appearances.Count; i++)
+            {
+                SectionAppearance state = section.Appearances[i];
+                double start = state.FromStart ? fromStart : length - fromEnd - state.Length;
+                if (state.FromStart)
+                    fromStart += state.Length;
+                else
+                    fromEnd += state.Length;
+                DisplayGraphics statePainter = GetGraphicsByIdFromProfiles(state.ProfileID);
+                if (statePainter == null || state.Length <= 0)
+                    continue;
+                statePainter.Vp = this;
+                SectionGraphics stateGraphics = new SectionGraphics(statePainter);
+                if (this.DrawUsingSectionColour && section.Colour != null)
+                    stateGraphics.SetColour(section.Colour);
+                stateGraphics.Display(section, start, start + state.Length);
+            }
+            if (fromStart + fromEnd < length)
+                sectionPainter.Display(section, fromStart, length - fromEnd);
         }
 
         private void DrawGraph(Graph item)
