@@ -97,6 +97,7 @@ namespace SyvoLia.Tests
 
                 Assert.False(Load(form, Path.GetTempFileName()));   // not a recording
                 Assert.False(Field<TrackBar>(form, "sliderTime").Enabled);
+                Assert.Contains("not a simulation recording", Field<C1.Win.C1Ribbon.RibbonLabel>(form, "ribbonLabelStatus").Text);
 
                 Assert.True(Load(form, file));
                 SimPlayer player = Field<SimPlayer>(form, "simPlayer");

@@ -851,9 +851,8 @@ namespace SyvoLiaPlayer
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.ribbonProgressBar1.Visible = false;
-            this.ribbonLabelStatus.Text = "";
-            // On error only the progress display is reset, and the playback controls stay
-            // disabled.
+            // On error the status bar tells why, and the playback controls stay disabled.
+            this.ribbonLabelStatus.Text = e.Error == null ? "" : e.Error.Message;
             if (e.Error == null)
             {
                 this.Text = "SyvoLia Player: " + simPlayer.Filename + " [" + simPlayer.getInfo() + "]";
