@@ -551,8 +551,10 @@ namespace PelviNor
 
         public SyvoLia.Baseclasses.SectionData CreateSection()
         {
-            ((DevelopmentSection)SceneGraph.SectionUndevelopedDesign).Directed = true;
-            SectionData dataSample = (SectionData)SceneGraph.SectionUndevelopedDesign.InstanceOf();
+            // The Player sets no design sample: a plain section stands for it then
+            Section design = SceneGraph.SectionUndevelopedDesign ?? new SectionData();
+            ((DevelopmentSection)design).Directed = true;
+            SectionData dataSample = (SectionData)design.InstanceOf();
             dataSample.SetGraph(new GraphList());
             dataSample.Colour = new Colour().RGBa;
 
