@@ -18,15 +18,13 @@ namespace SyvoLia.Baseclasses
     }
 
     /// <summary>
-    /// Writes the program's log messages to the console; debug messages only when DebugLogging is on.
+    /// Writes the program's log messages, but debug messages, to the console.
     /// </summary>
     public static class Logger
     {
-        public static bool DebugLogging = false;
-
         public static void WriteLog(MessageTypeEnum type, string message)
         {
-            if (type != MessageTypeEnum.Debug || DebugLogging)
+            if (type != MessageTypeEnum.Debug)
                 Console.WriteLine("{0:HH:mm:ss} {1}: {2}", DateTime.Now, type, message);
         }
     }

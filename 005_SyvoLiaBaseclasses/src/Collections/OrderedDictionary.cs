@@ -74,11 +74,6 @@ namespace SyvoLia.Baseclasses.Collections
             return dictionary.TryGetValue(key, out value);
         }
 
-        public int IndexOfKey(TKey key)
-        {
-            return dictionary.ContainsKey(key) ? keys.IndexOf(key) : -1;
-        }
-
         public bool Remove(TKey key)
         {
             if (!dictionary.Remove(key))
