@@ -57,7 +57,7 @@ namespace DriveDevelopment
 			DevelopmentSection standardSection = SceneGraph.SectionUndevelopedDesign as DevelopmentSection;
 			if( standardSection != null ) {
 				DevelopmentSection sectionDev = section as DevelopmentSection;
-				if( sectionDev != null ) {
+				if( sectionDev != null && sectionDev.GetPlanned() != null ) {
 					Section planned = (Section)standardSection.InstanceOf();
 					planned.Name = sectionDev.GetPlanned().Name;
 					standardSection.SetPlanned( planned );

@@ -107,22 +107,22 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// 
 		/// </summary>
-		private static Section defaultSection;
+		private static Section defaultSection = new SectionData { ProfileID = (int)SectionProfileEnum.CentreLine };
 
 		/// <summary>
 		/// 
 		/// </summary>
-		private static Section shiftSection;
+		private static Section shiftSection = new SectionData { ProfileID = (int)SectionProfileEnum.CentreLine };
 
 		/// <summary>
 		/// 
 		/// </summary>
-		private static Section develSection;
+		private static Section develSection = new SectionData { ProfileID = (int)SectionProfileEnum.SolidFace };
 
 		/// <summary>
 		/// 
 		/// </summary>
-		private static Section devDesignSection;
+		private static Section devDesignSection = new SectionData { ProfileID = (int)SectionProfileEnum.SolidFace };
 
 		/// <summary>
 		/// 

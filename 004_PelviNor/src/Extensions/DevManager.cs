@@ -213,6 +213,7 @@ namespace Extensions
 
         public void SetSection(Section section)
         {
+            handler.SetDefaultSection(section);
             developer.UpdateDefaultSection(section);
         }
 
