@@ -218,6 +218,7 @@ namespace Extensions
 									Console.WriteLine("Warning: VehicleStart event " + Ev.ID + " does not specify a starting point (Vertex)!");
 									continue; // skip the rest of the loop and process the next event
 								}
+								m.SetPosition(((SimVertexInfo)o2).TheVertex, ((SimVertexInfo)o3).TheVertex, 0.0);
 								break;
 							case SimEvent.SimEventEnum.Vehicle_Travel:
 								Development dev = null;
@@ -260,7 +261,8 @@ namespace Extensions
 									if (dev != null && dev.MiningScale > 0)
 										dist *= dev.MiningScale;
 
-									m.Init((o2 as Vertex), dev.GetCompleted()); // Use completed development as 'arguments' for this process
+									if (dev != null)
+										m.Init((o2 as Vertex), dev.GetCompleted()); // Use completed development as 'arguments' for this process
 									if (double.IsNaN(dist))
 									{
 										Console.WriteLine("Warning: SimEvent " + Ev.ID + " with invalid distance.");
