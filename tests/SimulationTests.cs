@@ -183,6 +183,26 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
+        public void TransportWandersTheLocationsOverTheLayoutOnItsTimer()
+        {
+            TransportOperator transport = new TransportOperator(gui.ModelContent);
+            // opened, the station faces the joint, the only way from the east end; each tick moves it 4 m
+            transport.ToggleAnimation();
+            for (int i = 0; i < 20 && station.GetSpace().GetTransform()[3] < 8; i++)
+                Pump();
+            transport.ToggleAnimation();
+            Assert.Same(east, station.GetSpace().GetPosition());
+            Assert.Equal(180, station.GetSpace().GetTransform()[1], 6);
+            int past = (int)station.GetSpace().GetTransform()[3];
+            Assert.InRange(past, 8, 48);
+
+            // a step past the joint and the next dead end turns back there
+            transport.Trigger(120 - past);
+            Assert.Contains(station.GetSpace().GetPosition(), new[] { west, top });
+            Assert.Equal(20, station.GetSpace().GetTransform()[3], 6);
+        }
+
+        [Fact]
         public void LocationEventsColourTheLocationAndSetItsProgress()
         {
             Assert.Equal(Color.Red.ToArgb(), station.WinColour.ToArgb());

@@ -186,7 +186,7 @@ namespace Transport
                 }
                 SetPosition(direction, basePosition, 0.0);
 
-                return Travel(distance - blockAhead);
+                return Wander(distance - blockAhead);
             }
         }
 
