@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DriveDevelopment;
 using Extensions;
+using OpenTK.Graphics.OpenGL;
 using PelviNor;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
@@ -23,7 +24,7 @@ namespace SyvoLia.Tests
         readonly Form form = new Form { ClientSize = new Size(640, 480) };
         readonly DeveloperGUI gui = new DeveloperGUI();
         readonly Dictionary<Guid, object> work = new Dictionary<Guid, object>();
-        // the access (-50,0,0)-(0,0,0)-(50,0,0) and the heading from its middle to (0,50,0)
+        // the access (-50,0,0)-(0,0,0)-(50,0,0) and the heading from its joint (0,0,0) to (0,50,0)
         readonly SectionData access = ModelTests.Drift("Access", -50, 0, 50), heading = new SectionData { Name = "Heading" };
         readonly Vertex west, joint, east, middle, top;
         readonly MovingObject truck = new MovingObject("Truck"), station = new MovingObject("Station");
@@ -114,6 +115,19 @@ namespace SyvoLia.Tests
             Assert.Equal(past, truck.GetSpace().GetTransform()[3], 6);
         }
 
+        /// <summary>How many pixels wide the view (last drawn from the top) draws the heading at y.</summary>
+        int DrawnWidth(double y)
+        {
+            ViewPanel view = gui.GetManager().ViewArea.GetViews()[0];
+            int[] p = view.Project(0, y, 0);
+            byte[] row = new byte[4 * 61];
+            ((OpenTK.GLControl)view.Controls[0]).MakeCurrent();
+            GL.ReadBuffer(ReadBufferMode.Back);
+            GL.ReadPixels(p[0] - 30, p[1], 61, 1, PixelFormat.Rgba, PixelType.UnsignedByte, row);
+            int[] lit = Enumerable.Range(0, 61).Where(i => row[4 * i] + row[4 * i + 1] + row[4 * i + 2] > 0).ToArray();
+            return lit.Length == 0 ? 0 : lit.Last() - lit.First() + 1;
+        }
+
         [Fact]
         public void DevelopmentEventsMeterTheHeading()
         {
@@ -133,6 +147,12 @@ namespace SyvoLia.Tests
             Develop(SimEvent.SimEventEnum.Development_Excavate, 40);
             Assert.Equal(40, completed.AbsoluteLength, 6);
             Assert.Equal(10, planned.AbsoluteLength, 6);
+            // from the top, the developed part is drawn with its width, the rest as a centre line
+            gui.GetManager().ViewArea.GetViews()[0].Projection = Projection.Top;
+            gui.RepaintAll();
+            Pump();
+            int developed = DrawnWidth(20), rest = DrawnWidth(45);
+            Assert.True(developed > 5 && rest == 1, developed + " " + rest);
 
             Develop(SimEvent.SimEventEnum.Development_End);
             Assert.DoesNotContain(planned, sections);
@@ -143,8 +163,10 @@ namespace SyvoLia.Tests
         [Fact]
         public void AVehicleIsPlacedAndTravelsBetweenVerticesAndAlongADevelopment()
         {
-            Move(SimEvent.SimEventEnum.Vehicle_Place, west.ID, joint.ID);
-            AssertTruckAt(west, 0);
+            // at the east end, facing the joint
+            Move(SimEvent.SimEventEnum.Vehicle_Place, east.ID, joint.ID);
+            AssertTruckAt(east, 0);
+            Assert.Equal(180, truck.GetSpace().GetTransform()[1], 6);
 
             // west to east through the joint, each event giving the distance from the start
             Move(SimEvent.SimEventEnum.Vehicle_Travel, west.ID, east.ID, 30);
