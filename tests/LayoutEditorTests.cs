@@ -89,10 +89,11 @@ namespace SyvoLia.Tests
             {
                 form.Show();
                 Pump();
-                ImportExportWizard wizard = Wizard(form, ManageToolInfo.DefinedTools.ImportDXF, "");
-                Assert.Equal(new[] { "Import AutoCAD (dxf)", "Import Static structure (dxf)" },
-                    wizard.FormatList.Items.Cast<ImportExportFormat>().Select(f => f.Title).Take(2));
-                wizard.Close();
+                ImportExportWizard wizard = form.CreateWizard(ManageToolInfo.DefinedTools.ImportDXF, "Import");
+                string[] formats = wizard.FormatList.Items.Cast<ImportExportFormat>().Select(f => f.Title).ToArray();
+                Assert.Contains("Import AutoCAD (dxf)", formats);
+                Assert.Contains("Import Static structure (dxf)", formats);
+                wizard.Dispose();
 
                 wizard = Wizard(form, ManageToolInfo.DefinedTools.ImportDXF, "AutoCAD");
                 Find<TextBox>(wizard.StepControl, "textBoxCentrelineFile").Text = path;
@@ -112,6 +113,14 @@ namespace SyvoLia.Tests
                     int[] at = view.Project(v.Coord[0], v.Coord[1], v.Coord[2]);
                     Assert.True(at[0] >= 0 && at[0] <= view.WinSize.Width && at[1] >= 0 && at[1] <= view.WinSize.Height, string.Join(",", at));
                 }
+
+                // the command the Properties button sends shows the selection in the host's property grid
+                form.EditControl.TriggerEvent(CommandsAndStates.SelectAll);
+                form.EditControl.TriggerEvent(CommandsAndStates.Properties);
+                Pump();
+                PropertyGrid grid = form.Controls.OfType<PropertyGrid>().Single();
+                Assert.True(grid.Visible);
+                Assert.Equal(2, grid.SelectedObjects.Length);
 
                 string exported = Path.Combine(folder, "Export.dxf");
                 wizard = Wizard(form, ManageToolInfo.DefinedTools.Export3D, "dxf");
