@@ -1450,6 +1450,8 @@ namespace PelviNor
 
             if (this.sceneGraph != null)
             {
+                // the section interior shows through the walls that face the viewer
+                this.ApplyCullFace(this.ShowSectionInterior);
                 foreach (Section section in this.sceneGraph.GetSections())
                 {
                     DisplayGraphics painter = GetGraphicsByIdFromProfiles(section.ProfileID);
@@ -1474,6 +1476,8 @@ namespace PelviNor
                         sectionPainter.Display(section);
                     }
                 }
+
+                this.ApplyCullFace(false);
             }
 
             foreach (ViewGraphics item in this.GetGraphics())

@@ -370,7 +370,10 @@ namespace PelviNor
 
         public void SelectGraphElements(ViewPanel currentView, int[] mousePos, bool multipleSelect, bool selectAll, bool inter)
         {
+            // intersections are vertices, which the view finds with PickFlag set
+            ViewPanel.PickFlag = inter;
             Guid[] elementIDs = currentView.SelectGraphElements(mousePos[0], mousePos[1], false);
+            ViewPanel.PickFlag = false;
             int elementsCount = elementIDs.Length;
             Graph[] elements = null;
 

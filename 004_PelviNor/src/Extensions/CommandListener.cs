@@ -193,7 +193,7 @@ namespace Extensions {
 		private CommandsAndStates resumeState;
 		private ViewPanel currentView;
 
-		private readonly bool[] disabledCommands = new bool[4];
+		private readonly bool[] disabledCommands = new bool[5];
 		private bool trackMovement = false;
 		private bool shiftPressed = false;
 
@@ -290,6 +290,12 @@ namespace Extensions {
                         display.RepaintAll();
                         break;
 
+                    case CommandsAndStates.NoSelection:
+                        if (state == CommandsAndStates.DrawPolylines)
+                            ActionPerformed(CommandsAndStates.CloseLine);
+                        state = command;
+                        break;
+
                     case CommandsAndStates.SelectSection:
                     case CommandsAndStates.ObjectSelect:
                     case CommandsAndStates.TranslateView:
@@ -377,6 +383,12 @@ namespace Extensions {
                         handler.BeginSelection(SelectionLevel.PATH);
                         display.RepaintAll();
                         break;
+
+					case CommandsAndStates.InterSelection:
+						state = command;
+						handler.BeginSelection(SelectionLevel.Intersections);
+						display.RepaintAll();
+						break;
 
 					case CommandsAndStates.DevelopSection:
 						developer.SetDirection(true);
@@ -520,6 +532,11 @@ namespace Extensions {
 						display.RepaintAll();
 						break;
 
+					case CommandsAndStates.ToggleDebug:
+						ViewPanel.DebugLevelStatus = ViewPanel.DebugLevelStatus == ViewPanel.DebugLevel.None
+							? ViewPanel.DebugLevel.EngineFailure : ViewPanel.DebugLevel.None;
+						break;
+
 					case CommandsAndStates.CloseLine:
 						state = returnState;
 						Enable(InstructionSet.EXTRUDING, true);
@@ -583,6 +600,11 @@ namespace Extensions {
 						display.RepaintAll();
 						break;
 
+					case CommandsAndStates.Selection:
+						// the object area is enabled and shown together (DeveloperGUI.EnableObjects)
+						((DevManager)display).GetFrame().EnableCommand(command, ((DevManager)display).GetFrame().GetObjectArea().Enabled);
+						break;
+
 					case CommandsAndStates.ShowAll:
 						handler.SetAllElementsVisible();
 						display.RepaintAll();
@@ -640,6 +662,10 @@ namespace Extensions {
 
 					case CommandsAndStates.SaveFile:
 						display.SetDisplayMode(DevManager.Display.SaveFile);
+						break;
+
+					case CommandsAndStates.UpdateFile:
+						display.SetDisplayMode(DevManager.Display.UpdateFile);
 						break;
 					
 					case CommandsAndStates.ShowAxis:
@@ -1054,6 +1080,10 @@ namespace Extensions {
 
 				case CommandsAndStates.ImagesShowHide:
 					handler.ShowImages(accept, false);
+					display.RepaintAll();
+					break;
+
+				case CommandsAndStates.ShowSectionInterior:
 					display.RepaintAll();
 					break;
 					
@@ -1475,6 +1505,21 @@ namespace Extensions {
 					}
 					break;
 
+				case CommandsAndStates.InterSelection:
+					switch (e.Button) {
+
+						case MouseButtons.Left:
+							state = CommandsAndStates.TrackInterSelection;
+							handler.BeginSelectArea(currentView, loc);
+							display.RepaintAll();
+							break;
+
+						case MouseButtons.Right:
+							display.ShowPopupMenu(currentView, new Point(e.X, e.Y), 1);
+							break;
+					}
+					break;
+
 				/* ********* MOVE an Object ********* */
 
 				case CommandsAndStates.MovingObject:
@@ -1778,11 +1823,12 @@ namespace Extensions {
 					break;
 				
 				case CommandsAndStates.AreaSelecting:
+				case CommandsAndStates.TrackInterSelection:
 
 					switch (e.Button) {
 					
 						case MouseButtons.Right:
-							state = CommandsAndStates.AreaSelect;
+							state = state == CommandsAndStates.AreaSelecting ? CommandsAndStates.AreaSelect : CommandsAndStates.InterSelection;
 							handler.EndSelectArea(currentView, false, SelectionLevel.PATH, false);
 							display.Repaint(currentView);
 							break;
@@ -1984,7 +2030,7 @@ namespace Extensions {
 					display.Repaint(currentView);
 					break;
 
-				case CommandsAndStates.SelectArea2: case CommandsAndStates.AreaSelecting:
+				case CommandsAndStates.SelectArea2: case CommandsAndStates.AreaSelecting: case CommandsAndStates.TrackInterSelection:
 					handler.FollowSelectArea(currentView, loc);
 					display.Repaint(currentView);
 					break;
@@ -2199,13 +2245,15 @@ namespace Extensions {
 					break;
 
 				case CommandsAndStates.AreaSelecting:
+				case CommandsAndStates.TrackInterSelection:
 
 					switch(e.Button) {
 
 						case MouseButtons.Left:
-							state = CommandsAndStates.AreaSelect;
+							bool inter = state == CommandsAndStates.TrackInterSelection;
+							state = inter ? CommandsAndStates.InterSelection : CommandsAndStates.AreaSelect;
 							bool complement = Control.ModifierKeys == Keys.Control;
-							handler.EndSelectArea(currentView, true, SelectionLevel.PATH, complement);
+							handler.EndSelectArea(currentView, true, inter ? SelectionLevel.Intersections : SelectionLevel.PATH, complement);
 							display.ShowCommand(state);
 							display.RepaintAll();
 							break;
@@ -2674,6 +2722,9 @@ namespace Extensions {
 				case CommandsAndStates.DrawPolylines: 
 					disabledCommands[2] = disable;
 					break;
+				case CommandsAndStates.Properties:
+					disabledCommands[4] = disable;
+					break;
 			}
 		}
 
@@ -2695,6 +2746,13 @@ namespace Extensions {
 
 				case CommandsAndStates.DeleteSection: 
 					return disabledCommands[1];
+
+				case CommandsAndStates.DrawPolylines:
+				case CommandsAndStates.ClosedPolylines:
+					return disabledCommands[2];
+
+				case CommandsAndStates.Properties:
+					return disabledCommands[4];
 
 				case CommandsAndStates.AreaSelect:
 				case CommandsAndStates.SimpleSelect: 

@@ -55,6 +55,7 @@ namespace Extensions
             OpenObject,
             OpenTextureFile,
             SaveFile,
+            UpdateFile,
             VerifyDelete,
             TestingNewFunctionality
         }
@@ -70,6 +71,10 @@ namespace Extensions
         private readonly DevHandler developer;
         private readonly SimOperator animation;
         private readonly CommandListener listener;
+
+        // Hand the changes of the drawing and of its selection on to the GUI's events
+        private readonly SceneNotifier modelEvents;
+        private readonly SceneNotifier selectionEvents;
 
         private DeveloperGUI.DisplayLayoutMode displayMode = DeveloperGUI.DisplayLayoutMode.Designer;
         private string registryRoot;
@@ -94,6 +99,9 @@ namespace Extensions
         {
             this.scene = scene;
             this.frame = frame;
+            modelEvents = new SceneNotifier(frame.NotifyModelEvents);
+            selectionEvents = new SceneNotifier(frame.NotifySelectionEvents);
+            Listen(scene, true);
 
             handler = new CommandHandler(scene);
             developer = new DevHandler(scene);
@@ -200,7 +208,9 @@ namespace Extensions
             // A graph read from a file has no selection yet.
             if (!graph.Initialised())
                 graph.InitCollections();
+            Listen(scene, false);
             scene = graph;
+            Listen(scene, true);
             handler.SetGraph(graph);
             developer.SetGraph(graph);
             animation.SetGraph(graph);
@@ -230,6 +240,29 @@ namespace Extensions
         {
             handler.OpenImageFile(path, desc, frame.ColourCodeTable ?? Colour.ReadColourTable());
             ContentChanged();
+        }
+
+        /// <summary>
+        /// Reads the centrelines of a DXF file into the drawing, beside what it holds, through the
+        /// import's two steps with "Update existing layout" set and their other defaults.
+        /// </summary>
+        public void UpdateFile(string path)
+        {
+            OpenFileTool tool = (OpenFileTool)MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, frame);
+            tool.CreateFormats();
+            ImportData data = new ImportData(ImportData.Format.AutoCADdxf, scene.IsEmpty(), ImportMethodEnum.AsFoundRoutes)
+            {
+                FileNames = new[] { path },
+                MergeSections = true
+            };
+            string message;
+            if (tool.NextStep(data, 0, out message) != ImportStepResultEnum.Success)
+            {
+                DeveloperGUI.ShowMessage(message ?? "File format not accepted.");
+                return;
+            }
+            data.ImportMethod = ImportMethodEnum.OneSectionOnly;
+            tool.NextStep(data, 1, out message);
         }
 
         public void RemoveObject(MovingObject station)
@@ -265,6 +298,42 @@ namespace Extensions
         {
             frame.ShowCommands(scene);
             RepaintAll();
+            frame.NotifyModelEvents(new SceneEvent(SceneEvent.EventSet.ModelContent, SceneEvent.EventType.Modify, null) { Sender = scene });
+        }
+
+        private void Listen(SceneGraph graph, bool listen)
+        {
+            if (listen)
+            {
+                graph.AddSceneListener(modelEvents);
+                graph.GetSelection().AddSceneListener(selectionEvents);
+            }
+            else
+            {
+                graph.RemoveSceneListener(modelEvents);
+                graph.GetSelection().RemoveSceneListener(selectionEvents);
+            }
+        }
+
+        /// <summary>
+        /// Passes the events of a scene graph on; a graph that is cleared tells of it as the GUI's
+        /// Cleared and SelectionCleared events read it (a refresh of the selection).
+        /// </summary>
+        private class SceneNotifier : SceneListener
+        {
+            private readonly Action<SceneEvent> notify;
+
+            public SceneNotifier(Action<SceneEvent> notify)
+            {
+                this.notify = notify;
+            }
+
+            public void Notify(SceneEvent action)
+            {
+                if (action.SubjectScope == SceneEvent.EventSet.Any && action.ActionPerformed == SceneEvent.EventType.Cleared)
+                    action = new SceneEvent(SceneEvent.EventSet.Selection, SceneEvent.EventType.Refresh, null) { Sender = action.Sender };
+                notify(action);
+            }
         }
 
         /// <summary>
@@ -494,6 +563,15 @@ namespace Extensions
                     {
                         if (dialog.ShowDialog(owner ?? frame.FindForm()) == DialogResult.OK)
                             handler.SaveFile(dialog.FileName);
+                    }
+                    break;
+                case Display.UpdateFile:
+                    using (OpenFileDialog dialog = new OpenFileDialog())
+                    {
+                        dialog.Title = "Update with a stored file";
+                        dialog.Filter = ImportData.FileFilterOf(ImportData.Format.AutoCADdxf);
+                        if (dialog.ShowDialog(owner ?? frame.FindForm()) == DialogResult.OK)
+                            UpdateFile(dialog.FileName);
                     }
                     break;
                 case Display.VerifyDelete:

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Extensions;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// Commands that the DeveloperGUI's senders hand the CommandListener, and the events a host of
+    /// the GUI hears, in a Designer mode GUI on its own window.
+    /// </summary>
+    public class CommandReceiverTests
+    {
+        const string NotHandled = "This command is not handled.";
+
+        static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        static DeveloperGUI Show(Form form, SceneGraph layout)
+        {
+            ViewPanel.libType = GraphicsLibrary.OpenTK;
+            DeveloperGUI gui = new DeveloperGUI { Dock = DockStyle.Fill };
+            form.ClientSize = new System.Drawing.Size(800, 600);
+            form.Controls.Add(gui);
+            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
+            form.Show();
+            gui.ModelContent = layout;
+            gui.GetManager().ReInitView();
+            gui.RepaintAll();
+            Pump();
+            return gui;
+        }
+
+        /// <summary>What Logger.WriteLog writes (to the console) while the work runs.</summary>
+        static string Log(Action work)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                work();
+                Pump();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return log.ToString();
+        }
+
+        static ViewPanel View(DeveloperGUI gui)
+        {
+            return gui.GetManager().ViewArea.GetViews()[0];
+        }
+
+        /// <summary>The view's pixels as the screen shows them.</summary>
+        static int[] Pixels(ViewPanel view)
+        {
+            Pump();
+            using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(view.Width, view.Height))
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(shot))
+                    g.CopyFromScreen(view.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, view.Size);
+                List<int> pixels = new List<int>();
+                for (int y = 0; y < shot.Height; y += 2)
+                    for (int x = 0; x < shot.Width; x += 2)
+                        pixels.Add(shot.GetPixel(x, y).ToArgb());
+                return pixels.ToArray();
+            }
+        }
+
+        /// <summary>A click of the left button at a point of the drawing, through the view's surface.</summary>
+        static void Click(ViewPanel view, double x, double y, double z)
+        {
+            int[] at = view.Project(x, y, z);
+            Control surface = view.Controls[0];
+            foreach (string name in new[] { "MouseDown", "MouseUp" })
+                typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at[0], surface.Height - 1 - at[1], 0) });
+            Pump();
+        }
+
+        static T Field<T>(DeveloperGUI gui, string name)
+        {
+            return (T)typeof(DeveloperGUI).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Answers the next file dialog with a path, as a user types it and clicks Open.</summary>
+        static void AnswerFileDialog(string path)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                All(dialog).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void TheSectionInteriorShowsThroughTheNearWalls()
+        {
+            // a solid tunnel drawn with filled faces
+            Extrusion solid = (Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.SolidFace);
+            bool filled = solid.GetFill();
+            solid.SetFill(true);
+            try
+            {
+                using (Form form = new Form())
+                {
+                    SectionData drift = ModelTests.Drift("A", -50, 0, 50);
+                    drift.ProfileID = (int)SectionProfileEnum.SolidFace;
+                    DeveloperGUI gui = Show(form, ModelTests.Layout(drift));
+                    gui.TriggerEvent(CommandsAndStates.Zoom, 8);
+                    int[] walls = Pixels(View(gui));
+
+                    string log = Log(() => gui.ShowSectionInterior = true);
+                    Assert.DoesNotContain(NotHandled, log);
+                    Assert.NotEqual(walls, Pixels(View(gui)));
+
+                    gui.ShowSectionInterior = false;
+                    Assert.Equal(walls, Pixels(View(gui)));
+                }
+            }
+            finally
+            {
+                solid.SetFill(filled);
+            }
+        }
+
+        [Fact]
+        public void TheIntersectionsLevelSelectsTheCrossingPointOnly()
+        {
+            // B leaves A at its middle point, where three lines meet
+            SectionData a = ModelTests.Drift("A", -50, 0, 50);
+            Vertex middle = a.GetGraph().OfType<Edge>().First().End;
+            Vertex north = new Vertex(0, 50, 0);
+            Edge branch = new Edge(middle, north);
+            middle.Connections.Add(branch);
+            north.Connections.Add(branch);
+            SectionData b = new SectionData { Name = "B" };
+            b.AddGraphElement(branch);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, ModelTests.Layout(a, b));
+                gui.TriggerEvent(CommandsAndStates.Top);
+                // the level Intersections of the selection menu
+                C1.Win.C1Command.C1Command level = Field<C1.Win.C1Command.C1Command>(gui, "c1CommandSelectIntersection");
+                string log = Log(() => typeof(C1.Win.C1Command.C1Command).GetMethod("Invoke", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(level, new object[] { null }));
+                Assert.DoesNotContain(NotHandled, log);
+
+                Click(View(gui), 25, 0, 0);
+                Assert.Empty(gui.ModelContent.GetSelection().GetGraph());
+                Click(View(gui), 0, 0, 0);
+                Assert.Same(middle, Assert.Single(gui.ModelContent.GetSelection().GetGraph()).Value);
+            }
+        }
+
+        [Fact]
+        public void UpdateReadsASecondDxfFileIntoTheLayout()
+        {
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "Second.dxf");
+            File.WriteAllText(path, "  0\nSECTION\n  2\nENTITIES\n" +
+                "  0\nLINE\n  8\nRamp\n 10\n0\n 20\n20\n 30\n0\n 11\n10\n 21\n20\n 31\n0\n" +
+                "  0\nLINE\n  8\nRamp\n 10\n10\n 20\n20\n 30\n0\n 11\n30\n 21\n20\n 31\n0\n" +
+                "  0\nENDSEC\n  0\nEOF\n");
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50)));
+                List<string> added = new List<string>();
+                gui.SectionAdded += e => added.Add(((Section)e.Subject).Name);
+                AnswerFileDialog(path);
+                string log = Log(() => gui.TriggerEvent(CommandsAndStates.UpdateFile));
+                Assert.DoesNotContain(NotHandled, log);
+
+                Assert.Equal(new[] { "A", "Second" }, gui.ModelContent.GetSections().Select(s => s.Name).OrderBy(n => n));
+                Assert.Equal(new[] { "Second" }, added);
+                Section second = gui.ModelContent.GetSections().Single(s => s.Name == "Second");
+                Assert.Equal(new[] { "0,20,0", "10,20,0", "30,20,0" },
+                    second.GetGraph().OfType<Edge>().SelectMany(e => new[] { e.Begin, e.End }).Select(v => string.Join(",", v.Coord)).Distinct().OrderBy(s => s));
+            }
+        }
+
+        [Fact]
+        public void CommandsSwitchedOffByTheirEnablePropertyAreRefused()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50)));
+                int shown = 0;
+                gui.ShowModelProperties += (scope, sections) => shown++;
+                gui.TriggerEvent(CommandsAndStates.Properties);
+                Assert.Equal(1, shown);
+                gui.EnableProperty = false;
+                Assert.Contains("This command has been disabled.", Log(() => gui.TriggerEvent(CommandsAndStates.Properties)));
+                Assert.Equal(1, shown);
+
+                // drawing opens the position window; switching drawing off drops the tool and closes it
+                gui.TriggerEvent(CommandsAndStates.DrawPolylines);
+                Assert.Single(form.OwnedForms.Where(f => f.Visible));
+                string log = Log(() => gui.EnableDrawing = false);
+                Assert.DoesNotContain(NotHandled, log);
+                Assert.Empty(form.OwnedForms.Where(f => f.Visible));
+
+                Assert.Contains("This command has been disabled.", Log(() => gui.TriggerEvent(CommandsAndStates.DrawPolylines)));
+                Assert.Empty(form.OwnedForms.Where(f => f.Visible));
+            }
+        }
+
+        [Fact]
+        public void AHostHearsTheChangesOfTheLayoutAndOfItsSelection()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, ModelTests.Layout(ModelTests.Drift("A", 0, 10, 20), ModelTests.Drift("B", 20, 35)));
+                List<string> heard = new List<string>();
+                gui.SectionAdded += e => heard.Add("added " + ((Section)e.Subject).Name);
+                gui.SectionSelected += e => heard.Add("selected " + ((Section)e.Subject).Name);
+                gui.SelectionCleared += e => heard.Add("selection cleared");
+                gui.ModelContentChanged += e => heard.Add("content changed");
+
+                gui.TriggerEvent(CommandsAndStates.SelectAll);
+                Assert.Equal(new[] { "selected A", "selected B" }, heard.Where(h => h.StartsWith("selected")));
+                heard.Clear();
+                gui.TriggerEvent(CommandsAndStates.TransferSectionsFrom);
+                gui.TriggerEvent(CommandsAndStates.TransferSectionsTo);
+                Assert.Equal(new[] { "added A - copy", "added B - copy" }, heard.Where(h => h.StartsWith("added")));
+                gui.ClearSelection();
+                Assert.Equal("selection cleared", heard.Last());
+                gui.ContentChanged();
+                Assert.Equal("content changed", heard.Last());
+            }
+        }
+
+        [Fact]
+        public void TheDesignerSwitchesAndTheDebugKeyAreReceived()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = null;
+                string log = Log(() => gui = Show(form, ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50))));
+                Assert.DoesNotContain(NotHandled, log);
+
+                // the selection menu goes with the objects
+                C1.Win.C1Command.C1Command menu = Field<C1.Win.C1Command.C1Command>(gui, "c1CommandSelectionMenu");
+                Assert.True(menu.Enabled);
+                gui.EnableObjects = false;
+                Assert.False(menu.Enabled);
+                gui.EnableObjects = true;
+                Assert.True(menu.Enabled);
+
+                Control surface = View(gui).Controls[0];
+                MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                log = Log(() => keyDown.Invoke(surface, new object[] { new KeyEventArgs(Keys.J | Keys.Control | Keys.Alt) }));
+                Assert.DoesNotContain(NotHandled, log);
+                Assert.Equal(ViewPanel.DebugLevel.EngineFailure, ViewPanel.DebugLevelStatus);
+                keyDown.Invoke(surface, new object[] { new KeyEventArgs(Keys.J | Keys.Control | Keys.Alt) });
+                Assert.Equal(ViewPanel.DebugLevel.None, ViewPanel.DebugLevelStatus);
+            }
+        }
+    }
+}
