@@ -251,6 +251,11 @@ namespace SyvoLia.Tests
                 Assert.Equal("selection cleared", heard.Last());
                 gui.ContentChanged();
                 Assert.Equal("content changed", heard.Last());
+
+                // Clear of the File menu
+                gui.Cleared += e => heard.Add("cleared");
+                gui.TriggerEvent(CommandsAndStates.Init);
+                Assert.Contains("cleared", heard);
             }
         }
 

@@ -256,11 +256,9 @@ namespace Extensions
                 MergeSections = true
             };
             string message;
+            // the import tells the user itself of a file it cannot read
             if (tool.NextStep(data, 0, out message) != ImportStepResultEnum.Success)
-            {
-                DeveloperGUI.ShowMessage(message ?? "File format not accepted.");
                 return;
-            }
             data.ImportMethod = ImportMethodEnum.OneSectionOnly;
             tool.NextStep(data, 1, out message);
         }
