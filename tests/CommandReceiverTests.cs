@@ -82,15 +82,20 @@ namespace SyvoLia.Tests
             }
         }
 
-        /// <summary>A click of the left button at a point of the drawing, through the view's surface.</summary>
-        static void Click(ViewPanel view, double x, double y, double z)
+        /// <summary>A mouse event of the left button at a point of the drawing, through the view's surface.</summary>
+        static void Mouse(ViewPanel view, string name, double x, double y)
         {
-            int[] at = view.Project(x, y, z);
+            int[] at = view.Project(x, y, 0);
             Control surface = view.Controls[0];
-            foreach (string name in new[] { "MouseDown", "MouseUp" })
-                typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at[0], surface.Height - 1 - at[1], 0) });
+            typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at[0], surface.Height - 1 - at[1], 0) });
             Pump();
+        }
+
+        static void Click(ViewPanel view, double x, double y)
+        {
+            Mouse(view, "MouseDown", x, y);
+            Mouse(view, "MouseUp", x, y);
         }
 
         static T Field<T>(DeveloperGUI gui, string name)
@@ -171,10 +176,17 @@ namespace SyvoLia.Tests
                 string log = Log(() => typeof(C1.Win.C1Command.C1Command).GetMethod("Invoke", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(level, new object[] { null }));
                 Assert.DoesNotContain(NotHandled, log);
 
-                Click(View(gui), 25, 0, 0);
+                Click(View(gui), 25, 0);
                 Assert.Empty(gui.ModelContent.GetSelection().GetGraph());
-                Click(View(gui), 0, 0, 0);
+                Click(View(gui), 0, 0);
                 Assert.Same(middle, Assert.Single(gui.ModelContent.GetSelection().GetGraph()).Value);
+
+                // a region that holds lines but no crossing point, with whole items only, selects nothing
+                gui.TriggerEvent(CommandsAndStates.ImageSensitivity, false);
+                Mouse(View(gui), "MouseDown", 20, -10);
+                Mouse(View(gui), "MouseMove", 30, 10);
+                Mouse(View(gui), "MouseUp", 30, 10);
+                Assert.Empty(gui.ModelContent.GetSelection().GetGraph());
             }
         }
 

@@ -427,7 +427,8 @@ namespace PelviNor
                     }
                 }
 
-                if (selectAll && fullyWithin)
+                // no intersection within the region leaves nothing to filter
+                if (selectAll && fullyWithin && elements != null)
                 {
                     elements = this.FilterPartialHits(elements);
                     elementsCount = elements.Length;
