@@ -247,7 +247,8 @@ namespace PelviNor
             viewer.MouseDown += (sender, e) => this.OnMouseDown(e);
             viewer.MouseUp += (sender, e) => this.OnMouseUp(e);
             viewer.MouseMove += (sender, e) => this.OnMouseMove(e);
-            viewer.MouseWheel += (sender, e) => this.OnMouseWheel(e);
+            // handled here, so the surface does not pass it on to its parent (this view) as well
+            viewer.MouseWheel += (sender, e) => { this.OnMouseWheel(e); if (e is HandledMouseEventArgs) ((HandledMouseEventArgs)e).Handled = true; };
             viewer.MouseEnter += (sender, e) => this.OnMouseEnter(e);
             viewer.MouseLeave += (sender, e) => this.OnMouseLeave(e);
             viewer.Click += (sender, e) => this.OnClick(e);

@@ -213,8 +213,10 @@ namespace SyvoLiaPlayer
             {
                 // We have played at least once
                 SceneGraph layout = simPlayer.Layout;
-                // Resets every section to its start state; SliderValue is not changed here.
+                // Resets every section to its start state and plays again from the first event.
                 RestoreScene(ref layout);
+                SliderValue = 0;
+                sliderTime.Value = 0;
                 PlayControl.RepaintAll();
                 restartPlay = false;
             }
@@ -583,8 +585,30 @@ namespace SyvoLiaPlayer
             }
         }
 
+        /// <summary>
+        /// Makes the pressed appearance toggle the profile of the undeveloped animation template,
+        /// which the sections of the recording take, as DevHandler's planned parts do: the view
+        /// draws the part of a section that no state covers (not yet metered) in the section's
+        /// own profile.
+        /// </summary>
         private void SetViewSurface()
         {
+            PelviNor.SectionProfileEnum profile = PelviNor.SectionProfileEnum.CentreLine;
+            if (ribbonToggleButtonSolid.Pressed)
+                profile = PelviNor.SectionProfileEnum.SolidFace;
+            else if (ribbonToggleButtonWireframe.Pressed)
+                profile = PelviNor.SectionProfileEnum.WireframeFace;
+            else if (ribbonToggleButtonTransparent.Pressed)
+                profile = PelviNor.SectionProfileEnum.TranslucentFace;
+            PlayControl.TriggerEvent(PelviNor.CommandsAndStates.SetUndevelopedGraphicsForAnimation, (int)profile);
+            if (simPlayer != null)
+            {
+                foreach (Section section in simPlayer.Layout.GetSections())
+                {
+                    section.ProfileID = SceneGraph.SectionUndevelopedAnimation.ProfileID;
+                }
+            }
+            PlayControl.RepaintAll();
         }
 
         /// <summary>
@@ -861,6 +885,7 @@ namespace SyvoLiaPlayer
                 int length = simPlayer.getEvents().Count;
                 // Display the scene
                 PlayControl.ModelContent = simPlayer.Layout;
+                SetViewSurface();
 
                 // Show model (set camera position)
                 PlayControl.GetManager().ReInitView();
@@ -902,6 +927,7 @@ namespace SyvoLiaPlayer
             // All four appearance toggles share this handler, which keeps only the clicked one
             // pressed.
             ClearRadioButtons((RibbonToggleButton)sender);                       
+            SetViewSurface();
         }
 
         private void MainForm_Load(object sender, EventArgs e)

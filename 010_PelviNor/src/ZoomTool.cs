@@ -140,8 +140,8 @@ namespace PelviNor
         //handles the mouse wheel events
         {
             int[] mousePos = currentView.GetWinPosition(e.X, e.Y);
-            int delta = e.Delta / 120;
-            double ogldelta = currentView.ToOglDistance(0, delta)[1];
+            // a window distance, as in CommandListener.MouseWheel: a notch (Delta 120) as 120 pixels
+            double ogldelta = currentView.ToOglDistance(0, e.Delta)[1];
             handler.ZoomBy(currentView, mousePos, (float) ogldelta);
             currentView.Repaint();
         }

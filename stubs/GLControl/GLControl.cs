@@ -109,6 +109,33 @@ namespace OpenTK
             base.OnHandleDestroyed(e);
         }
 
+        /// <summary>A click gives the control the keyboard focus (as a UserControl on .NET).</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!Focused)
+                Focus();
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// The wheel, as on .NET: the handlers get a HandledMouseEventArgs, and only a wheel they
+        /// leave unhandled is passed on to the parent (Mono's Control passes every wheel on).
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_MOUSEWHEEL = 0x020A;
+            if (m.Msg != WM_MOUSEWHEEL || Configuration.RunningOnWindows)
+            {
+                base.WndProc(ref m);
+                return;
+            }
+            long w = m.WParam.ToInt64(), l = m.LParam.ToInt64();
+            HandledMouseEventArgs e = new HandledMouseEventArgs(MouseButtons, 0, (short)l, (short)(l >> 16), (short)(w >> 16));
+            OnMouseWheel(e);
+            if (!e.Handled)
+                DefWndProc(ref m);
+        }
+
         protected override void OnResize(EventArgs e)
         {
             if (context != null)

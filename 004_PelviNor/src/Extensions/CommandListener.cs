@@ -827,6 +827,16 @@ namespace Extensions {
 						handler.SetDefaultSectionAppearance(SectionProfileTypeEnum.UNDEVELOPED, (SectionProfileEnum)selected);
 						break;
 
+					case CommandsAndStates.SetDevelopedGraphicsForAnimation:
+						handler.SetDefaultSectionAppearance(SectionProfileTypeEnum.ANIMATION_APPLIED, (SectionProfileEnum)selected);
+						display.RepaintAll();
+						break;
+
+					case CommandsAndStates.SetUndevelopedGraphicsForAnimation:
+						handler.SetDefaultSectionAppearance(SectionProfileTypeEnum.ANIMATION_UNAPPLIED, (SectionProfileEnum)selected);
+						display.RepaintAll();
+						break;
+
 					case CommandsAndStates.SetDefaultAppearanceUnsectioned:
 						handler.SetDefaultSectionAppearance(SectionProfileTypeEnum.UNSECTIONED, (SectionProfileEnum)selected);
 						break;
@@ -2234,8 +2244,9 @@ namespace Extensions {
 		public override void MouseWheel(object sender, MouseEventArgs e) {
 
 			int[] p = currentView.GetWinPosition(e.X, e.Y);
-			int notches = e.Delta / 120;
-			double increments = currentView.ToOglDistance(0, notches)[1];
+			// ToOglDistance takes a window distance: a notch (Delta 120) zooms as far as a
+			// 120 pixel drag moves on the 2D surface
+			double increments = currentView.ToOglDistance(0, e.Delta)[1];
 			handler.ZoomBy(currentView, p, (float)increments);
 			display.Repaint(currentView);
 		}
