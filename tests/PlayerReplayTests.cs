@@ -99,14 +99,18 @@ namespace SyvoLia.Tests
                 Assert.Equal(new[] { 0, 1, 2, 3 }, positions);
                 Assert.Equal(new double[] { 25, 10 }, Metered(player));
 
-                // Loop: the slider runs to the end and starts over, again and again
+                // Loop: the slider and the time run to the end and start over, again and again
                 positions.Clear();
+                Label time = Field<Label>(form, "labelTime");
+                List<string> times = new List<string>();
+                time.TextChanged += (s, e) => times.Add(time.Text.Substring(11));
                 Field<C1.Win.C1Command.C1Command>(form, "cCommandLoop").Checked = true;
                 form.StartPlay();
                 Until(() => positions.Count >= 12);
                 Field<C1.Win.C1Command.C1Command>(form, "cCommandLoop").Checked = false;
                 Until(() => Ended(form));
                 Assert.Equal(new[] { 0, 1, 2, 3, 0, 1, 2, 3, 0, 1, 2, 3 }, positions.Take(12));
+                Assert.Equal(new[] { "00:00:00", "01:00:00", "02:00:00", "03:00:00", "00:00:00", "01:00:00" }, times.Take(6));
             });
         }
         [Fact]

@@ -217,6 +217,7 @@ namespace SyvoLiaPlayer
                 RestoreScene(ref layout);
                 SliderValue = 0;
                 sliderTime.Value = 0;
+                labelTime.Text = simPlayer.getStart().ToString("yyyy-MM-dd HH:mm:ss");
                 PlayControl.RepaintAll();
                 restartPlay = false;
             }
