@@ -60,7 +60,7 @@ namespace SyvoLia.Tests
         static bool Ended(MainForm form)
         {
             Thread thread = Field<Thread>(form, "animThread");
-            return thread != null && !thread.IsAlive && form.PlayControl != null;
+            return thread != null && !thread.IsAlive;
         }
 
         static void Click(object ribbonItem)
@@ -113,6 +113,7 @@ namespace SyvoLia.Tests
                 Assert.Equal(new[] { "00:00:00", "01:00:00", "02:00:00", "03:00:00", "00:00:00", "01:00:00" }, times.Take(6));
             });
         }
+
         [Fact]
         public void TheAppearanceTogglesSetHowTheUnmeteredPartsAreDrawn()
         {
@@ -130,12 +131,18 @@ namespace SyvoLia.Tests
                 Assert.All(player.Layout.GetSections(), s => Assert.Equal((int)SectionProfileEnum.CentreLine, s.ProfileID));
                 Assert.IsType<Line>(ViewPanel.GetGraphicsByIdFromProfiles(player.Layout.GetSections()[1].ProfileID));
 
-                // a host's view settings reach both animation templates
-                form.PlayControl.ModelViewSettings = new ModelViewProperties { AnimationUndevelopedSection = SectionProfileEnum.TranslucentFace, AnimationDevelopedSection = SectionProfileEnum.WireframeFace };
-                Assert.Equal((int)SectionProfileEnum.TranslucentFace, SceneGraph.SectionUndevelopedAnimation.ProfileID);
-                Assert.Equal((int)SectionProfileEnum.WireframeFace, SceneGraph.SectionDevelopedAnimation.ProfileID);
-                SceneGraph.SectionUndevelopedAnimation.ProfileID = (int)SectionProfileEnum.CentreLine;
-                SceneGraph.SectionDevelopedAnimation.ProfileID = (int)SectionProfileEnum.SolidFace;
+                // a host's view settings reach both animation templates (shared: put back after)
+                try
+                {
+                    form.PlayControl.ModelViewSettings = new ModelViewProperties { AnimationUndevelopedSection = SectionProfileEnum.TranslucentFace, AnimationDevelopedSection = SectionProfileEnum.WireframeFace };
+                    Assert.Equal((int)SectionProfileEnum.TranslucentFace, SceneGraph.SectionUndevelopedAnimation.ProfileID);
+                    Assert.Equal((int)SectionProfileEnum.WireframeFace, SceneGraph.SectionDevelopedAnimation.ProfileID);
+                }
+                finally
+                {
+                    SceneGraph.SectionUndevelopedAnimation.ProfileID = (int)SectionProfileEnum.CentreLine;
+                    SceneGraph.SectionDevelopedAnimation.ProfileID = (int)SectionProfileEnum.SolidFace;
+                }
             });
         }
 
@@ -165,10 +172,10 @@ namespace SyvoLia.Tests
 
                 float zoom = view.ZoomValue;
                 XDoTool("click 4");
-                // one notch, as far as a drag of 120 pixels: over a third of the view's height
+                // a notch up zooms in once, by as much as a 120 pixel drag moves on the 2D surface
                 double expected = Math.Log(1 + 240.0 / view.ClientSize.Height, 2);
                 Assert.True(expected > 0.3);
-                Assert.Equal(expected, Math.Abs(view.ZoomValue - zoom), 3);
+                Assert.Equal(expected, view.ZoomValue - zoom, 3);
 
                 ViewGraphics axis = view.GetGraphics(ViewFeatures.AXIS);
                 bool shown = axis.IsVisible();

@@ -169,10 +169,12 @@ namespace SyvoLiaPlayer
 
         /// <summary>
         /// Runs on the UI thread through OnSimUpdate; step is the count of applied events, so the
-        /// slider and SliderValue both move to the next event to play.
+        /// slider and SliderValue both move to the next event to play. The view is repainted here,
+        /// since a window is invalidated on its own thread only (Mono's X11 driver is not thread safe).
         /// </summary>
         public void SimUpdate(int step, string date)
         {
+            PlayControl.RepaintAll();
             labelTime.Text = date;
             sliderTime.Value = step;
             SliderValue = step;
@@ -313,8 +315,8 @@ namespace SyvoLiaPlayer
         private void DoEvent(int multiplicative, ref SimEvent ev, bool update, int step, ref SceneGraph sg)
         {
             // Applies one meter event to the section whose ID matches ev.ID; multiplicative is +1
-            // to play and -1 to undo. With update true it runs on the animation thread, repaints,
-            // reports progress and waits; with update false, as BuildScene calls it, it only
+            // to play and -1 to undo. With update true it runs on the animation thread, reports
+            // progress (and so repaints) and waits; with update false, as BuildScene calls it, it only
             // changes section states. Events other than graph AddMeters or SubtractMeters are
             // ignored.
             if (ev.EventType == SimEvent.EventTypeEnum.Graph &&
@@ -385,7 +387,6 @@ namespace SyvoLiaPlayer
 
                         if (update)
                         {
-                            PlayControl.RepaintAll();
                             // Update GUI
                             string dateTime = simPlayer.getStart().AddSeconds(ev.Time).ToString("yyyy-MM-dd HH:mm:ss");
                             // Event time is in seconds after the recording start, and step is this
