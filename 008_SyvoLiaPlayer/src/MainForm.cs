@@ -169,10 +169,12 @@ namespace SyvoLiaPlayer
 
         /// <summary>
         /// Runs on the UI thread through OnSimUpdate; step is the count of applied events, so the
-        /// slider and SliderValue both move to the next event to play.
+        /// slider and SliderValue both move to the next event to play. The view is repainted here,
+        /// since a window is invalidated on its own thread only (Mono's X11 driver is not thread safe).
         /// </summary>
         public void SimUpdate(int step, string date)
         {
+            PlayControl.RepaintAll();
             labelTime.Text = date;
             sliderTime.Value = step;
             SliderValue = step;
@@ -213,8 +215,11 @@ namespace SyvoLiaPlayer
             {
                 // We have played at least once
                 SceneGraph layout = simPlayer.Layout;
-                // Resets every section to its start state; SliderValue is not changed here.
+                // Resets every section to its start state and plays again from the first event.
                 RestoreScene(ref layout);
+                SliderValue = 0;
+                sliderTime.Value = 0;
+                labelTime.Text = simPlayer.getStart().ToString("yyyy-MM-dd HH:mm:ss");
                 PlayControl.RepaintAll();
                 restartPlay = false;
             }
@@ -310,8 +315,8 @@ namespace SyvoLiaPlayer
         private void DoEvent(int multiplicative, ref SimEvent ev, bool update, int step, ref SceneGraph sg)
         {
             // Applies one meter event to the section whose ID matches ev.ID; multiplicative is +1
-            // to play and -1 to undo. With update true it runs on the animation thread, repaints,
-            // reports progress and waits; with update false, as BuildScene calls it, it only
+            // to play and -1 to undo. With update true it runs on the animation thread, reports
+            // progress (and so repaints) and waits; with update false, as BuildScene calls it, it only
             // changes section states. Events other than graph AddMeters or SubtractMeters are
             // ignored.
             if (ev.EventType == SimEvent.EventTypeEnum.Graph &&
@@ -382,7 +387,6 @@ namespace SyvoLiaPlayer
 
                         if (update)
                         {
-                            PlayControl.RepaintAll();
                             // Update GUI
                             string dateTime = simPlayer.getStart().AddSeconds(ev.Time).ToString("yyyy-MM-dd HH:mm:ss");
                             // Event time is in seconds after the recording start, and step is this
@@ -583,8 +587,30 @@ namespace SyvoLiaPlayer
             }
         }
 
+        /// <summary>
+        /// Makes the pressed appearance toggle the profile of the undeveloped animation template,
+        /// which the sections of the recording take, as DevHandler's planned parts do: the view
+        /// draws the part of a section that no state covers (not yet metered) in the section's
+        /// own profile.
+        /// </summary>
         private void SetViewSurface()
         {
+            PelviNor.SectionProfileEnum profile = PelviNor.SectionProfileEnum.CentreLine;
+            if (ribbonToggleButtonSolid.Pressed)
+                profile = PelviNor.SectionProfileEnum.SolidFace;
+            else if (ribbonToggleButtonWireframe.Pressed)
+                profile = PelviNor.SectionProfileEnum.WireframeFace;
+            else if (ribbonToggleButtonTransparent.Pressed)
+                profile = PelviNor.SectionProfileEnum.TranslucentFace;
+            PlayControl.TriggerEvent(PelviNor.CommandsAndStates.SetUndevelopedGraphicsForAnimation, (int)profile);
+            if (simPlayer != null)
+            {
+                foreach (Section section in simPlayer.Layout.GetSections())
+                {
+                    section.ProfileID = SceneGraph.SectionUndevelopedAnimation.ProfileID;
+                }
+            }
+            PlayControl.RepaintAll();
         }
 
         /// <summary>
@@ -861,6 +887,7 @@ namespace SyvoLiaPlayer
                 int length = simPlayer.getEvents().Count;
                 // Display the scene
                 PlayControl.ModelContent = simPlayer.Layout;
+                SetViewSurface();
 
                 // Show model (set camera position)
                 PlayControl.GetManager().ReInitView();
@@ -902,6 +929,7 @@ namespace SyvoLiaPlayer
             // All four appearance toggles share this handler, which keeps only the clicked one
             // pressed.
             ClearRadioButtons((RibbonToggleButton)sender);                       
+            SetViewSurface();
         }
 
         private void MainForm_Load(object sender, EventArgs e)
