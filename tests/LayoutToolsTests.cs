@@ -46,7 +46,7 @@ namespace SyvoLia.Tests
         {
             LayoutData layout = new LayoutData();
             DeveloperGUI gui = Gui(layout);
-            OpenFileTool tool = (OpenFileTool)MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, gui);
+            OpenFileTool tool = (OpenFileTool)MiningTool.CommandHandlerFor(CommandsAndStates.OPENDB, gui);
             tool.CreateFormats();
             ImportData data = new ImportData(ImportData.Format.AutoCADdxf, true, ImportMethodEnum.AsFoundRoutes) { FileNames = new[] { path } };
             Assert.Equal(ImportStepResultEnum.Success, tool.NextStep(data, 0, out _));

@@ -285,9 +285,13 @@ namespace SyvoLia.Baseclasses {
         }
 
         /// <summary>
-        /// Adds the element under its ID and returns its position.
+        /// Adds the element under its ID and returns its position. An element that is already in the
+        /// list is accepted and stays where it is.
         /// </summary>
         public int Add(Graph value) {
+            if (Contains(value)) {
+                return ((System.Collections.Generic.IList<Guid>)Keys).IndexOf(value.ID);
+            }
             return Add(value.ID, value);
         }
 

@@ -416,6 +416,14 @@ namespace PelviNor
                     movingObject.Colour = polyFace.Colour.RGBa;
                 }
 
+                // Correct vertices for being offset in this model coordinate system (to match Deswik), each
+                // once: the faces share them
+                foreach (Coordinate vert in polyFace.VertexList)
+                {
+                    vert.X -= 589000;
+                    vert.Y -= 7036000;
+                }
+
                 List<Face> faces = new List<Face>(polyFace.FaceList.Count);
                 GraphList vertices = new GraphList();
                 foreach (DCADFace dcadFace in polyFace.FaceList)
@@ -426,13 +434,9 @@ namespace PelviNor
                         face.Colour = dcadFace.Colour.RGBa;
                     }
 
-                    // Correct vertices for being offset in this model coordinate system (to match Deswik)
                     for (int vertInd = 0; vertInd < face.CornerCount; vertInd++)
                     {
-                        Coordinate vert = face.GetCorner(vertInd);
-                        vert.X -= 589000;
-                        vert.Y -= 7036000;
-                        vertices.Add(new Vertex(vert));
+                        vertices.Add(new Vertex(face.GetCorner(vertInd)));
                     }
 
                     faces.Add(face);

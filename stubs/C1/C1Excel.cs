@@ -13,12 +13,15 @@ namespace C1.C1Excel
     {
         public List<XLSheet> Sheets { get; } = new List<XLSheet>();
 
-        /// <summary>Reads every sheet's cell values; the flag is accepted for the callers and not used.</summary>
+        /// <summary>
+        /// Reads every sheet's cell values; the flag is accepted for the callers and not used. A file that
+        /// is no workbook throws an IOException.
+        /// </summary>
         public void Load(string fileName, bool readData)
         {
             Sheets.Clear();
             using (FileStream stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (IExcelDataReader reader = ExcelReaderFactory.CreateReader(stream))
+            using (IExcelDataReader reader = Open(stream, fileName))
             {
                 do
                 {
@@ -31,6 +34,18 @@ namespace C1.C1Excel
                     }
                     Sheets.Add(new XLSheet(rows));
                 } while (reader.NextResult());
+            }
+        }
+
+        private static IExcelDataReader Open(Stream stream, string fileName)
+        {
+            try
+            {
+                return ExcelReaderFactory.CreateReader(stream);
+            }
+            catch (ExcelDataReader.Exceptions.ExcelReaderException e)
+            {
+                throw new IOException(fileName + " is no workbook: " + e.Message, e);
             }
         }
     }

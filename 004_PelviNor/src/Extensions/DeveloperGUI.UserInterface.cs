@@ -903,7 +903,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.ImportDXF:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, this);
+                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OPENDB, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else
@@ -919,7 +919,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.ImportFBX:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, this);
+                        PelviNor.OpenFileTool tool = (PelviNor.OpenFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.OPENDB, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else
@@ -935,7 +935,7 @@ namespace Extensions
                 case PelviNor.ManageToolInfo.DefinedTools.Export3D:
                     if (action == PelviNor.ManageToolInfo.Action.QueryFormat)
                     {
-                        PelviNor.SaveFileTool tool = (PelviNor.SaveFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.SaveFile, this);
+                        PelviNor.SaveFileTool tool = (PelviNor.SaveFileTool)PelviNor.MiningTool.CommandHandlerFor(CommandsAndStates.SAVEDB, this);
                         if (tool == null)
                             result.Result = PelviNor.ManageToolInfo.ToolStatus.Error;
                         else

@@ -237,7 +237,7 @@ namespace PelviNor
                                 //This is correct for importing more then one file since info is stored in an xml file with identifying info
                                 OpenFile(importData, out resultMessage);
 
-                                if (reader.TaskAttributes == null)
+                                if (reader.TaskAttributes == null && importData.TasksFile != null)
                                 {
                                     step = ImportStepResultEnum.ErrorOccured;
                                     break;
@@ -333,6 +333,8 @@ namespace PelviNor
         private void OpenFile(ImportData importData, out string resultMessage)
         {
             resultMessage = null;
+            readSections = null;
+            readLayers = null;
             bool open;
             string path = null;
             if (formatReaderPlugin == null)  //If a user is running a Step, we can assume the plugin is already there (because we are past step 1). But if a user import without stepping, plugin is needed...
@@ -626,13 +628,13 @@ namespace PelviNor
 
         protected override bool Handles(CommandsAndStates command)
         {
-            return command == CommandsAndStates.OpenFile;
+            return command == CommandsAndStates.OPENDB;
         }
 
 
         protected override CommandsAndStates handledCommand
         {
-            get { return CommandsAndStates.OpenFile; }
+            get { return CommandsAndStates.OPENDB; }
         }
 
         protected override object localContext

@@ -124,12 +124,12 @@ namespace PelviNor
 
         protected override bool Handles(CommandsAndStates command)
         {
-            return command == CommandsAndStates.SaveFile;
+            return command == CommandsAndStates.SAVEDB;
         }
 
         protected override CommandsAndStates handledCommand
         {
-            get { return CommandsAndStates.SaveFile; }
+            get { return CommandsAndStates.SAVEDB; }
         }
 
         protected override object localContext

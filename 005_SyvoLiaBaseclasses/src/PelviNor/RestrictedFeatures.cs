@@ -1,7 +1,7 @@
 namespace PelviNor
 {
     /// <summary>
-    /// Features that are switched off in this build.
+    /// Features that are switched on or off in this build.
     /// </summary>
     public class AdvancedFeatures
     {
@@ -9,8 +9,8 @@ namespace PelviNor
         public const bool EnableVehicleAnimationStates = false;
         public const bool EnableTexturedSurfaces = false;
         public const bool EnableM4DImport = false;
-        public const bool EnableDCADImport = false;
-        public const bool EnableTestMode = false;
+        public const bool EnableDCADImport = true;
+        public const bool EnableTestMode = true;
 
         public AdvancedFeatures()
         {
