@@ -310,8 +310,10 @@ namespace SyvoLia.Tests
             string exported = Temp("Exported.dxf");
             Assert.True(Run(Format(gui, ImportData.Format.AutoCADdxf, true), step => Set(step, "textBoxCentrelineFile", exported)));
             LayoutData back = new LayoutData();
-            ImportDxf(Gui(back), exported);
+            DeveloperGUI other = Gui(back);
+            ImportDxf(other, exported);
             Assert.Equal(Lines(layout), Lines(back));
+            other.FindForm().Close();
 
             // Shift+X then Shift+S in the view: a save dialog, then a DXF with the section names as layers
             ViewPanel view = gui.GetManager().ViewArea.GetViews()[0];
@@ -323,11 +325,12 @@ namespace SyvoLia.Tests
                 keyDown.Invoke(view, new object[] { new KeyEventArgs(Keys.Shift | Keys.S) });
             }, saved);
             back = new LayoutData();
-            ImportDxf(Gui(back), saved);
+            other = Gui(back);
+            ImportDxf(other, saved);
             Assert.Equal(Names(layout), Names(back));
             Assert.Equal(Lines(layout), Lines(back));
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                form.Close();
+            other.FindForm().Close();
+            gui.FindForm().Close();
         }
     }
 }
