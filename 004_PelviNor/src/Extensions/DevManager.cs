@@ -248,7 +248,7 @@ namespace Extensions
         /// </summary>
         public void UpdateFile(string path)
         {
-            OpenFileTool tool = (OpenFileTool)MiningTool.CommandHandlerFor(CommandsAndStates.OpenFile, frame);
+            OpenFileTool tool = (OpenFileTool)MiningTool.CommandHandlerFor(CommandsAndStates.OPENDB, frame);
             tool.CreateFormats();
             ImportData data = new ImportData(ImportData.Format.AutoCADdxf, scene.IsEmpty(), ImportMethodEnum.AsFoundRoutes)
             {
