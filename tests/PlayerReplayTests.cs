@@ -126,6 +126,9 @@ namespace SyvoLia.Tests
                 Click(Field<object>(form, "ribbonToggleButtonSolid"));
                 Assert.Equal((int)SectionProfileEnum.SolidFace, SceneGraph.SectionUndevelopedAnimation.ProfileID);
                 Assert.All(player.Layout.GetSections(), s => Assert.Equal((int)SectionProfileEnum.SolidFace, s.ProfileID));
+                // solid faces are filled, wireframe faces are not
+                Assert.True(((Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.SolidFace)).GetFill());
+                Assert.False(((Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.WireframeFace)).GetFill());
                 Click(Field<object>(form, "ribbonToggleButtonCentreLine"));
                 Assert.False(Field<C1.Win.C1Ribbon.RibbonToggleButton>(form, "ribbonToggleButtonSolid").Pressed);
                 Assert.All(player.Layout.GetSections(), s => Assert.Equal((int)SectionProfileEnum.CentreLine, s.ProfileID));

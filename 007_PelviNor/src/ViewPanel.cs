@@ -450,7 +450,8 @@ namespace PelviNor
                     new GraphicProfile(new SectionGraphics(new VerticalExtrusion(4.0, 4.0)), "Solid face", (int)SectionProfileEnum.SolidFace),
                     new GraphicProfile(new SectionGraphics(new VerticalExtrusion(4.0, 4.0)), "Translucent face", (int)SectionProfileEnum.TranslucentFace),
                 };
-                ((DisplayGraphics)profiles[4].graphics.GetContext()).Blend = true;
+                ((Extrusion)profiles[3].graphics.GetContext()).SetFill(true);
+                ((Extrusion)profiles[4].graphics.GetContext()).SetOpacity(true);
             }
 
             GraphicProfile profile = profiles.Find(p => p.id == id);
