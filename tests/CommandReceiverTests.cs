@@ -128,30 +128,20 @@ namespace SyvoLia.Tests
         public void TheSectionInteriorShowsThroughTheNearWalls()
         {
             // a solid tunnel drawn with filled faces
-            Extrusion solid = (Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.SolidFace);
-            bool filled = solid.GetFill();
-            solid.SetFill(true);
-            try
+            using (Form form = new Form())
             {
-                using (Form form = new Form())
-                {
-                    SectionData drift = ModelTests.Drift("A", -50, 0, 50);
-                    drift.ProfileID = (int)SectionProfileEnum.SolidFace;
-                    DeveloperGUI gui = Show(form, ModelTests.Layout(drift));
-                    gui.TriggerEvent(CommandsAndStates.Zoom, 8);
-                    int[] walls = Pixels(View(gui));
+                SectionData drift = ModelTests.Drift("A", -50, 0, 50);
+                drift.ProfileID = (int)SectionProfileEnum.SolidFace;
+                DeveloperGUI gui = Show(form, ModelTests.Layout(drift));
+                gui.TriggerEvent(CommandsAndStates.Zoom, 8);
+                int[] walls = Pixels(View(gui));
 
-                    string log = Log(() => gui.ShowSectionInterior = true);
-                    Assert.DoesNotContain(NotHandled, log);
-                    Assert.NotEqual(walls, Pixels(View(gui)));
+                string log = Log(() => gui.ShowSectionInterior = true);
+                Assert.DoesNotContain(NotHandled, log);
+                Assert.NotEqual(walls, Pixels(View(gui)));
 
-                    gui.ShowSectionInterior = false;
-                    Assert.Equal(walls, Pixels(View(gui)));
-                }
-            }
-            finally
-            {
-                solid.SetFill(filled);
+                gui.ShowSectionInterior = false;
+                Assert.Equal(walls, Pixels(View(gui)));
             }
         }
 
