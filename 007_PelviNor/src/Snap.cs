@@ -101,6 +101,24 @@ namespace PelviNor
          fixedSize = size;
       }
 
+      /// <summary>Sizes the marker as a fraction of the window height, as the constructor does.</summary>
+      public void SetRelativeSize(double scale)
+      {
+         fixedSize = 0;
+         lcs[2] = scale;
+      }
+
+      /// <summary>The size in pixels, or the fraction of the window height when relative.</summary>
+      public double GetSize()
+      {
+         return IsRelative() ? lcs[2] : fixedSize;
+      }
+
+      public bool IsRelative()
+      {
+         return fixedSize <= 0;
+      }
+
       public override void SetVisible(bool activate)
       {
          base.SetVisible(activate);

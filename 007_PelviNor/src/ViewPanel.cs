@@ -381,25 +381,85 @@ namespace PelviNor
 
         #region view graphics
 
-        /// <summary>The view graphics, indexed by ViewFeatures.</summary>
+        /// <summary>
+        /// The view graphics: the axis at [0], the grid at [2] and the direction arrows at [3],
+        /// where DeveloperGUI's view settings and toggles read them; each is found by its ID.
+        /// </summary>
         public ViewGraphics[] GetGraphics()
         {
             if (this.graphics == null)
             {
-                var axis = new Axis(new double[] { 0.2, 0.2, 0.1 }, ViewGraphics.LowerLeft);
+                var axis = new Axis(new double[] { 0.2, 0.2, 0.1 }, ViewGraphics.LowerLeft) { ID = ViewFeatures.Axis };
                 axis.SetColours(Colour.Red.RGBa, Colour.Green.RGBa, Colour.Blue.RGBa);
+                var grid = new Grid();
+                grid.SetColour(new float[] { 0.5f, 0.5f, 0.5f, 1f });
+                var direction = new DriveDevelopment.Direction(1.0) { ID = ViewFeatures.Direction };
+                direction.SetColour(new float[] { 1f, 1f, 0f, 1f });
+                var snap = new Snap(0.02);
+                snap.SetColour(Colour.Green.RGBa);
+                ReadSettings(grid, direction, snap);
                 this.graphics = new ViewGraphics[]
                 {
-                    axis, new Grid(), new DriveDevelopment.Direction(1.0),
-                    new Snap(0.02), new Area(), new Stack(0.3), new PivotPoint(),
+                    axis, snap, grid, direction,
+                    new Area { ID = ViewFeatures.Area }, new Stack(0.3), new PivotPoint(),
                 };
-                for (int i = 0; i < this.graphics.Length; i++)
-                {
-                    this.graphics[i].ID = (ViewFeatures)i;
-                }
             }
 
             return this.graphics;
+        }
+
+        /// <summary>
+        /// Gives the grid, the direction arrows and the snap marker what the settings screens
+        /// stored (GridControl, DirectionControl, SnapControl and the Show direction toggle).
+        /// </summary>
+        private static void ReadSettings(Grid grid, DriveDevelopment.Direction direction, Snap snap)
+        {
+            Func<string, object, object> read = (name, fallback) =>
+                SyvoLia.Core.Settings.SettingsRepository.Read(SettingseyNames.GraphicSettings, name, fallback);
+            object value = read("GridSize", null);
+            if (value != null)
+            {
+                grid.SetSize(Convert.ToInt32(value), grid.GetLineInterval());
+            }
+
+            value = read("DirSize", null);
+            if (value != null)
+            {
+                if (Convert.ToBoolean(read("DirRelative", true)))
+                {
+                    direction.SetRelativeSize(Convert.ToDouble(value));
+                }
+                else
+                {
+                    direction.SetFixedSize(Convert.ToDouble(value));
+                }
+            }
+
+            direction.DisplayOnSubsections(Convert.ToBoolean(read("DirDispSub", false)));
+            direction.SetVisible(Convert.ToBoolean(read("ShowDirection", false)));
+            if (read("DirColor", null) is byte[] bytes && bytes.Length == 16)
+            {
+                float[] colour = new float[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    colour[i] = BitConverter.ToSingle(bytes, i * 4);
+                }
+
+                direction.SetColour(colour);
+            }
+
+            value = read("SnapSize", null);
+            if (value != null)
+            {
+                if (Convert.ToBoolean(read("SnapRelative", true)))
+                {
+                    snap.SetRelativeSize(Convert.ToDouble(value));
+                }
+                else
+                {
+                    snap.SetSize(Convert.ToInt32(value));
+                }
+            }
         }
 
         /// <summary>The view graphic of the feature, or null.</summary>
@@ -1381,6 +1441,22 @@ namespace PelviNor
             this.Invalidate();
         }
 
+        /// <summary>
+        /// Makes this view's rendering context current and sets its light model up again in it;
+        /// false when the view has no context (yet) or no light model.
+        /// </summary>
+        public bool ApplyLighting()
+        {
+            if (this.LightModel == null || !this.IsInitialized())
+            {
+                return false;
+            }
+
+            this.MakeCurrent();
+            this.LightModel.Init(this.DrawUsingTexture);
+            return true;
+        }
+
         protected void SetRedrawFlag(bool redraw)
         {
             this.redraw = redraw;
@@ -1764,6 +1840,13 @@ namespace PelviNor
         protected virtual void SetBackground(float[] colour)
         {
             this.backgroundColour = colour;
+        }
+
+        /// <summary>The view is cleared to its BackColor, also when it is set before the context exists.</summary>
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            this.SetBackground(Colour.ToRGBA(this.BackColor));
         }
 
         protected virtual Matrix GetModelviewMatrixDX()

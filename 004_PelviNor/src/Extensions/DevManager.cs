@@ -110,6 +110,42 @@ namespace Extensions
             listener.SetCurrent(viewArea.GetViews()[0]);
             frame.SetManager(listener);
             frame.SetViewPanels(viewArea.GetViews());
+
+            registryRoot = SyvoLia.Core.Settings.SettingsRepository.FullRegistryPath + SettingseyNames.GraphicSettings;
+            ReadSettings();
+        }
+
+        /// <summary>
+        /// Applies what the settings screens and toggles stored: the background and the section
+        /// profiles now, and the view settings (cameras, axis, grid, direction) under the
+        /// registry root once the GUI is shown. The view graphics read their own when created.
+        /// </summary>
+        private void ReadSettings()
+        {
+            Func<string, object> read = name => SyvoLia.Core.Settings.SettingsRepository.Read(SettingseyNames.GraphicSettings, name, null);
+            if (read("Background") != null)
+                SetDisplayMode(Convert.ToBoolean(read("Background")) ? Display.WhiteBackground : Display.BlackBackground);
+            string[] names = { "SecDesign", "SecDevDesign", "SecDevel", "SecUndev" };
+            SectionProfileTypeEnum[] profiles = { SectionProfileTypeEnum.DESIGN_UNAPPLIED, SectionProfileTypeEnum.DESIGN_APPLIED,
+                                                  SectionProfileTypeEnum.ANIMATION_APPLIED, SectionProfileTypeEnum.ANIMATION_UNAPPLIED };
+            for (int i = 0; i < names.Length; i++)
+                if (read(names[i]) != null)
+                    handler.SetDefaultSectionAppearance(profiles[i], (SectionProfileEnum)Convert.ToInt32(read(names[i])));
+
+            EventHandler shown = null;
+            shown = delegate
+            {
+                frame.HandleCreated -= shown;
+                frame.ShowCommand(CommandsAndStates.OrientationShow);
+                if (string.IsNullOrEmpty(registryRoot))
+                    return;
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registryRoot))
+                {
+                    if (key != null && key.GetValue("ViewSettings") is byte[] data)
+                        frame.SetViewSettings(data);
+                }
+            };
+            frame.HandleCreated += shown;
         }
 
         /// <summary>
@@ -445,7 +481,7 @@ namespace Extensions
                     {
                         SettingsMultiControl settings = new SettingsMultiControl();
                         settings.Init(new CommandListener(CommandsAndStates.CloseViewProperties, handler, developer, this, animation), "3D view properties", this);
-                        AddPage(settings, new SnapControl(), "Snap", null);
+                        AddPage(settings, new SnapControl(), "Snap", viewArea.ViewFeature(ViewFeatures.Snap));
                         AddPage(settings, new DirectionControl(), "Direction", viewArea.ViewFeature(ViewFeatures.Direction));
                         AddPage(settings, new SelectionControl(), "Selection", null);
                         AddPage(settings, new LightingControl(), "Lighting", null);
@@ -522,7 +558,9 @@ namespace Extensions
                 screens[option].FindForm().Activate();
                 return false;
             }
-            control.Init(new CommandListener(closeCommand, handler, developer, this, animation), title, this);
+            CommandListener screenListener = new CommandListener(closeCommand, handler, developer, this, animation);
+            screenListener.SetCurrent(viewArea.GetViews()[0]);
+            control.Init(screenListener, title, this);
             if (values != null)
                 control.Open(values);
             OpenScreen(option, control, title, owner);

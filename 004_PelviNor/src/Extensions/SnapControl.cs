@@ -2,11 +2,20 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using SyvoLia.Core.Settings;
 
 namespace Extensions
 {
     public class SnapControl : SettingsControl, DualBackgroundControl
     {
+        // The view's snap marker, and its settings when the page was opened
+        private Snap snap;
+        private bool backupVisible;
+        private bool backupRelative;
+        private double backupSize;
+        private float[] backupColour;
         private System.ComponentModel.Container components = null;
         private ColourButton buttonColour;
         private System.Windows.Forms.CheckBox checkBoxVisible;
@@ -102,6 +111,7 @@ namespace Extensions
             this.buttonColour.Name = "buttonColour";
             this.buttonColour.TabIndex = 14;
             this.buttonColour.Text = "Colour";
+            this.buttonColour.Click += new System.EventHandler(this.SelectColour);
             // 
             // labelSnap
             // 
@@ -118,6 +128,7 @@ namespace Extensions
             this.checkBoxVisible.Size = new System.Drawing.Size(168, 24);
             this.checkBoxVisible.TabIndex = 11;
             this.checkBoxVisible.Text = "Visible snap marker";
+            this.checkBoxVisible.CheckedChanged += new System.EventHandler(this.SetVisible);
             // 
             // panelSnapProperties
             // 
@@ -152,6 +163,7 @@ namespace Extensions
             this.radioButtonSnapBoundary.Size = new System.Drawing.Size(192, 24);
             this.radioButtonSnapBoundary.TabIndex = 22;
             this.radioButtonSnapBoundary.Text = "Snap to section boundaries only";
+            this.radioButtonSnapBoundary.CheckedChanged += new System.EventHandler(this.SetVisible);
             // 
             // radioButtonSnapPoint
             // 
@@ -175,6 +187,7 @@ namespace Extensions
             this.textBoxPercent.Tag = null;
             this.textBoxPercent.TrimStart = true;
             this.textBoxPercent.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.textBoxPercent.ValueChanged += new System.EventHandler(this.SetRelativeSize);
             // 
             // labelPercent
             // 
@@ -197,6 +210,7 @@ namespace Extensions
             this.textBoxFixed.Tag = null;
             this.textBoxFixed.TrimStart = true;
             this.textBoxFixed.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.textBoxFixed.ValueChanged += new System.EventHandler(this.SetFixedSize);
             // 
             // labelFixed
             // 
@@ -214,6 +228,7 @@ namespace Extensions
             this.checkBoxFixed.Name = "checkBoxFixed";
             this.checkBoxFixed.Size = new System.Drawing.Size(16, 24);
             this.checkBoxFixed.TabIndex = 15;
+            this.checkBoxFixed.Click += new System.EventHandler(this.SelectFixedSize);
             // 
             // checkBoxPercent
             // 
@@ -222,6 +237,7 @@ namespace Extensions
             this.checkBoxPercent.Name = "checkBoxPercent";
             this.checkBoxPercent.Size = new System.Drawing.Size(16, 24);
             this.checkBoxPercent.TabIndex = 16;
+            this.checkBoxPercent.Click += new System.EventHandler(this.SelectRelativeSize);
             // 
             // buttonReset
             // 
@@ -229,6 +245,7 @@ namespace Extensions
             this.buttonReset.Name = "buttonReset";
             this.buttonReset.TabIndex = 8;
             this.buttonReset.Text = "Reset";
+            this.buttonReset.Click += new System.EventHandler(this.buttonReset_Click);
             // 
             // SnapControl
             // 
@@ -247,26 +264,119 @@ namespace Extensions
         #region public methods
         public override void Accept()
         {
-            // no-op
+            SettingsRepository.Write(SettingseyNames.GraphicSettings, "SnapRelative", snap.IsRelative());
+            SettingsRepository.Write(SettingseyNames.GraphicSettings, "SnapSize", snap.GetSize());
         }
 
         public override void Cancel()
         {
-            // no-op
+            if (IsEnabled())
+            {
+                SetSize(backupRelative, backupSize);
+                snap.SetColour(backupColour);
+                if (checkBoxVisible.Checked != backupVisible)
+                    checkBoxVisible.Checked = backupVisible;
+            }
+            Apply();
         }
 
         public override void Apply()
         {
-            // no-op
+            Trigger(CommandsAndStates.Repaint);
+        }
+
+        public override void Open(object values)
+        {
+            ShowSnap((Snap)values);
         }
 
         public override void Close()
         {
-            // no-op
+        }
+
+        public void ShowSnap(Snap snap)
+        {
+            this.snap = snap;
+            backupVisible = snap.IsVisible();
+            backupRelative = snap.IsRelative();
+            backupSize = snap.GetSize();
+            backupColour = snap.GetColour();
+
+            Disable();
+            checkBoxVisible.Checked = backupVisible;
+            panelSnapProperties.Enabled = backupVisible;
+            ShowSize();
+            buttonColour.SetColour(Colour.FromRGBA(snap.GetColour()));
+            Enable();
+        }
+
+        protected override void Reset()
+        {
+            Disable();
+            SetSize(backupRelative, backupSize);
+            ShowSize();
+            Enable();
+            Apply();
         }
 
         private void SetColour()
         {
+            if (buttonColour.ShowDialog() == DialogResult.OK)
+            {
+                snap.SetColour(Colour.ToRGBA(buttonColour.GetColour()));
+                Apply();
+            }
+        }
+
+        private void SetSize(bool relative, double size)
+        {
+            if (relative)
+                snap.SetRelativeSize(size);
+            else
+                snap.SetSize((int)size);
+        }
+
+        /// <summary>
+        /// Takes the size typed into the box of the chosen kind: a percent of the view height
+        /// above 0 and up to 100, or a fixed size above 0; an empty box changes nothing.
+        /// </summary>
+        private void ApplySize(bool relative)
+        {
+            if (IsEnabled())
+            {
+                object value = relative ? textBoxPercent.Value : textBoxFixed.Value;
+                if (value is DBNull || value == null)
+                    return;
+                double size = Convert.ToDouble(value);
+                if (size > 0 && (!relative || size <= 100))
+                {
+                    SetSize(relative, relative ? size / 100.0 : size);
+                    Apply();
+                }
+            }
+        }
+
+        private void ShowSize()
+        {
+            bool relative = snap.IsRelative();
+            checkBoxPercent.Checked = relative;
+            textBoxPercent.Enabled = relative;
+            checkBoxFixed.Checked = !relative;
+            textBoxFixed.Enabled = !relative;
+            if (relative)
+                textBoxPercent.Value = snap.GetSize() * 100;
+            else
+                textBoxFixed.Value = snap.GetSize();
+        }
+
+        /// <summary>
+        /// The visible marker is the snap tool: on, the marker follows the mouse to the nearest
+        /// point, or to the nearest section boundary.
+        /// </summary>
+        private void SetVisible(bool visible)
+        {
+            panelSnapProperties.Enabled = visible;
+            Trigger(radioButtonSnapBoundary.Checked ? CommandsAndStates.MoveMouseAttach : CommandsAndStates.MoveMouse, visible);
         }
         #endregion
 
@@ -299,6 +409,47 @@ namespace Extensions
         private void SelectColour(object sender, EventArgs e)
         {
             SetColour();
+        }
+
+        private void SetVisible(object sender, EventArgs e)
+        {
+            if (checkBoxVisible.Checked || sender == checkBoxVisible)
+                SetVisible(checkBoxVisible.Checked);
+        }
+
+        private void SelectFixedSize(object sender, EventArgs e)
+        {
+            if (!((CheckBox)sender).Checked)
+            {
+                checkBoxFixed.Checked = textBoxFixed.Enabled = true;
+                checkBoxPercent.Checked = textBoxPercent.Enabled = false;
+                ApplySize(false);
+            }
+        }
+
+        private void SelectRelativeSize(object sender, EventArgs e)
+        {
+            if (!((CheckBox)sender).Checked)
+            {
+                checkBoxPercent.Checked = textBoxPercent.Enabled = true;
+                checkBoxFixed.Checked = textBoxFixed.Enabled = false;
+                ApplySize(true);
+            }
+        }
+
+        private void SetFixedSize(object sender, EventArgs e)
+        {
+            ApplySize(false);
+        }
+
+        private void SetRelativeSize(object sender, EventArgs e)
+        {
+            ApplySize(true);
+        }
+
+        private void buttonReset_Click(object sender, EventArgs e)
+        {
+            Reset();
         }
         #endregion
     }

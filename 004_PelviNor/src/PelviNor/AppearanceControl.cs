@@ -73,7 +73,7 @@ namespace PelviNor
             panelDrawUsingAppearance.Enabled = checkBoxDrawUsingAppearance.Checked;
             if (IsEnabled())
             {
-                Trigger(CommandsAndStates.UsingSegments, checkBoxDrawUsingAppearance.Checked);
+                Trigger(CommandsAndStates.VerifySections, checkBoxDrawUsingAppearance.Checked);
             }
         }
 

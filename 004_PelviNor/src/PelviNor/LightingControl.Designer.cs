@@ -436,6 +436,7 @@ namespace PelviNor
             this.checkBoxLighting.TabIndex = 2;
             this.checkBoxLighting.Text = "Enable lighting";
             this.checkBoxLighting.UseVisualStyleBackColor = true;
+            this.checkBoxLighting.CheckedChanged += new System.EventHandler(this.checkBoxLighting_CheckedChanged);
             // 
             // panel1
             // 

@@ -21,6 +21,11 @@ namespace PelviNor
         // Is lighting enabled
         public static bool Enable = false;
 
+        private Extensions.DevManager manager;
+        // The light model and the switch as they were when the page was opened
+        private float[][] original;
+        private bool originalEnable;
+
         public LightingControl()
         {
             InitializeComponent();
@@ -35,7 +40,11 @@ namespace PelviNor
         {
             base.Init(eventManager, description, manager);
 
+            this.manager = manager;
             CurrentLighting = manager.ViewArea.GetViews()[0].LightModel;
+            original = new[] { (float[])CurrentLighting.LightAmbient.Clone(), (float[])CurrentLighting.LightDiffuse.Clone(), (float[])CurrentLighting.LightSpecular.Clone() };
+            originalEnable = Enable;
+            checkBoxLighting.Checked = Enable;
              
             textBoxPositionX.Text = (1.0f).ToString();
             textBoxPositionY.Text = (1.0f).ToString();
@@ -65,6 +74,26 @@ namespace PelviNor
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
+            Apply();
+        }
+
+        private void checkBoxLighting_CheckedChanged(object sender, EventArgs e)
+        {
+            Enable = checkBoxLighting.Checked;
+        }
+
+        /// <summary>Puts back the light model and the switch as they were when the page was opened.</summary>
+        public override void Cancel()
+        {
+            CurrentLighting.LightAmbient = original[0];
+            CurrentLighting.LightDiffuse = original[1];
+            CurrentLighting.LightSpecular = original[2];
+            Enable = originalEnable;
+            ApplyToViews();
+        }
+
+        public override void Apply()
+        {
             // The fourth component is 0 for directional and 1 for positional. For example, boxes
             // 1, 1, 1 with directional checked give {1, 1, 1, 0}.
             float[] position = new[] { float.Parse(textBoxPositionX.Text), float.Parse(textBoxPositionY.Text),
@@ -85,9 +114,33 @@ namespace PelviNor
             float sg = float.Parse(textBoxLightSpecularG.Text);
             float sb = float.Parse(textBoxLightSpecularB.Text);
             CurrentLighting.LightSpecular = new[] { sr, sg, sb, 1.0f };
+            ApplyToViews();
+        }
 
-            // These calls act on whichever OpenGL context is current on this thread, and only on
-            // light 0.
+        /// <summary>
+        /// Sets the light model up in every view's own context and redraws them; with lighting
+        /// enabled, sections drawn as faces are shaded by it.
+        /// </summary>
+        private void ApplyToViews()
+        {
+            foreach (SectionProfileEnum profile in Enum.GetValues(typeof(SectionProfileEnum)))
+            {
+                if (ViewPanel.GetGraphicsByIdFromProfiles((int)profile) is Extrusion painter)
+                    painter.Light = Enable;
+            }
+            foreach (ViewPanel view in manager.ViewArea.GetViews())
+            {
+                view.LightModel = CurrentLighting;
+                if (view.ApplyLighting())
+                    ApplyToCurrentContext();
+                view.Repaint();
+            }
+        }
+
+        private void ApplyToCurrentContext()
+        {
+            // These calls act on the context of the view that ApplyToViews made current, and only
+            // on light 0.
             GL.glLightfv(GL.GL_LIGHT0, GL.GL_AMBIENT, CurrentLighting.LightAmbient);
             GL.glLightfv(GL.GL_LIGHT0, GL.GL_DIFFUSE, CurrentLighting.LightDiffuse);
             // The specular values set the front-face material's specular reflectance, not the

@@ -1,0 +1,198 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1Command;
+using Extensions;
+using Microsoft.Win32;
+using OpenTK.Graphics.OpenGL;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using SyvoLia.Core.Settings;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// The 3D properties screen, the grid screen and the view toggles of a DeveloperGUI in Designer
+    /// mode, worked as a user works them, and what they store coming back at the next start.
+    /// Under Mono the registry of the current user lies in the home folder (~/.mono/registry), so
+    /// each test stores under an application key of its own and removes it afterwards.
+    /// </summary>
+    public class SettingsScreensTests : IDisposable
+    {
+        readonly string application = SettingsRepository.Application;
+        const string TestApplication = "SMAppSettingsScreensTests";
+
+        public SettingsScreensTests()
+        {
+            SettingsRepository.Source = SourceType.Registry;
+            SettingsRepository.Access = AccessType.User;
+            SettingsRepository.Application = TestApplication;
+        }
+
+        public void Dispose()
+        {
+            // Mono caches a key under each spelling of its path and writes it back a while after a
+            // change: write them now, so that nothing is written after the key is gone.
+            string root = @"SOFTWARE\" + SettingsRepository.Developer + @"\" + TestApplication;
+            foreach (string path in new[] { root + @"\" + SettingseyNames.GraphicSettings, root + @"\" + SettingseyNames.GraphicSettings + @"\" })
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path, true))
+                    key?.Flush();
+            Registry.CurrentUser.DeleteSubKeyTree(root, false);
+            SettingsRepository.Application = application;
+            LightingControl.Enable = false;
+            foreach (SectionProfileEnum profile in Enum.GetValues(typeof(SectionProfileEnum)))
+                if (ViewPanel.GetGraphicsByIdFromProfiles((int)profile) is Extrusion painter)
+                    painter.Light = false;
+        }
+
+        static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>A DeveloperGUI in Designer mode showing two drifts; the first one has a solid metered state.</summary>
+        static DeveloperGUI Show(Form form)
+        {
+            DeveloperGUI gui = new DeveloperGUI();
+            gui.SetSectionBase(new SectionData { Name = "Section" });
+            form.ClientSize = new System.Drawing.Size(800, 600);
+            form.Controls.Add(gui);
+            gui.Dock = DockStyle.Fill;
+            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
+            form.Show();
+            SectionData metered = ModelTests.Drift("A", -50, 0, 50);
+            metered.ProfileID = (int)SectionProfileEnum.CentreLine;
+            metered.UpdateLastState((int)SectionProfileEnum.SolidFace, 100, true);
+            gui.ModelContent = ModelTests.Layout(metered, ModelTests.Drift("B", -50, 50));
+            gui.GetManager().ReInitView();
+            gui.RepaintAll();
+            Pump();
+            return gui;
+        }
+
+        static ViewPanel View(DeveloperGUI gui)
+        {
+            return gui.GetManager().ViewArea.GetViews()[0];
+        }
+
+        /// <summary>Clicks a command of the toolbars or the 3D File menu as its link would.</summary>
+        static void Click(DeveloperGUI gui, string text)
+        {
+            C1CommandLink link = gui.GetMenu().SelectMany(Links).Concat(gui.GetToolBar().SelectMany(bar => bar.CommandLinks))
+                .First(l => l.Text == text);
+            if (link.Command.CheckAutoToggle)
+                link.Command.Checked = !link.Command.Checked;
+            typeof(C1Command).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link.Command, new object[] { link });
+            Pump();
+        }
+
+        static System.Collections.Generic.IEnumerable<C1CommandLink> Links(C1CommandLink link)
+        {
+            C1CommandMenu menu = link.Command as C1CommandMenu;
+            return new[] { link }.Concat(menu == null ? Enumerable.Empty<C1CommandLink>() : menu.CommandLinks.SelectMany(Links));
+        }
+
+        static T Screen<T>(Form form) where T : Control
+        {
+            return form.OwnedForms.Where(f => !f.IsDisposed).Select(f => f.Controls.OfType<T>().FirstOrDefault()).FirstOrDefault(c => c != null);
+        }
+
+        static T Page<T>(SettingsMultiControl screen) where T : SettingsControl
+        {
+            TreeView tree = Find<TreeView>(screen, "treeViewSelector");
+            TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Tag is T);
+            tree.SelectedNode = node;
+            Pump();
+            return (T)node.Tag;
+        }
+
+        static T Find<T>(Control control, string name) where T : Control
+        {
+            return (T)control.Controls.Find(name, true).First();
+        }
+
+        static void Press(Control control, string button)
+        {
+            Find<Button>(control, button).PerformClick();
+            Pump();
+        }
+
+        /// <summary>
+        /// The colours of the 15 x 15 window pixels about (x, y), counted from the bottom, after
+        /// the view has drawn: how many are not the background, and their summed brightness.
+        /// </summary>
+        static int[] Pixels(ViewPanel view, int x, int y)
+        {
+            view.Repaint();
+            view.Controls[0].Update();
+            Application.DoEvents();
+            ((OpenTK.GLControl)view.Controls[0]).MakeCurrent();
+            byte[] pixels = new byte[15 * 15 * 4];
+            GL.ReadBuffer(ReadBufferMode.Back);
+            GL.ReadPixels(x - 7, y - 7, 15, 15, PixelFormat.Rgba, PixelType.UnsignedByte, pixels);
+            int lit = 0, brightness = 0;
+            for (int i = 0; i < pixels.Length; i += 4)
+            {
+                int sum = pixels[i] + pixels[i + 1] + pixels[i + 2];
+                lit += sum > 0 ? 1 : 0;
+                brightness += sum;
+            }
+            return new[] { lit, brightness };
+        }
+
+        [Fact]
+        public void ThreeDPropertiesPagesShowInTheViewAfterOkAndCancelPutsThemBack()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                Snap snap = (Snap)view.GetGraphics(ViewFeatures.Snap);
+                Click(gui, "3D properties");
+                SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
+                Assert.NotNull(screen);
+
+                // Snap: the visible marker follows the mouse; 150 % is refused, 5 % taken
+                SnapControl snapPage = Page<SnapControl>(screen);
+                Find<CheckBox>(snapPage, "checkBoxVisible").Checked = true;
+                Assert.True(snap.IsVisible());
+                C1.Win.C1Input.C1NumericEdit percent = Find<C1.Win.C1Input.C1NumericEdit>(snapPage, "textBoxPercent");
+                percent.Value = "150";
+                Assert.Equal(0.02, snap.GetSize(), 6);
+                percent.Value = "5";
+
+                // Appearance: the metered states are switched off
+                AppearanceControl appearance = Page<AppearanceControl>(screen);
+                Assert.True(view.ShowSegmentStates);
+                int[] onState = view.Project(-25, 0, 0);
+                int[] solid = Pixels(view, onState[0], onState[1]);
+                Find<CheckBox>(appearance, "checkBoxDrawUsingAppearance").Checked = false;
+
+                Press(screen, "buttonAccept");
+                Assert.True(screen.IsDisposed || screen.FindForm() == null || !screen.FindForm().Visible);
+                Assert.Equal(0.05, snap.GetSize(), 6);
+                Assert.Equal("0.05", Convert.ToString(SettingsRepository.Read(SettingseyNames.GraphicSettings, "SnapSize", null), System.Globalization.CultureInfo.InvariantCulture));
+                Assert.False(view.ShowSegmentStates);
+                Assert.True(Pixels(view, onState[0], onState[1])[0] < solid[0] / 2, "states off " + solid[0]);
+
+                // Cancel puts the page's values back
+                Click(gui, "3D properties");
+                screen = Screen<SettingsMultiControl>(form);
+                snapPage = Page<SnapControl>(screen);
+                Find<C1.Win.C1Input.C1NumericEdit>(snapPage, "textBoxPercent").Value = "10";
+                Assert.Equal(0.1, snap.GetSize(), 6);
+                Find<CheckBox>(Page<AppearanceControl>(screen), "checkBoxDrawUsingAppearance").Checked = true;
+                Assert.True(view.ShowSegmentStates);
+                Press(screen, "buttonCancel");
+                Assert.Equal(0.05, snap.GetSize(), 6);
+                Assert.False(view.ShowSegmentStates);
+            }
+        }
+    }
+}
