@@ -34,11 +34,15 @@ namespace SyvoLia.Tests
         public void Dispose()
         {
             // Mono caches a key under each spelling of its path and writes it back a while after a
-            // change: write them now, so that nothing is written after the key is gone.
+            // change: empty and write them now, so that nothing is read or written after the key is gone.
             string root = @"SOFTWARE\" + SettingsRepository.Developer + @"\" + TestApplication;
             foreach (string path in new[] { root + @"\" + SettingseyNames.GraphicSettings, root + @"\" + SettingseyNames.GraphicSettings + @"\" })
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path, true))
+                {
+                    foreach (string name in key?.GetValueNames() ?? new string[0])
+                        key.DeleteValue(name);
                     key?.Flush();
+                }
             Registry.CurrentUser.DeleteSubKeyTree(root, false);
             SettingsRepository.Application = application;
             LightingControl.Enable = false;
@@ -84,12 +88,14 @@ namespace SyvoLia.Tests
         /// <summary>Clicks a command of the toolbars or the 3D File menu as its link would.</summary>
         static void Click(DeveloperGUI gui, string text)
         {
-            C1CommandLink link = gui.GetMenu().SelectMany(Links).Concat(gui.GetToolBar().SelectMany(bar => bar.CommandLinks))
-                .First(l => l.Text == text);
-            if (link.Command.CheckAutoToggle)
-                link.Command.Checked = !link.Command.Checked;
+            C1CommandLink link = Link(gui, text);
             typeof(C1Command).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link.Command, new object[] { link });
             Pump();
+        }
+
+        static C1CommandLink Link(DeveloperGUI gui, string text)
+        {
+            return gui.GetMenu().SelectMany(Links).Concat(gui.GetToolBar().SelectMany(bar => bar.CommandLinks)).First(l => l.Text == text);
         }
 
         static System.Collections.Generic.IEnumerable<C1CommandLink> Links(C1CommandLink link)
@@ -192,6 +198,115 @@ namespace SyvoLia.Tests
                 Press(screen, "buttonCancel");
                 Assert.Equal(0.05, snap.GetSize(), 6);
                 Assert.False(view.ShowSegmentStates);
+            }
+        }
+
+        [Fact]
+        public void LightingAppliedOnOkShadesTheSolidSectionsAndCancelPutsItBack()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                int[] onState = view.Project(-25, 0, 0);
+                int unlit = Pixels(view, onState[0], onState[1])[1];
+
+                Click(gui, "3D properties");
+                SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
+                LightingControl lighting = Page<LightingControl>(screen);
+                Find<CheckBox>(lighting, "checkBoxLighting").Checked = true;
+                foreach (string box in new[] { "Ambient", "Specular" })
+                    foreach (string part in new[] { "R", "G", "B" })
+                        Find<TextBox>(lighting, "textBoxLight" + box + part).Text = box == "Ambient" ? "0.1" : "0";
+                Press(screen, "buttonAccept");
+                int dark = Pixels(view, onState[0], onState[1])[1];
+                Assert.True(dark < unlit * 3 / 4, unlit + " lit " + dark);
+
+                Click(gui, "3D properties");
+                screen = Screen<SettingsMultiControl>(form);
+                lighting = Page<LightingControl>(screen);
+                Find<CheckBox>(lighting, "checkBoxLighting").Checked = false;
+                Press(lighting, "button1");
+                Assert.InRange(Pixels(view, onState[0], onState[1])[1], unlit * 9 / 10, unlit * 11 / 10);
+                Press(screen, "buttonCancel");
+                Assert.True(LightingControl.Enable);
+                Assert.Equal(dark, Pixels(view, onState[0], onState[1])[1]);
+            }
+        }
+
+        [Fact]
+        public void ShowDirectionTogglesAndTheViewSettingsSaveAndLoad()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewGraphics[] features = gui.ModelView.ViewFeatureSet;
+                Assert.IsType<Grid>(features[2]);
+                Assert.IsType<DriveDevelopment.Direction>(features[3]);
+
+                Click(gui, "Show direction");
+                Assert.True(features[3].IsVisible());
+                Assert.True(Link(gui, "Show direction").Command.Checked);
+                Click(gui, "Show direction");
+                Assert.False(features[3].IsVisible());
+                Assert.False(Link(gui, "Show direction").Command.Checked);
+
+                // the axis and the grid shown: saved and applied to another GUI
+                Click(gui, "Show axis");
+                gui.TriggerEvent(CommandsAndStates.OpenGrid);
+                Find<CheckBox>(Screen<GridControl>(form), "checkBoxGrid").Checked = true;
+                Assert.True(features[0].IsVisible());
+                byte[] settings = gui.GetViewSettings();
+                Assert.NotNull(settings);
+                using (Form other = new Form())
+                {
+                    DeveloperGUI second = Show(other);
+                    Assert.False(second.ModelView.ViewFeatureSet[0].IsVisible());
+                    second.SetViewSettings(settings);
+                    Assert.True(second.ModelView.ViewFeatureSet[0].IsVisible());
+                    Assert.True(((Grid)second.ModelView.ViewFeatureSet[2]).IsVisible());
+                }
+            }
+        }
+
+        [Fact]
+        public void GridScreenShowsTheGridOfTheView()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                gui.TriggerEvent(CommandsAndStates.OpenGrid);
+                GridControl screen = Screen<GridControl>(form);
+                Find<CheckBox>(screen, "checkBoxGrid").Checked = true;
+                Assert.True(View(gui).GetGraphics(ViewFeatures.Grid).IsVisible());
+            }
+        }
+
+        [Fact]
+        public void BackgroundAndDirectionSettingsComeBackInANewDeveloperGUI()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                Click(gui, "White background");
+                Click(gui, "3D properties");
+                SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
+                DirectionControl direction = Page<DirectionControl>(screen);
+                Find<CheckBox>(direction, "checkBoxVisible").Checked = true;
+                Find<C1.Win.C1Input.C1NumericEdit>(direction, "textBoxPercent").Value = "5";
+                Press(screen, "buttonAccept");
+            }
+
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), view.BackColor.ToArgb());
+                int[] empty = Pixels(view, 20, 20);
+                Assert.Equal(15 * 15 * 3 * 255, empty[1]);
+                DriveDevelopment.Direction arrows = (DriveDevelopment.Direction)view.GetGraphics(ViewFeatures.Direction);
+                Assert.True(arrows.IsVisible());
+                Assert.Equal(0.05, arrows.GetSize(), 6);
             }
         }
     }
