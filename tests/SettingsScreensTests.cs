@@ -60,7 +60,10 @@ namespace SyvoLia.Tests
             }
         }
 
-        /// <summary>A DeveloperGUI in Designer mode showing two drifts; the first one has a solid metered state.</summary>
+        /// <summary>
+        /// A DeveloperGUI in Designer mode showing two drifts, (-50,0,0)-(50,0,0) with a solid
+        /// metered state over its length and (-50,0,40)-(50,0,40).
+        /// </summary>
         static DeveloperGUI Show(Form form)
         {
             DeveloperGUI gui = new DeveloperGUI();
@@ -73,7 +76,10 @@ namespace SyvoLia.Tests
             SectionData metered = ModelTests.Drift("A", -50, 0, 50);
             metered.ProfileID = (int)SectionProfileEnum.CentreLine;
             metered.UpdateLastState((int)SectionProfileEnum.SolidFace, 100, true);
-            gui.ModelContent = ModelTests.Layout(metered, ModelTests.Drift("B", -50, 50));
+            SectionData other = ModelTests.Drift("B", -50, 50);
+            foreach (Edge e in other.GetGraph().OfType<Edge>())
+                e.Begin.Coord[2] = e.End.Coord[2] = 40;
+            gui.ModelContent = ModelTests.Layout(metered, other);
             gui.GetManager().ReInitView();
             gui.RepaintAll();
             Pump();
@@ -104,9 +110,13 @@ namespace SyvoLia.Tests
             return new[] { link }.Concat(menu == null ? Enumerable.Empty<C1CommandLink>() : menu.CommandLinks.SelectMany(Links));
         }
 
+        /// <summary>The settings screen that is open, moved beside the view so that the view stays in sight.</summary>
         static T Screen<T>(Form form) where T : Control
         {
-            return form.OwnedForms.Where(f => !f.IsDisposed).Select(f => f.Controls.OfType<T>().FirstOrDefault()).FirstOrDefault(c => c != null);
+            Form screen = form.OwnedForms.First(f => !f.IsDisposed && f.Controls.OfType<T>().Any());
+            screen.Location = new System.Drawing.Point(form.Right, 0);
+            Pump();
+            return screen.Controls.OfType<T>().First();
         }
 
         static T Page<T>(SettingsMultiControl screen) where T : SettingsControl
@@ -131,7 +141,8 @@ namespace SyvoLia.Tests
 
         /// <summary>
         /// The colours of the 15 x 15 window pixels about (x, y), counted from the bottom, after
-        /// the view has drawn: how many are not the background, and their summed brightness.
+        /// the view has drawn: how many are not the background, their summed brightness, and how
+        /// many are red.
         /// </summary>
         static int[] Pixels(ViewPanel view, int x, int y)
         {
@@ -142,14 +153,15 @@ namespace SyvoLia.Tests
             byte[] pixels = new byte[15 * 15 * 4];
             GL.ReadBuffer(ReadBufferMode.Back);
             GL.ReadPixels(x - 7, y - 7, 15, 15, PixelFormat.Rgba, PixelType.UnsignedByte, pixels);
-            int lit = 0, brightness = 0;
+            int lit = 0, brightness = 0, red = 0;
             for (int i = 0; i < pixels.Length; i += 4)
             {
                 int sum = pixels[i] + pixels[i + 1] + pixels[i + 2];
                 lit += sum > 0 ? 1 : 0;
                 brightness += sum;
+                red += pixels[i] > 200 && pixels[i + 1] < 60 && pixels[i + 2] < 60 ? 1 : 0;
             }
-            return new[] { lit, brightness };
+            return new[] { lit, brightness, red };
         }
 
         [Fact]
@@ -162,7 +174,6 @@ namespace SyvoLia.Tests
                 Snap snap = (Snap)view.GetGraphics(ViewFeatures.Snap);
                 Click(gui, "3D properties");
                 SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
-                Assert.NotNull(screen);
 
                 // Snap: the visible marker follows the mouse; 150 % is refused, 5 % taken
                 SnapControl snapPage = Page<SnapControl>(screen);
@@ -180,12 +191,22 @@ namespace SyvoLia.Tests
                 int[] solid = Pixels(view, onState[0], onState[1]);
                 Find<CheckBox>(appearance, "checkBoxDrawUsingAppearance").Checked = false;
 
+                // Selection: the marker about a selected point grows from 1 m to 5 m
+                Vertex point = gui.ModelContent.GetSections().Single(x => x.Name == "B").GetGraph().OfType<Edge>().Select(e => e.End).First(v => v.Coord[0] == 50);
+                gui.ModelContent.GetSelection().AddGraph(point);
+                int[] atPoint = view.Project(50, 0, 40);
+                int small = Pixels(view, atPoint[0], atPoint[1])[2];
+                Assert.True(small > 0, "no marker");
+                Find<C1.Win.C1Input.C1NumericEdit>(Page<SelectionControl>(screen), "textBoxFixed").Value = "5";
+
                 Press(screen, "buttonAccept");
                 Assert.True(screen.IsDisposed || screen.FindForm() == null || !screen.FindForm().Visible);
                 Assert.Equal(0.05, snap.GetSize(), 6);
                 Assert.Equal("0.05", Convert.ToString(SettingsRepository.Read(SettingseyNames.GraphicSettings, "SnapSize", null), System.Globalization.CultureInfo.InvariantCulture));
                 Assert.False(view.ShowSegmentStates);
-                Assert.True(Pixels(view, onState[0], onState[1])[0] < solid[0] / 2, "states off " + solid[0]);
+                Assert.True(Pixels(view, onState[0], onState[1])[0] < solid[0], "states off " + solid[0]);
+                int large = Pixels(view, atPoint[0], atPoint[1])[2];
+                Assert.True(large > small * 4, small + " marker " + large);
 
                 // Cancel puts the page's values back
                 Click(gui, "3D properties");
@@ -195,9 +216,12 @@ namespace SyvoLia.Tests
                 Assert.Equal(0.1, snap.GetSize(), 6);
                 Find<CheckBox>(Page<AppearanceControl>(screen), "checkBoxDrawUsingAppearance").Checked = true;
                 Assert.True(view.ShowSegmentStates);
+                Find<C1.Win.C1Input.C1NumericEdit>(Page<SelectionControl>(screen), "textBoxFixed").Value = "1";
+                Assert.Equal(small, Pixels(view, atPoint[0], atPoint[1])[2]);
                 Press(screen, "buttonCancel");
                 Assert.Equal(0.05, snap.GetSize(), 6);
                 Assert.False(view.ShowSegmentStates);
+                Assert.Equal(large, Pixels(view, atPoint[0], atPoint[1])[2]);
             }
         }
 

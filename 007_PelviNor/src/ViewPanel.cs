@@ -296,6 +296,13 @@ namespace PelviNor
         /// <summary>Window distances (x, y) within which picking finds an item.</summary>
         public float[] PickRadius { get; set; }
 
+        /// <summary>
+        /// The selection marker, a cube drawn at each selected point, as the Selection page of the
+        /// 3D properties sets it: its painter (the colour) and its width in metres.
+        /// </summary>
+        public static DisplayGraphics SelectionMarker = new Line { Colour = Colour.Red.RGBa };
+        public static double SelectionMarkerSize = 1.0;
+
         public bool DrawUsingTexture { get; set; }
 
         public bool DrawUsingSectionColour { get; set; }
@@ -1552,6 +1559,7 @@ namespace PelviNor
                 }
             }
 
+            this.DisplaySelectionMarkers();
             foreach (ViewGraphics item in this.GetGraphics())
             {
                 if (item != null && item.IsVisible())
@@ -1562,6 +1570,42 @@ namespace PelviNor
             }
 
             this.redraw = false;
+        }
+
+        /// <summary>Draws the selection marker about each selected point.</summary>
+        private void DisplaySelectionMarkers()
+        {
+            SceneGraph selection = this.sceneGraph == null ? null : this.sceneGraph.GetSelection();
+            if (selection == null)
+            {
+                return;
+            }
+
+            SelectionMarker.Vp = this;
+            SelectionMarker.Init();
+            double half = SelectionMarkerSize / 2;
+            foreach (Vertex vertex in selection.GetGraph().Select(pair => pair.Value).OfType<Vertex>())
+            {
+                // two faces across each axis, their corners turning about the other two axes
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    for (int side = -1; side <= 1; side += 2)
+                    {
+                        double[][] corners = new double[4][];
+                        for (int k = 0; k < 4; k++)
+                        {
+                            corners[k] = (double[])vertex.Coord.Clone();
+                            corners[k][axis] += side * half;
+                            corners[k][(axis + 1) % 3] += (k == 1 || k == 2 ? half : -half);
+                            corners[k][(axis + 2) % 3] += (k >= 2 ? half : -half);
+                        }
+
+                        double[] normal = new double[3];
+                        normal[axis] = side;
+                        SelectionMarker.DrawFace(corners, normal);
+                    }
+                }
+            }
         }
 
         /// <summary>

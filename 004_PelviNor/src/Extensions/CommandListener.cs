@@ -913,6 +913,11 @@ namespace Extensions {
 					display.RepaintAll();
 					break;
 
+				case CommandsAndStates.SetViewGraphics:
+					// the selection marker settings the Selection page changed
+					display.RepaintAll();
+					break;
+
 				case CommandsAndStates.ColourBackground:
 					if (accept)
 						display.SetDisplayMode(DevManager.Display.WhiteBackground);

@@ -483,7 +483,7 @@ namespace Extensions
                         settings.Init(new CommandListener(CommandsAndStates.CloseViewProperties, handler, developer, this, animation), "3D view properties", this);
                         AddPage(settings, new SnapControl(), "Snap", viewArea.ViewFeature(ViewFeatures.Snap));
                         AddPage(settings, new DirectionControl(), "Direction", viewArea.ViewFeature(ViewFeatures.Direction));
-                        AddPage(settings, new SelectionControl(), "Selection", null);
+                        AddPage(settings, new SelectionControl(), "Selection", ViewPanel.SelectionMarker);
                         AddPage(settings, new LightingControl(), "Lighting", null);
                         AddPage(settings, new AppearanceControl(), "Appearance", null);
                         settings.SelectControl(0);

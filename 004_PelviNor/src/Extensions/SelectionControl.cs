@@ -4,6 +4,8 @@
  * with the percent option locked. A colour picked with OK is written to profile as RGBA when
  * profile is set. Apply then sends SetViewGraphics with false through Trigger. Both size checkboxes
  * have AutoCheck off, so their Checked state changes only where code sets it, as in ShowSize.
+ * Open takes the view's selection marker (ViewPanel.SelectionMarker, its size in metres in
+ * ViewPanel.SelectionMarkerSize); Cancel puts back what it held when the page was opened.
  */
 using C1.Win.C1Input;
 using PelviNor;
@@ -14,7 +16,10 @@ using System.Windows.Forms;
 
 namespace Extensions {
 	public partial class SelectionControl : SettingsControl, DualBackgroundControl {
-		private readonly DisplayGraphics profile;
+		private DisplayGraphics profile;
+		// The marker's colour and size when the page was opened
+		private float[] backupColour;
+		private double backupSize;
 
 		public SelectionControl() {
 			InitializeComponent();
@@ -27,7 +32,8 @@ namespace Extensions {
 
 		public override void Cancel() {
 			if (profile != null) {
-				Apply();
+				profile.Colour = backupColour;
+				ViewPanel.SelectionMarkerSize = backupSize;
 			}
 			Apply();
 		}
@@ -36,7 +42,17 @@ namespace Extensions {
 			Trigger(CommandsAndStates.SetViewGraphics, false);
 		}
 
+		/// <summary>Shows the selection marker's colour and size: values is its painter.</summary>
 		public override void Open(object values) {
+			profile = (DisplayGraphics)values;
+			backupColour = profile.Colour;
+			backupSize = ViewPanel.SelectionMarkerSize;
+			buttonColour.SetColour(Colour.FromRGBA(profile.Colour));
+			buttonColour.Enabled = true;
+			Disable();
+			ShowSize();
+			checkBoxPercent.Enabled = false;
+			Enable();
 		}
 
 		public override void Close() {
@@ -62,7 +78,11 @@ namespace Extensions {
 			// An empty C1NumericEdit holds DBNull, which the cast to double would reject, so that
 			// case is filtered out first.
 			if (IsEnabled() == true && relative == false && textBoxFixed.Value is DBNull == false) {
-				_ = (double)textBoxFixed.Value;
+				double size = (double)textBoxFixed.Value;
+				if (size > 0) {
+					ViewPanel.SelectionMarkerSize = size;
+					Apply();
+				}
 			}
 		}
 
@@ -82,6 +102,7 @@ namespace Extensions {
 			textBoxFixed.Enabled = true;
 			checkBoxPercent.Checked = false;
 			textBoxPercent.Enabled = false;
+			textBoxFixed.Value = ViewPanel.SelectionMarkerSize;
 		}
 
 		private void SelectColour(object sender, EventArgs e) => SetColour();
