@@ -307,12 +307,13 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
-        public void BackgroundAndDirectionSettingsComeBackInANewDeveloperGUI()
+        public void BackgroundAxisAndDirectionComeBackInANewDeveloperGUI()
         {
             using (Form form = new Form())
             {
                 DeveloperGUI gui = Show(form);
                 Click(gui, "White background");
+                Click(gui, "Show axis");
                 Click(gui, "3D properties");
                 SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
                 DirectionControl direction = Page<DirectionControl>(screen);
@@ -331,6 +332,8 @@ namespace SyvoLia.Tests
                 DriveDevelopment.Direction arrows = (DriveDevelopment.Direction)view.GetGraphics(ViewFeatures.Direction);
                 Assert.True(arrows.IsVisible());
                 Assert.Equal(0.05, arrows.GetSize(), 6);
+                Assert.True(Link(gui, "Show direction").Command.Checked);
+                Assert.True(view.GetGraphics(ViewFeatures.Axis).IsVisible());
             }
         }
     }
