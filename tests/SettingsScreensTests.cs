@@ -294,7 +294,7 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
-        public void GridScreenShowsTheGridOfTheView()
+        public void GridScreenShowsTheGridOfTheViewAndItComesBack()
         {
             using (Form form = new Form())
             {
@@ -302,7 +302,19 @@ namespace SyvoLia.Tests
                 gui.TriggerEvent(CommandsAndStates.OpenGrid);
                 GridControl screen = Screen<GridControl>(form);
                 Find<CheckBox>(screen, "checkBoxGrid").Checked = true;
-                Assert.True(View(gui).GetGraphics(ViewFeatures.Grid).IsVisible());
+                Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxGridSize").Value = "500";
+                Grid grid = (Grid)View(gui).GetGraphics(ViewFeatures.Grid);
+                Assert.True(grid.IsVisible());
+                Assert.Equal(500, grid.GetSize());
+                screen.FindForm().Close();
+                Pump();
+            }
+
+            using (Form form = new Form())
+            {
+                Grid grid = (Grid)View(Show(form)).GetGraphics(ViewFeatures.Grid);
+                Assert.True(grid.IsVisible());
+                Assert.Equal(500, grid.GetSize());
             }
         }
 

@@ -426,7 +426,14 @@ namespace PelviNor
             object value = read("GridSize", null);
             if (value != null)
             {
-                grid.SetSize(Convert.ToInt32(value), grid.GetLineInterval());
+                grid.SetSize(Convert.ToInt32(value), Convert.ToInt32(read("GridInterval", grid.GetLineInterval())));
+                grid.SetSize(Convert.ToBoolean(read("GridAuto", grid.IsAutoSize())));
+                grid.SetGround(Convert.ToDouble(read("GridGround", grid.GetGround())));
+                grid.SetVisible(Convert.ToBoolean(read("ShowGrid", false)));
+                grid.SetVisible(Projection.XY, Convert.ToBoolean(read("ShowBack", false)));
+                grid.SetVisible(Projection.YZ, Convert.ToBoolean(read("ShowBottom", false)));
+                grid.SetVisible(Projection.XZ, Convert.ToBoolean(read("ShowLeft", false)));
+                grid.SetColour(ToColour(read("GridColor", null)) ?? grid.GetColour());
             }
 
             value = read("DirSize", null);
@@ -444,16 +451,7 @@ namespace PelviNor
 
             direction.DisplayOnSubsections(Convert.ToBoolean(read("DirDispSub", false)));
             direction.SetVisible(Convert.ToBoolean(read("ShowDirection", false)));
-            if (read("DirColor", null) is byte[] bytes && bytes.Length == 16)
-            {
-                float[] colour = new float[4];
-                for (int i = 0; i < 4; i++)
-                {
-                    colour[i] = BitConverter.ToSingle(bytes, i * 4);
-                }
-
-                direction.SetColour(colour);
-            }
+            direction.SetColour(ToColour(read("DirColor", null)) ?? direction.GetColour());
 
             value = read("SnapSize", null);
             if (value != null)
@@ -467,6 +465,24 @@ namespace PelviNor
                     snap.SetSize(Convert.ToInt32(value));
                 }
             }
+        }
+
+        /// <summary>A colour as the settings screens store it (four floats as bytes), or null.</summary>
+        private static float[] ToColour(object stored)
+        {
+            byte[] bytes = stored as byte[];
+            if (bytes == null || bytes.Length != 16)
+            {
+                return null;
+            }
+
+            float[] colour = new float[4];
+            for (int i = 0; i < 4; i++)
+            {
+                colour[i] = BitConverter.ToSingle(bytes, i * 4);
+            }
+
+            return colour;
         }
 
         /// <summary>The view graphic of the feature, or null.</summary>
@@ -573,12 +589,12 @@ namespace PelviNor
             }
         }
 
-        /// <summary>Sizes the grid to the scene and centres it on the scene.</summary>
+        /// <summary>Sizes the grid to the scene and centres it on the scene, when it adjusts its size automatically.</summary>
         public void ScaleGrid(SceneGraph scene)
         {
             Grid grid = this.GetGraphics(ViewFeatures.Grid) as Grid;
             double[][] bounds = SceneBounds(scene);
-            if (grid == null || bounds == null)
+            if (grid == null || bounds == null || !grid.IsAutoSize())
             {
                 return;
             }

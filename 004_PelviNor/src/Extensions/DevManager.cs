@@ -564,6 +564,10 @@ namespace Extensions
             if (values != null)
                 control.Open(values);
             OpenScreen(option, control, title, owner);
+            // These screens apply each change at once and have no OK: closing one keeps (and
+            // stores) what it shows.
+            if (option == Display.OpenGrid || option == Display.OpenSectionGraphics)
+                control.FindForm().FormClosing += delegate { control.Accept(); };
             return true;
         }
 
