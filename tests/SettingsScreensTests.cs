@@ -175,7 +175,7 @@ namespace SyvoLia.Tests
                 Click(gui, "3D properties");
                 SettingsMultiControl screen = Screen<SettingsMultiControl>(form);
 
-                // Snap: the visible marker follows the mouse; 150 % is refused, 5 % taken
+                // Snap: the visible marker turns snapping on; 150 % is refused, 5 % taken
                 SnapControl snapPage = Page<SnapControl>(screen);
                 Find<CheckBox>(snapPage, "checkBoxVisible").Checked = true;
                 Assert.True(snap.IsVisible());
