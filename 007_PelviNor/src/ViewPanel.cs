@@ -297,6 +297,13 @@ namespace PelviNor
         /// <summary>Window distances (x, y) within which picking finds an item.</summary>
         public float[] PickRadius { get; set; }
 
+        /// <summary>
+        /// The selection marker, a cube drawn at each selected point, as the Selection page of the
+        /// 3D properties sets it: its painter (the colour) and its width in metres.
+        /// </summary>
+        public static DisplayGraphics SelectionMarker = new Line { Colour = Colour.Red.RGBa };
+        public static double SelectionMarkerSize = 1.0;
+
         public bool DrawUsingTexture { get; set; }
 
         public bool DrawUsingSectionColour { get; set; }
@@ -382,25 +389,101 @@ namespace PelviNor
 
         #region view graphics
 
-        /// <summary>The view graphics, indexed by ViewFeatures.</summary>
+        /// <summary>
+        /// The view graphics: the axis at [0], the grid at [2] and the direction arrows at [3],
+        /// where DeveloperGUI's view settings and toggles read them; each is found by its ID.
+        /// </summary>
         public ViewGraphics[] GetGraphics()
         {
             if (this.graphics == null)
             {
-                var axis = new Axis(new double[] { 0.2, 0.2, 0.1 }, ViewGraphics.LowerLeft);
+                var axis = new Axis(new double[] { 0.2, 0.2, 0.1 }, ViewGraphics.LowerLeft) { ID = ViewFeatures.Axis };
                 axis.SetColours(Colour.Red.RGBa, Colour.Green.RGBa, Colour.Blue.RGBa);
+                var grid = new Grid();
+                grid.SetColour(new float[] { 0.5f, 0.5f, 0.5f, 1f });
+                var direction = new DriveDevelopment.Direction(1.0) { ID = ViewFeatures.Direction };
+                direction.SetColour(new float[] { 1f, 1f, 0f, 1f });
+                var snap = new Snap(0.02);
+                snap.SetColour(Colour.Green.RGBa);
+                ReadSettings(grid, direction, snap);
                 this.graphics = new ViewGraphics[]
                 {
-                    axis, new Grid(), new DriveDevelopment.Direction(1.0),
-                    new Snap(0.02), new Area(), new Stack(0.3), new PivotPoint(),
+                    axis, snap, grid, direction,
+                    new Area { ID = ViewFeatures.Area }, new Stack(0.3), new PivotPoint(),
                 };
-                for (int i = 0; i < this.graphics.Length; i++)
-                {
-                    this.graphics[i].ID = (ViewFeatures)i;
-                }
             }
 
             return this.graphics;
+        }
+
+        /// <summary>
+        /// Gives the grid, the direction arrows and the snap marker what the settings screens
+        /// stored (GridControl, DirectionControl, SnapControl and the Show direction toggle).
+        /// </summary>
+        private static void ReadSettings(Grid grid, DriveDevelopment.Direction direction, Snap snap)
+        {
+            Func<string, object, object> read = (name, fallback) =>
+                SyvoLia.Core.Settings.SettingsRepository.Read(SettingseyNames.GraphicSettings, name, fallback);
+            object value = read("GridSize", null);
+            if (value != null)
+            {
+                grid.SetSize(Convert.ToInt32(value), Convert.ToInt32(read("GridInterval", grid.GetLineInterval())));
+                grid.SetSize(Convert.ToBoolean(read("GridAuto", grid.IsAutoSize())));
+                grid.SetGround(Convert.ToDouble(read("GridGround", grid.GetGround())));
+                grid.SetVisible(Convert.ToBoolean(read("ShowGrid", false)));
+                grid.SetVisible(Projection.XY, Convert.ToBoolean(read("ShowBack", false)));
+                grid.SetVisible(Projection.YZ, Convert.ToBoolean(read("ShowBottom", false)));
+                grid.SetVisible(Projection.XZ, Convert.ToBoolean(read("ShowLeft", false)));
+                grid.SetColour(ToColour(read("GridColor", null)) ?? grid.GetColour());
+            }
+
+            value = read("DirSize", null);
+            if (value != null)
+            {
+                if (Convert.ToBoolean(read("DirRelative", true)))
+                {
+                    direction.SetRelativeSize(Convert.ToDouble(value));
+                }
+                else
+                {
+                    direction.SetFixedSize(Convert.ToDouble(value));
+                }
+            }
+
+            direction.DisplayOnSubsections(Convert.ToBoolean(read("DirDispSub", false)));
+            direction.SetVisible(Convert.ToBoolean(read("ShowDirection", false)));
+            direction.SetColour(ToColour(read("DirColor", null)) ?? direction.GetColour());
+
+            value = read("SnapSize", null);
+            if (value != null)
+            {
+                if (Convert.ToBoolean(read("SnapRelative", true)))
+                {
+                    snap.SetRelativeSize(Convert.ToDouble(value));
+                }
+                else
+                {
+                    snap.SetSize(Convert.ToInt32(value));
+                }
+            }
+        }
+
+        /// <summary>A colour as the settings screens store it (four floats as bytes), or null.</summary>
+        private static float[] ToColour(object stored)
+        {
+            byte[] bytes = stored as byte[];
+            if (bytes == null || bytes.Length != 16)
+            {
+                return null;
+            }
+
+            float[] colour = new float[4];
+            for (int i = 0; i < 4; i++)
+            {
+                colour[i] = BitConverter.ToSingle(bytes, i * 4);
+            }
+
+            return colour;
         }
 
         /// <summary>The view graphic of the feature, or null.</summary>
@@ -508,12 +591,12 @@ namespace PelviNor
             }
         }
 
-        /// <summary>Sizes the grid to the scene and centres it on the scene.</summary>
+        /// <summary>Sizes the grid to the scene and centres it on the scene, when it adjusts its size automatically.</summary>
         public void ScaleGrid(SceneGraph scene)
         {
             Grid grid = this.GetGraphics(ViewFeatures.Grid) as Grid;
             double[][] bounds = SceneBounds(scene);
-            if (grid == null || bounds == null)
+            if (grid == null || bounds == null || !grid.IsAutoSize())
             {
                 return;
             }
@@ -1383,6 +1466,22 @@ namespace PelviNor
             this.Invalidate();
         }
 
+        /// <summary>
+        /// Makes this view's rendering context current and sets its light model up again in it;
+        /// false when the view has no context (yet) or no light model.
+        /// </summary>
+        public bool ApplyLighting()
+        {
+            if (this.LightModel == null || !this.IsInitialized())
+            {
+                return false;
+            }
+
+            this.MakeCurrent();
+            this.LightModel.Init(this.DrawUsingTexture);
+            return true;
+        }
+
         protected void SetRedrawFlag(bool redraw)
         {
             this.redraw = redraw;
@@ -1482,6 +1581,7 @@ namespace PelviNor
                 this.ApplyCullFace(false);
             }
 
+            this.DisplaySelectionMarkers();
             foreach (ViewGraphics item in this.GetGraphics())
             {
                 if (item != null && item.IsVisible())
@@ -1492,6 +1592,42 @@ namespace PelviNor
             }
 
             this.redraw = false;
+        }
+
+        /// <summary>Draws the selection marker about each selected point.</summary>
+        private void DisplaySelectionMarkers()
+        {
+            SceneGraph selection = this.sceneGraph == null ? null : this.sceneGraph.GetSelection();
+            if (selection == null)
+            {
+                return;
+            }
+
+            SelectionMarker.Vp = this;
+            SelectionMarker.Init();
+            double half = SelectionMarkerSize / 2;
+            foreach (Vertex vertex in selection.GetGraph().Select(pair => pair.Value).OfType<Vertex>())
+            {
+                // two faces across each axis, their corners turning about the other two axes
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    for (int side = -1; side <= 1; side += 2)
+                    {
+                        double[][] corners = new double[4][];
+                        for (int k = 0; k < 4; k++)
+                        {
+                            corners[k] = (double[])vertex.Coord.Clone();
+                            corners[k][axis] += side * half;
+                            corners[k][(axis + 1) % 3] += (k == 1 || k == 2 ? half : -half);
+                            corners[k][(axis + 2) % 3] += (k >= 2 ? half : -half);
+                        }
+
+                        double[] normal = new double[3];
+                        normal[axis] = side;
+                        SelectionMarker.DrawFace(corners, normal);
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -1770,6 +1906,13 @@ namespace PelviNor
         protected virtual void SetBackground(float[] colour)
         {
             this.backgroundColour = colour;
+        }
+
+        /// <summary>The view is cleared to its BackColor, also when it is set before the context exists.</summary>
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            this.SetBackground(Colour.ToRGBA(this.BackColor));
         }
 
         protected virtual Matrix GetModelviewMatrixDX()
