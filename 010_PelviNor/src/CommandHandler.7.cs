@@ -190,6 +190,14 @@ namespace PelviNor
             this.ClearSelection();
         }
 
+        /// <summary>
+        /// A point has been picked that ExpandBoundary has not yet added to the boundary.
+        /// </summary>
+        public bool BoundaryPointPicked
+        {
+            get { return this.GetVertex(this.GetSelection()) != null; }
+        }
+
         public void ExpandBoundary()
         {
             Vertex selected = null; // vertex to be added to boundary list

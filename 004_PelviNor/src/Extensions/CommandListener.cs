@@ -726,9 +726,17 @@ namespace Extensions {
 						display.RepaintAll();
 						break;
 
+					case CommandsAndStates.CancelCommand:
+						if (state == CommandsAndStates.DefineSection || state == CommandsAndStates.SelectAppendSection)
+							ActionPerformed(CommandsAndStates.EndSection, false);
+						else if (state == CommandsAndStates.InsertObject) {
+							ActionPerformed(CommandsAndStates.InsertObject, -1);
+							display.ShowCommand(CommandsAndStates.NoSelection);
+						}
+						break;
+
 					case CommandsAndStates.DoLayout:
 					case CommandsAndStates.Lighting:
-					case CommandsAndStates.CancelCommand:
 						break;
 
 					default:
@@ -843,7 +851,12 @@ namespace Extensions {
 						break;
 
 					case CommandsAndStates.AttachChanged:
+						((DevManager)display).SelectDrawingFragment(selected);
 						display.RepaintAll();
+						break;
+
+					case CommandsAndStates.SelectDrawingGap:
+						((DevManager)display).SelectDrawingGap(selected);
 						break;
 
 					case CommandsAndStates.OrientationChanged:
@@ -871,6 +884,10 @@ namespace Extensions {
 					display.SetDisplayMode(DevManager.Display.CloseNewSection);
 					handler.SetDefaultSectionAppearance(SectionProfileTypeEnum.DEVELOPED, restoredProfile);
 					display.RepaintAll();
+					break;
+
+				case CommandsAndStates.AttachLines:
+					((DevManager)display).AttachLines(accept);
 					break;
 
 				case CommandsAndStates.EndStartpoint:
@@ -2418,9 +2435,11 @@ namespace Extensions {
 				// carriage return
 				case Keys.Return:
 					
-					// Only finish drift position if possible
-					if (state == CommandsAndStates.DefineSection)
+					// Only finish drift position if possible: a picked point is added, else the section ends
+					if (state == CommandsAndStates.DefineSection && handler.BoundaryPointPicked)
 						ActionPerformed(CommandsAndStates.Extend);
+					else if (state == CommandsAndStates.DefineSection)
+						ActionPerformed(CommandsAndStates.EndSection, true);
 					else if (state == CommandsAndStates.InsertObject)
 						ActionPerformed(CommandsAndStates.InsertDone);
 					break;

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 using PelviNor;
@@ -40,6 +42,7 @@ namespace Extensions
             CloseNewSection,
             OpenStartpoint,
             CloseStartpoint,
+            OpenAttach,
             OpenGrid,
             CloseGrid,
             OpenViewLayout,
@@ -79,6 +82,12 @@ namespace Extensions
 
         // The object types that can be inserted, in the order of the object list
         private readonly List<MovingObject> locationDefinitions = new List<MovingObject>();
+
+        // The gaps and fragments that the attach window lists
+        private List<Edge> drawingGaps = new List<Edge>();
+        private List<SectionData> drawingFragments = new List<SectionData>();
+        private double gapDistance;
+        private AttachMode gapMode;
 
         #endregion
 
@@ -201,6 +210,7 @@ namespace Extensions
             if (!graph.Initialised())
                 graph.InitCollections();
             scene = graph;
+            SetLocationDefinitions();
             handler.SetGraph(graph);
             developer.SetGraph(graph);
             animation.SetGraph(graph);
@@ -224,6 +234,20 @@ namespace Extensions
                 locationDefinitions.Add(stations[i]);
                 frame.AddObject(stations[i].Name);
             }
+            SetLocationDefinitions();
+        }
+
+        /// <summary>
+        /// The object types the host handed in are the drawing's default objects, in the order of
+        /// the object list, where the insertion of an object (InsertObject) takes its type from.
+        /// </summary>
+        private void SetLocationDefinitions()
+        {
+            if (locationDefinitions.Count == 0)
+                return;
+            List<MovingObject> types = scene.GetDefaults().GetObjects();
+            types.Clear();
+            types.AddRange(locationDefinitions);
         }
 
         public void AddObject(string path, string desc)
@@ -382,6 +406,8 @@ namespace Extensions
                     break;
                 case Display.AttachChanged:
                 case Display.PositionChanged:
+                    if (option == Display.AttachChanged && screens.ContainsKey(Display.OpenAttach))
+                        ShowDrawingGaps(false);
                     if (screens.ContainsKey(Display.OpenPosition))
                         ((SettingsControl)screens[Display.OpenPosition]).Open(scene.GetSelection().GetGraph());
                     frame.Dirty = true;
@@ -403,7 +429,13 @@ namespace Extensions
                         SetViewCollection(((ViewLayoutControl)screens[Display.OpenViewLayout]).GetViewCollection());
                     break;
                 case Display.Property:
-                    frame.ShowProperties(SceneEvent.EventSet.Sections, scene.GetSelection().GetSections());
+                    SceneGraph selected = scene.GetSelection();
+                    if (selected.ContainsInstallations)
+                        frame.ShowProperties(SceneEvent.EventSet.Installations, selected.GetObjects().Cast<Section>().ToList());
+                    else if (selected.ContainsSurroundings)
+                        frame.ShowProperties(SceneEvent.EventSet.Surroundings, selected.GetImages().Cast<Section>().ToList());
+                    else
+                        frame.ShowProperties(SceneEvent.EventSet.Sections, selected.GetSections());
                     break;
                 case Display.ZoomAll:
                     viewArea.ZoomAll();
@@ -423,7 +455,21 @@ namespace Extensions
                     break;
                 case Display.OpenStartpoint:
                     if (!screens.ContainsKey(option))
-                        OpenScreen(option, new StartpointControl(listener), "Startpoint", owner);
+                    {
+                        StartpointControl startpoint = new StartpointControl(listener);
+                        OpenScreen(option, startpoint, "Startpoint", owner);
+                        // the ends of the selected sections, which SetStartpoint has shown
+                        startpoint.SetBoundary(scene.GetSelection().GetGraph().Count);
+                    }
+                    break;
+                case Display.OpenAttach:
+                    if (!screens.ContainsKey(option))
+                    {
+                        AttachControl attach = new AttachControl();
+                        attach.Init(listener, Coordinate.Tolerance);
+                        OpenScreen(option, attach, "Attach", owner);
+                        ShowDrawingGaps(true);
+                    }
                     break;
                 case Display.OpenGrid:
                     OpenSettings(option, new GridControl(), CommandsAndStates.CloseGrid, "Grid",
@@ -500,7 +546,7 @@ namespace Extensions
                     if (MessageBox.Show(owner ?? frame.FindForm(), "Remove the selected items?", "Remove",
                                         MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
-                        handler.RemoveSelection();
+                        listener.ActionPerformed(CommandsAndStates.DeleteSection, true);
                         ContentChanged();
                     }
                     break;
@@ -509,6 +555,75 @@ namespace Extensions
                     RepaintAll();
                     break;
             }
+        }
+
+        #endregion
+
+        #region Attach
+
+        /// <summary>
+        /// Lists in the attach window the gaps within its distance between the selected points (all
+        /// points when none is selected) and the lines of the drawing, and the fragments of the selection;
+        /// again only when its distance or mode has changed, since checking a gap also reports a change.
+        /// </summary>
+        private void ShowDrawingGaps(bool always)
+        {
+            AttachControl attach = (AttachControl)screens[Display.OpenAttach];
+            if (!always && attach.GetDistance() == gapDistance && attach.GetAttachMode() == gapMode)
+                return;
+            gapDistance = attach.GetDistance();
+            gapMode = attach.GetAttachMode();
+            List<Graph> selected = scene.GetSelection().GetGraph().GetAsList();
+            if (selected.Count == 0)
+                selected = scene.GetGraph().GetAsList();
+            List<Vertex> points = selected.OfType<Vertex>().ToList();
+            List<Edge> edges = scene.GetGraph().GetAsList().OfType<Edge>().ToList();
+            SearchGapsInfo search = new SearchGapsInfo(null, edges, attach.GetAttachMode(), attach.GetDistance());
+            drawingGaps = handler.FindGaps(points, null, search, null, int.MaxValue);
+            drawingFragments = handler.CalculateFragments(scene.GetSelection().GetGraph().Count > 0);
+            attach.SetDrawingGaps(new ArrayList(drawingGaps));
+            attach.SetDrawingFragments(new ArrayList(drawingFragments));
+        }
+
+        /// <summary>
+        /// Connects the gaps checked in the attach window (all that it lists when none has been
+        /// checked) if accepted, and closes it.
+        /// </summary>
+        public void AttachLines(bool accept)
+        {
+            Control control;
+            if (!screens.TryGetValue(Display.OpenAttach, out control))
+                return;
+            if (accept)
+            {
+                bool[] checkedGaps = ((AttachControl)control).GetDrawingGaps();
+                handler.ConnectGaps(drawingGaps.Where((gap, i) => checkedGaps == null || checkedGaps[i]).ToList());
+                handler.ValidateSections(false);
+            }
+            handler.SelectGapInLayout(null);
+            CloseScreen(Display.OpenAttach);
+            ContentChanged();
+        }
+
+        /// <summary>
+        /// Selects and shows gap number <paramref name="gap"/> of the attach window (none if negative).
+        /// </summary>
+        public void SelectDrawingGap(int gap)
+        {
+            handler.SelectGapInLayout(null);
+            if (gap >= 0 && gap < drawingGaps.Count)
+                handler.SelectGapInLayout(drawingGaps[gap]);
+            RepaintAll();
+        }
+
+        /// <summary>
+        /// Selects fragment number <paramref name="fragment"/> of the attach window (none if negative).
+        /// </summary>
+        public void SelectDrawingFragment(int fragment)
+        {
+            handler.SelectFragments(fragment >= 0 && fragment < drawingFragments.Count
+                ? new List<SectionData> { drawingFragments[fragment] } : null);
+            RepaintAll();
         }
 
         #endregion

@@ -407,9 +407,7 @@ namespace Extensions
 
         private void C1CommandAttachSelected_Click(object sender, ClickEventArgs e)
         {
-            AttachControl attach = new AttachControl();
-            attach.Init(eventManager, -1);
-            CreateSubForm(attach, "Attach", false, false);
+            interfaceManager.SetDisplayMode(DevManager.Display.OpenAttach);
         }
 
         private void C1CommandDetachSelected_Click(object sender, ClickEventArgs e)

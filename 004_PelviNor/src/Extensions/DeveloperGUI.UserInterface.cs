@@ -1062,6 +1062,7 @@ namespace Extensions
                 }
                     return; // No new object
                 case CommandsAndStates.EndSection:
+                case CommandsAndStates.StartpointDone:
                     MarkSubscreen(null);
                     return; // No edit section
                 case CommandsAndStates.InsertPoint:

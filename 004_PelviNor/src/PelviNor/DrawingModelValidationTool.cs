@@ -372,7 +372,8 @@ namespace PelviNor
                 for (int i = 0; i < vertices.Count; i++)
                 {
                     var s = (SectionData)Layout.GetSegmentsAt(vertices[i])[0];
-                    if (((SectionData)s.Parent).DevelopmentSection)
+                    // a section that is not segmented is its own segment, without a parent
+                    if (((SectionData)(s.Parent ?? s)).DevelopmentSection)
                     {
                         // The segment is aligned to the dead end first, so the start point
                         // computed next is judged against that vertex.
@@ -447,7 +448,8 @@ namespace PelviNor
                         {
                             // Disabled sections and non-development sections are skipped, so
                             // their segments end up in the not-checked set.
-                            if (!((Section)((SectionData)sections[i]).Parent).Disabled && ((SectionData)sections[i].Parent).DevelopmentSection)
+                            SectionData parent = (SectionData)(sections[i].Parent ?? sections[i]);
+                            if (!parent.Disabled && parent.DevelopmentSection)
                             {
                                 // Aligning to v1 makes GetLastVertex return the opposite end,
                                 // which is the vertex the walk moves to next.

@@ -1,0 +1,275 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1Command;
+using Extensions;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// Layout editing in a DeveloperGUI held by a form in Designer mode, as a host holds it: the
+    /// commands as its toolbars and menus send them, mouse and keys on the view seen from the top.
+    /// </summary>
+    public class LayoutEditingTests
+    {
+        static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        static DeveloperGUI Show(Form form, SceneGraph layout)
+        {
+            ViewPanel.libType = GraphicsLibrary.OpenTK;
+            DeveloperGUI gui = new DeveloperGUI();
+            gui.SetSectionBase(new SectionData { Name = "Section" });
+            form.ClientSize = new System.Drawing.Size(800, 600);
+            form.Controls.Add(gui);
+            gui.Dock = DockStyle.Fill;
+            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
+            form.Show();
+            gui.ModelContent = layout;
+            gui.GetManager().ReInitView();
+            Click(gui, "Show top");
+            return gui;
+        }
+
+        /// <summary>A section through the given points of the plane, joined to the layout's points there.</summary>
+        static SectionData Section(SceneGraph layout, string name, params double[] xy)
+        {
+            SectionData section = new SectionData { Name = name };
+            Vertex previous = null;
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                Vertex v = layout.GetVertexAtPoint(new[] { xy[i], xy[i + 1], 0 }) ?? new Vertex(xy[i], xy[i + 1], 0);
+                if (previous != null)
+                {
+                    Edge e = new Edge(previous, v);
+                    previous.Connections.Add(e);
+                    v.Connections.Add(e);
+                    section.AddGraphElement(e);
+                }
+                previous = v;
+            }
+            layout.AddSection(section);
+            foreach (Graph g in section.GetGraph())
+                if (!layout.GetGraph().ContainsKey(g.ID))
+                    layout.GetGraph().Add(g);
+            return section;
+        }
+
+        static C1Command Command(DeveloperGUI gui, string field)
+        {
+            return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+        }
+
+        static ToolStripItem Button(DeveloperGUI gui, string text)
+        {
+            return gui.GetToolBar().SelectMany(bar => ((ToolStrip)bar.Controls[0]).Items.Cast<ToolStripItem>()).First(i => i.Text == text);
+        }
+
+        /// <summary>Clicks a command as its toolbar button or menu entry does.</summary>
+        static void Click(DeveloperGUI gui, string text)
+        {
+            gui.GetToolBar().SelectMany(bar => ((ToolStrip)bar.Controls[0]).Items.Cast<ToolStripItem>()).First(i => i.Text == text).PerformClick();
+            Pump();
+        }
+
+        static void Menu(DeveloperGUI gui, string field)
+        {
+            typeof(C1Command).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Command(gui, field), new object[] { null });
+            Pump();
+        }
+
+        static ViewPanel View(DeveloperGUI gui)
+        {
+            return gui.GetManager().ViewArea.GetViews()[0];
+        }
+
+        /// <summary>Presses and releases a mouse button on the view's surface over a point of the plane.</summary>
+        static void Mouse(DeveloperGUI gui, MouseButtons button, double x, double y)
+        {
+            ViewPanel view = View(gui);
+            int[] at = view.Project(x, y, 0);
+            Control surface = view.Controls[0];
+            MouseEventArgs e = new MouseEventArgs(button, 1, at[0], surface.Height - at[1], 0);
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(surface, new object[] { e });
+            Pump();
+        }
+
+        static void Key(DeveloperGUI gui, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(View(gui).Controls[0], new object[] { new KeyEventArgs(key) });
+            Pump();
+        }
+
+        /// <summary>Answers the message box with the given caption, once it shows, with the given button.</summary>
+        static void Answer(string caption, string button)
+        {
+            Timer timer = new Timer { Interval = 20 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == caption);
+                Button answer = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                if (answer == null)
+                    return;
+                timer.Dispose();
+                answer.PerformClick();
+            };
+            timer.Start();
+        }
+
+        /// <summary>The settings window with the given title that the GUI's form owns.</summary>
+        static Form Window(DeveloperGUI gui, string title)
+        {
+            return gui.FindForm().OwnedForms.SingleOrDefault(f => f.Text == title && f.Visible);
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        static void Press(Control button)
+        {
+            ((Button)button).PerformClick();
+            Pump();
+        }
+
+        static string Ends(Section section)
+        {
+            Func<Vertex, string> at = v => string.Join(",", v.Coord.Select(c => Math.Round(c)));
+            return string.Join(" ", section.GetGraph().OfType<Edge>().Select(e => string.Join("-", new[] { at(e.Begin), at(e.End) }.OrderBy(s => s, StringComparer.Ordinal))).OrderBy(s => s, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void ANewSectionFromPickedPointsIsKeptAndExpandSectionAddsALine()
+        {
+            // A along x through the origin, B from the origin up y
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, 0, 0, 50, 0);
+            Section(layout, "B", 0, 0, 0, 50);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Click(gui, "New section");
+                Assert.False(Command(gui, "c1CommandSelect").Enabled);
+                Mouse(gui, MouseButtons.Left, -25, 0);
+                Mouse(gui, MouseButtons.Right, -25, 0);
+                Mouse(gui, MouseButtons.Left, 0, 25);
+                Key(gui, Keys.Return);   // adds the picked point
+                Key(gui, Keys.Return);   // ends the section
+                Section added = layout.GetSections().Last();
+                Assert.Equal("-25,0,0-0,0,0 0,0,0-0,25,0", Ends(added));
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
+                Assert.False(Command(gui, "c1CommandNewSection").Checked);
+
+                Click(gui, "Expand section");
+                Mouse(gui, MouseButtons.Left, 0, 10);
+                Mouse(gui, MouseButtons.Right, 0, 10);
+                Mouse(gui, MouseButtons.Left, 25, 0);
+                Mouse(gui, MouseButtons.Right, 25, 0);
+                int sections = layout.SectionCount;
+                Key(gui, Keys.Return);
+                Assert.Equal(sections, layout.SectionCount);
+                Assert.Equal("-25,0,0-0,0,0 0,0,0-0,25,0 0,0,0-25,0,0", Ends(added));
+
+                // Escape leaves a new section without one
+                Click(gui, "New section");
+                Key(gui, Keys.Escape);
+                Assert.Equal(sections, layout.SectionCount);
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
+            }
+        }
+
+        [Fact]
+        public void RemoveTakesTheSelectedSectionAwayOnYesAndKeepsItOnNo()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, 50, 0);
+            SectionData b = Section(layout, "B", -50, 30, 50, 30);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelectSection");
+                Mouse(gui, MouseButtons.Left, 0, 30);
+                Assert.Equal(new Section[] { b }, layout.GetSelection().GetSections());
+                gui.GetManager().Repaint();   // the commands follow the selection
+
+                Answer("Remove", "No");
+                Click(gui, "Remove");
+                Assert.Equal(2, layout.SectionCount);
+
+                Answer("Remove", "Yes");
+                Click(gui, "Remove");
+                Assert.Equal(new[] { "A" }, layout.GetSections().Select(s => s.Name));
+            }
+        }
+
+        [Fact]
+        public void AttachFindsAGapWithinItsDistanceAndClosesIt()
+        {
+            // C ends 0.3 beside the middle of A
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", 0, 0, 10, 0);
+            Section(layout, "C", 5, 0.3, 5, 10);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandAttachSelected");
+                Form window = Window(gui, "Attach");
+                C1.Win.C1Input.C1NumericEdit distance = Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue");
+                Assert.True(distance.Enabled);
+                ListView gaps = Find<ListView>(window, "listViewKeyPoints");
+                Assert.Empty(gaps.Items);
+
+                distance.Value = 0.5;
+                Press(Find<Button>(window, "btnRefresh"));
+                ListViewItem gap = Assert.Single(gaps.Items.Cast<ListViewItem>());
+                Assert.EndsWith(", 0.3m", gap.Text);
+                gap.Checked = true;
+                Press(Find<Button>(window, "buttonAccept"));
+
+                Assert.Null(Window(gui, "Attach"));
+                Vertex joint = layout.GetVertexAtPoint(new double[] { 5, 0, 0 });
+                Assert.NotNull(joint);
+                Assert.Equal(3, joint.Connections.Count(e => e.IsVisible()));
+            }
+        }
+
+        [Fact]
+        public void SetStartpointListsTheEndsOfTheSectionAndSetsTheChosenOne()
+        {
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", -50, 0, 50, 0);
+            Section(layout, "B", -50, 30, 50, 30);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelectSection");
+                Mouse(gui, MouseButtons.Left, 0, 0);
+                Menu(gui, "c1CommandSetStartpoint");
+                Form window = Window(gui, "Startpoint");
+                ListView ends = Find<ListView>(window, "listViewAvailable");
+                Assert.Equal(new[] { "Point 1", "Point 2" }, ends.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+                Vertex chosen = (Vertex)a.GetBoundary()[1];
+                ends.Items[1].Checked = true;
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Same(chosen, a.GetStartpoint());
+                Assert.Null(Window(gui, "Startpoint"));
+                Assert.False(Command(gui, "c1CommandSetStartpoint").Checked);
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
+            }
+        }
+    }
+}
