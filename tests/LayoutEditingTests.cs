@@ -271,5 +271,63 @@ namespace SyvoLia.Tests
                 Assert.True(Command(gui, "c1CommandSelect").Enabled);
             }
         }
+
+        [Fact]
+        public void AnObjectTypeFromTheHostIsPlacedWithAClick()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, 50, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                gui.AddLocationDefinitions(new System.Collections.Generic.List<MovingObject> { new WorkshopData { Name = "Workshop" } });
+                ListView types = (ListView)typeof(DeveloperGUI).GetField("listViewObjects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+                ListViewItem workshop = Assert.Single(types.Items.Cast<ListViewItem>());
+                Assert.Equal("Workshop", workshop.Text);
+                Assert.True(gui.GetObjectArea().Visible && types.Width > 50, "object list width " + types.Width);
+
+                System.Drawing.Rectangle item = workshop.Bounds;
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(types, new object[] { new MouseEventArgs(MouseButtons.Left, 1, item.X + 2, item.Y + item.Height / 2, 0) });
+                Mouse(gui, MouseButtons.Left, 20, 0);
+                Mouse(gui, MouseButtons.Right, 20, 0);
+                MovingObject placed = Assert.Single(layout.GetObjects());
+                Assert.IsType<WorkshopData>(placed);
+                Assert.Equal(20, placed.GetSpace().GetPosition().Coord[0], 0);
+
+                // Escape ends the placing: a click places nothing more
+                Key(gui, Keys.Escape);
+                Mouse(gui, MouseButtons.Left, -20, 0);
+                Mouse(gui, MouseButtons.Right, -20, 0);
+                Assert.Single(layout.GetObjects());
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
+            }
+        }
+
+        [Fact]
+        public void AutomaticDevelopmentDirectionTurnsAnUnsegmentedSectionFromItsHeading()
+        {
+            // the drift B is to be developed from where it meets the access A, but runs towards it
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, 0, 0).DevelopmentSection = false;
+            SectionData b = Section(layout, "B", 50, 0, 0, 0);
+            b.DevelopmentSection = true;
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                gui.TriggerEvent(CommandsAndStates.DrawingValidation);
+                Form window = gui.FindForm().OwnedForms.Last();
+                Press(Find<Button>(window, "buttonSetDevelopmentDirection"));
+                Press(Find<Button>(window, "buttonStartSetDevelopmentDirection"));
+                Label changed = Find<Label>(window, "labelSegmentsWithChangedDirectionTitle");
+                for (int i = 0; i < 300 && changed.Text == "Changed segments"; i++)
+                    Pump();
+                Assert.True(b.Directed);
+                Assert.Equal(new double[] { 0, 0, 0 }, layout.GetStartPointForDevelopment(b, out _).Coord);
+                Assert.StartsWith("Changed segments (", changed.Text);
+                Assert.All(Find<ListView>(window, "listViewChangedDirections").Items.Cast<ListViewItem>(), item => Assert.Equal("B", item.Text));
+                window.Close();
+            }
+        }
     }
 }

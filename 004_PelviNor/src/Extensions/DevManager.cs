@@ -235,6 +235,12 @@ namespace Extensions
                 frame.AddObject(stations[i].Name);
             }
             SetLocationDefinitions();
+
+            // the object area beside the views shows the list, as wide as its title
+            Panel area = frame.GetObjectArea();
+            foreach (Control control in area.Controls)
+                control.Visible = true;
+            area.Width = Math.Max(area.Width, 140);
         }
 
         /// <summary>

@@ -449,7 +449,9 @@ namespace PelviNor
                             // Disabled sections and non-development sections are skipped, so
                             // their segments end up in the not-checked set.
                             SectionData parent = (SectionData)(sections[i].Parent ?? sections[i]);
-                            if (!parent.Disabled && parent.DevelopmentSection)
+                            // A segment checked already was reached from its other end: aligning it
+                            // again would turn the direction just set.
+                            if (!parent.Disabled && parent.DevelopmentSection && !segmentsChecked.Contains(sections[i].ID))
                             {
                                 // Aligning to v1 makes GetLastVertex return the opposite end,
                                 // which is the vertex the walk moves to next.
