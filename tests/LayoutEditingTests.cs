@@ -301,6 +301,13 @@ namespace SyvoLia.Tests
                 Mouse(gui, MouseButtons.Right, -20, 0);
                 Assert.Single(layout.GetObjects());
                 Assert.True(Command(gui, "c1CommandSelect").Enabled);
+
+                // the placing command locks the other tools until Escape
+                Menu(gui, "c1CommandNewObject");
+                Assert.False(Command(gui, "c1CommandSelect").Enabled);
+                Key(gui, Keys.Escape);
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
+                Assert.False(Command(gui, "c1CommandNewObject").Checked);
             }
         }
 

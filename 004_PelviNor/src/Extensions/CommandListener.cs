@@ -733,6 +733,8 @@ namespace Extensions {
 							ActionPerformed(CommandsAndStates.InsertObject, -1);
 							display.ShowCommand(CommandsAndStates.NoSelection);
 						}
+						else if (state == CommandsAndStates.NewStation)
+							ActionPerformed(CommandsAndStates.NewStationCompleted);
 						break;
 
 					case CommandsAndStates.DoLayout:
