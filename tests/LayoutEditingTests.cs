@@ -312,6 +312,28 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
+        public void PropertiesHandTheHostTheSelectedStaticStructure()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, 50, 0);
+            MovingObject hall = new WorkshopData { Name = "Hall" };
+            hall.GetSpace().SetPosition(new Vertex(0, 10, 0));
+            layout.AddImage(hall);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                SceneEvent.EventSet shown = SceneEvent.EventSet.Any;
+                System.Collections.Generic.List<Section> handed = null;
+                gui.ShowModelProperties += (scope, selection) => { shown = scope; handed = selection; };
+                layout.GetSelection().AddImage(hall);
+                gui.GetManager().Repaint();
+                Menu(gui, "c1CommandShowProperties");
+                Assert.Equal(SceneEvent.EventSet.Surroundings, shown);
+                Assert.Same(hall, Assert.Single(handed));
+            }
+        }
+
+        [Fact]
         public void AutomaticDevelopmentDirectionTurnsAnUnsegmentedSectionFromItsHeading()
         {
             // the drift B is to be developed from where it meets the access A, but runs towards it
