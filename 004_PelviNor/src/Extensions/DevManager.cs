@@ -210,9 +210,9 @@ namespace Extensions
             if (!graph.Initialised())
                 graph.InitCollections();
             scene = graph;
-            SetLocationDefinitions();
             handler.SetGraph(graph);
             developer.SetGraph(graph);
+            SetLocationDefinitions();
             animation.SetGraph(graph);
             viewArea.SetGraph(graph);
             if (doValidation)
