@@ -236,6 +236,9 @@ namespace SyvoLia.Tests
                 Press(Find<Button>(window, "btnRefresh"));
                 ListViewItem gap = Assert.Single(gaps.Items.Cast<ListViewItem>());
                 Assert.EndsWith(", 0.3m", gap.Text);
+                gap.Selected = true;   // shows the gap: its two points and the line between
+                Pump();
+                Assert.Equal(3, layout.GetSelection().GetGraph().Count);
                 gap.Checked = true;
                 Press(Find<Button>(window, "buttonAccept"));
 
