@@ -339,8 +339,12 @@ namespace Extensions
             viewArea.Repaint(panel);
         }
 
+        /// <summary>
+        /// Redraw the views; the commands follow the selection that the caller may have changed.
+        /// </summary>
         public void RepaintAll()
         {
+            frame.ShowCommands(scene);
             viewArea.RepaintAll();
         }
 

@@ -101,11 +101,12 @@ namespace Extensions
         }
 
         /// <summary>
-        /// Select at the level that the selection menu has checked.
+        /// Select at the level that the selection menu has checked. The menu's check mark set by
+        /// Mark (no link) only shows the state: the listener is already selecting.
         /// </summary>
         private void SelectAny(object sender, ClickEventArgs e)
         {
-            if (selectingAny || (sender == c1CommandSelectionMenu && e.CallerLink == null && !c1CommandSelectionMenu.Checked))
+            if (selectingAny || (sender == c1CommandSelectionMenu && e.CallerLink == null))
                 return;
             selectingAny = true;
             if (c1CommandSelectPartial.Checked) TriggerEvent(CommandsAndStates.PartialSelect);

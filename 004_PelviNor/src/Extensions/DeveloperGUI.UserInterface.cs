@@ -781,7 +781,7 @@ namespace Extensions
         /// </summary>
         public void RepaintAll()
         {
-            ModelView.RepaintAll();
+            interfaceManager.RepaintAll();
         }
 
         #endregion

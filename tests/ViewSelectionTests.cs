@@ -1,0 +1,103 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1Command;
+using Extensions;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// The view of a DeveloperGUI held by a form in Designer mode, as a host holds it: selecting
+    /// with the mouse, fixed projections, picking points and what the view draws of the model.
+    /// </summary>
+    public class ViewSelectionTests
+    {
+        static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Two drifts, A (-50,0,0)-(50,0,0) and B (0,0,0)-(50,50,0), handed over as a host's SetGraph.</summary>
+        static DeveloperGUI Show(Form form)
+        {
+            DeveloperGUI gui = new DeveloperGUI();
+            gui.SetSectionBase(new SectionData { Name = "Section" });
+            form.ClientSize = new System.Drawing.Size(800, 600);
+            form.Controls.Add(gui);
+            gui.Dock = DockStyle.Fill;
+            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
+            form.Show();
+            SectionData diagonal = ModelTests.Drift("B", 0, 50);
+            foreach (Vertex v in diagonal.GetGraph().OfType<Vertex>())
+                v.Coord[1] = v.Coord[0];
+            gui.ModelContent = ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50), diagonal);
+            Pump();
+            return gui;
+        }
+
+        static ViewPanel View(DeveloperGUI gui)
+        {
+            return gui.GetManager().ViewArea.GetViews()[0];
+        }
+
+        static C1Command Command(DeveloperGUI gui, string field)
+        {
+            return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+        }
+
+        /// <summary>Runs a command as a click on one of its links does.</summary>
+        static void Click(DeveloperGUI gui, string field)
+        {
+            typeof(C1Command).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Command(gui, field), new object[] { null });
+            Pump();
+        }
+
+        static void Mouse(ViewPanel view, string name, MouseButtons button, int x, int y)
+        {
+            Control surface = view.Controls[0];
+            typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(surface, new object[] { new MouseEventArgs(button, name == "MouseMove" ? 0 : 1, x, y, 0) });
+            Pump();
+        }
+
+        /// <summary>Presses at one scene point and lets go at another (window rows counted from the top).</summary>
+        static void Drag(ViewPanel view, double[] from, double[] to)
+        {
+            int[] a = view.Project(from[0], from[1], from[2]), b = view.Project(to[0], to[1], to[2]);
+            int h = view.ClientSize.Height - 1;
+            Mouse(view, "MouseDown", MouseButtons.Left, a[0], h - a[1]);
+            for (int i = 1; i <= 3; i++)
+                Mouse(view, "MouseMove", MouseButtons.Left, a[0] + (b[0] - a[0]) * i / 3, h - (a[1] + (b[1] - a[1]) * i / 3));
+            Mouse(view, "MouseUp", MouseButtons.Left, b[0], h - b[1]);
+        }
+
+        [Fact]
+        public void AClickSelectsASectionAndARegionSelectsTwo()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                SceneGraph scene = gui.ModelContent;
+                Click(gui, "c1CommandSelect");
+                Drag(view, new double[] { -25, 0, 0 }, new double[] { -25, 0, 0 });
+                Assert.Equal(new[] { "A" }, scene.GetSelection().GetSections().Select(s => s.Name));
+                Assert.True(Command(gui, "c1CommandShowProperties").Enabled);
+                Assert.True(Command(gui, "c1CommandRemove").Enabled);
+                Assert.False(Command(gui, "c1CommandMerge").Enabled);
+
+                Drag(view, new double[] { -60, -10, 0 }, new double[] { 60, 60, 0 });
+                Assert.Equal(new[] { "A", "B" }, scene.GetSelection().GetSections().Select(s => s.Name).OrderBy(n => n));
+                Assert.True(Command(gui, "c1CommandMerge").Enabled);
+            }
+        }
+    }
+}
