@@ -99,5 +99,97 @@ namespace SyvoLia.Tests
                 Assert.True(Command(gui, "c1CommandMerge").Enabled);
             }
         }
+
+        [Fact]
+        public void SelectAllIsDrawnAndVisibleHidesASection()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                SceneGraph scene = gui.ModelContent;
+                // the selection is drawn white over the sections' own colour
+                Section a = scene.GetSections().First(s => s.Name == "A");
+                a.Colour = new float[] { 1f, 0f, 0f, 1f };
+                gui.DrawUsingSectionColour = true;
+                Assert.Contains(new byte[] { 255, 0, 0 }, Pixels(view, -25, 0));
+                Click(gui, "c1CommandSelectAll");
+                Assert.Equal(2, scene.GetSelection().SectionCount);
+                Assert.True(Command(gui, "c1CommandMerge").Enabled);
+                Assert.Contains(new byte[] { 255, 255, 255 }, Pixels(view, -25, 0));
+                Assert.DoesNotContain(new byte[] { 255, 0, 0 }, Pixels(view, -25, 0));
+                Click(gui, "c1CommandSelectAll");
+
+                // Visible in the section's context menu hides it: not drawn, not picked
+                Click(gui, "c1CommandSelect");
+                Drag(view, new double[] { -25, 0, 0 }, new double[] { -25, 0, 0 });
+                gui.GetManager().ShowPopupMenu(view, new System.Drawing.Point(10, 10), 3);
+                Assert.True(Command(gui, "c1CommandVisible").Checked);
+                Click(gui, "c1CommandVisible");
+                Assert.False(a.VisibleByUser);
+                Assert.All(Pixels(view, -25, 0), c => Assert.Equal(new byte[] { 0, 0, 0 }, c));
+                Drag(view, new double[] { -25, 0, 0 }, new double[] { -25, 0, 0 });
+                Assert.Empty(scene.GetSelection().GetSections());
+                Click(gui, "c1CommandVisibleAll");
+                Assert.Contains(Pixels(view, -25, 0), c => c[0] > 200);
+            }
+        }
+
+        /// <summary>The colours (RGB) the screen shows within a pixel of a scene point after a redraw.</summary>
+        static byte[][] Pixels(ViewPanel view, double x, double y)
+        {
+            int[] w = view.Project(x, y, 0);
+            view.Repaint();
+            view.Controls[0].Update();
+            Pump();
+            System.Drawing.Point corner = view.PointToScreen(new System.Drawing.Point(w[0] - 1, view.ClientSize.Height - 2 - w[1]));
+            using (var shot = new System.Drawing.Bitmap(3, 3))
+            {
+                using (var canvas = System.Drawing.Graphics.FromImage(shot))
+                    canvas.CopyFromScreen(corner, System.Drawing.Point.Empty, shot.Size);
+                return Enumerable.Range(0, 9).Select(i => shot.GetPixel(i % 3, i / 3)).Select(c => new[] { c.R, c.G, c.B }).ToArray();
+            }
+        }
+
+        [Fact]
+        public void ShowTopAllowsDrawingAndSnapsToAPoint()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                var messages = new System.Collections.Generic.List<string>();
+                DeveloperGUI.StatusDelegate status = m => messages.Add(m);
+                DeveloperGUI.ShowStatusMessage += status;
+                try
+                {
+                    Click(gui, "c1CommandDrawPolyLine");
+                    Assert.Single(messages);
+                    Click(gui, "c1CommandShowTop");
+                    Assert.True(view.IsFixedProjection());
+                    Click(gui, "c1CommandSelectAll");
+                    Click(gui, "c1CommandMoveObject");
+                    Click(gui, "c1CommandDrawPolyLine");
+                    Assert.Single(messages);
+
+                    // snap to point: the marker turns green near a point, red away from one
+                    Click(gui, "c1CommandSnap");
+                    Snap snap = (Snap)view.GetGraphics(ViewFeatures.Snap);
+                    int[] p = view.Project(50, 0, 0);
+                    Mouse(view, "MouseMove", MouseButtons.None, p[0] + 2, view.ClientSize.Height - 1 - p[1]);
+                    Assert.Equal(Colour.Green.RGBa, snap.GetColour());
+                    p = view.Project(-25, 20, 0);
+                    Mouse(view, "MouseMove", MouseButtons.None, p[0], view.ClientSize.Height - 1 - p[1]);
+                    Assert.Equal(Colour.Red.RGBa, snap.GetColour());
+
+                    Click(gui, "c1CommandShowPersp");
+                    Assert.False(view.IsFixedProjection());
+                }
+                finally
+                {
+                    DeveloperGUI.ShowStatusMessage -= status;
+                }
+            }
+        }
     }
 }

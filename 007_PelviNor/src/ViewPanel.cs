@@ -69,7 +69,7 @@ namespace PelviNor
         public static DebugLevel DebugLevelStatus = DebugLevel.None;
         /// <summary>Set while a view picks, to catch picking from two threads.</summary>
         public static bool Occupied;
-        /// <summary>When set, picking also finds the vertices at the window point.</summary>
+        /// <summary>When set, picking finds only the vertices at the window point (a line being drawn snaps to them).</summary>
         public static bool PickFlag;
         /// <summary>The origin of the last scene fitted into a view.</summary>
         public static double[] GlobalViewOrigin = new double[] { 0, 0, 0 };
@@ -80,7 +80,7 @@ namespace PelviNor
         /// <summary>1 when the background image is shown.</summary>
         public static int BackgroundInt;
         /// <summary>Whether intersections are drawn.</summary>
-        public static bool ShowIntersections = true;
+        public static bool ShowIntersections;
 
         private static List<GraphicProfile> profiles;
 
@@ -157,6 +157,12 @@ namespace PelviNor
         private bool translating;
         private Matrix translationBase;
         private Matrix lastTranslation;
+        // the painters of objects: lines, and for objects of points alone a small box at each point
+        private readonly Bounds pointPainter = new Bounds(0.006) { SizeType = 0 };
+        private readonly ObjectGraphics linePainter = new ObjectGraphics(new Line());
+        private readonly ObjectGraphics pointsPainter;
+        // the selection: its lines, and a box at each of its points
+        private readonly PolyGraphics selectionPainter;
 
         #endregion
 
@@ -171,6 +177,8 @@ namespace PelviNor
             this.XAngleSaved = 0f;
             this.YAngleSaved = 90f;
             this.projectionPOW = Projection.Top;
+            this.pointsPainter = new ObjectGraphics(new PolyGraphics(new Line(), this.pointPainter));
+            this.selectionPainter = new PolyGraphics(new Line(), this.pointPainter);
             this.BackColor = System.Drawing.Color.Black;
             this.CreateBackEnd();
         }
@@ -335,10 +343,13 @@ namespace PelviNor
             set { this.ZoomTo(value); }
         }
 
-        /// <summary>The zoom scale of the view.</summary>
+        /// <summary>
+        /// Scene units to units of the flat surface (Load2DSurface, 2 units high): the zoom times
+        /// the scale that fits the scene. A size of f / ViewFactor in the scene is f units on screen.
+        /// </summary>
         public double ViewFactor
         {
-            get { return this.scaleModifier; }
+            get { return this.scaleModifier * (this.scaleToFit != 0 ? this.scaleToFit : 1.0); }
         }
 
         /// <summary>The projection of this view.</summary>
@@ -578,9 +589,19 @@ namespace PelviNor
             this.fixedProjection = fixedProjection;
         }
 
+        /// <summary>Whether the view looks along an axis (plan, front or side view): drawing and moving work there.</summary>
         public bool IsFixedProjection()
         {
-            return this.fixedProjection;
+            switch (this.projectionPOW)
+            {
+                case Projection.Modified:
+                case Projection.Perspective:
+                case Projection.NORTHEAST:
+                case Projection.NORTHWEST:
+                    return this.fixedProjection;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>The camera of this view, to be saved.</summary>
@@ -1200,7 +1221,7 @@ namespace PelviNor
 
         #region picking
 
-        /// <summary>The IDs of the graph elements (edges, with PickFlag also vertices) at a window position.</summary>
+        /// <summary>The IDs of the graph elements (edges and vertices; with PickFlag vertices only) at a window position.</summary>
         public Guid[] SelectGraphElements(int winX, int winY, bool sort)
         {
             this.selectionMask = null;
@@ -1263,7 +1284,7 @@ namespace PelviNor
                 foreach (SceneElement element in this.selectionMask)
                 {
                     GraphList graph = element is Section ? ((Section)element).GetGraph() : null;
-                    if (graph == null)
+                    if (graph == null || !element.Visible || !element.VisibleByUser)
                     {
                         continue;
                     }
@@ -1289,10 +1310,10 @@ namespace PelviNor
             return hits.Select(h => h.Value).ToArray();
         }
 
-        /// <summary>Window distance of an edge (or, with PickFlag, a vertex) from a window position.</summary>
+        /// <summary>Window distance of an edge (not with PickFlag) or a vertex from a window position.</summary>
         private double WindowDistance(Graph item, int winX, int winY)
         {
-            if (item is Edge)
+            if (item is Edge && !PickFlag)
             {
                 Edge edge = (Edge)item;
                 if (!edge.IsVisible())
@@ -1310,7 +1331,7 @@ namespace PelviNor
                 return Math.Sqrt((px * px) + (py * py));
             }
 
-            if (PickFlag && item is Vertex)
+            if (item is Vertex)
             {
                 double[] c = ((Vertex)item).Coord;
                 double[] w = this.ProjectExact(c[0], c[1], c[2]);
@@ -1453,7 +1474,7 @@ namespace PelviNor
                 foreach (Section section in this.sceneGraph.GetSections())
                 {
                     DisplayGraphics painter = GetGraphicsByIdFromProfiles(section.ProfileID);
-                    if (painter == null || !section.Visible)
+                    if (painter == null || !section.Visible || !section.VisibleByUser)
                     {
                         continue;
                     }
@@ -1474,6 +1495,10 @@ namespace PelviNor
                         sectionPainter.Display(section);
                     }
                 }
+
+                this.pointPainter.Scale = this.ViewFactor;
+                this.DisplayObjects();
+                this.DisplaySelection();
             }
 
             foreach (ViewGraphics item in this.GetGraphics())
@@ -1514,6 +1539,61 @@ namespace PelviNor
             }
             if (fromStart + fromEnd < length)
                 sectionPainter.Display(section, fromStart, length - fromEnd);
+        }
+
+        /// <summary>
+        /// Draws the objects, vehicles, static structures and block models (the points of a dot
+        /// plot among them) of the scene in their own colours; hidden ones stay undrawn.
+        /// </summary>
+        private void DisplayObjects()
+        {
+            var items = new List<MovingObject>(this.sceneGraph.GetObjects());
+            items.AddRange(this.sceneGraph.GetVehicles());
+            items.AddRange(this.sceneGraph.GetImages());
+            for (int i = 0; i < this.sceneGraph.BlockModelCount; i++)
+            {
+                items.Add(this.sceneGraph.GetBlockModelAt(i));
+            }
+
+            foreach (MovingObject item in items)
+            {
+                GraphList graph = item.GetGraph();
+                if (!item.VisibleByUser || !item.IsPositioned())
+                {
+                    continue;
+                }
+
+                ObjectGraphics painter = graph != null && graph.Count > 0 && !graph.OfType<Edge>().Any() ? this.pointsPainter : this.linePainter;
+                painter.Painter.Vp = this;
+                painter.SetColour(item.Colour ?? Colour.White.RGBa);
+                painter.Display(item);
+            }
+        }
+
+        /// <summary>
+        /// Draws the selection over the scene: its sections, lines and points as lines with a box
+        /// at each point, white (black on a white background).
+        /// </summary>
+        private void DisplaySelection()
+        {
+            SceneGraph selection = this.sceneGraph.GetSelection();
+            if (selection == null)
+            {
+                return;
+            }
+
+            this.selectionPainter.Vp = this;
+            this.selectionPainter.Colour = (this.BackColor.ToArgb() == System.Drawing.Color.White.ToArgb() ? Colour.Black : Colour.White).RGBa;
+            this.selectionPainter.Init();
+            foreach (Section section in selection.GetSections())
+            {
+                if (section.Visible && section.VisibleByUser && section.GetGraph() != null)
+                {
+                    this.selectionPainter.Display(section.GetGraph());
+                }
+            }
+
+            this.selectionPainter.Display(new GraphList(selection.GetGraph().Select(item => item.Value)));
         }
 
         private void DrawGraph(Graph item)

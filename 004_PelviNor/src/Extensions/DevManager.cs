@@ -244,11 +244,15 @@ namespace Extensions
             ContentChanged();
         }
 
+        /// <summary>
+        /// Show or hide the objects (installations); false when there are none.
+        /// </summary>
         public bool ShowHideObjects(bool show)
         {
             if (scene.ObjectCount == 0)
                 return false;
-            handler.ShowImages(show, false);
+            foreach (MovingObject item in scene.GetObjects())
+                item.Visible = item.VisibleByUser = show;
             return true;
         }
 
@@ -313,7 +317,7 @@ namespace Extensions
                 bool developed = development != null && development.IsDevelopment();
                 bool directed = developed && development.IsDirected();
                 frame.PopupSection(panel, mousePos, developed, directed, developed && !directed,
-                                   development != null, true, section.Visible, selection.SectionCount == 1);
+                                   development != null, true, section.VisibleByUser, selection.SectionCount == 1);
             }
             else if (selection.ContainsInstallations)
                 frame.PopupStation(panel, mousePos, selection.GetObject(0).Visible);
