@@ -135,13 +135,18 @@ namespace SyvoLia.Tests
             }
         }
 
-        /// <summary>The colours (RGB) the screen shows within a pixel of a scene point after a redraw.</summary>
-        static byte[][] Pixels(ViewPanel view, double x, double y)
+        static void Redraw(ViewPanel view)
         {
-            int[] w = view.Project(x, y, 0);
             view.Repaint();
             view.Controls[0].Update();
             Pump();
+        }
+
+        /// <summary>The colours (RGB) the screen shows within a pixel of a scene point after a redraw.</summary>
+        static byte[][] Pixels(ViewPanel view, double x, double y)
+        {
+            Redraw(view);
+            int[] w = view.Project(x, y, 0);
             System.Drawing.Point corner = view.PointToScreen(new System.Drawing.Point(w[0] - 1, view.ClientSize.Height - 2 - w[1]));
             using (var shot = new System.Drawing.Bitmap(3, 3))
             {
@@ -189,6 +194,119 @@ namespace SyvoLia.Tests
                 {
                     DeveloperGUI.ShowStatusMessage -= status;
                 }
+            }
+        }
+
+        /// <summary>An item whose line runs 10 units up from its position (x, -20, 0).</summary>
+        static MovingObject Item(string name, double x, float[] colour)
+        {
+            MovingObject item = new MovingObject(name);
+            item.Set3DModel(new Graph[] { new Edge(new Vertex(0, 0, 0), new Vertex(0, 10, 0)) }, null);
+            item.GetSpace().SetPosition(new Vertex(x, -20, 0));
+            item.Colour = colour;
+            return item;
+        }
+
+        static byte[] Colour255(float[] colour)
+        {
+            return colour.Take(3).Select(c => (byte)(c * 255)).ToArray();
+        }
+
+        [Fact]
+        public void ObjectsVehiclesStaticStructuresAndDotPlotPointsAreDrawn()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                SceneGraph scene = gui.ModelContent;
+                float[] magenta = { 1, 0, 1, 1 }, cyan = { 0, 1, 1, 1 }, yellow = { 1, 1, 0, 1 }, blue = { 0, 0, 1, 1 };
+                scene.AddObject(Item("Loader", -40, magenta));
+                scene.GetObject(0).Colour = magenta;
+                scene.AddVehicle(Item("Truck", -20, cyan));
+                scene.AddImage(Item("Ramp", 20, yellow));
+                // a dot-plot point as the block model import makes it: a lone vertex at its place
+                MovingObject point = new MovingObject("Dots 1");
+                point.Set3DModel(new Graph[] { new Vertex(40, -15, 0) }, null);
+                point.GetSpace().SetPosition(new Vertex(new double[3]));
+                point.Colour = blue;
+                scene.AddBlockModel(point);
+                gui.RepaintAll();
+
+                Assert.Contains(Colour255(magenta), Pixels(view, -40, -15));
+                Assert.Contains(Colour255(cyan), Pixels(view, -20, -15));
+                Assert.Contains(Colour255(yellow), Pixels(view, 20, -15));
+                Assert.Contains(Colour255(blue), Pixels(view, 40, -15));
+
+                // Show/hide objects hides the objects, and only them
+                ToolbarClick(gui, "Show/hide objects");
+                Assert.DoesNotContain(Colour255(magenta), Pixels(view, -40, -15));
+                Assert.Contains(Colour255(yellow), Pixels(view, 20, -15));
+                ToolbarClick(gui, "Show/hide objects");
+                Assert.Contains(Colour255(magenta), Pixels(view, -40, -15));
+            }
+        }
+
+        static void ToolbarClick(DeveloperGUI gui, string text)
+        {
+            gui.GetToolBar().SelectMany(bar => ((ToolStrip)bar.Controls[0]).Items.Cast<ToolStripItem>()).First(i => i.Text == text).PerformClick();
+            Pump();
+        }
+
+        [Fact]
+        public void DirectionMarkersAreTheirRelativeSizeOfTheView()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                Click(gui, "c1CommandShowTop");
+                DriveDevelopment.Direction direction = (DriveDevelopment.Direction)view.GetGraphics(ViewFeatures.Direction);
+                direction.SetVisible(true);
+                foreach (float zoom in new[] { 0f, 2f })
+                {
+                    view.ZoomTo(zoom);
+                    Redraw(view);
+                    double width = 2 * (double)typeof(DriveDevelopment.Direction).GetField("scalar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(direction);
+                    Assert.InRange(view.Project(width, 0, 0)[0] - view.Project(0, 0, 0)[0], 0.02 * view.ClientSize.Height - 1, 0.02 * view.ClientSize.Height + 1);
+                }
+            }
+        }
+
+        [Fact]
+        public void ZoomAllFitsANewModelAndFindIDCentresAPoint()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                int[] centre = { view.ClientSize.Width / 2, view.ClientSize.Height / 2 };
+                Click(gui, "c1CommandShowTop");
+                // what the host hands over after the first layout is fitted
+                gui.ModelContent = ModelTests.Layout(ModelTests.Drift("C", 200, 300, 400));
+                ToolbarClick(gui, "Zoom all");
+                int[] middle = view.Project(300, 0, 0);
+                Assert.InRange(middle[0], centre[0] - 2, centre[0] + 2);
+                Assert.InRange(view.Project(400, 0, 0)[0] - view.Project(200, 0, 0)[0], (int)(0.9 * view.ClientSize.Height) - 2, (int)(0.9 * view.ClientSize.Height) + 2);
+
+                // an import adds to the model: Zoom all takes it in
+                SectionData d = ModelTests.Drift("D", 400, 600);
+                gui.ModelContent.AddSection(d);
+                foreach (Graph g in d.GetGraph())
+                    gui.ModelContent.GetGraph().Add(g);
+                ToolbarClick(gui, "Zoom all");
+                Assert.InRange(view.Project(400, 0, 0)[0], centre[0] - 2, centre[0] + 2);
+
+                // FindID on a point centres it in the perspective view at the zoom it has (a pan
+                // in the perspective is exact at the depth of the view's centre only)
+                Click(gui, "c1CommandShowPersp");
+                Vertex far = (Vertex)d.GetGraph().Last();
+                Assert.Same(far, gui.FindID(far.ID, true));
+                int[] p = view.Project(600, 0, 0);
+                Assert.InRange(p[0], centre[0] - 15, centre[0] + 15);
+                Assert.InRange(p[1], centre[1] - 15, centre[1] + 15);
+                Assert.Equal(0, view.ZoomValue);
+                Assert.Contains(Pixels(view, 600, 0), c => c.Any(v => v > 100));
             }
         }
     }

@@ -708,7 +708,9 @@ namespace PelviNor
             }
 
             double[] d = this.ToOglDistance(dx, dy);
-            this.lastTranslation = Matrix.Translation((float)(d[0] / this.scaleModifier), (float)(d[1] / this.scaleModifier), 0f);
+            // in the perspective a window distance covers more at the depth of the view's centre
+            double depth = this.perspective ? 5.0 * Math.Tan(this.fieldOfView * Math.PI / 360.0) : 1.0;
+            this.lastTranslation = Matrix.Translation((float)(depth * d[0] / this.scaleModifier), (float)(depth * d[1] / this.scaleModifier), 0f);
             this.transMatrix = this.translationBase * this.lastTranslation;
         }
 
@@ -729,11 +731,12 @@ namespace PelviNor
             }
         }
 
-        /// <summary>Resets the pan.</summary>
+        /// <summary>Resets the pan and fits the scene as it is now (an import may have grown it).</summary>
         public void ResetTransMatrix()
         {
             this.transMatrix = Matrix.Identity;
             this.translating = false;
+            this.FitScene();
         }
 
         /// <summary>

@@ -271,7 +271,11 @@ namespace PelviNor
 
 				clip = new Rectangle(clip.X - 10, clip.Y - 10, clip.Width + 20, clip.Height + 20);
 
-				ZoomToRectangle(currentView, clip);
+				// a point has no extent to zoom to: it is centred at the zoom the view has
+				if (clip.Width == 20 && clip.Height == 20)
+					Centre(currentView, clip.X + 10, clip.Y + 10);
+				else
+					ZoomToRectangle(currentView, clip);
 
 				Coordinate center = selection.Centerpoint;
 				currentView.SetRotCenter(center.X, center.Y,center.Z);
