@@ -97,6 +97,13 @@ namespace SyvoLia.Tests
                 Drag(view, new double[] { -60, -10, 0 }, new double[] { 60, 60, 0 });
                 Assert.Equal(new[] { "A", "B" }, scene.GetSelection().GetSections().Select(s => s.Name).OrderBy(n => n));
                 Assert.True(Command(gui, "c1CommandMerge").Enabled);
+
+                // at the level Lines/Points a click selects the line under it
+                Click(gui, "c1CommandSelectKeyPoints");
+                Drag(view, new double[] { -25, 0, 0 }, new double[] { -25, 0, 0 });
+                Assert.Empty(scene.GetSelection().GetSections());
+                Edge line = Assert.IsType<Edge>(Assert.Single(scene.GetSelection().GetGraph()).Value);
+                Assert.Equal(new double[] { -50, 0 }, new[] { line.Begin.Coord[0], line.End.Coord[0] }.OrderBy(x => x));
             }
         }
 

@@ -572,9 +572,10 @@ namespace SyvoLia.Baseclasses
                 visible = value;
             }
 
+            // hidden by the user (Visible in the context menu) is hidden too
             get
             {
-                return visible;
+                return visible && VisibleByUser;
             }
         }
 

@@ -1287,7 +1287,7 @@ namespace PelviNor
                 foreach (SceneElement element in this.selectionMask)
                 {
                     GraphList graph = element is Section ? ((Section)element).GetGraph() : null;
-                    if (graph == null || !element.Visible || !element.VisibleByUser)
+                    if (graph == null || !element.Visible)
                     {
                         continue;
                     }
@@ -1477,7 +1477,7 @@ namespace PelviNor
                 foreach (Section section in this.sceneGraph.GetSections())
                 {
                     DisplayGraphics painter = GetGraphicsByIdFromProfiles(section.ProfileID);
-                    if (painter == null || !section.Visible || !section.VisibleByUser)
+                    if (painter == null || !section.Visible)
                     {
                         continue;
                     }
@@ -1561,11 +1561,6 @@ namespace PelviNor
             foreach (MovingObject item in items)
             {
                 GraphList graph = item.GetGraph();
-                if (!item.VisibleByUser || !item.IsPositioned())
-                {
-                    continue;
-                }
-
                 ObjectGraphics painter = graph != null && graph.Count > 0 && !graph.OfType<Edge>().Any() ? this.pointsPainter : this.linePainter;
                 painter.Painter.Vp = this;
                 painter.SetColour(item.Colour ?? Colour.White.RGBa);
@@ -1590,7 +1585,7 @@ namespace PelviNor
             this.selectionPainter.Init();
             foreach (Section section in selection.GetSections())
             {
-                if (section.Visible && section.VisibleByUser && section.GetGraph() != null)
+                if (section.Visible && section.GetGraph() != null)
                 {
                     this.selectionPainter.Display(section.GetGraph());
                 }

@@ -317,7 +317,7 @@ namespace Extensions
                 bool developed = development != null && development.IsDevelopment();
                 bool directed = developed && development.IsDirected();
                 frame.PopupSection(panel, mousePos, developed, directed, developed && !directed,
-                                   development != null, true, section.VisibleByUser, selection.SectionCount == 1);
+                                   development != null, true, section.Visible, selection.SectionCount == 1);
             }
             else if (selection.ContainsInstallations)
                 frame.PopupStation(panel, mousePos, selection.GetObject(0).Visible);
