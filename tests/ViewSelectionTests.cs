@@ -120,6 +120,8 @@ namespace SyvoLia.Tests
                 a.Colour = new float[] { 1f, 0f, 0f, 1f };
                 gui.DrawUsingSectionColour = true;
                 Assert.Contains(new byte[] { 255, 0, 0 }, Pixels(view, -25, 0));
+                gui.Select(a);
+                Assert.True(Command(gui, "c1CommandShowProperties").Enabled);
                 Click(gui, "c1CommandSelectAll");
                 Assert.Equal(2, scene.GetSelection().SectionCount);
                 Assert.True(Command(gui, "c1CommandMerge").Enabled);
