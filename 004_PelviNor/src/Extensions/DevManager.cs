@@ -341,11 +341,15 @@ namespace Extensions
             ContentChanged();
         }
 
+        /// <summary>
+        /// Show or hide the objects (installations); false when there are none.
+        /// </summary>
         public bool ShowHideObjects(bool show)
         {
             if (scene.ObjectCount == 0)
                 return false;
-            handler.ShowImages(show, false);
+            foreach (MovingObject item in scene.GetObjects())
+                item.Visible = item.VisibleByUser = show;
             return true;
         }
 
@@ -472,8 +476,12 @@ namespace Extensions
             viewArea.Repaint(panel);
         }
 
+        /// <summary>
+        /// Redraw the views; the commands follow the selection that the caller may have changed.
+        /// </summary>
         public void RepaintAll()
         {
+            frame.ShowCommands(scene);
             viewArea.RepaintAll();
         }
 
