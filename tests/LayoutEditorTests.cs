@@ -106,6 +106,9 @@ namespace SyvoLia.Tests
                 Assert.True(wizard.IsDisposed, wizard.Message.Text);
                 SceneGraph layout = form.EditControl.ModelContent;
                 Assert.Equal(new[] { "Drive", "Ramp" }, layout.GetSections().Select(s => s.Name).OrderBy(n => n));
+                // the host's FindID finds an imported section (it reads the layout as LayoutData)
+                Section drive = layout.GetSections().First(s => s.Name == "Drive");
+                Assert.Same(drive, form.EditControl.FindID(drive.ID, false));
                 // fitted into the view
                 ViewPanel view = form.EditControl.GetManager().ViewArea.GetViews()[0];
                 foreach (Vertex v in layout.GetGraph().Select(g => g.Value).OfType<Vertex>())

@@ -164,5 +164,21 @@ namespace SyvoLia.Tests
             window.Close();
             gui.FindForm().Close();
         }
+
+        [Fact]
+        public void UntickingALayerInTheLayersWindowHidesIt()
+        {
+            LayoutData layout = ModelTests.Layout(ModelTests.Drift("A", 0, 10));
+            Layer layer = new Layer();
+            layout.AddLayer(layer);
+            DeveloperGUI gui = Gui(layout);
+            gui.TriggerEvent(CommandsAndStates.ShowLayers);
+            ListView list = gui.GetManager().LayerGUI.Controls.OfType<ListView>().Single();
+            list.Items[0].Checked = false;
+            Application.DoEvents();
+            Assert.False(layer.Visible);
+            Assert.False(list.Items[0].Checked);
+            gui.FindForm().Close();
+        }
     }
 }

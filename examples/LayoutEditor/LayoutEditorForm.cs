@@ -33,6 +33,8 @@ namespace LayoutEditor
             Size = new Size(1100, 800);
 
             EditControl = new DeveloperGUI { Dock = DockStyle.Fill };
+            // The layout the control edits, as the Player hands it one.
+            EditControl.ModelContent = new LayoutData();
             SectionData section = new SectionData();
             section.Name = "Section";
             EditControl.SetSectionBase(section);

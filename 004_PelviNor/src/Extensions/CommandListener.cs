@@ -664,6 +664,7 @@ namespace Extensions {
 						display.SetDisplayMode(DevManager.Display.SaveFile);
 						break;
 
+					case CommandsAndStates.OpenFile:
 					case CommandsAndStates.UpdateFile:
 						display.SetDisplayMode(DevManager.Display.UpdateFile);
 						break;

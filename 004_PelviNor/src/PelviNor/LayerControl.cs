@@ -113,7 +113,9 @@ namespace PelviNor
 		{
 			if (!updating && tool != null)
 			{
-				tool.ToggleLayerVisibility(e.Index);
+				// The tool redraws the list, which must not happen while the list is ticking the item.
+				int index = e.Index;
+				BeginInvoke((Action)(() => tool.ToggleLayerVisibility(index)));
 			}
 		}
 
