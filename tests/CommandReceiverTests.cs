@@ -82,13 +82,13 @@ namespace SyvoLia.Tests
             }
         }
 
-        /// <summary>A mouse event of the left button at a point of the drawing, through the view's surface.</summary>
-        static void Mouse(ViewPanel view, string name, double x, double y)
+        /// <summary>A mouse event (of the left button unless told) at a point of the drawing, through the view's surface.</summary>
+        static void Mouse(ViewPanel view, string name, double x, double y, MouseButtons button = MouseButtons.Left)
         {
             int[] at = view.Project(x, y, 0);
             Control surface = view.Controls[0];
             typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at[0], surface.Height - 1 - at[1], 0) });
+                .Invoke(surface, new object[] { new MouseEventArgs(button, 1, at[0], surface.Height - 1 - at[1], 0) });
             Pump();
         }
 
@@ -177,6 +177,61 @@ namespace SyvoLia.Tests
                 Mouse(View(gui), "MouseMove", 30, 10);
                 Mouse(View(gui), "MouseUp", 30, 10);
                 Assert.Empty(gui.ModelContent.GetSelection().GetGraph());
+            }
+        }
+
+        [Fact]
+        public void ShowHideIntersectionsMarksTheCrossingAndItsMenuHandsTheHostThePoint()
+        {
+            // three drifts that begin at one point
+            Vertex crossing = new Vertex(0, 0, 0);
+            SectionData[] drifts = new[] { new Vertex(-50, 0, 0), new Vertex(50, 0, 0), new Vertex(0, 50, 0) }.Select((end, i) =>
+            {
+                Edge drive = new Edge(crossing, end);
+                crossing.Connections.Add(drive);
+                end.Connections.Add(drive);
+                SectionData drift = new SectionData { Name = "D" + i };
+                drift.AddGraphElement(drive);
+                return drift;
+            }).ToArray();
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, ModelTests.Layout(drifts));
+                gui.TriggerEvent(CommandsAndStates.Top);
+                ViewPanel view = View(gui);
+                Action<string> run = name => typeof(C1.Win.C1Command.C1Command).GetMethod("Invoke", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Field<C1.Win.C1Command.C1Command>(gui, name), new object[] { null });
+                // the host gives the crossing point properties of its own
+                List<Guid> asked = new List<Guid>();
+                gui.GetIntersection += id => { asked.Add(id); return true; };
+                int[] plain = Pixels(view);
+
+                run("c1CommandShowHideIntersections");
+                Assert.True(ViewPanel.ShowIntersections && Field<C1.Win.C1Command.C1Command>(gui, "c1CommandShowHideIntersections").Checked);
+                int[] marked = Pixels(view), at = view.Project(0, 0, 0);
+                int columns = (view.Width + 1) / 2;
+                List<int> changed = Enumerable.Range(0, plain.Length).Where(i => plain[i] != marked[i]).ToList();
+                Assert.NotEmpty(changed);
+                Assert.All(changed, i => Assert.True(Math.Abs(i % columns * 2 - at[0]) < 8 && Math.Abs(view.Height - 1 - i / columns * 2 - at[1]) < 8));
+                Assert.Equal(new[] { crossing.ID }, asked.Distinct());
+                run("c1CommandShowHideIntersections");
+                Assert.False(ViewPanel.ShowIntersections);
+                Assert.Equal(plain, Pixels(view));
+
+                // a right click at the Intersections level on the selected crossing opens its menu
+                Vertex shown = null;
+                gui.IntersectionChanged += v => shown = v;
+                run("c1CommandSelectIntersection");
+                Click(view, 0, 0);
+                Mouse(view, "MouseDown", 0, 0, MouseButtons.Right);
+                Mouse(view, "MouseUp", 0, 0, MouseButtons.Right);
+                // the menu that is open (Mono keeps the tool strips), clicked as a user does
+                ToolStripItem entry = Assert.Single(((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                    .Select(strip => strip.Target).OfType<ContextMenuStrip>().Where(menu => menu.Visible).SelectMany(menu => menu.Items.Cast<ToolStripItem>()));
+                Assert.Equal("Show intersection properties", entry.Text);
+                entry.PerformClick();
+                Pump();
+                Assert.Same(crossing, shown);
             }
         }
 

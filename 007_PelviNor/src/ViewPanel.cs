@@ -320,6 +320,9 @@ namespace PelviNor
 
         public bool ShowSectionInterior { get; set; }
 
+        /// <summary>Whether the host gives a crossing point (by its ID) intersection properties; null: none has.</summary>
+        public Func<Guid, bool> CheckIntersection { get; set; }
+
         /// <summary>0 draws opaque, 1 fully transparent.</summary>
         public float Translucence { get; set; }
 
@@ -1605,6 +1608,7 @@ namespace PelviNor
                 this.ApplyCullFace(false);
                 this.pointPainter.Scale = this.ViewFactor;
                 this.DisplayObjects();
+                this.DisplayIntersections();
                 this.DisplaySelection();
             }
 
@@ -1706,6 +1710,30 @@ namespace PelviNor
                 painter.Painter.Vp = this;
                 painter.SetColour(item.Colour ?? Colour.White.RGBa);
                 painter.Display(item);
+            }
+        }
+
+        /// <summary>
+        /// While ShowIntersections is set, marks with a red box each crossing point of the visible
+        /// sections that has intersection properties of its own.
+        /// </summary>
+        private void DisplayIntersections()
+        {
+            if (!ShowIntersections || this.CheckIntersection == null)
+            {
+                return;
+            }
+
+            this.pointPainter.Vp = this;
+            this.pointPainter.Init();
+            this.pointPainter.Display(Colour.Red.RGBa);
+            foreach (Vertex vertex in this.sceneGraph.GetSections().Where(s => s.Visible && s.GetGraph() != null)
+                .SelectMany(s => s.GetGraph().OfType<Edge>()).SelectMany(e => new[] { e.Begin, e.End }).Distinct())
+            {
+                if (vertex.IsIntersection() && this.CheckIntersection(vertex.ID))
+                {
+                    this.pointPainter.Display(vertex);
+                }
             }
         }
 

@@ -1550,7 +1550,7 @@ namespace Extensions {
 							break;
 
 						case MouseButtons.Right:
-							display.ShowPopupMenu(currentView, new Point(e.X, e.Y), 1);
+							display.ShowPopupMenu(currentView, new Point(e.X, e.Y), 6);
 							break;
 					}
 					break;

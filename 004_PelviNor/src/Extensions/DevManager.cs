@@ -443,7 +443,9 @@ namespace Extensions
         public void ShowPopupMenu(ViewPanel panel, Point mousePos, int nType)
         {
             SceneGraph selection = scene.GetSelection();
-            if (selection.ContainsSections)
+            if (nType == 6 && selection.GetGraph().Count > 0) // the Intersections level: its crossing points
+                frame.PopupIntersections(panel, mousePos, selection.GetGraph().Select(pair => pair.Key).ToList());
+            else if (selection.ContainsSections)
             {
                 Section section = selection.GetSection(0);
                 DevelopmentSection development = section as DevelopmentSection;

@@ -868,7 +868,7 @@ namespace Extensions
 
         private void C1CommandShowHideIntersections_Click(object sender, ClickEventArgs e)
         {
-            PelviNor.ViewPanel.ShowIntersections = !PelviNor.ViewPanel.ShowIntersections;
+            PelviNor.ViewPanel.ShowIntersections = c1CommandShowHideIntersections.Checked;
             RepaintAll();
         }
 

@@ -727,6 +727,8 @@ namespace Extensions
         /// <param name="panels">Control(s) for visual rendering</param>
         public void SetViewPanels(ViewPanel[] panels)
         {
+            foreach (ViewPanel panel in panels)
+                panel.CheckIntersection = CheckIntersection;
         }
 
         #endregion
