@@ -129,6 +129,8 @@ namespace SyvoLia.Tests
                 // solid faces are filled, wireframe faces are not
                 Assert.True(((Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.SolidFace)).GetFill());
                 Assert.False(((Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.WireframeFace)).GetFill());
+                // translucent faces are blended, with an alpha (1 - Translucence) below the solid's
+                Assert.True(((Extrusion)ViewPanel.GetGraphicsByIdFromProfiles((int)SectionProfileEnum.TranslucentFace)).GetOpacity() && form.PlayControl.Translucence > 0);
                 Click(Field<object>(form, "ribbonToggleButtonCentreLine"));
                 Assert.False(Field<C1.Win.C1Ribbon.RibbonToggleButton>(form, "ribbonToggleButtonSolid").Pressed);
                 Assert.All(player.Layout.GetSections(), s => Assert.Equal((int)SectionProfileEnum.CentreLine, s.ProfileID));

@@ -320,8 +320,9 @@ namespace PelviNor
 
         public bool ShowSectionInterior { get; set; }
 
-        /// <summary>0 draws opaque, 1 fully transparent.</summary>
-        public float Translucence { get; set; }
+        /// <summary>0 draws opaque, 1 fully transparent; blended (translucent) faces take 1 - Translucence as alpha,
+        /// half by default as ColouredGraphics draws them without a panel.</summary>
+        public float Translucence { get; set; } = 0.5f;
 
         /// <summary>Whether this is the view the user works in.</summary>
         public bool Active { get; set; }
