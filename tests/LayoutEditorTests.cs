@@ -76,6 +76,15 @@ namespace SyvoLia.Tests
                 Assert.Contains("Update", entries[1]);
                 Assert.Contains("Edit layers", entries[2]);
                 Assert.Equal(new[] { "Import...", "Export...", "Exit" }, entries[3]);
+
+                // the example starts selecting: a right-click in the view opens the context menu
+                Extensions.DeveloperGUI.ContextMenuTypeEnum? shown = null;
+                form.EditControl.BeforeContextMenuPopupEvent += (m, type) => shown = type;
+                Control surface = form.EditControl.GetManager().ViewArea.GetViews()[0].Controls[0];
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
+                Pump();
+                Assert.Equal(Extensions.DeveloperGUI.ContextMenuTypeEnum.NoneSelected, shown);
             }
         }
 

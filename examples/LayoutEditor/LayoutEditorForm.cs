@@ -95,6 +95,8 @@ namespace LayoutEditor
             EditControl.ShowModelProperties += ShowProperties;
             DeveloperGUI.ShowStatusMessage += ShowStatus;
             FormClosed += (sender, e) => DeveloperGUI.ShowStatusMessage -= ShowStatus;
+            // The control starts with no tool chosen and takes no mouse clicks until one is: start selecting.
+            EditControl.RunCommand(Instruction.Select);
         }
 
         private static C1CommandLink Entry(string text, ClickEventHandler click)
