@@ -223,11 +223,14 @@ namespace SyvoLia.Tests
                 gui.IntersectionChanged += v => shown = v;
                 run("c1CommandSelectIntersection");
                 Click(view, 0, 0);
+                // the menus open now (Mono keeps the tool strips, and other views' menus may stay open)
+                Func<ContextMenuStrip[]> open = () => ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                    .Select(strip => strip.Target).OfType<ContextMenuStrip>().Where(menu => menu.Visible).ToArray();
+                ContextMenuStrip[] before = open();
                 Mouse(view, "MouseDown", 0, 0, MouseButtons.Right);
                 Mouse(view, "MouseUp", 0, 0, MouseButtons.Right);
-                // the menu that is open (Mono keeps the tool strips), clicked as a user does
-                ToolStripItem entry = Assert.Single(((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
-                    .Select(strip => strip.Target).OfType<ContextMenuStrip>().Where(menu => menu.Visible).SelectMany(menu => menu.Items.Cast<ToolStripItem>()));
+                // the menu it opened, clicked as a user does
+                ToolStripItem entry = Assert.Single(open().Except(before).SelectMany(menu => menu.Items.Cast<ToolStripItem>()));
                 Assert.Equal("Show intersection properties", entry.Text);
                 entry.PerformClick();
                 Pump();

@@ -315,6 +315,25 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
+        public void AClickOnAnObjectSelectsItWhereItIsPlaced()
+        {
+            // the object's line is in its own coordinates, 5 to 10 m beside the end of A where it stands
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", -50, 0, 50, 0);
+            MovingObject bay = new WorkshopData { Name = "Bay" };
+            bay.Set3DModel(new GraphList { new Edge(new Vertex(0, 5, 0), new Vertex(0, 10, 0)) }, null);
+            bay.GetSpace().SetPosition(a.GetGraph().OfType<Edge>().SelectMany(e => new[] { e.Begin, e.End }).First(v => v.Coord[0] == 50));
+            layout.AddObject(bay);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelect");
+                Mouse(gui, MouseButtons.Left, 50, 8);
+                Assert.Same(bay, Assert.Single(layout.GetSelection().GetObjects()));
+            }
+        }
+
+        [Fact]
         public void PropertiesHandTheHostTheSelectedStaticStructure()
         {
             LayoutData layout = new LayoutData();

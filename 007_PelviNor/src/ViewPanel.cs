@@ -1381,10 +1381,18 @@ namespace PelviNor
                         continue;
                     }
 
+                    // An object's graph is in its own coordinates: it stands where its space places it.
+                    object placement = null;
+                    MovingObject moving = element as MovingObject;
+                    if (moving != null && moving.IsPositioned())
+                    {
+                        this.ApplyLocalCoordinates(moving.GetSpace(), false, 1.0, null, out placement);
+                    }
+
                     double distance = double.MaxValue;
                     foreach (Graph item in graph)
                     {
-                        distance = Math.Min(distance, this.WindowDistance(item, winX, winY));
+                        distance = Math.Min(distance, this.WindowDistance(item, winX, winY, placement as Matrix?));
                     }
 
                     if (distance <= radius)
@@ -1402,8 +1410,11 @@ namespace PelviNor
             return hits.Select(h => h.Value).ToArray();
         }
 
-        /// <summary>Window distance of an edge (not with PickFlag) or a vertex from a window position.</summary>
-        private double WindowDistance(Graph item, int winX, int winY)
+        /// <summary>
+        /// Window distance of an edge (not with PickFlag) or a vertex from a window position; with a
+        /// placement, of the item as that matrix places it.
+        /// </summary>
+        private double WindowDistance(Graph item, int winX, int winY, Matrix? placement = null)
         {
             if (item is Edge && !PickFlag)
             {
@@ -1413,8 +1424,8 @@ namespace PelviNor
                     return double.MaxValue;
                 }
 
-                double[] a = this.ProjectExact(edge.Begin.Coord[0], edge.Begin.Coord[1], edge.Begin.Coord[2]);
-                double[] b = this.ProjectExact(edge.End.Coord[0], edge.End.Coord[1], edge.End.Coord[2]);
+                double[] a = this.ProjectPlaced(edge.Begin.Coord, placement);
+                double[] b = this.ProjectPlaced(edge.End.Coord, placement);
                 double dx = b[0] - a[0], dy = b[1] - a[1];
                 double lengthSquared = (dx * dx) + (dy * dy);
                 double t = lengthSquared > 0 ? (((winX - a[0]) * dx) + ((winY - a[1]) * dy)) / lengthSquared : 0;
@@ -1425,12 +1436,22 @@ namespace PelviNor
 
             if (item is Vertex)
             {
-                double[] c = ((Vertex)item).Coord;
-                double[] w = this.ProjectExact(c[0], c[1], c[2]);
+                double[] w = this.ProjectPlaced(((Vertex)item).Coord, placement);
                 return Math.Sqrt(((w[0] - winX) * (w[0] - winX)) + ((w[1] - winY) * (w[1] - winY)));
             }
 
             return double.MaxValue;
+        }
+
+        private double[] ProjectPlaced(double[] c, Matrix? placement)
+        {
+            if (placement.HasValue)
+            {
+                Vector3 v = Vector3.TransformCoordinate(new Vector3((float)c[0], (float)c[1], (float)c[2]), placement.Value);
+                c = new double[] { v.X, v.Y, v.Z };
+            }
+
+            return this.ProjectExact(c[0], c[1], c[2]);
         }
 
         /// <summary>
