@@ -221,10 +221,11 @@ namespace SyvoLia.Tests
             // C ends 0.3 beside the middle of A
             LayoutData layout = new LayoutData();
             Section(layout, "A", 0, 0, 10, 0);
-            Section(layout, "C", 5, 0.3, 5, 10);
+            Edge c = Section(layout, "C", 5, 0.3, 5, 10).GetGraph().OfType<Edge>().Single();
             using (Form form = new Form())
             {
                 DeveloperGUI gui = Show(form, layout);
+                layout.GetSelection().GetGraph().Add(c.ID, c);   // the line picked before Attach of its context menu
                 Menu(gui, "c1CommandAttachSelected");
                 Form window = Window(gui, "Attach");
                 C1.Win.C1Input.C1NumericEdit distance = Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue");
@@ -339,14 +340,17 @@ namespace SyvoLia.Tests
         [Fact]
         public void AutomaticDevelopmentDirectionTurnsAnUnsegmentedSectionFromItsHeading()
         {
-            // the drift B is to be developed from where it meets the access A, but runs towards it
-            LayoutData layout = new LayoutData();
-            Section(layout, "A", -50, 0, 0, 0).DevelopmentSection = false;
-            SectionData b = Section(layout, "B", 50, 0, 0, 0);
-            b.DevelopmentSection = true;
-            using (Form form = new Form())
+            // the drift B is to be developed from where it meets the access A, but runs towards it,
+            // in the layout the host example edits
+            ViewPanel.libType = GraphicsLibrary.OpenTK;
+            using (LayoutEditor.LayoutEditorForm form = new LayoutEditor.LayoutEditorForm())
             {
-                DeveloperGUI gui = Show(form, layout);
+                LayoutData layout = (LayoutData)form.EditControl.ModelContent;
+                Section(layout, "A", -50, 0, 0, 0).DevelopmentSection = false;
+                SectionData b = Section(layout, "B", 50, 0, 0, 0);
+                b.DevelopmentSection = true;
+                form.Show();
+                DeveloperGUI gui = form.EditControl;
                 gui.TriggerEvent(CommandsAndStates.DrawingValidation);
                 Form window = gui.FindForm().OwnedForms.Last();
                 Press(Find<Button>(window, "buttonSetDevelopmentDirection"));

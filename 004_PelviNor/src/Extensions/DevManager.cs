@@ -688,8 +688,9 @@ namespace Extensions
         #region Attach
 
         /// <summary>
-        /// Lists in the attach window the gaps within its distance between the selected points (all
-        /// points when none is selected) and the lines of the drawing, and the fragments of the selection;
+        /// Lists in the attach window the gaps within its distance between the selected points and the
+        /// ends of the selected lines (all points when none is selected) and the lines of the drawing,
+        /// and the fragments of the selection;
         /// again only when its distance or mode has changed, since checking a gap also reports a change.
         /// </summary>
         private void ShowDrawingGaps(bool always)
@@ -702,7 +703,7 @@ namespace Extensions
             List<Graph> selected = scene.GetSelection().GetGraph().GetAsList();
             if (selected.Count == 0)
                 selected = scene.GetGraph().GetAsList();
-            List<Vertex> points = selected.OfType<Vertex>().ToList();
+            List<Vertex> points = selected.OfType<Vertex>().Concat(selected.OfType<Edge>().SelectMany(e => new[] { e.Begin, e.End })).ToList();
             List<Edge> edges = scene.GetGraph().GetAsList().OfType<Edge>().ToList();
             SearchGapsInfo search = new SearchGapsInfo(null, edges, attach.GetAttachMode(), attach.GetDistance());
             drawingGaps = handler.FindGaps(points, null, search, null, int.MaxValue);
