@@ -41,8 +41,6 @@ namespace LayoutEditor
             // Added first, so it fills what the bars docked around it leave.
             Controls.Add(EditControl);
             EditControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
-            // the layout the host edits, a LayoutData as the Player hands its own (the layout tools read one)
-            EditControl.ModelContent = new LayoutData();
 
             // The toolbars below the view; the top toolbar stays where the control put it.
             Panel panelToolbars = new Panel { Dock = DockStyle.Bottom, Height = 28 };
