@@ -9,6 +9,8 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -18,15 +20,6 @@ namespace SyvoLia.Tests
     public class CommandReceiverTests
     {
         const string NotHandled = "This command is not handled.";
-
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
 
         static DeveloperGUI Show(Form form, SceneGraph layout)
         {
@@ -59,11 +52,6 @@ namespace SyvoLia.Tests
                 Console.SetOut(console);
             }
             return log.ToString();
-        }
-
-        static ViewPanel View(DeveloperGUI gui)
-        {
-            return gui.GetManager().ViewArea.GetViews()[0];
         }
 
         /// <summary>The view's pixels as the screen shows them.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using C1.Win.C1Command;
 using Extensions;
 using PelviNor;
 using SyvoLia.Baseclasses;
@@ -15,13 +16,24 @@ namespace SyvoLia.Tests
     /// </summary>
     public class DeveloperGUITests
     {
-        static void Pump()
+        /// <summary>Lets the form handle what is queued (the test classes share these helpers).</summary>
+        internal static void Pump()
         {
             for (int i = 0; i < 5; i++)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
+        }
+
+        internal static ViewPanel View(DeveloperGUI gui)
+        {
+            return gui.GetManager().ViewArea.GetViews()[0];
+        }
+
+        internal static C1Command Command(DeveloperGUI gui, string field)
+        {
+            return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
         }
 
         /// <summary>Shows a layout of two drifts, (-50,0,0)-(50,0,0) and (0,0,0)-(50,50,0), as MainForm does.</summary>

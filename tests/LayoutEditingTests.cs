@@ -8,6 +8,8 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -16,15 +18,6 @@ namespace SyvoLia.Tests
     /// </summary>
     public class LayoutEditingTests
     {
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         static DeveloperGUI Show(Form form, SceneGraph layout)
         {
             ViewPanel.libType = GraphicsLibrary.OpenTK;
@@ -65,11 +58,6 @@ namespace SyvoLia.Tests
             return section;
         }
 
-        static C1Command Command(DeveloperGUI gui, string field)
-        {
-            return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
-        }
-
         static ToolStripItem Button(DeveloperGUI gui, string text)
         {
             return gui.GetToolBar().SelectMany(bar => ((ToolStrip)bar.Controls[0]).Items.Cast<ToolStripItem>()).First(i => i.Text == text);
@@ -86,11 +74,6 @@ namespace SyvoLia.Tests
         {
             typeof(C1Command).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Command(gui, field), new object[] { null });
             Pump();
-        }
-
-        static ViewPanel View(DeveloperGUI gui)
-        {
-            return gui.GetManager().ViewArea.GetViews()[0];
         }
 
         /// <summary>Presses and releases a mouse button on the view's surface over a point of the plane.</summary>

@@ -7,6 +7,8 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -15,15 +17,6 @@ namespace SyvoLia.Tests
     /// </summary>
     public class LayoutEditorTests
     {
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();

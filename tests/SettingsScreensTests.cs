@@ -11,6 +11,8 @@ using SyvoLia.Baseclasses;
 using SyvoLia.Core.Settings;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -51,15 +53,6 @@ namespace SyvoLia.Tests
                     painter.Light = false;
         }
 
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         /// <summary>
         /// A DeveloperGUI in Designer mode showing two drifts, (-50,0,0)-(50,0,0) with a solid
         /// metered state over its length and (-50,0,40)-(50,0,40).
@@ -84,11 +77,6 @@ namespace SyvoLia.Tests
             gui.RepaintAll();
             Pump();
             return gui;
-        }
-
-        static ViewPanel View(DeveloperGUI gui)
-        {
-            return gui.GetManager().ViewArea.GetViews()[0];
         }
 
         /// <summary>Clicks a command of the toolbars or the 3D File menu as its link would.</summary>

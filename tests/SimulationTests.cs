@@ -13,6 +13,8 @@ using SyvoLia.Core;
 using Transport;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -70,15 +72,6 @@ namespace SyvoLia.Tests
         {
             gui.Animator.Stop();
             form.Dispose();
-        }
-
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         void Send(SimEvent.EventTypeEnum type, SimEvent.SimEventEnum kind, Guid id, Guid id2, Guid id3, double data = 0, int data2 = 0)

@@ -8,6 +8,8 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+using static SyvoLia.Tests.DeveloperGUITests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -16,15 +18,6 @@ namespace SyvoLia.Tests
     /// </summary>
     public class ViewSelectionTests
     {
-        static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         /// <summary>Two drifts, A (-50,0,0)-(50,0,0) and B (0,0,0)-(50,50,0), handed over as a host's SetGraph.</summary>
         static DeveloperGUI Show(Form form)
         {
@@ -41,16 +34,6 @@ namespace SyvoLia.Tests
             gui.ModelContent = ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50), diagonal);
             Pump();
             return gui;
-        }
-
-        static ViewPanel View(DeveloperGUI gui)
-        {
-            return gui.GetManager().ViewArea.GetViews()[0];
-        }
-
-        static C1Command Command(DeveloperGUI gui, string field)
-        {
-            return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
         }
 
         /// <summary>Runs a command as a click on one of its links does.</summary>
