@@ -36,6 +36,21 @@ namespace SyvoLia.Tests
             return (C1Command)typeof(DeveloperGUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
         }
 
+        /// <summary>A DeveloperGUI filling the form in Designer mode, as a host holds it, showing the layout.</summary>
+        internal static DeveloperGUI Designer(Form form, SceneGraph layout)
+        {
+            ViewPanel.libType = GraphicsLibrary.OpenTK;
+            DeveloperGUI gui = new DeveloperGUI();
+            gui.SetSectionBase(new SectionData { Name = "Section" });
+            form.ClientSize = new System.Drawing.Size(800, 600);
+            form.Controls.Add(gui);
+            gui.Dock = DockStyle.Fill;
+            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
+            form.Show();
+            gui.ModelContent = layout;
+            return gui;
+        }
+
         /// <summary>Shows a layout of two drifts, (-50,0,0)-(50,0,0) and (0,0,0)-(50,50,0), as MainForm does.</summary>
         static DeveloperGUI Show(Form form, DeveloperGUI.DisplayLayoutMode mode)
         {

@@ -10,6 +10,8 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+using static SyvoLia.Tests.LayoutToolsTests;
+
 namespace SyvoLia.Tests
 {
     /// <summary>
@@ -18,18 +20,6 @@ namespace SyvoLia.Tests
     /// </summary>
     public class ImportExportTests
     {
-        static DeveloperGUI Gui(SceneGraph layout)
-        {
-            ViewPanel.libType = GraphicsLibrary.OpenTK;
-            Form form = new Form { ClientSize = new System.Drawing.Size(640, 480) };
-            DeveloperGUI gui = new DeveloperGUI { Dock = DockStyle.Fill };
-            form.Controls.Add(gui);
-            form.Show();
-            gui.ModelContent = layout;
-            Application.DoEvents();
-            return gui;
-        }
-
         static ImportExportFormat Format(DeveloperGUI gui, ImportData.Format id, bool export = false)
         {
             ManageToolInfo info = gui.ManageTool(export ? ManageToolInfo.DefinedTools.Export3D : ManageToolInfo.DefinedTools.ImportDXF,

@@ -20,15 +20,7 @@ namespace SyvoLia.Tests
     {
         static DeveloperGUI Show(Form form, SceneGraph layout)
         {
-            ViewPanel.libType = GraphicsLibrary.OpenTK;
-            DeveloperGUI gui = new DeveloperGUI();
-            gui.SetSectionBase(new SectionData { Name = "Section" });
-            form.ClientSize = new System.Drawing.Size(800, 600);
-            form.Controls.Add(gui);
-            gui.Dock = DockStyle.Fill;
-            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
-            form.Show();
-            gui.ModelContent = layout;
+            DeveloperGUI gui = Designer(form, layout);
             gui.GetManager().ReInitView();
             Click(gui, "Show top");
             return gui;

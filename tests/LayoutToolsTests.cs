@@ -27,7 +27,7 @@ namespace SyvoLia.Tests
         /// <summary>
         /// A DeveloperGUI on its own window showing the layout, as the Player holds it.
         /// </summary>
-        static DeveloperGUI Gui(SceneGraph layout)
+        internal static DeveloperGUI Gui(SceneGraph layout)
         {
             ViewPanel.libType = GraphicsLibrary.OpenTK;
             Form form = new Form { ClientSize = new System.Drawing.Size(640, 480) };

@@ -59,20 +59,13 @@ namespace SyvoLia.Tests
         /// </summary>
         static DeveloperGUI Show(Form form)
         {
-            DeveloperGUI gui = new DeveloperGUI();
-            gui.SetSectionBase(new SectionData { Name = "Section" });
-            form.ClientSize = new System.Drawing.Size(800, 600);
-            form.Controls.Add(gui);
-            gui.Dock = DockStyle.Fill;
-            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
-            form.Show();
             SectionData metered = ModelTests.Drift("A", -50, 0, 50);
             metered.ProfileID = (int)SectionProfileEnum.CentreLine;
             metered.UpdateLastState((int)SectionProfileEnum.SolidFace, 100, true);
             SectionData other = ModelTests.Drift("B", -50, 50);
             foreach (Edge e in other.GetGraph().OfType<Edge>())
                 e.Begin.Coord[2] = e.End.Coord[2] = 40;
-            gui.ModelContent = ModelTests.Layout(metered, other);
+            DeveloperGUI gui = Designer(form, ModelTests.Layout(metered, other));
             gui.GetManager().ReInitView();
             gui.RepaintAll();
             Pump();

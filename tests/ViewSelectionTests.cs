@@ -21,17 +21,10 @@ namespace SyvoLia.Tests
         /// <summary>Two drifts, A (-50,0,0)-(50,0,0) and B (0,0,0)-(50,50,0), handed over as a host's SetGraph.</summary>
         static DeveloperGUI Show(Form form)
         {
-            DeveloperGUI gui = new DeveloperGUI();
-            gui.SetSectionBase(new SectionData { Name = "Section" });
-            form.ClientSize = new System.Drawing.Size(800, 600);
-            form.Controls.Add(gui);
-            gui.Dock = DockStyle.Fill;
-            gui.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
-            form.Show();
             SectionData diagonal = ModelTests.Drift("B", 0, 50);
             foreach (Vertex v in diagonal.GetGraph().OfType<Vertex>())
                 v.Coord[1] = v.Coord[0];
-            gui.ModelContent = ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50), diagonal);
+            DeveloperGUI gui = Designer(form, ModelTests.Layout(ModelTests.Drift("A", -50, 0, 50), diagonal));
             Pump();
             return gui;
         }
