@@ -109,13 +109,45 @@ namespace SyvoLia.Tests
                 Until(() => Field<int>(form, "SliderValue") == 3 && player.AnimationOn == 1 && !Field<Thread>(form, "animThread").IsAlive);
                 Assert.Equal(new double[] { 25, 10 }, Metered(player.Layout));
 
+                // the slider runs past the last event: its right end is the last event, and a drag back from there undoes from it
                 TrackBar slider = Field<TrackBar>(form, "sliderTime");
-                slider.Value = 0;
-                typeof(MainForm).GetMethod("slider_Scroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { slider, EventArgs.Empty });
+                Label time = Field<Label>(form, "labelTime");
+                foreach (int value in new[] { slider.Maximum, 1, 0 })
+                {
+                    slider.Value = value;
+                    typeof(MainForm).GetMethod("slider_Scroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { slider, EventArgs.Empty });
+                    if (value == 1)
+                    {
+                        Assert.Equal(new double[] { 0, 10 }, Metered(player.Layout));
+                        Assert.Equal("2026-01-05 01:00:00", time.Text);
+                    }
+                }
                 Assert.Equal(new double[] { 0, 0 }, Metered(player.Layout));
+                Assert.Equal("2026-01-05 00:00:00", time.Text);
                 form.Close();
             }
             File.Delete(file);
+        }
+
+        [Fact]
+        public void TheWindowOpensWhereAndAsLargeAsItWasLeft()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                form.Location = new System.Drawing.Point(200, 100);
+                form.Size = new System.Drawing.Size(900, 700);
+                Application.DoEvents();
+                form.Close();
+            }
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(new System.Drawing.Rectangle(200, 100, 900, 700), form.Bounds);
+                form.Close();
+            }
         }
     }
 }

@@ -294,5 +294,25 @@ namespace SyvoLia.Tests
                 Assert.Contains(Pixels(view, 600, 0), c => c.Any(v => v > 100));
             }
         }
+
+        [Fact]
+        public void ZoomAllFitsAStaticStructureInALayoutWithoutSections()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                Click(gui, "c1CommandShowTop");
+                gui.ModelContent = ModelTests.Layout();
+                // a structure as the import places it: its lines about a position, 200 to 400 along x
+                MovingObject structure = new MovingObject("Ramp");
+                structure.Set3DModel(new Graph[] { new Edge(new Vertex(0, 0, 0), new Vertex(200, 0, 0)) }, null);
+                structure.GetSpace().SetPosition(new Vertex(200, 0, 0));
+                gui.ModelContent.AddImage(structure);
+                ToolbarClick(gui, "Zoom all");
+                Assert.InRange(view.Project(300, 0, 0)[0], view.ClientSize.Width / 2 - 2, view.ClientSize.Width / 2 + 2);
+                Assert.InRange(view.Project(400, 0, 0)[0] - view.Project(200, 0, 0)[0], (int)(0.9 * view.ClientSize.Height) - 2, (int)(0.9 * view.ClientSize.Height) + 2);
+            }
+        }
     }
 }

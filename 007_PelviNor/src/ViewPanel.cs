@@ -985,7 +985,10 @@ namespace PelviNor
             GlobalViewOrigin = (double[])this.viewOrigin.Clone();
         }
 
-        /// <summary>Lower and upper corner of the vertices of the scene's sections, or null for none.</summary>
+        /// <summary>
+        /// Lower and upper corner of the vertices of the scene's sections and of the placed objects,
+        /// vehicles, static structures and block models (at their position), or null for none.
+        /// </summary>
         private static double[][] SceneBounds(SceneGraph scene)
         {
             if (scene == null)
@@ -1013,6 +1016,28 @@ namespace PelviNor
                             lower[i] = Math.Min(lower[i], v.Coord[i]);
                             upper[i] = Math.Max(upper[i], v.Coord[i]);
                         }
+                    }
+                }
+            }
+
+            var items = new List<MovingObject>(scene.GetObjects());
+            items.AddRange(scene.GetVehicles());
+            items.AddRange(scene.GetImages());
+            for (int i = 0; i < scene.BlockModelCount; i++)
+            {
+                items.Add(scene.GetBlockModelAt(i));
+            }
+
+            foreach (MovingObject item in items.Where(m => m.IsPositioned()))
+            {
+                double[] offset = item.GetSpace().GetPosition().Coord;
+                foreach (Coordinate c in Coordinate.ExtractCoordinates(item.GetGraph()))
+                {
+                    any = true;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        lower[i] = Math.Min(lower[i], c.ToArray()[i] + offset[i]);
+                        upper[i] = Math.Max(upper[i], c.ToArray()[i] + offset[i]);
                     }
                 }
             }

@@ -851,7 +851,7 @@ namespace SyvoLiaPlayer
         /// <summary>
         /// Moves the scene from SliderValue to the new slider position by applying or undoing
         /// events in BuildScene on the UI thread; SliderValue takes the new value before the
-        /// rebuild.
+        /// rebuild. A slider value past the last event counts as the last event.
         /// </summary>
         private void slider_Scroll(object sender, EventArgs e)
         {
@@ -862,7 +862,7 @@ namespace SyvoLiaPlayer
             // Rewind or forward
             int current = SliderValue;
             // Get new value
-            int value = SliderValue = slider.Value;
+            int value = SliderValue = Math.Min(slider.Value, simPlayer.getEvents().Count);
             if (current != value)
             {
                 SceneGraph layout = simPlayer.Layout;
@@ -956,6 +956,8 @@ namespace SyvoLiaPlayer
                 // update window position and size
                 Point position = Properties.Settings.Default.MainWindowPosition;
                 Size size = Properties.Settings.Default.MainWindowSize;
+                // placed by hand, or the designer's CenterScreen moves the form after Load (Mono)
+                this.StartPosition = FormStartPosition.Manual;
                 this.Location = position;
                 // A stored size of 200 pixels or less in either dimension is ignored and the
                 // designer size is kept, while the stored position is always applied; any settings
