@@ -1020,15 +1020,7 @@ namespace PelviNor
                 }
             }
 
-            var items = new List<MovingObject>(scene.GetObjects());
-            items.AddRange(scene.GetVehicles());
-            items.AddRange(scene.GetImages());
-            for (int i = 0; i < scene.BlockModelCount; i++)
-            {
-                items.Add(scene.GetBlockModelAt(i));
-            }
-
-            foreach (MovingObject item in items.Where(m => m.IsPositioned()))
+            foreach (MovingObject item in Items(scene).Where(m => m.IsPositioned()))
             {
                 double[] offset = item.GetSpace().GetPosition().Coord;
                 foreach (Coordinate c in Coordinate.ExtractCoordinates(item.GetGraph()))
@@ -1742,15 +1734,7 @@ namespace PelviNor
         /// </summary>
         private void DisplayObjects()
         {
-            var items = new List<MovingObject>(this.sceneGraph.GetObjects());
-            items.AddRange(this.sceneGraph.GetVehicles());
-            items.AddRange(this.sceneGraph.GetImages());
-            for (int i = 0; i < this.sceneGraph.BlockModelCount; i++)
-            {
-                items.Add(this.sceneGraph.GetBlockModelAt(i));
-            }
-
-            foreach (MovingObject item in items)
+            foreach (MovingObject item in Items(this.sceneGraph))
             {
                 GraphList graph = item.GetGraph();
                 ObjectGraphics painter = graph != null && graph.Count > 0 && !graph.OfType<Edge>().Any() ? this.pointsPainter : this.linePainter;
@@ -1758,6 +1742,20 @@ namespace PelviNor
                 painter.SetColour(item.Colour ?? Colour.White.RGBa);
                 painter.Display(item);
             }
+        }
+
+        /// <summary>The objects, vehicles, static structures and block models of the scene.</summary>
+        private static List<MovingObject> Items(SceneGraph scene)
+        {
+            var items = new List<MovingObject>(scene.GetObjects());
+            items.AddRange(scene.GetVehicles());
+            items.AddRange(scene.GetImages());
+            for (int i = 0; i < scene.BlockModelCount; i++)
+            {
+                items.Add(scene.GetBlockModelAt(i));
+            }
+
+            return items;
         }
 
         /// <summary>
