@@ -999,6 +999,16 @@ namespace PelviNor
             double[] lower = { double.MaxValue, double.MaxValue, double.MaxValue };
             double[] upper = { double.MinValue, double.MinValue, double.MinValue };
             bool any = false;
+            void Take(double[] point, double[] offset)
+            {
+                any = true;
+                for (int i = 0; i < 3; i++)
+                {
+                    lower[i] = Math.Min(lower[i], point[i] + offset[i]);
+                    upper[i] = Math.Max(upper[i], point[i] + offset[i]);
+                }
+            }
+
             foreach (Section section in scene.GetSections())
             {
                 foreach (Graph item in section.GetGraph() ?? new GraphList())
@@ -1010,12 +1020,7 @@ namespace PelviNor
                             continue;
                         }
 
-                        any = true;
-                        for (int i = 0; i < 3; i++)
-                        {
-                            lower[i] = Math.Min(lower[i], v.Coord[i]);
-                            upper[i] = Math.Max(upper[i], v.Coord[i]);
-                        }
+                        Take(v.Coord, VectorSpace.Origin);
                     }
                 }
             }
@@ -1025,12 +1030,7 @@ namespace PelviNor
                 double[] offset = item.GetSpace().GetPosition().Coord;
                 foreach (Coordinate c in Coordinate.ExtractCoordinates(item.GetGraph()))
                 {
-                    any = true;
-                    for (int i = 0; i < 3; i++)
-                    {
-                        lower[i] = Math.Min(lower[i], c.ToArray()[i] + offset[i]);
-                        upper[i] = Math.Max(upper[i], c.ToArray()[i] + offset[i]);
-                    }
+                    Take(c.ToArray(), offset);
                 }
             }
 
