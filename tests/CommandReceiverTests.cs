@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Extensions;
+using OpenTK.Graphics.OpenGL;
 using PelviNor;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -54,20 +55,22 @@ namespace SyvoLia.Tests
             return log.ToString();
         }
 
-        /// <summary>The view's pixels as the screen shows them.</summary>
+        /// <summary>Every second pixel of the view, from the top left, as it last drew them (read from its GL buffer, so no window over the view counts).</summary>
         static int[] Pixels(ViewPanel view)
         {
             Pump();
-            using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(view.Width, view.Height))
-            {
-                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(shot))
-                    g.CopyFromScreen(view.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, view.Size);
-                List<int> pixels = new List<int>();
-                for (int y = 0; y < shot.Height; y += 2)
-                    for (int x = 0; x < shot.Width; x += 2)
-                        pixels.Add(shot.GetPixel(x, y).ToArgb());
-                return pixels.ToArray();
-            }
+            byte[] rgba = new byte[4 * view.Width * view.Height];
+            ((OpenTK.GLControl)view.Controls[0]).MakeCurrent();
+            GL.ReadBuffer(ReadBufferMode.Back);
+            GL.ReadPixels(0, 0, view.Width, view.Height, PixelFormat.Rgba, PixelType.UnsignedByte, rgba);
+            List<int> pixels = new List<int>();
+            for (int y = 0; y < view.Height; y += 2)
+                for (int x = 0; x < view.Width; x += 2)
+                {
+                    int i = 4 * ((view.Height - 1 - y) * view.Width + x);
+                    pixels.Add(System.Drawing.Color.FromArgb(rgba[i], rgba[i + 1], rgba[i + 2]).ToArgb());
+                }
+            return pixels.ToArray();
         }
 
         /// <summary>A mouse event (of the left button unless told) at a point of the drawing, through the view's surface.</summary>

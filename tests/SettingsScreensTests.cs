@@ -313,6 +313,8 @@ namespace SyvoLia.Tests
                 Find<CheckBox>(direction, "checkBoxVisible").Checked = true;
                 Find<C1.Win.C1Input.C1NumericEdit>(direction, "textBoxPercent").Value = "5";
                 Press(screen, "buttonAccept");
+                // the view settings lie under the key the other settings use (Mono writes each spelling of a key over the other)
+                Assert.NotNull(SettingsRepository.Read(SettingseyNames.GraphicSettings, "ViewSettings", null));
             }
 
             using (Form form = new Form())

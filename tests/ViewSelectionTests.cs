@@ -229,6 +229,15 @@ namespace SyvoLia.Tests
                 Assert.Contains(Colour255(yellow), Pixels(view, 20, -15));
                 ToolbarClick(gui, "Show/hide objects");
                 Assert.Contains(Colour255(magenta), Pixels(view, -40, -15));
+
+                // a selected object and static structure are drawn in the selection colour (white on black) until the selection is cleared
+                scene.GetSelection().AddObject(scene.GetObject(0));
+                scene.GetSelection().AddImage(scene.GetImageAt(0));
+                byte[] white = { 255, 255, 255 };
+                Assert.Contains(white, Pixels(view, -40, -15));
+                Assert.Contains(white, Pixels(view, 20, -15));
+                scene.GetSelection().Clear();
+                Assert.DoesNotContain(white, Pixels(view, -40, -15));
             }
         }
 
@@ -312,6 +321,50 @@ namespace SyvoLia.Tests
                 ToolbarClick(gui, "Zoom all");
                 Assert.InRange(view.Project(300, 0, 0)[0], view.ClientSize.Width / 2 - 2, view.ClientSize.Width / 2 + 2);
                 Assert.InRange(view.Project(400, 0, 0)[0] - view.Project(200, 0, 0)[0], (int)(0.9 * view.ClientSize.Height) - 2, (int)(0.9 * view.ClientSize.Height) + 2);
+            }
+        }
+
+        [Fact]
+        public void ZoomAllCentresTheLayoutAfterANewRotationCentreAndATurn()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                Click(gui, "c1CommandSetRotCenter");
+                Drag(view, new double[] { 50, 50, 0 }, new double[] { 50, 50, 0 });
+                view.RotateScene(200, 100);
+                ToolbarClick(gui, "Zoom all");
+                // the middle of the layout's bounds, (0,25,0), is in the middle of the view
+                int[] middle = view.Project(0, 25, 0);
+                Assert.InRange(middle[0], view.ClientSize.Width / 2 - 2, view.ClientSize.Width / 2 + 2);
+                Assert.InRange(middle[1], view.ClientSize.Height / 2 - 2, view.ClientSize.Height / 2 + 2);
+            }
+        }
+
+        [Fact]
+        public void ZoomToFillsTheViewWithTheSelectionCentred()
+        {
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form);
+                ViewPanel view = View(gui);
+                gui.ModelContent.GetSelection().AddSection(gui.ModelContent.GetSection(0));
+                foreach (string projection in new[] { "c1CommandShowPersp", "c1CommandShowTop" })
+                {
+                    Click(gui, projection);
+                    ToolbarClick(gui, "Zoom all");
+                    Click(gui, "c1CommandZoomToSelection");
+                    // A's ends lie within the view, A spans most of its width and its middle is near the view's centre
+                    int[] a = view.Project(-50, 0, 0), b = view.Project(50, 0, 0), size = { view.ClientSize.Width, view.ClientSize.Height };
+                    for (int i = 0; i < 2; i++)
+                    {
+                        Assert.All(new[] { a[i], b[i] }, w => Assert.InRange(w, 0, size[i]));
+                        Assert.InRange((a[i] + b[i]) / 2, size[i] / 2 - 15, size[i] / 2 + 15);
+                    }
+
+                    Assert.InRange(Math.Abs(b[0] - a[0]), 0.8 * size[0], size[0]);
+                }
             }
         }
     }

@@ -11,7 +11,8 @@
  *   p'' = p' * projectionMatrix * transCamera * transMatrix
  * then the zoom (scaleModifier = 2^ZoomValue) and the distance of the camera (ApplyZoom), and the
  * projection loaded by Load3DWorld: an orthographic box of [-aspect, aspect] x [-1, 1] or a
- * perspective of fieldOfView degrees. projectionMatrix is a pure rotation, transCamera holds the
+ * perspective of fieldOfView degrees. In the perspective the zoom narrows fieldOfView instead of
+ * scaling, so that near and far parts are enlarged alike about the view's centre. projectionMatrix is a pure rotation, transCamera holds the
  * translation that keeps the rotation centre in place, transMatrix the pan.
  * Window coordinates are OpenGL's: x to the right, y upwards from the bottom of the view.
  */
@@ -126,8 +127,9 @@ namespace PelviNor
         protected double[] viewOrigin;
         protected double farClippingPlane = 10.0;
         protected double nearClippingPlane = -10.0;
-        /// <summary>Vertical field of view of the perspective, in degrees.</summary>
+        /// <summary>Vertical field of view of the perspective, in degrees, as the zoom narrows it; perspectiveAngle at zoom 0.</summary>
         protected float fieldOfView = 45.0f;
+        private float perspectiveAngle = 45.0f;
         protected bool perspective;
         /// <summary>The zoom scale, 2^ZoomValue.</summary>
         protected double scaleModifier = 1.0;
@@ -361,7 +363,7 @@ namespace PelviNor
         /// </summary>
         public double ViewFactor
         {
-            get { return this.scaleModifier * (this.scaleToFit != 0 ? this.scaleToFit : 1.0); }
+            get { return Math.Pow(2, this.zoomValue) * (this.scaleToFit != 0 ? this.scaleToFit : 1.0); }
         }
 
         /// <summary>The projection of this view.</summary>
@@ -659,6 +661,7 @@ namespace PelviNor
 
                 this.transCamera = Matrix.Identity;
                 this.perspective = projection == Projection.Perspective;
+                this.ZoomTo((float)this.zoomValue);
             }
 
             this.UpdateRotation();
@@ -820,10 +823,11 @@ namespace PelviNor
             }
         }
 
-        /// <summary>Resets the pan and fits the scene as it is now (an import may have grown it).</summary>
+        /// <summary>Resets the pan and the camera's shift about a rotation centre and fits the scene as it is now (an import may have grown it).</summary>
         public void ResetTransMatrix()
         {
             this.transMatrix = Matrix.Identity;
+            this.transCamera = Matrix.Identity;
             this.translating = false;
             this.FitScene();
         }
@@ -842,7 +846,9 @@ namespace PelviNor
         public void ZoomTo(float zoom)
         {
             this.zoomValue = zoom;
-            this.scaleModifier = Math.Pow(2, zoom);
+            this.scaleModifier = this.perspective ? 1.0 : Math.Pow(2, zoom);
+            this.fieldOfView = (float)(360.0 / Math.PI * Math.Atan(Math.Tan(this.perspectiveAngle * Math.PI / 360.0) / Math.Pow(2, zoom)));
+            this.Load3DWorld();
         }
 
         /// <summary>Zooms continuously with a drag: a view height upwards enlarges 16 times.</summary>
@@ -895,8 +901,10 @@ namespace PelviNor
             this.perspective = perspective > 0;
             if (this.perspective)
             {
-                this.fieldOfView = perspective;
+                this.perspectiveAngle = perspective;
             }
+
+            this.ZoomTo((float)this.zoomValue);
         }
 
         /// <summary>
@@ -1646,7 +1654,7 @@ namespace PelviNor
 
                 this.ApplyCullFace(false);
                 this.pointPainter.Scale = this.ViewFactor;
-                this.DisplayObjects();
+                this.DisplayObjects(this.sceneGraph, null);
                 this.DisplayIntersections();
                 this.DisplaySelection();
             }
@@ -1730,16 +1738,16 @@ namespace PelviNor
 
         /// <summary>
         /// Draws the objects, vehicles, static structures and block models (the points of a dot
-        /// plot among them) of the scene in their own colours; hidden ones stay undrawn.
+        /// plot among them) of a scene in the colour given, or else in their own colours; hidden ones stay undrawn.
         /// </summary>
-        private void DisplayObjects()
+        private void DisplayObjects(SceneGraph scene, float[] colour)
         {
-            foreach (MovingObject item in Items(this.sceneGraph))
+            foreach (MovingObject item in Items(scene))
             {
                 GraphList graph = item.GetGraph();
                 ObjectGraphics painter = graph != null && graph.Count > 0 && !graph.OfType<Edge>().Any() ? this.pointsPainter : this.linePainter;
                 painter.Painter.Vp = this;
-                painter.SetColour(item.Colour ?? Colour.White.RGBa);
+                painter.SetColour(colour ?? item.Colour ?? Colour.White.RGBa);
                 painter.Display(item);
             }
         }
@@ -1784,7 +1792,7 @@ namespace PelviNor
 
         /// <summary>
         /// Draws the selection over the scene: its sections, lines and points as lines with a box
-        /// at each point, white (black on a white background).
+        /// at each point, and its objects, white (black on a white background).
         /// </summary>
         private void DisplaySelection()
         {
@@ -1806,6 +1814,7 @@ namespace PelviNor
             }
 
             this.selectionPainter.Display(new GraphList(selection.GetGraph().Select(item => item.Value).OfType<Edge>()));
+            this.DisplayObjects(selection, this.selectionPainter.Colour);
         }
 
         private void DrawGraph(Graph item)

@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
@@ -24,7 +25,8 @@ namespace LayoutEditor
         /// </summary>
         public DeveloperGUI EditControl;
         public C1MainMenu MainMenuBar;
-        private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Right, Width = 260, Visible = false };
+        // Always shown, so that the view keeps its size when the selection changes during a click.
+        private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Right, Width = 260 };
         private readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel("Ready");
 
         public LayoutEditorForm()
@@ -54,6 +56,15 @@ namespace LayoutEditor
                 toolBar.Location = new Point(pos, 0);
                 pos += toolBar.Width + 8;
             }
+            // Each bar as wide as its buttons (made when it is shown), so that none is cut off.
+            Shown += (sender, e) =>
+            {
+                foreach (Control toolBar in panelToolbars.Controls)
+                {
+                    ToolStrip strip = (ToolStrip)toolBar.Controls[0];
+                    toolBar.Width = strip.Items.Cast<ToolStripItem>().Where(i => i.Available).Sum(i => i.GetPreferredSize(Size.Empty).Width + i.Margin.Horizontal) + strip.Padding.Horizontal + 4;
+                }
+            };
 
             // The control's menus, and this host's own for import, export and exit
             MainMenuBar = new C1MainMenu { Dock = DockStyle.Top };
@@ -148,7 +159,6 @@ namespace LayoutEditor
         private void ShowProperties(SceneEvent.EventSet scope, List<Section> selection)
         {
             propertyGrid.SelectedObjects = selection.ToArray();
-            propertyGrid.Visible = selection.Count > 0;
         }
     }
 }

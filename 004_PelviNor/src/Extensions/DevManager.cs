@@ -128,7 +128,7 @@ namespace Extensions
             frame.SetManager(listener);
             frame.SetViewPanels(viewArea.GetViews());
 
-            registryRoot = SyvoLia.Core.Settings.SettingsRepository.FullRegistryPath + SettingseyNames.GraphicSettings;
+            registryRoot = SyvoLia.Core.Settings.SettingsRepository.FullRegistryPath + SettingseyNames.GraphicSettings + "\\";
             ReadSettings();
         }
 
