@@ -359,5 +359,26 @@ namespace SyvoLia.Tests
                 window.Close();
             }
         }
+
+        [Fact]
+        public void MoveWithoutASelectedSectionStartsNothing()
+        {
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", -50, 0, 50, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Click(gui, "Move object");
+                Vertex end = a.GetGraph().OfType<Vertex>().First();
+                layout.GetSelection().GetGraph().Add(end.ID, end);   // points only
+                Click(gui, "Move object");
+                Assert.Empty(layout.GetSelection().GetObjects());
+
+                layout.GetSelection().AddSection(a);
+                Click(gui, "Move object");
+                Assert.Single(layout.GetSelection().GetObjects());   // the section's move has begun
+            }
+        }
+
     }
 }

@@ -421,7 +421,7 @@ namespace Extensions
             SceneGraph selection = ModelContent.GetSelection();
             if (selection.ContainsInstallations) TriggerEvent(CommandsAndStates.MoveStation);
             else if (selection.ContainsSurroundings) TriggerEvent(CommandsAndStates.MoveImage);
-            else TriggerEvent(CommandsAndStates.MoveSection);
+            else if (selection.ContainsSections) TriggerEvent(CommandsAndStates.MoveSection);
         }
 
         private void C1CommandRotateObject_Click(object sender, ClickEventArgs e)
