@@ -68,14 +68,14 @@ namespace SyvoLia.Tests
             Pump();
         }
 
-        /// <summary>Presses and releases a mouse button on the view's surface over a point of the plane.</summary>
-        static void Mouse(DeveloperGUI gui, MouseButtons button, double x, double y)
+        /// <summary>Moves to a point (of the plane unless z is given) on the view's surface and presses and releases a mouse button there.</summary>
+        static void Mouse(DeveloperGUI gui, MouseButtons button, double x, double y, double z = 0)
         {
             ViewPanel view = View(gui);
-            int[] at = view.Project(x, y, 0);
+            int[] at = view.Project(x, y, z);
             Control surface = view.Controls[0];
             MouseEventArgs e = new MouseEventArgs(button, 1, at[0], surface.Height - at[1], 0);
-            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+            foreach (string name in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
                 typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(surface, new object[] { e });
             Pump();
         }
@@ -377,6 +377,32 @@ namespace SyvoLia.Tests
                 layout.GetSelection().AddSection(a);
                 Click(gui, "Move object");
                 Assert.Single(layout.GetSelection().GetObjects());   // the section's move has begun
+            }
+        }
+
+        [Fact]
+        public void APolylineInAFixedViewPassesThroughTheClickedPointsAtItsStartsDepth()
+        {
+            // each polyline starts at the raised end of A, (40,30,20), and keeps its depth along the view
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", 0, 0, 40, 30);
+            a.GetGraph().OfType<Vertex>().Single(v => v.Coord[0] == 40).Coord[2] = 20;
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                foreach (var (view, p, q) in new[] { ("Show top", new[] { 50, 50, 20 }, new[] { 30, 40, 20 }),
+                    ("Show front", new[] { 50, 30, 40 }, new[] { 30, 30, 10 }), ("Show left", new[] { 40, 50, 40 }, new[] { 40, 10, 10 }),
+                    ("Show right", new[] { 40, 20, 0 }, new[] { 40, 45, 30 }) })
+                {
+                    Click(gui, view);
+                    Click(gui, "Draw polyline");
+                    Mouse(gui, MouseButtons.Left, 40, 30, 20);
+                    Mouse(gui, MouseButtons.Left, p[0], p[1], p[2]);
+                    Mouse(gui, MouseButtons.Left, q[0], q[1], q[2]);
+                    Mouse(gui, MouseButtons.Right, q[0], q[1], q[2]);
+                    Assert.Equal(new[] { "40,30,20", string.Join(",", p), string.Join(",", q) },
+                        layout.GetSections().Last().GetGraph().OfType<Vertex>().Select(v => string.Join(",", v.Coord.Select(c => Math.Round(c)))));
+                }
             }
         }
 

@@ -909,22 +909,25 @@ namespace PelviNor
           switch (currentView.GetProjection())
           {
             case Projection.SideView:
-              where[2] = seg.Begin.Coord[2];
+            case Projection.Left:
+              where[0] = seg.Begin.Coord[0];
               break;
             case Projection.FrontView:
-              where[0] = seg.Begin.Coord[0];
+            case Projection.Back:
+              where[1] = seg.Begin.Coord[1];
               break;
             case Projection.TopView:
-              where[1] = seg.Begin.Coord[1];
-              break;
-            case Projection.SideRotated:
+            case Projection.Bottom:
               where[2] = seg.Begin.Coord[2];
               break;
-            case Projection.FrontRotated:
+            case Projection.SideRotated:
               where[0] = seg.Begin.Coord[0];
               break;
-            case Projection.TopRotated:
+            case Projection.FrontRotated:
               where[1] = seg.Begin.Coord[1];
+              break;
+            case Projection.TopRotated:
+              where[2] = seg.Begin.Coord[2];
               break;
           }
         }
