@@ -406,5 +406,26 @@ namespace SyvoLia.Tests
             }
         }
 
+        [Fact]
+        public void AttachFindsTheGapBetweenTwoSectionEndsAndJoinsThem()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", 0, 0, 10, 0);
+            Section(layout, "B", 10.2, 0, 20, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandAttachSelected");
+                Form window = Window(gui, "Attach");
+                Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue").Value = 0.5;
+                Press(Find<Button>(window, "btnRefresh"));
+                ListViewItem gap = Assert.Single(Find<ListView>(window, "listViewKeyPoints").Items.Cast<ListViewItem>());
+                Assert.EndsWith(", 0.2m", gap.Text);
+                gap.Checked = true;
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Single(layout.GetGraph().GetAsList().OfType<Vertex>(), v => v.Connections.Count(e => e.IsVisible()) == 2);
+            }
+        }
+
     }
 }

@@ -707,7 +707,7 @@ namespace Extensions
                 selected = scene.GetGraph().GetAsList();
             List<Vertex> points = selected.OfType<Vertex>().Concat(selected.OfType<Edge>().SelectMany(e => new[] { e.Begin, e.End })).ToList();
             List<Edge> edges = scene.GetGraph().GetAsList().OfType<Edge>().ToList();
-            SearchGapsInfo search = new SearchGapsInfo(null, edges, attach.GetAttachMode(), attach.GetDistance());
+            SearchGapsInfo search = new SearchGapsInfo(scene.GetGraph().GetAsList().OfType<Vertex>().ToList(), edges, attach.GetAttachMode(), attach.GetDistance());
             drawingGaps = handler.FindGaps(points, null, search, null, int.MaxValue);
             drawingFragments = handler.CalculateFragments(scene.GetSelection().GetGraph().Count > 0);
             attach.SetDrawingGaps(new ArrayList(drawingGaps));
