@@ -427,5 +427,27 @@ namespace SyvoLia.Tests
             }
         }
 
+        [Fact]
+        public void SetStartpointTakesTheEndOfASegmentedSectionWhereAnotherSectionBegins()
+        {
+            // B is split where C crosses it at the origin, and begins where A ends
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, -25, 0);
+            Section(layout, "C", 0, 0, 0, 50);
+            SectionData b = Section(layout, "B", 50, 0, 0, 0, -25, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelectSection");
+                Mouse(gui, MouseButtons.Left, 25, 0);
+                Menu(gui, "c1CommandSetStartpoint");
+                Form window = Window(gui, "Startpoint");
+                Vertex joint = layout.GetVertexAtPoint(new double[] { -25, 0, 0 });
+                Find<ListView>(window, "listViewAvailable").Items[b.GetBoundary().IndexOf(joint)].Checked = true;
+                Answer("Start point", "OK");   // the error box, should it show
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Same(joint, b.GetStartpoint());
+            }
+        }
     }
 }

@@ -235,7 +235,7 @@ namespace SyvoLia.Baseclasses
 
 			for ( int i = 0 ; i < this.segments.Count ; i++ )
 			{
-				if ( this.segments[ i ].Contains( edge ) )
+				if ( this.segments[ i ].Contains( (Graph)edge ) )
 					return this.segments[ i ];
 			}
 			return null;
