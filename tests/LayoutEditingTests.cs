@@ -68,14 +68,14 @@ namespace SyvoLia.Tests
             Pump();
         }
 
-        /// <summary>Presses and releases a mouse button on the view's surface over a point of the plane.</summary>
-        static void Mouse(DeveloperGUI gui, MouseButtons button, double x, double y)
+        /// <summary>Moves to a point (of the plane unless z is given) on the view's surface and presses and releases a mouse button there.</summary>
+        static void Mouse(DeveloperGUI gui, MouseButtons button, double x, double y, double z = 0)
         {
             ViewPanel view = View(gui);
-            int[] at = view.Project(x, y, 0);
+            int[] at = view.Project(x, y, z);
             Control surface = view.Controls[0];
             MouseEventArgs e = new MouseEventArgs(button, 1, at[0], surface.Height - at[1], 0);
-            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+            foreach (string name in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
                 typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(surface, new object[] { e });
             Pump();
         }
@@ -357,6 +357,96 @@ namespace SyvoLia.Tests
                 Assert.StartsWith("Changed segments (", changed.Text);
                 Assert.All(Find<ListView>(window, "listViewChangedDirections").Items.Cast<ListViewItem>(), item => Assert.Equal("B", item.Text));
                 window.Close();
+            }
+        }
+
+        [Fact]
+        public void MoveWithoutASelectedSectionStartsNothing()
+        {
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", -50, 0, 50, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Click(gui, "Move object");
+                Vertex end = a.GetGraph().OfType<Vertex>().First();
+                layout.GetSelection().GetGraph().Add(end.ID, end);   // points only
+                Click(gui, "Move object");
+                Assert.Empty(layout.GetSelection().GetObjects());
+
+                layout.GetSelection().AddSection(a);
+                Click(gui, "Move object");
+                Assert.Single(layout.GetSelection().GetObjects());   // the section's move has begun
+            }
+        }
+
+        [Fact]
+        public void APolylineInAFixedViewPassesThroughTheClickedPointsAtItsStartsDepth()
+        {
+            // each polyline starts at the raised end of A, (40,30,20), and keeps its depth along the view
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", 0, 0, 40, 30);
+            a.GetGraph().OfType<Vertex>().Single(v => v.Coord[0] == 40).Coord[2] = 20;
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                foreach (var (view, p, q) in new[] { ("Show top", new[] { 50, 50, 20 }, new[] { 30, 40, 20 }),
+                    ("Show front", new[] { 50, 30, 40 }, new[] { 30, 30, 10 }), ("Show left", new[] { 40, 50, 40 }, new[] { 40, 10, 10 }),
+                    ("Show right", new[] { 40, 20, 0 }, new[] { 40, 45, 30 }) })
+                {
+                    Click(gui, view);
+                    Click(gui, "Draw polyline");
+                    Mouse(gui, MouseButtons.Left, 40, 30, 20);
+                    Mouse(gui, MouseButtons.Left, p[0], p[1], p[2]);
+                    Mouse(gui, MouseButtons.Left, q[0], q[1], q[2]);
+                    Mouse(gui, MouseButtons.Right, q[0], q[1], q[2]);
+                    Assert.Equal(new[] { "40,30,20", string.Join(",", p), string.Join(",", q) },
+                        layout.GetSections().Last().GetGraph().OfType<Vertex>().Select(v => string.Join(",", v.Coord.Select(c => Math.Round(c)))));
+                }
+            }
+        }
+
+        [Fact]
+        public void AttachFindsTheGapBetweenTwoSectionEndsAndJoinsThem()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", 0, 0, 10, 0);
+            Section(layout, "B", 10.2, 0, 20, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandAttachSelected");
+                Form window = Window(gui, "Attach");
+                Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue").Value = 0.5;
+                Press(Find<Button>(window, "btnRefresh"));
+                ListViewItem gap = Assert.Single(Find<ListView>(window, "listViewKeyPoints").Items.Cast<ListViewItem>());
+                Assert.EndsWith(", 0.2m", gap.Text);
+                gap.Checked = true;
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Single(layout.GetGraph().GetAsList().OfType<Vertex>(), v => v.Connections.Count(e => e.IsVisible()) == 2);
+            }
+        }
+
+        [Fact]
+        public void SetStartpointTakesTheEndOfASegmentedSectionWhereAnotherSectionBegins()
+        {
+            // B is split where C crosses it at the origin, and begins where A ends
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, 0, -25, 0);
+            Section(layout, "C", 0, 0, 0, 50);
+            SectionData b = Section(layout, "B", 50, 0, 0, 0, -25, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelectSection");
+                Mouse(gui, MouseButtons.Left, 25, 0);
+                Menu(gui, "c1CommandSetStartpoint");
+                Form window = Window(gui, "Startpoint");
+                Vertex joint = layout.GetVertexAtPoint(new double[] { -25, 0, 0 });
+                Find<ListView>(window, "listViewAvailable").Items[b.GetBoundary().IndexOf(joint)].Checked = true;
+                Answer("Start point", "OK");   // the error box, should it show
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Same(joint, b.GetStartpoint());
             }
         }
     }
