@@ -219,9 +219,11 @@ namespace SyvoLia.Tests
                 Press(Find<Button>(window, "buttonAccept"));
 
                 Assert.Null(Window(gui, "Attach"));
+                // A is broken at the foot of C's end, and a hidden line joins the two
                 Vertex joint = layout.GetVertexAtPoint(new double[] { 5, 0, 0 });
                 Assert.NotNull(joint);
-                Assert.Equal(3, joint.Connections.Count(e => e.IsVisible()));
+                Assert.Equal(2, joint.Connections.Count(e => e.IsVisible()));
+                Assert.Equal(0.3, Assert.Single(joint.Connections, e => !e.IsVisible()).Opposite(joint).Coord[1], 6);
             }
         }
 
@@ -423,7 +425,13 @@ namespace SyvoLia.Tests
                 Assert.EndsWith(", 0.2m", gap.Text);
                 gap.Checked = true;
                 Press(Find<Button>(window, "buttonAccept"));
-                Assert.Single(layout.GetGraph().GetAsList().OfType<Vertex>(), v => v.Connections.Count(e => e.IsVisible()) == 2);
+                // joined by a hidden line between the two ends, which Detach at the end of A takes away again
+                Vertex end = layout.GetVertexAtPoint(new double[] { 10, 0, 0 });
+                Edge joint = Assert.Single(end.Connections, e => !e.IsVisible());
+                Assert.Equal(10.2, joint.Opposite(end).Coord[0], 6);
+                layout.GetSelection().GetGraph().Add(end.ID, end);
+                Menu(gui, "c1CommandDetachSelected");
+                Assert.All(layout.GetGraph().GetAsList().OfType<Vertex>(), v => Assert.Single(v.Connections));
             }
         }
 

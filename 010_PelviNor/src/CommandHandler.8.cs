@@ -143,11 +143,11 @@ namespace PelviNor
 					g.SetVisible(false);
 					if(g.Begin.Section == null)
 					{
-						FillDrawingGap(g.Begin, vertices, k);
+						FillDrawingGap(g.Begin, new GraphList(listOfGaps), k);
 					}
 					if(g.End.Section == null)
 					{
-						FillDrawingGap(g.End, vertices, k);
+						FillDrawingGap(g.End, new GraphList(listOfGaps), k);
 					}
 					for(int i = 0; i < g.End.Connections.Count; i++)
 					{
@@ -351,7 +351,7 @@ namespace PelviNor
 			int size = gaps.Count;
 			for(int j = index + 1; j < size; j++)
 			{
-				Edge g = (Edge)vertices[j];
+				Edge g = (Edge)gaps[j];
 				if(g.IsVisible())
 				{
 					Vertex v = g.Begin;

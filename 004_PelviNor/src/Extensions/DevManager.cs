@@ -726,7 +726,9 @@ namespace Extensions
             if (accept)
             {
                 bool[] checkedGaps = ((AttachControl)control).GetDrawingGaps();
-                handler.ConnectGaps(drawingGaps.Where((gap, i) => checkedGaps == null || checkedGaps[i]).ToList());
+                List<Edge> gaps = drawingGaps.Where((gap, i) => checkedGaps == null || checkedGaps[i]).ToList();
+                gaps.ForEach(gap => gap.SetVisible(true));
+                handler.PerformAttach(gaps);
                 handler.ValidateSections(false);
             }
             handler.SelectGapInLayout(null);
