@@ -17,7 +17,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Extensions;
@@ -156,16 +155,6 @@ namespace SyvoLiaPlayer
                             break;
                     }
                 }
-
-                // Each moved bar as wide as its buttons (made when it is shown), so that none is cut off.
-                this.Shown += (sender, e) =>
-                {
-                    foreach (Control bar in this.panelToolbars.Controls)
-                    {
-                        ToolStrip strip = (ToolStrip)bar.Controls[0];
-                        bar.Width = strip.Items.Cast<ToolStripItem>().Where(i => i.Available).Sum(i => i.GetPreferredSize(Size.Empty).Width + i.Margin.Horizontal) + strip.Padding.Horizontal + 4;
-                    }
-                };
             }
             catch(Exception e)
             {

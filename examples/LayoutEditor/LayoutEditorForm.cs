@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
@@ -56,15 +55,6 @@ namespace LayoutEditor
                 toolBar.Location = new Point(pos, 0);
                 pos += toolBar.Width + 8;
             }
-            // Each bar as wide as its buttons (made when it is shown), so that none is cut off.
-            Shown += (sender, e) =>
-            {
-                foreach (Control toolBar in panelToolbars.Controls)
-                {
-                    ToolStrip strip = (ToolStrip)toolBar.Controls[0];
-                    toolBar.Width = strip.Items.Cast<ToolStripItem>().Where(i => i.Available).Sum(i => i.GetPreferredSize(Size.Empty).Width + i.Margin.Horizontal) + strip.Padding.Horizontal + 4;
-                }
-            };
 
             // The control's menus, and this host's own for import, export and exit
             MainMenuBar = new C1MainMenu { Dock = DockStyle.Top };

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Win.C1Command
@@ -218,6 +219,20 @@ namespace C1.Win.C1Command
         {
             base.OnCreateControl();
             bar.Build();
+            FitWidth();
+        }
+
+        protected override void OnDockChanged(EventArgs e)
+        {
+            base.OnDockChanged(e);
+            FitWidth();
+        }
+
+        /// <summary>Docked at a side, the bar is as wide as its buttons, as the real toolbar sizes itself.</summary>
+        private void FitWidth()
+        {
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right)
+                Width = strip.Items.Cast<ToolStripItem>().Where(i => i.Available).Sum(i => i.GetPreferredSize(Size.Empty).Width + i.Margin.Horizontal) + strip.Padding.Horizontal + 4;
         }
 
         protected override void OnBackColorChanged(EventArgs e)
