@@ -12,8 +12,9 @@
  * then the zoom (scaleModifier = 2^ZoomValue) and the distance of the camera (ApplyZoom), and the
  * projection loaded by Load3DWorld: an orthographic box of [-aspect, aspect] x [-1, 1] or a
  * perspective of fieldOfView degrees. In the perspective the zoom narrows fieldOfView instead of
- * scaling, so that near and far parts are enlarged alike about the view's centre. projectionMatrix is a pure rotation, transCamera holds the
- * translation that keeps the rotation centre in place, transMatrix the pan.
+ * scaling, so that near and far parts are enlarged alike about the view's centre.
+ * projectionMatrix is a pure rotation, transCamera holds the translation that keeps the rotation
+ * centre in place, transMatrix the pan.
  * Window coordinates are OpenGL's: x to the right, y upwards from the bottom of the view.
  */
 namespace PelviNor

@@ -135,6 +135,7 @@ namespace PelviNor
 		public void PerformAttach(List<Edge> listOfGaps)
 		{
 			int listOfGapsSize = listOfGaps.Count;
+			GraphList gaps = new GraphList(listOfGaps);
 			for(int k = 0; k < listOfGapsSize; k++)
 			{
 				Edge g = listOfGaps[k];
@@ -143,11 +144,11 @@ namespace PelviNor
 					g.SetVisible(false);
 					if(g.Begin.Section == null)
 					{
-						FillDrawingGap(g.Begin, new GraphList(listOfGaps), k);
+						FillDrawingGap(g.Begin, gaps, k);
 					}
 					if(g.End.Section == null)
 					{
-						FillDrawingGap(g.End, new GraphList(listOfGaps), k);
+						FillDrawingGap(g.End, gaps, k);
 					}
 					for(int i = 0; i < g.End.Connections.Count; i++)
 					{

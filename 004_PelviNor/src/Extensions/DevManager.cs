@@ -702,12 +702,12 @@ namespace Extensions
                 return;
             gapDistance = attach.GetDistance();
             gapMode = attach.GetAttachMode();
+            List<Graph> all = scene.GetGraph().GetAsList();
             List<Graph> selected = scene.GetSelection().GetGraph().GetAsList();
             if (selected.Count == 0)
-                selected = scene.GetGraph().GetAsList();
+                selected = all;
             List<Vertex> points = selected.OfType<Vertex>().Concat(selected.OfType<Edge>().SelectMany(e => new[] { e.Begin, e.End })).ToList();
-            List<Edge> edges = scene.GetGraph().GetAsList().OfType<Edge>().ToList();
-            SearchGapsInfo search = new SearchGapsInfo(scene.GetGraph().GetAsList().OfType<Vertex>().ToList(), edges, attach.GetAttachMode(), attach.GetDistance());
+            SearchGapsInfo search = new SearchGapsInfo(all.OfType<Vertex>().ToList(), all.OfType<Edge>().ToList(), attach.GetAttachMode(), attach.GetDistance());
             drawingGaps = handler.FindGaps(points, null, search, null, int.MaxValue);
             drawingFragments = handler.CalculateFragments(scene.GetSelection().GetGraph().Count > 0);
             attach.SetDrawingGaps(new ArrayList(drawingGaps));
