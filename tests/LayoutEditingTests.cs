@@ -254,6 +254,27 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
+        public void SetStartpointTakesAClickedEndAlsoWhenItIsClickedAgain()
+        {
+            LayoutData layout = new LayoutData();
+            SectionData a = Section(layout, "A", -50, 0, 50, 0);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Menu(gui, "c1CommandSelectSection");
+                Mouse(gui, MouseButtons.Left, 0, 0);
+                Menu(gui, "c1CommandSetStartpoint");
+                Form window = Window(gui, "Startpoint");
+                Press(Find<Button>(window, "buttonCustom"));
+                Vertex clicked = (Vertex)a.GetBoundary()[1];
+                Mouse(gui, MouseButtons.Left, clicked.Coord[0], 0);
+                Mouse(gui, MouseButtons.Left, clicked.Coord[0], 0);
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Same(clicked, a.GetStartpoint());
+            }
+        }
+
+        [Fact]
         public void AnObjectTypeFromTheHostIsPlacedWithAClick()
         {
             LayoutData layout = new LayoutData();
@@ -405,6 +426,50 @@ namespace SyvoLia.Tests
                     Assert.Equal(new[] { "40,30,20", string.Join(",", p), string.Join(",", q) },
                         layout.GetSections().Last().GetGraph().OfType<Vertex>().Select(v => string.Join(",", v.Coord.Select(c => Math.Round(c)))));
                 }
+            }
+        }
+
+        [Fact]
+        public void TheLineCoordinatesWindowEndsTypesAndCancelsThePolylineBeingDrawn()
+        {
+            LayoutData layout = new LayoutData();
+            Section(layout, "A", -50, -40, 50, -40);
+            using (Form form = new Form())
+            {
+                DeveloperGUI gui = Show(form, layout);
+                Click(gui, "Draw polyline");
+                Form window = Window(gui, "Position");
+                // ended in the view, then OK: one section, and nothing follows the mouse
+                Mouse(gui, MouseButtons.Left, 0, 0);
+                Mouse(gui, MouseButtons.Left, 20, 0);
+                Mouse(gui, MouseButtons.Left, 20, 20);
+                Mouse(gui, MouseButtons.Right, 20, 20);
+                Press(Find<Button>(window, "buttonAccept"));
+                Mouse(gui, MouseButtons.None, 30, 30);
+                Assert.Equal("0,0,0-20,0,0 20,0,0-20,20,0", Ends(layout.GetSections().Last()));
+                Assert.Equal(2, layout.SectionCount);
+
+                // OK ends the polyline as Return does
+                Mouse(gui, MouseButtons.Left, 0, 10);
+                Mouse(gui, MouseButtons.Left, 10, 10);
+                Mouse(gui, MouseButtons.Left, 10, 20);
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Equal("0,10,0-10,10,0 10,10,0-10,20,0", Ends(layout.GetSections().Last()));
+
+                // an end point typed in: a section from the clicked point to it
+                Mouse(gui, MouseButtons.Left, -20, 0);
+                Find<C1.Win.C1Input.C1NumericEdit>(window, "c1NumericEditEndY").Value = 30.0;
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Equal("-20,0,0--20,0,0 -20,0,0--20,30,0", Ends(layout.GetSections().Last()));
+
+                // Cancel leaves no line and ends the drawing
+                Mouse(gui, MouseButtons.Left, -30, 0);
+                Press(Find<Button>(window, "buttonCancel"));
+                Mouse(gui, MouseButtons.None, -30, 20);
+                Mouse(gui, MouseButtons.Left, -30, 20);
+                Assert.Equal(4, layout.SectionCount);
+                Assert.Null(Window(gui, "Position"));
+                Assert.True(Command(gui, "c1CommandSelect").Enabled);
             }
         }
 

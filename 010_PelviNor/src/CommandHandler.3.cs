@@ -452,6 +452,8 @@ namespace PelviNor
 				}
 				Object list = sceneGraph.GetSelection().GetGraph();
 				if (list is ElementList) {
+					// the clicked point alone is the start point, as a point checked in the list is
+					((ElementList)list).Clear();
 					((ElementList)list).Add(markV.ID, markV);
 				} else {
 					((ArrayList)list).Add(markV);

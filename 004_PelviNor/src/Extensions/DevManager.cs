@@ -768,8 +768,13 @@ namespace Extensions
                 screens[option].FindForm().Activate();
                 return false;
             }
-            CommandListener screenListener = new CommandListener(closeCommand, handler, developer, this, animation);
-            screenListener.SetCurrent(viewArea.GetViews()[0]);
+            // The position screen acts on the line that this manager's listener draws
+            CommandListener screenListener = listener;
+            if (option != Display.OpenPosition)
+            {
+                screenListener = new CommandListener(closeCommand, handler, developer, this, animation);
+                screenListener.SetCurrent(viewArea.GetViews()[0]);
+            }
             control.Init(screenListener, title, this);
             if (values != null)
                 control.Open(values);

@@ -444,7 +444,8 @@ namespace Extensions
 		private void AddPoint(bool finalPoint)
 		{
 			Edge edge = GetLine();
-			if(!edge.Begin.Equals(edge.End))
+			bool typed = !edge.Begin.Equals(edge.End);
+			if(typed)
 			{
 				if(activeDrawing)
 					((Edge)lineArray[lineArray.Count-1]).End = edge.Begin;
@@ -453,10 +454,14 @@ namespace Extensions
 
 			if(finalPoint)
 			{
-				edge = new Edge(null, null);
-				edge.Handle = "Disregard this.";
-				lineArray.Add(edge.ID, edge);
-				Trigger(CommandsAndStates.EndLine, true);
+				// the polyline ends without its last line, the one that follows the mouse unless one was typed
+				if(typed)
+				{
+					edge = new Edge(null, null);
+					edge.Handle = "Disregard this.";
+					lineArray.Add(edge.ID, edge);
+				}
+				Trigger(CommandsAndStates.ClosePolyline, true);
 			}
 			else
 			{
