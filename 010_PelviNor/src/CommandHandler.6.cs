@@ -910,22 +910,16 @@ namespace PelviNor
           {
             case Projection.SideView:
             case Projection.Left:
+            case Projection.SideRotated:
               where[0] = seg.Begin.Coord[0];
               break;
             case Projection.FrontView:
             case Projection.Back:
+            case Projection.FrontRotated:
               where[1] = seg.Begin.Coord[1];
               break;
             case Projection.TopView:
             case Projection.Bottom:
-              where[2] = seg.Begin.Coord[2];
-              break;
-            case Projection.SideRotated:
-              where[0] = seg.Begin.Coord[0];
-              break;
-            case Projection.FrontRotated:
-              where[1] = seg.Begin.Coord[1];
-              break;
             case Projection.TopRotated:
               where[2] = seg.Begin.Coord[2];
               break;

@@ -602,7 +602,7 @@ namespace Extensions
                     OpenSettings(option, new SectionGraphicsControl(), CommandsAndStates.CancelDisplaySurface, "Section graphics", null, owner);
                     break;
                 case Display.OpenPosition:
-                    OpenSettings(option, new PositionControl(), CommandsAndStates.CloseLine, "Position",
+                    OpenSettings(option, new PositionControl(), null, "Position",
                                  scene.GetSelection().GetGraph(), owner);
                     break;
                 case Display.OpenViewProperties:
@@ -761,18 +761,21 @@ namespace Extensions
 
         #region Settings screens
 
-        private bool OpenSettings(Display option, SettingsControl control, CommandsAndStates closeCommand, string title, object values, Form owner)
+        /// <summary>
+        /// Opens a settings screen once, with a listener of its own that sends closeCommand, or with
+        /// this manager's listener when there is none (the position screen acts on the line it draws).
+        /// </summary>
+        private bool OpenSettings(Display option, SettingsControl control, CommandsAndStates? closeCommand, string title, object values, Form owner)
         {
             if (screens.ContainsKey(option))
             {
                 screens[option].FindForm().Activate();
                 return false;
             }
-            // The position screen acts on the line that this manager's listener draws
             CommandListener screenListener = listener;
-            if (option != Display.OpenPosition)
+            if (closeCommand != null)
             {
-                screenListener = new CommandListener(closeCommand, handler, developer, this, animation);
+                screenListener = new CommandListener(closeCommand.Value, handler, developer, this, animation);
                 screenListener.SetCurrent(viewArea.GetViews()[0]);
             }
             control.Init(screenListener, title, this);
