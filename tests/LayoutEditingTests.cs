@@ -80,6 +80,15 @@ namespace SyvoLia.Tests
             Pump();
         }
 
+        /// <summary>Selects the section under a point of the plane and opens Set startpoint for it.</summary>
+        static Form Startpoint(DeveloperGUI gui, double x, double y)
+        {
+            Menu(gui, "c1CommandSelectSection");
+            Mouse(gui, MouseButtons.Left, x, y);
+            Menu(gui, "c1CommandSetStartpoint");
+            return Window(gui, "Startpoint");
+        }
+
         static void Key(DeveloperGUI gui, Keys key)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -236,10 +245,7 @@ namespace SyvoLia.Tests
             using (Form form = new Form())
             {
                 DeveloperGUI gui = Show(form, layout);
-                Menu(gui, "c1CommandSelectSection");
-                Mouse(gui, MouseButtons.Left, 0, 0);
-                Menu(gui, "c1CommandSetStartpoint");
-                Form window = Window(gui, "Startpoint");
+                Form window = Startpoint(gui, 0, 0);
                 ListView ends = Find<ListView>(window, "listViewAvailable");
                 Assert.Equal(new[] { "Point 1", "Point 2" }, ends.Items.Cast<ListViewItem>().Select(i => i.Text));
 
@@ -261,10 +267,7 @@ namespace SyvoLia.Tests
             using (Form form = new Form())
             {
                 DeveloperGUI gui = Show(form, layout);
-                Menu(gui, "c1CommandSelectSection");
-                Mouse(gui, MouseButtons.Left, 0, 0);
-                Menu(gui, "c1CommandSetStartpoint");
-                Form window = Window(gui, "Startpoint");
+                Form window = Startpoint(gui, 0, 0);
                 Press(Find<Button>(window, "buttonCustom"));
                 Vertex clicked = (Vertex)a.GetBoundary()[1];
                 Mouse(gui, MouseButtons.Left, clicked.Coord[0], 0);
@@ -511,10 +514,7 @@ namespace SyvoLia.Tests
             using (Form form = new Form())
             {
                 DeveloperGUI gui = Show(form, layout);
-                Menu(gui, "c1CommandSelectSection");
-                Mouse(gui, MouseButtons.Left, 25, 0);
-                Menu(gui, "c1CommandSetStartpoint");
-                Form window = Window(gui, "Startpoint");
+                Form window = Startpoint(gui, 25, 0);
                 Vertex joint = layout.GetVertexAtPoint(new double[] { -25, 0, 0 });
                 Find<ListView>(window, "listViewAvailable").Items[b.GetBoundary().IndexOf(joint)].Checked = true;
                 Answer("Start point", "OK");   // the error box, should it show
