@@ -101,8 +101,10 @@ namespace DriveDevelopment
 								List<Section> li = sceneGraph.GetSegmentsAt( vert, false );
 								if( vert.Connections.Count > 1 ) {
 									for( int k = 0; k < li.Count; k++ ) {
-										if( set.Contains( li[ k ].ID ) )
+										if( set.Contains( li[ k ].ID ) ) {
+											Route.InvisibleBlocked = b;
 											return false;
+										}
 										set.Add( li[ k ].ID );
 									}
 								}
