@@ -109,6 +109,8 @@ namespace PelviNor
 				{
 					ms.Close();
 				}
+
+				throw;
 			}
 
 			return clonedobj;
