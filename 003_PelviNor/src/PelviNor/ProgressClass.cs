@@ -32,6 +32,10 @@ namespace PelviNor
     {
       // We need to marshal the member variable ProgressDialog on the
       // GUI thread
+      if (this.ProgressDialog == null)
+      {
+        return;
+      }
       if (this.ProgressDialog.InvokeRequired)
       {
         Action<int> p = delegate(int max)
@@ -112,6 +116,7 @@ namespace PelviNor
 
       if (this.ProgressDialog != null)
       {
+        this.LongFactor = 1;
         if (maximum > int.MaxValue)
         {
           long max_factor = maximum;
@@ -140,7 +145,7 @@ namespace PelviNor
           }
           else
           {
-            int current_step = (int)((float)(this.ProgressDialog.CurrentValue + amount) / this.LongFactor);
+            int current_step = (int)(this.ProgressDialog.CurrentValue + (double)amount / this.LongFactor);
 
 
             // A negative step shows the bar as complete.
