@@ -59,7 +59,7 @@ namespace SyvoLia.Graphics.Base
                 return;
             }
 
-            this.progressBar1.Value += increaseAmount;
+            this.progressBar1.Value = System.Math.Min(this.progressBar1.Maximum, this.progressBar1.Value + increaseAmount);
         }
 
         public void SetAsComplete()
