@@ -500,6 +500,20 @@ namespace SyvoLia.Tests
                 layout.GetSelection().GetGraph().Add(end.ID, end);
                 Menu(gui, "c1CommandDetachSelected");
                 Assert.All(layout.GetGraph().GetAsList().OfType<Vertex>(), v => Assert.Single(v.Connections));
+
+                // a gap ticked, then a longer distance lists one more: OK with none of the new list ticked joins both
+                Section(layout, "C", 20.4, 0, 30, 0);
+                layout.GetSelection().Clear();
+                Menu(gui, "c1CommandAttachSelected");
+                window = Window(gui, "Attach");
+                Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue").Value = 0.3;
+                Press(Find<Button>(window, "btnRefresh"));
+                Assert.Single(Find<ListView>(window, "listViewKeyPoints").Items.Cast<ListViewItem>()).Checked = true;
+                Find<C1.Win.C1Input.C1NumericEdit>(window, "textBoxAttachValue").Value = 0.5;
+                Press(Find<Button>(window, "btnRefresh"));
+                Assert.Equal(2, Find<ListView>(window, "listViewKeyPoints").Items.Count);
+                Press(Find<Button>(window, "buttonAccept"));
+                Assert.Equal(2, layout.GetGraph().GetAsList().OfType<Edge>().Count(e => !e.IsVisible()));
             }
         }
 

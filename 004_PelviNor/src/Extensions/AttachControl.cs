@@ -561,6 +561,8 @@ namespace Extensions {
 					this.listViewKeyPoints.Items.Add(item);
 				}
 			}
+			count = listViewKeyPoints.Items.Count;
+			checkedGaps = null;
 			switch (count) {
 				case 0:
 					labelGapCount.Text = "(none)";
@@ -800,7 +802,7 @@ namespace Extensions {
 
 		public void OnSizeChanged(object sender, System.EventArgs e) {
 			if (this.ParentForm.Size.Width < 298 || this.ParentForm.Size.Height < 400) {
-				this.ParentForm.Size = new Size(298, 400);
+				this.ParentForm.Size = new Size(Math.Max(this.ParentForm.Size.Width, 298), Math.Max(this.ParentForm.Size.Height, 400));
 			}
 		}
 
