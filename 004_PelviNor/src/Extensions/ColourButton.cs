@@ -7,6 +7,7 @@ namespace Extensions
     {
         private System.ComponentModel.Container components = null;
         private Color colour;
+        private Bitmap swatch;
         public ColourButton()
         {
             InitializeComponent();
@@ -40,21 +41,31 @@ namespace Extensions
         {
             this.colour = colour;
             Bitmap surface = new Bitmap(16,16);
-            Graphics g = Graphics.FromImage(surface);
-            Brush brush = new SolidBrush(colour);
-            g.FillRectangle(brush, 0, 0, 16, 16);
+            using (Graphics g = Graphics.FromImage(surface))
+            using (Brush brush = new SolidBrush(colour))
+            {
+                g.FillRectangle(brush, 0, 0, 16, 16);
+            }
+            Image old = Image;
             Image = surface;
+            if (old != null && old == swatch)
+            {
+                old.Dispose();
+            }
+            swatch = surface;
             Refresh();
         }
 
         public DialogResult ShowDialog()
         {
-            ColorDialog dialog = new ColorDialog();
-            dialog.Color = colour;
-            if (dialog.ShowDialog() == DialogResult.OK)
+            using (ColorDialog dialog = new ColorDialog())
             {
-                SetColour(dialog.Color);
-                return DialogResult.OK;
+                dialog.Color = colour;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    SetColour(dialog.Color);
+                    return DialogResult.OK;
+                }
             }
             return DialogResult.Cancel;
         }
