@@ -2679,6 +2679,7 @@ namespace Extensions {
                                                 MessageBoxButtons.OK, MessageBoxIcon.Warning,
                                                 MessageBoxDefaultButton.Button1);
                             }
+                        exf.Dispose();
                     }
                     break;
                 
