@@ -345,7 +345,7 @@ namespace Extensions
 					{
 						double				percent = (double)textBoxPercent.Value;
 
-						if(percent > 0 && percent != indicator.GetSize())
+						if(percent > 0 && percent/100.0 != indicator.GetSize())
 						{
 							indicator.SetRelativeSize(percent/100.0);
 							Apply();
