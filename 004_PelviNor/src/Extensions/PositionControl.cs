@@ -425,8 +425,6 @@ namespace Extensions
 			this.Controls.Add(this.buttonAccept);
 			this.Controls.Add(this.extendedPanelCoordinates);
 			this.Name = "PositionControl";
-			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.KeyPressed);
-			this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.KeyPressed);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KeyPressed);
 			this.extendedPanelCoordinates.ResumeLayout(false);
 			this.extendedPanelCoordinates.PerformLayout();
@@ -509,8 +507,8 @@ namespace Extensions
 				if(lines[index-1] is Edge)
 				{
 					currentCoordinates = (Edge)lines[index-1];
-					SetPosition(backupCoordinates, currentCoordinates.Begin.Coord, currentCoordinates.End.Coord);
 					activeDrawing = true;
+					SetPosition(backupCoordinates, currentCoordinates.Begin.Coord, currentCoordinates.End.Coord);
 				}
 			}
 			else 
