@@ -136,7 +136,9 @@ namespace Extensions
 			}
 			// Camera settings are saved once, after every page has accepted, through the manager
 			// given to Init.
-			viewManager.SaveCameraSettings();
+			if (viewManager != null) {
+				viewManager.SaveCameraSettings();
+			}
 		}
 
 		public override void Cancel()
