@@ -125,6 +125,8 @@ namespace Extensions
 		public void UpdateGraphics(List<SimEvent> events)
 		{
 			int count = events.Count;
+			try
+			{
 
 			for (int i = 0; i < count; i++)
 			{
@@ -160,6 +162,8 @@ namespace Extensions
 						Development d = (Development)o;
 
 						sceneGraph.Threadlock.AcquireWriterLock(-1);
+						try
+						{
 
 						switch (Ev.Event)
 						{
@@ -201,8 +205,11 @@ namespace Extensions
 						sceneGraph.VisualChange = true;
 						d.GetPlanned().ClearDrawingCache();
 						d.GetCompleted().ClearDrawingCache();
-
+						}
+						finally
+						{
 						sceneGraph.Threadlock.ReleaseWriterLock();
+						}
 						break;
 
 					// Move vehicle
@@ -332,9 +339,12 @@ namespace Extensions
 
 			// Indicate changes
 			display.RepaintAll();
-
+			}
+			finally
+			{
 			// Release the timer, otherwise the last blocked thread will not be released
 			timer.Release();
+			}
 		}
 
 
