@@ -41,6 +41,7 @@ public class TransportOperator: TimeManager {
 
   public void Close() {
 		this.initialised = false;
+		Movables.Clear();
 		System.Console.WriteLine("Transport animation closed");
   }
 	//--------------
