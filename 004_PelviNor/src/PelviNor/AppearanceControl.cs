@@ -32,6 +32,7 @@ namespace PelviNor
             originalAppearanceValue = manager.GetFrame().ShowSegmentStates;
             Disable();
             checkBoxDrawUsingAppearance.Checked = originalAppearanceValue;
+            panelDrawUsingAppearance.Enabled = checkBoxDrawUsingAppearance.Checked;
             Enable();
         }
 
