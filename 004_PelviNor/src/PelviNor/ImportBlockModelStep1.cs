@@ -54,20 +54,21 @@ namespace PelviNor
 
         public void LoadData()
         {
-            // Initialize or InitializeData must have run first. All stored names, including a dot
-            // plot path that SaveData appended, go into the model box; the dot plot box is not
-            // filled here.
+            // Initialize or InitializeData must have run first. When more than one name is stored,
+            // the last one is the dot plot path that SaveData appended and goes into the dot plot
+            // box; the rest go into the model box.
             ImportData iData = ImportDataInfo != null ? ImportDataInfo : (ImportData)ImportInfo.UserData;
             string fileNames = "";
             if (iData.FileNames != null && iData.FileNames.Length > 0)
             {
-                for (int i = 0; i < iData.FileNames.Length; i++)
+                int count = iData.FileNames.Length > 1 ? iData.FileNames.Length - 1 : iData.FileNames.Length;
+                for (int i = 0; i < count; i++)
                 {
                     fileNames += iData.FileNames[i];
-                    // The separator goes only between names, so {"a.blk","b.dot"} becomes
-                    // "a.blk;b.dot" with no trailing ';'.
-                    if (i < iData.FileNames.Length - 1) fileNames += ";";
+                    // The separator goes only between names, with no trailing ';'.
+                    if (i < count - 1) fileNames += ";";
                 }
+                if (count < iData.FileNames.Length) textBoxDotPlotFile.Text = iData.FileNames[count];
             }
             textBoxObjectModelFile.Text = fileNames;
         }
@@ -146,6 +147,7 @@ namespace PelviNor
                 }
                 textBoxObjectModelFile.Text = fileNames;
             }
+            d.Dispose();
         }
 
         private void buttonDotPlotFile_Click(object sender, EventArgs e)
@@ -169,6 +171,7 @@ namespace PelviNor
                 }
                 textBoxDotPlotFile.Text = fileNames;
             }
+            d.Dispose();
         }
     }
 }
