@@ -78,6 +78,8 @@ namespace PelviNor
           // layer object.
           itemx.Tag = layer;
         }
+
+        checkBoxAllLayers.Checked = listViewLayers.CheckedItems.Count == length;
       }
     }
 
