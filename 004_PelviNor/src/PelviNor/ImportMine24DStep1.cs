@@ -49,7 +49,9 @@ namespace PelviNor
       var importDataInfo = ImportDataInfo ?? (ImportData)ImportInfo.UserData;
 
       // The update option and the clear-layout warning appear only when a layout already exists.
-      panelWarning.Visible = checkBoxUpdateExistingLayout.Visible = !importDataInfo.IsCurrentLayoutEmpty;
+      checkBoxUpdateExistingLayout.Visible = !importDataInfo.IsCurrentLayoutEmpty;
+      checkBoxUpdateExistingLayout.Checked = importDataInfo.MergeSections;
+      panelWarning.Visible = !importDataInfo.IsCurrentLayoutEmpty && !importDataInfo.MergeSections;
       checkBoxLinks.Checked = importDataInfo.ReadDependencies;
 			checkBoxAutoAttach.Checked = importDataInfo.AutoAttach;
 			// Only a factor of exactly 1.0 selects meters; any other value, such as 0.3048,
@@ -123,13 +125,15 @@ namespace PelviNor
 
     private void buttonCentrelineFile_Click(object sender, EventArgs e)
     {
-      OpenFileDialog centrelineFile = new OpenFileDialog();
-      centrelineFile.Filter = ImportData.FileFilterOf(ImportData.Format.Mine24d);
-      centrelineFile.Multiselect = false;
-
-      if (centrelineFile.ShowDialog() == DialogResult.OK)
+      using (OpenFileDialog centrelineFile = new OpenFileDialog())
       {
-        textBoxCentrelineFile.Text = centrelineFile.FileName;
+        centrelineFile.Filter = ImportData.FileFilterOf(ImportData.Format.Mine24d);
+        centrelineFile.Multiselect = false;
+
+        if (centrelineFile.ShowDialog() == DialogResult.OK)
+        {
+          textBoxCentrelineFile.Text = centrelineFile.FileName;
+        }
       }
     }
 
