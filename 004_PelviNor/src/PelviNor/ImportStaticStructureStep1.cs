@@ -131,6 +131,7 @@ namespace PelviNor
                 }
                 textBoxObjectModelFile.Text = joinedFilenames;
             }
+            openFile.Dispose();
         }
 
         #endregion
