@@ -55,7 +55,9 @@ namespace PelviNor
             var data = ImportDataInfo != null ? ImportDataInfo : (ImportData)ImportInfo.UserData;
             // The overwrite warning and the update option are shown only when a layout already
             // exists.
-            panelWarning.Visible = checkBoxUpdateExistingLayout.Visible = !data.IsCurrentLayoutEmpty;
+            checkBoxUpdateExistingLayout.Visible = !data.IsCurrentLayoutEmpty;
+            checkBoxUpdateExistingLayout.Checked = data.MergeSections;
+            panelWarning.Visible = !data.IsCurrentLayoutEmpty && !data.MergeSections;
             checkBoxLinks.Checked = data.ReadDependencies;
             checkBoxAutoAttach.Checked = data.AutoAttach;
             // Only an exact 1.0 maps to meters; any other factor, such as 0.3048, selects feet.
@@ -113,9 +115,11 @@ namespace PelviNor
 
         private void buttonCentrelineFile_Click(object sender, EventArgs e)
         {
-            var openFile = new OpenFileDialog { Filter = ImportData.FileFilterOf(ImportData.Format.Studio5), Multiselect = false };
-            if (openFile.ShowDialog() == DialogResult.OK)
-                textBoxCentrelineFile.Text = openFile.FileName;
+            using (var openFile = new OpenFileDialog { Filter = ImportData.FileFilterOf(ImportData.Format.Studio5), Multiselect = false })
+            {
+                if (openFile.ShowDialog() == DialogResult.OK)
+                    textBoxCentrelineFile.Text = openFile.FileName;
+            }
         }
 
         private void checkBoxUpdateExistingLayout_CheckedChanged(object sender, EventArgs e)
