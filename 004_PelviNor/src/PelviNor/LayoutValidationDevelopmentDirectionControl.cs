@@ -121,6 +121,8 @@ namespace PelviNor
             if (string.IsNullOrEmpty(error))
             {
                 ListViewItem item = null;
+                this.listViewChangedDirections.Items.Clear();
+                this.listViewFragmentsNotCheckedDirectionControl.Items.Clear();
                 var changedList = task.Result;
                 if (changedList != null && changedList.Count > 0)
                 {
@@ -244,12 +246,12 @@ namespace PelviNor
         }
 
         /// <summary>
-        /// Uses the fragments list selection whichever list opened the menu, then repaints after
+        /// Uses the item under the right-click that opened the menu, then repaints after
         /// hiding.
         /// </summary>
         private void c1CommandHideAllExceptThisAndAdjacent_Click(object sender, ClickEventArgs e)
         {
-            var list = this.GetSelectedFragments();
+            var list = rightClickItem != null ? new List<SectionData> { (SectionData)rightClickItem.Tag } : this.GetSelectedFragments();
             this.ToolHost.Handler.HideAllExceptSelected(list.Cast<Section>().ToList<Section>(), CommandHandler.SectionListContentTypeEnum.ConstructedSections, true);
             this.ToolHost.LayoutControl.RepaintAll();
         }
