@@ -593,7 +593,7 @@ namespace PelviNor
           double lastSize = boxSize;
           double currentSize;
           // Any box holding more than 10000 edges is split into smaller sub-boxes, round after
-          // round, until no box is over that limit.
+          // round, until no box is over that limit or the side has stopped shrinking.
           while (!maxLines)
           {
             maxLines = true;
@@ -601,6 +601,9 @@ namespace PelviNor
             // Each round halves the side and adds 0.2: 100 becomes 50.2, then 25.3.
             currentSize = lastSize / 2.0;
             currentSize += 0.2;
+            // The side tends to 0.4; once it no longer shrinks, a box still over the limit stays whole.
+            if (lastSize - currentSize < 0.001)
+              break;
 
             for (int i = 0; i < boxes.Count; i++)
             {
@@ -784,7 +787,7 @@ namespace PelviNor
                           }
                         }
                         return boxGapList;
-                      }, TaskCreationOptions.LongRunning);
+                      }, x, TaskCreationOptions.LongRunning);
                     });
 
           try
