@@ -158,7 +158,7 @@ namespace PelviNor
         #region Eventhandler
 
         /// <summary>
-        /// If VerifyLayout throws, updated stays null and the no-issues message is shown.
+        /// If VerifyLayout throws, its error is shown and no verify result message follows.
         /// </summary>
         private void c1ButtonVerifyLayout_Click(object sender, EventArgs e)
         {
@@ -169,7 +169,11 @@ namespace PelviNor
             {
                 updated = Handler.VerifyLayout();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Verify error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             finally
             {
                 this.Cursor = Cursors.Default;
