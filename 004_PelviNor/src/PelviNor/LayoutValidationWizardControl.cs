@@ -451,6 +451,8 @@ namespace PelviNor
 			{
 				ListViewItem item               = null;
 				List<SectionData> segments      = task.Result;
+				listViewChangedDirections.Items.Clear();
+				listViewFragmentsNotCheckedDirectionControl.Items.Clear();
 
 				if( segments != null && segments.Count > 0)
 				{
