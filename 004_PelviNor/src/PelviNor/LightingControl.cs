@@ -25,6 +25,8 @@ namespace PelviNor
         // The light model and the switch as they were when the page was opened
         private float[][] original;
         private bool originalEnable;
+        // Light 0's position as last applied from the boxes: x, y, z and w (0 directional, 1 positional)
+        private float[] position = { 1.0f, 1.0f, 1.0f, 0.0f };
 
         public LightingControl()
         {
@@ -89,6 +91,7 @@ namespace PelviNor
             CurrentLighting.LightDiffuse = original[1];
             CurrentLighting.LightSpecular = original[2];
             Enable = originalEnable;
+            position = new[] { 1.0f, 1.0f, 1.0f, 0.0f };
             ApplyToViews();
         }
 
@@ -96,7 +99,7 @@ namespace PelviNor
         {
             // The fourth component is 0 for directional and 1 for positional. For example, boxes
             // 1, 1, 1 with directional checked give {1, 1, 1, 0}.
-            float[] position = new[] { float.Parse(textBoxPositionX.Text), float.Parse(textBoxPositionY.Text),
+            position = new[] { float.Parse(textBoxPositionX.Text), float.Parse(textBoxPositionY.Text),
                 float.Parse(textBoxPositionZ.Text), radioButtonDirectionalLightSource.Checked ? 0.0f : 1.0f };
 
             float ar = float.Parse(textBoxLightAmbientR.Text);
@@ -143,6 +146,7 @@ namespace PelviNor
             // on light 0.
             GL.glLightfv(GL.GL_LIGHT0, GL.GL_AMBIENT, CurrentLighting.LightAmbient);
             GL.glLightfv(GL.GL_LIGHT0, GL.GL_DIFFUSE, CurrentLighting.LightDiffuse);
+            GL.glLightfv(GL.GL_LIGHT0, GL.GL_POSITION, position);
             // The specular values set the front-face material's specular reflectance, not the
             // light's.
             GL.glMaterialfv(GL.GL_FRONT, GL.GL_SPECULAR, CurrentLighting.LightSpecular);
