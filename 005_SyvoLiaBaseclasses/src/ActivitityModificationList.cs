@@ -105,6 +105,7 @@ namespace SyvoLia.Baseclasses
 			catch(Exception ex)
 			{
 				Console.WriteLine(ex.Message);
+				throw;
 			}
 		}
 
