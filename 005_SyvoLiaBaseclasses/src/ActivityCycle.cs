@@ -296,6 +296,12 @@ namespace SyvoLia.Baseclasses
         /// <param name="activityToRemove">activity to remove</param>
         public virtual void Remove(Activity activityToRemove)
         {
+            int index = Activities.FindIndex(delegate(Activity a) { return ReferenceEquals(a, activityToRemove); });
+            if (index >= 0)
+            {
+                Activities.RemoveAt(index);
+                return;
+            }
             Activity act = FindActivity(activityToRemove.Type, activityToRemove.ActivityTypeID);
             Activities.Remove(act);
         }
