@@ -90,7 +90,7 @@ namespace SyvoLia.Baseclasses
                     break;
                 case 1:
                     TotalDrillMeters = (double)info.GetDouble("aciTDM");
-                    TotalProductionKilos = (long)info.GetInt32("aciTPK");
+                    TotalProductionKilos = (long)info.GetInt64("aciTPK");
                     TotalProductionLength = (double)info.GetDouble("aciTPL");
                     Burden = (double)info.GetDouble("aciB");
                     Cycle = (ActivityCycle)info.GetValue("aciC", typeof(ActivityCycle));
@@ -130,11 +130,12 @@ namespace SyvoLia.Baseclasses
                 (TotalProductionKilos == aci2.TotalProductionKilos) &&
                 (TotalProductionLength == aci2.TotalProductionLength) &&
                 (Burden == aci2.Burden) &&
-                (TempAmountPerTurnInPercent != null) &&
+                ((TempAmountPerTurnInPercent == aci2.TempAmountPerTurnInPercent) ||
+                ((TempAmountPerTurnInPercent != null) &&
                 (aci2.TempAmountPerTurnInPercent != null) &&
-                (TempAmountPerTurnInPercent.Length == aci2.TempAmountPerTurnInPercent.Length))
+                (TempAmountPerTurnInPercent.Length == aci2.TempAmountPerTurnInPercent.Length))))
             {
-                for (int i = 0; i < TempAmountPerTurnInPercent.Length; i++ )
+                for (int i = 0; TempAmountPerTurnInPercent != null && i < TempAmountPerTurnInPercent.Length; i++ )
                 {
                     if(TempAmountPerTurnInPercent[i] != aci2.TempAmountPerTurnInPercent[i])
                     {
@@ -157,7 +158,7 @@ namespace SyvoLia.Baseclasses
         {
             error = "";
             int amount = 0;
-            if (Cycle.AmountPerTurnInPercent != null)
+            if (Cycle != null && Cycle.AmountPerTurnInPercent != null)
             {
                 for (int j = 0; j < Cycle.AmountPerTurnInPercent.Length; j++)
                 {
