@@ -185,7 +185,7 @@ namespace SyvoLia.Baseclasses
                                     return DateTime.MinValue;
                                 }
 
-                                if( this.nextStartTime < fromThisTime )
+                                if( firstTimeWithinMonth == DateTime.MinValue || this.nextStartTime < fromThisTime )
                                 {
                                     this.nextStartTime = this.nextStartTime.AddMonths( this.TheAppointment.FrequencyInterval );
 
