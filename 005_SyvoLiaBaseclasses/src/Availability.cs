@@ -142,6 +142,8 @@ namespace SyvoLia.Baseclasses
                 for (int i = 0; i < AvailabilityList.Count; i++)
                 {
                     positiveLimit = false;
+                    if (AvailabilityList[i] == null)
+                        continue;
                     if (AvailabilityList[i].LimitSeconds < 0)
                         positiveLimit = true;
                     else if (AvailabilityList[i].LimitSeconds <= 0)
@@ -283,7 +285,7 @@ namespace SyvoLia.Baseclasses
                         {
                             for (int i = 0; i < AvailabilityList.Count; i++)
                             {
-                                if (AvailabilityList[i].DoesHaveAvailability)
+                                if (AvailabilityList[i] != null && AvailabilityList[i].DoesHaveAvailability)
                                     return true;
                             }
                         }
