@@ -90,6 +90,11 @@ namespace SyvoLia.Baseclasses
                     {
                         LoadingAndTransportActivity.LTInfo[i, 1].TransportDestinationID = toID;
                     }
+                    if (!LoadingAndTransportActivity.LTInfo.JustOreWaste &&
+                        LoadingAndTransportActivity.LTInfo[i, 2].TransportDestinationID == fromID)
+                    {
+                        LoadingAndTransportActivity.LTInfo[i, 2].TransportDestinationID = toID;
+                    }
                 }
             }
         }
@@ -165,6 +170,10 @@ namespace SyvoLia.Baseclasses
             while (i < TransferPassConfiguration.Count && TransferPassConfiguration[i].Location.ID != loc.ID)
             {
                 i++;
+            }
+            if (i == TransferPassConfiguration.Count)
+            {
+                return 0;
             }
             if (TransferPassConfiguration[i].Location.MaximumCapacityKilo < 0)
             {
