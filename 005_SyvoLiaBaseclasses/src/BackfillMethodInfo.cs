@@ -84,7 +84,7 @@ namespace SyvoLia.Baseclasses
         {
             if ((obj == null) || (obj == DBNull.Value)) { return false; }
 
-            return base.Equals((BackfillMethodInfo)obj);
+            return Equals(obj as BackfillMethodInfo);
         }
 
         public bool Equals(BackfillMethodInfo other)
@@ -99,8 +99,7 @@ namespace SyvoLia.Baseclasses
          
         public override int GetHashCode()
         {
-            return (Percentage * 16777619) ^
-                   (AutoFill.GetHashCode() * 16777619) ^ (Name != null ? Name.GetHashCode() : 0);
+            return (Percentage * 16777619) ^ Method.GetHashCode();
         }
 
 		#endregion
