@@ -21,12 +21,13 @@ namespace SyvoLia.Baseclasses
 
 			for( int i = 0; i < times.Count; i++ )
 			{
-				if( times[ i ].Time < 0 || times[ i ].Time > 24 * 3600 )
+				if( times[ i ].Time < 0 || times[ i ].Time > 24 )
 				{
-					throw new Exception( "Blast time must be a valid time between 0 and 86400 seconds!" );
+					throw new Exception( "Blast time must be a valid time between 0 and 24 hours!" );
 				}
 			}
 			
+			this.Clear();
 			this.AddRange( times );
 		}
 
