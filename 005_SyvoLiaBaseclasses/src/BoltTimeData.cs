@@ -35,7 +35,11 @@ namespace SyvoLia.Baseclasses {
 						guid = (Guid) info.GetValue("guid", typeof(Guid));
 						boltID = info.GetInt32("BoltTimeData+boltID");
 						timeData = (double[]) info.GetValue("BoltTimeData+timeData", typeof(double[]));
-						if(timeData.Length == 2) timeData = new double[8];
+						if(timeData.Length < 13) {
+							double[] newData = new double[13];
+							Array.Copy(timeData, newData, timeData.Length);
+							timeData = newData;
+						}
 						break;
 					}
 				#endregion
