@@ -219,6 +219,14 @@ namespace SyvoLia.Baseclasses
             base.RemoveFaceProfile(faceID);
             if (this.BoltActivityTimes != null)
                 this.BoltActivityTimes.Remove4Face(faceID);
+            if (this.MeshActivityTimes != null)
+                this.MeshActivityTimes.Remove4Face(faceID);
+            if (this.FaceBoltDrillActivityTimes != null)
+                this.FaceBoltDrillActivityTimes.Remove4Face(faceID);
+            if (this.FaceBoltActivityTimes != null)
+                this.FaceBoltActivityTimes.Remove4Face(faceID);
+            if (this.FaceMeshActivityTimes != null)
+                this.FaceMeshActivityTimes.Remove4Face(faceID);
         }
         /// <summary>
         /// Change the active profiles for this object
@@ -231,6 +239,12 @@ namespace SyvoLia.Baseclasses
                 SetActivityActiveState(this.BoltActivityTimes, list);
             if (this.MeshActivityTimes != null)
                 SetActivityActiveState(this.MeshActivityTimes, list);
+            if (this.FaceBoltDrillActivityTimes != null)
+                SetActivityActiveState(this.FaceBoltDrillActivityTimes, list);
+            if (this.FaceBoltActivityTimes != null)
+                SetActivityActiveState(this.FaceBoltActivityTimes, list);
+            if (this.FaceMeshActivityTimes != null)
+                SetActivityActiveState(this.FaceMeshActivityTimes, list);
         }
 
         public override bool CanVehiclePerformActivity(int area, ActivityCategoryEnum actCategory, Activity act, ObjectTypeEnum master, int ActivityPhase, RockTypeEnum rockType, out int maxAllowedStep)
