@@ -68,6 +68,7 @@ namespace SyvoLia.Baseclasses
                     this.BoulderMode = (BoulderInfo.BoulderModeEnum)info.GetValue("BM", typeof(BoulderInfo.BoulderModeEnum));
                     this.MeanKilosBetweenBoulders = info.GetInt32("KBB");
                     this.TimeToFix = (DistributionInfoList)info.GetValue("TF", typeof(DistributionInfoList));
+                    this.timeToFixDistributionType = this.TimeToFix.DistributionType;
                     this.RiskOfBoulder = info.GetInt32("ROB");
 
                     this.BoulderAtFetch = info.GetBoolean("BAF");
