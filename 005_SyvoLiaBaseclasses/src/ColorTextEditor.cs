@@ -23,7 +23,8 @@ namespace SyvoLia.Baseclasses
             ColouredText colour = (ColouredText)e.Value;
             if (colour != null)
             {
-                e.Graphics.FillRectangle(new SolidBrush(colour.ColorValue), e.Bounds);
+                using (SolidBrush brush = new SolidBrush(colour.ColorValue))
+                    e.Graphics.FillRectangle(brush, e.Bounds);
             }
         }
 
