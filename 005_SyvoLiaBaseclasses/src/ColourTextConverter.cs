@@ -57,7 +57,9 @@ namespace SyvoLia.Baseclasses
             Type destinationType)
         {
             if (destinationType == typeof(System.String) &&
-                context.PropertyDescriptor.PropertyType == typeof(SyvoLia.Baseclasses.ColouredText))
+                ((context != null && context.PropertyDescriptor != null)
+                    ? context.PropertyDescriptor.PropertyType == typeof(SyvoLia.Baseclasses.ColouredText)
+                    : value is SyvoLia.Baseclasses.ColouredText))
             {
                 if (value == null) return PropertyNames.General_NA;
                 return ((ColouredText)value).Text;
