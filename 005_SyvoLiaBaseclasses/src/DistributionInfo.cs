@@ -509,16 +509,17 @@ namespace SyvoLia.Baseclasses
             {
                 DistributionInfo di = null;
                 int i = 0;
+                bool found = false;
                 for (; i < this.Count; i++)
                 {
                     di = (DistributionInfo)this[i];
                     if (di.FaceInfo.GUID.Equals(faceProfileID))
                     {
                         di.FaceInfo.Active = active;
-                        break;
+                        found = true;
                     }
                 }
-                if (i >= this.Count)
+                if (!found)
                     return false;
             }
             return true;
@@ -596,7 +597,7 @@ namespace SyvoLia.Baseclasses
                 di2 = this.FindDistribution(di.DistributionType);
             if (di2 != null)
             {
-                int res = this.IndexOf(di);
+                int res = this.IndexOf(di2);
                 this.RemoveAt(res);
             }
         }
@@ -658,7 +659,7 @@ namespace SyvoLia.Baseclasses
                     DistributionInfo di2 = null;
                     if (obj != null)
                         di2 = obj.GetDistribution(Guid.Empty);
-                    if ((di == null) && (di2 == null))
+                    if (di == null)
                         return true;
                     else
                     {
@@ -880,6 +881,7 @@ namespace SyvoLia.Baseclasses
             catch (System.Exception)
             {
                 System.Console.WriteLine("fe");
+                throw;
 
             }
         }
