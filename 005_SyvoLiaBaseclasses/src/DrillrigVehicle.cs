@@ -127,6 +127,10 @@ namespace SyvoLia.Baseclasses
                 this.BoltActivityTimes.Remove4Face(faceID);
             if (this.GroutingActivityTimes != null)
                 this.GroutingActivityTimes.Remove4Face(faceID);
+            if (this.FaceBoltingActivityTimesDrilling != null)
+                this.FaceBoltingActivityTimesDrilling.Remove4Face(faceID);
+            if (this.FaceBoltingActivityTimesBolting != null)
+                this.FaceBoltingActivityTimesBolting.Remove4Face(faceID);
         }
         /// <summary>
         /// Change the active profiles for this object
@@ -139,6 +143,10 @@ namespace SyvoLia.Baseclasses
                 SetActivityActiveState(this.BoltActivityTimes, list);
             if (this.GroutingActivityTimes != null)
                 SetActivityActiveState(this.GroutingActivityTimes, list);
+            if (this.FaceBoltingActivityTimesDrilling != null)
+                SetActivityActiveState(this.FaceBoltingActivityTimesDrilling, list);
+            if (this.FaceBoltingActivityTimesBolting != null)
+                SetActivityActiveState(this.FaceBoltingActivityTimesBolting, list);
         }
         /// <summary>
         /// Check if vehicle can perform the activity
