@@ -273,9 +273,10 @@ namespace SyvoLia.Baseclasses
 					EndID = version == 1 ? Helper.CreateGuidFromID(reader.ReadInt32()) : reader.ReadGuid();
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				Console.WriteLine("jh");
+				logger.Error("Unable to deserialize edge data.", ex);
+				throw;
 			}
 		}
 		#endregion
