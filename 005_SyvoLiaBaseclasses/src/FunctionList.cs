@@ -199,7 +199,7 @@ namespace SyvoLia.Baseclasses
                                 if (faceIds == null || idx >= faceIds.Count)
                                 {
                                     // Add all faces that are not registered in this list
-                                    dtType = this[i].ActivityTimes[0].DistributionType;
+                                    dtType = this[i].ActivityTimes[j].DistributionType;
                                     dInfo = new DistributionInfo(dtType);
                                 
                                     this[i].ChangeFaceProfiles(list[k].GUID, true, j, dInfo);
