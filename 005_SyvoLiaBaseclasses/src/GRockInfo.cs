@@ -85,7 +85,7 @@ namespace SyvoLia.Baseclasses
 
 		public override int GetHashCode()
 		{
-			return RelativeAmount ^ Rock.ID;
+			return Rock.Rocktype.GetHashCode();
 		}
 	}
 
@@ -293,6 +293,13 @@ namespace SyvoLia.Baseclasses
 		{
 			if (this.UseEasyRock == obj2.UseEasyRock) {
 				if ((this.RockAmounts == null && obj2.RockAmounts == null) || (this.RockAmounts != null && obj2.RockAmounts != null && this.RockAmounts.Count==obj2.RockAmounts.Count)) {
+					for (int i = 0; i < RockTypeNumber; i++)
+						if (this.RockEasyAmounts[i, 0] != obj2.RockEasyAmounts[i, 0] || this.RockEasyAmounts[i, 1] != obj2.RockEasyAmounts[i, 1])
+							return false;
+					if (this.RockAmounts != null)
+						for (int i = 0; i < this.RockAmounts.Count; i++)
+							if (this.RockAmounts[i].RelativeAmount != obj2.RockAmounts[i].RelativeAmount)
+								return false;
 					return true;
 				}
 			}
