@@ -137,6 +137,7 @@ namespace SyvoLia.Baseclasses
 
                     AreaInfo area = new AreaInfo(-1, 0);
                     area.Info = info.GetInt32("maximumConcurrentFaces");
+                    MaximumConcurrentActivityCyclesPerArea = null;
 
                     if (area.Info > 0)
                     {
@@ -169,6 +170,7 @@ namespace SyvoLia.Baseclasses
 
                     AreaInfo area1 = new AreaInfo(-1, 0);
                     area1.Info = info.GetInt32("gsMaxFaces");
+                    MaximumConcurrentActivityCyclesPerArea = null;
 
                     if (area1.Info > 0)
                     {
@@ -487,6 +489,7 @@ namespace SyvoLia.Baseclasses
             turnAroundTime = 30;
             wasteDensity = 2000;
             oreDensity = 2600;
+            MaximumConcurrentActivityCyclesPerArea = null;
         }
 
 
@@ -635,7 +638,7 @@ namespace SyvoLia.Baseclasses
             switch (Unit)
             {
                 case UnitEnum.Imperial:
-                    ReturnVal = Math.Round(Value2Convert * 0.4965, 2);
+                    ReturnVal = Math.Round(Value2Convert * 0.45359237 / 0.3048, 2);
                     break;
                 case UnitEnum.Metric:
                     ReturnVal = Math.Round(Value2Convert, 2); //no change
@@ -651,7 +654,7 @@ namespace SyvoLia.Baseclasses
             switch (Unit)
             {
                 case UnitEnum.Imperial:
-                    ReturnVal = Math.Round(Value2Convert * 0.4965, 2);
+                    ReturnVal = Math.Round(Value2Convert * 0.3048 / 0.45359237, 2);
                     break;
                 case UnitEnum.Metric:
                     ReturnVal = Math.Round(Value2Convert, 2); //no change
@@ -816,7 +819,7 @@ namespace SyvoLia.Baseclasses
             switch (Unit)
             {
                 case UnitEnum.Imperial:
-                    ReturnVal = Math.Round(Value2Convert * 31.1034768 / 1.1023, 2);
+                    ReturnVal = Math.Round(Value2Convert * 31.1034768 / 1.1023, 2) / 1000.0;
                     break;
                 case UnitEnum.Metric:
                     ReturnVal = Value2Convert / 1000.0; //gram/metric ton to gram/kg
@@ -832,7 +835,7 @@ namespace SyvoLia.Baseclasses
             switch (Unit)
             {
                 case UnitEnum.Imperial:
-                    ReturnVal = Math.Round(Value2Convert / 31.1034768 * 1.1023, 2);
+                    ReturnVal = Math.Round(Value2Convert * 1000.0 / 31.1034768 * 1.1023, 2);
                     break;
                 case UnitEnum.Metric:
                     ReturnVal = Value2Convert * 1000.0; //gram/kg to  gram/metric ton
