@@ -217,6 +217,8 @@ namespace SyvoLia.Baseclasses
                     return StatisticsFillGrade.Count;
                 else if (StatisticPeriodDumpInfo != null && StatisticPeriodDumpInfo.Count > 0)
                     return StatisticPeriodDumpInfo.Count;
+                else if (StatisticPeriodHauledAmountInfo != null && StatisticPeriodHauledAmountInfo.Count > 0)
+                    return StatisticPeriodHauledAmountInfo.Count;
 
                 return 0;
             }
