@@ -395,7 +395,7 @@ namespace SyvoLia.Baseclasses
                     lastValue = gradeLimits[cnt];
                 }
 
-                if (gradeLimits.Length != GradeLimits.Length)
+                if (gradeLimits.Length != Speeds.GetLength(0))
                 {
                     //Ok, we have to rebuild the speed data array
                     //only forseen improbable situation (cause gui makes sure it does not happen) will be that these arrays are not from same length!
@@ -418,7 +418,10 @@ namespace SyvoLia.Baseclasses
                 }
             }
             //Finally make sure to store grade limit structure.
-            GradeLimits = gradeLimits;
+            if (gradeLimits != null)
+            {
+                GradeLimits = gradeLimits;
+            }
         }
 
         public override void FaceProfileListChange(FaceProfileList list)
@@ -473,7 +476,7 @@ namespace SyvoLia.Baseclasses
             base.UpdateFromOtherVehicle(veh);
             LoaderVehicle lv = (LoaderVehicle)veh;
 
-            SetSpeeds(lv.GetSpeeds());
+            SetSpeeds((double[,])lv.GetSpeeds().Clone());
             UseEasySpeed = lv.UseEasySpeed;
             SpeedFlatAndDown = lv.SpeedFlatAndDown;
             SpeedUp = lv.SpeedUp;
