@@ -92,6 +92,9 @@ namespace SyvoLia.Baseclasses
                         LoadingAndTransportActivity.LTInfo[AltNumber, 0].TransportDestinationID = toID;
                     if (LoadingAndTransportActivity.LTInfo[AltNumber, 1].TransportDestinationID == fromID)
                         LoadingAndTransportActivity.LTInfo[AltNumber, 1].TransportDestinationID = toID;
+                    if (!LoadingAndTransportActivity.LTInfo.JustOreWaste &&
+                        LoadingAndTransportActivity.LTInfo[AltNumber, 2].TransportDestinationID == fromID)
+                        LoadingAndTransportActivity.LTInfo[AltNumber, 2].TransportDestinationID = toID;
                 }
             }
         }
