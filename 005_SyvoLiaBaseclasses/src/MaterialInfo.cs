@@ -135,6 +135,9 @@ namespace SyvoLia.Baseclasses
                         br.Close();
                         br=null;
                     }
+                    finally{
+                        DeserializeVersion0 = false;
+                    }
                     if(br!=null)br.Close();
                     break;
                 default:
@@ -229,7 +232,7 @@ namespace SyvoLia.Baseclasses
             get { return m_Name; }
             set 
             {
-                if (!Helper.CheckString(Name)) throw new System.Exception("Material item name is invalid!");
+                if (!Helper.CheckString(value)) throw new System.Exception("Material item name is invalid!");
                 m_Name = value; 
             }
         }
