@@ -38,26 +38,35 @@ namespace SyvoLia.Baseclasses
             int count = reader.ReadOptimizedInt32();
 
 	        long pos = reader.BaseStream.Position;
+	        int startCount = this.Count;
 			MaterialInfo matReal = null;
             MaterialInfo.DeserializeVersion0 = false;
-	        for (int i = 0; i < count; i++)
-	        {
-                try
-                {
-                    matReal = new MaterialInfo();
-                    matReal.DeserializeOwnedData(reader, context);
-                    this.Add(matReal);
-                }
-                catch
-                {
-                    if (MaterialInfo.DeserializeVersion0)
-                        throw;
-                    MaterialInfo.DeserializeVersion0 = true;
-                    //If the deseralization failed the deserialization should be tried with the DeseralizationVersion0 flag set to true
-                    reader.BaseStream.Position = pos;
-                    --i;
-                }
-	        }
+            try
+            {
+		        for (int i = 0; i < count; i++)
+		        {
+                    try
+                    {
+                        matReal = new MaterialInfo();
+                        matReal.DeserializeOwnedData(reader, context);
+                        this.Add(matReal);
+                    }
+                    catch
+                    {
+                        if (MaterialInfo.DeserializeVersion0)
+                            throw;
+                        MaterialInfo.DeserializeVersion0 = true;
+                        //If the deseralization failed the deserialization should be tried with the DeseralizationVersion0 flag set to true
+                        reader.BaseStream.Position = pos;
+                        this.RemoveRange(startCount, this.Count - startCount);
+                        i = -1;
+                    }
+		        }
+            }
+            finally
+            {
+                MaterialInfo.DeserializeVersion0 = false;
+            }
         }
 
 		#endregion
@@ -118,7 +127,7 @@ namespace SyvoLia.Baseclasses
 			for (int i = 0; i < Count; i++)
 			{
 				costList = ((MaterialInfo)this[i]).Cost;
-				o = costList.FindCost(null, true);
+				o = costList.FindCost(currency, true);
 				if (o != null)
 				{
 					Cost = (double)o;
