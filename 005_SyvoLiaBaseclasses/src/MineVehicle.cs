@@ -953,7 +953,7 @@ namespace SyvoLia.Baseclasses
 					for (int rock = first; rock <= last && !canWork; rock++)
 					{
 						if (act.LTInfo[0, rock].TransportMethod == TransportMethodEnum.Loader2Truck ||
-							act.LTInfo[1, rock].TransportMethod != TransportMethodEnum.Loader2Truck)
+							act.LTInfo[1, rock].TransportMethod == TransportMethodEnum.Loader2Truck)
 							canWork = true;
 
 					}
@@ -1034,7 +1034,7 @@ namespace SyvoLia.Baseclasses
 				}
 				if (LoadActivitySpeed == null)
 				{
-					LoadActivitySpeed = new DistributionInfoList(ValueBasisEnum.AsSet, false);
+					LoadActivitySpeed = new DistributionInfoList(ValueBasisEnum.TonPerHour, false);
 				}
 				if (BoltActivityTimes == null)
 				{
