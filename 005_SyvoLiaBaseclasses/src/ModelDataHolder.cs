@@ -526,7 +526,10 @@ namespace SyvoLia.Baseclasses
                     }
                     else
                     {
-                        ResultsLock.AcquireWriterLock(2000);
+                        while (!LockResultsForWriting(2000))
+                        {
+                            Logger.InfoFormat("Writer lock for results could not be set due to timeout. Will try again.");
+                        }
                         results = value;
                         ResultsLock.ReleaseLock();
                     }
@@ -576,7 +579,7 @@ namespace SyvoLia.Baseclasses
                     ts = new TimeSpan(0, dt.Hour, dt.Minute, dt.Second, dt.Millisecond);
                     return -ts.TotalSeconds;
                 case ReportLengthEnum.OneWeek:
-                    if (dt.DayOfWeek != DayOfWeek.Monday) 
+                    if (dt.DayOfWeek != DayOfWeek.Monday || dt.TimeOfDay.Ticks != 0) 
                     {
                         int days = (int)dt.DayOfWeek - 1;
                         if (days < 0) 
@@ -627,7 +630,7 @@ namespace SyvoLia.Baseclasses
                         ts = new TimeSpan(0, dt.Hour, dt.Minute, dt.Second, dt.Millisecond);
                         return -ts.TotalSeconds;
                     case ReportLengthEnum.OneWeek:
-                        if (dt.DayOfWeek != DayOfWeek.Monday)
+                        if (dt.DayOfWeek != DayOfWeek.Monday || dt.TimeOfDay.Ticks != 0)
                         {
                             int days = (int)dt.DayOfWeek - 1;
                             if (days < 0)
@@ -679,19 +682,22 @@ namespace SyvoLia.Baseclasses
             {
             	if (DefinedShiftExceptions != null)
             		DefinedShiftExceptions.Clear();
-            	DefinedShiftSchedules.Clear();
+            	if (DefinedShiftSchedules != null)
+            		DefinedShiftSchedules.Clear();
             }
             
             if (!UseRockPropertiesAsGlobalData)
             {
             	if (DefinedRockSubTypes != null)
             		DefinedRockSubTypes.Clear();
-            	DefinedRockProperties.Clear();
+            	if (DefinedRockProperties != null)
+            		DefinedRockProperties.Clear();
             }
             
             if (!UseOperatorCostsAsGlobalData)
             {
-            	DefinedOperatorCosts.Clear();
+            	if (DefinedOperatorCosts != null)
+            		DefinedOperatorCosts.Clear();
             }
             
             if (!leaveResults)
@@ -924,6 +930,7 @@ namespace SyvoLia.Baseclasses
                             catch (Exception e)
                             {
                                 System.Console.WriteLine(e.Message);
+                                error = error + e.Message + "\n";
                             }
                         }
                     }
@@ -1001,8 +1008,9 @@ namespace SyvoLia.Baseclasses
                             break;
                         case 2:
                             tempFile = (bool)deserializer.Deserialize(loadStr);
+                            object storedRockList = tempFile ? deserializer.Deserialize(loadStr) : null;
                             if (tempFile && !UseRockPropertiesAsGlobalData)
-                                DefinedRockProperties = (RockProfileList)deserializer.Deserialize(loadStr);
+                                DefinedRockProperties = (RockProfileList)storedRockList;
                             break;
                         case 4:
                             obj.vehicles = (VehicleList)deserializer.Deserialize(loadStr);
@@ -1026,13 +1034,15 @@ namespace SyvoLia.Baseclasses
                             break;
                         case 9:
                             tempFile = (bool)deserializer.Deserialize(loadStr);
+                            object storedCostList = tempFile ? deserializer.Deserialize(loadStr) : null;
                             if (tempFile && !UseOperatorCostsAsGlobalData)
-                                DefinedOperatorCosts = (OperatorCostList)deserializer.Deserialize(loadStr);
+                                DefinedOperatorCosts = (OperatorCostList)storedCostList;
                             break;
                         case 10:
                             tempFile = (bool)deserializer.Deserialize(loadStr);
+                            object storedShiftList = tempFile ? deserializer.Deserialize(loadStr) : null;
                             if (tempFile && !UseShiftScheduleAsGlobalData)
-                                DefinedShiftSchedules = (ShiftList)deserializer.Deserialize(loadStr);
+                                DefinedShiftSchedules = (ShiftList)storedShiftList;
                             break;
                         case 11:
                             if (bits[UserDataExist])
@@ -1373,7 +1383,7 @@ namespace SyvoLia.Baseclasses
                                 }
                                 else
                                 {
-                                    ser.Serialize(str, -i);
+                                    ser.Serialize(str, -i - 1);
                                     ser.Serialize(str, sec.OriginalName);
                                 }
                                 ser.Serialize(str, periodData.Length);
@@ -2116,6 +2126,7 @@ namespace SyvoLia.Baseclasses
                         for (phase = 0; phase < phases; phase++)
                         {
                             iPhase = phase;
+                            masterPresentButNoOperator &= 1;
                             foreach (MineVehicle vehicle in Vehicles)
                             {
                                 if (vehicle.IsActive && vehicle.CanVehiclePerformActivity(Area, actCategory, act, ObjectTypeEnum.Slave, phase, RockTypeEnum.None, out j))
