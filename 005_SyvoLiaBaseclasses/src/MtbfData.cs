@@ -114,7 +114,7 @@ namespace SyvoLia.Baseclasses
 					double mtbf = mtbfSecondsForEasyAvailability;
 					double availability = value;
 					availability = availability/100;
-					double newMttrSeconds = ((mtbf-availability*mtbf)/availability);
+					double newMttrSeconds = availability > 0 ? ((mtbf-availability*mtbf)/availability) : Int32.MaxValue;
 					MttrSeconds = (int)newMttrSeconds;
 					MttrDeviation = (int)(newMttrSeconds*0.1);
 					MtbfSeconds = (int)mtbf;    // mtbf is irrelevant here						
