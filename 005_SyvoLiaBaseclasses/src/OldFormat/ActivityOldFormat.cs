@@ -480,6 +480,7 @@ namespace SyvoLia.Baseclasses.OldFormat
                         //and set the distribution per distance value...
                         this.activityTimes.ValueBasis = (ValueBasisEnum)this.activityTimePerDistance;
 
+                        useChans = info.GetBoolean("UseChans");
                         if (useChans)
                             this.intervalType = ActivityOldFormat.IntervalTypeEnum.RoundProbability;
 
@@ -542,6 +543,7 @@ namespace SyvoLia.Baseclasses.OldFormat
                         //and set the distribution per distance value...
                         this.activityTimes.ValueBasis = (ValueBasisEnum)this.activityTimePerDistance;
 
+                        useChans = info.GetBoolean("UseChans");
                         if (useChans)
                             this.intervalType = ActivityOldFormat.IntervalTypeEnum.RoundProbability;
 
@@ -600,6 +602,7 @@ namespace SyvoLia.Baseclasses.OldFormat
                         //and set the distribution per distance value...
                         this.activityTimes.ValueBasis = (ValueBasisEnum)this.activityTimePerDistance;
 
+                        useChans = info.GetBoolean("UseChans");
                         if (useChans)
                             this.intervalType = ActivityOldFormat.IntervalTypeEnum.RoundProbability;
 
