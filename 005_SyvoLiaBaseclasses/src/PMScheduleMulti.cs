@@ -129,7 +129,7 @@ namespace SyvoLia.Baseclasses
             // Remove PM
             if (pm == null)
             {
-                this.PMSchedules[pmIndex] = null;
+                this.PMSchedules[pmIndex] = new PreventiveMaintenanceSchedule();
                 return;
             }
             if (pmIndex < 0 || pmIndex > this.PMSchedules.Count - 1)
@@ -137,10 +137,10 @@ namespace SyvoLia.Baseclasses
             if (!pm.Verify(out error))
                 throw new Exception(error);
 
-            this.PMSchedules[pmIndex] = pm;
-
             if (pmIndex > 0 && upperLimitSeconds > 0 && this.PMSchedules[pmIndex - 1].PMUpperLimit > 0 && this.PMSchedules[pmIndex - 1].PMUpperLimit >= upperLimitSeconds)
                 throw new Exception("The precieding upper limit must be below the value for this index!");
+
+            this.PMSchedules[pmIndex] = pm;
 
             if (upperLimitSeconds < 0)
                 upperLimitSeconds = -1;
