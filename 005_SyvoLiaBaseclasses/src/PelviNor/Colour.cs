@@ -12,7 +12,7 @@ namespace PelviNor
         public static readonly Colour Green = new Colour(0f, 1f, 0f, 1f);
         public static readonly Colour Blue = new Colour(0f, 0f, 1f, 1f);
         public static readonly Colour White = new Colour(1f, 1f, 1f, 1f);
-        public static readonly Colour Black = new Colour(0f, 0f, 0f, 0f);
+        public static readonly Colour Black = new Colour(0f, 0f, 0f, 1f);
 
         public float R;
         public float G;
