@@ -119,6 +119,7 @@ namespace SyvoLia.Baseclasses
             catch (System.Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                throw;
             }
         }
 
@@ -158,6 +159,7 @@ namespace SyvoLia.Baseclasses
             catch (System.Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                throw;
             }
         }
         #endregion
