@@ -85,6 +85,7 @@ namespace SyvoLia.Baseclasses
             catch (System.Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                throw;
             }
         }
 
@@ -121,6 +122,7 @@ namespace SyvoLia.Baseclasses
             catch (System.Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                throw;
             }
         }
         #endregion
