@@ -100,7 +100,7 @@ namespace SyvoLia.Baseclasses
         #region "Access methods"
         public void SetPM(PreventiveMaintenanceBase pm, int index)
         {
-            if (index < 0 || index > PreventiveMaintenanceSchedule.MAX_PM_CONFIG)
+            if (index < 0 || index >= PreventiveMaintenanceSchedule.MAX_PM_CONFIG)
                 throw new Exception(string.Format("Adding new preventive maintenances must be on index 0 to {0}!", MAX_PM_CONFIG - 1));
             while (index >= this.PMList.Count)
             {
