@@ -55,6 +55,7 @@ namespace SyvoLia.Baseclasses
 		public int AddAndSort(ExceptionInfo value)
 		{
 			Add(value);
+			Sort(delegate(ExceptionInfo a, ExceptionInfo b) { return a.Startdate.CompareTo(b.Startdate); });
 			int res = this.IndexOf(value);
 			return res;
 		}
@@ -97,7 +98,7 @@ namespace SyvoLia.Baseclasses
 		{
 			for (int i=0; i < Count; i++)
 			{
-				if ((this[i].Startdate < dt) && (this[i].Enddate > dt) )
+				if ((this[i].Startdate <= dt) && (this[i].Enddate > dt) )
 					return (ExceptionInfo) this[i];
 				if (this[i].Startdate > dt)
 					return (ExceptionInfo) this[i];
