@@ -588,6 +588,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Create new one, if start period is not find.
                 AddProductionPeriod(new ProductionPeriod(dtPeriod[0], dtPeriod[1]));
+                ModifyPeriod(dtPeriod[0], dtPeriod[1]);
                 ii = GetProductionDataForPeriod(dtPeriod[0]);
             }
             
