@@ -94,7 +94,7 @@ namespace SyvoLia.Baseclasses
 			if(item.DefaultValue == null)
 				return false;
 			else
-				return !GetValue(component).Equals(item.DefaultValue);
+				return !Object.Equals(GetValue(component), item.DefaultValue);
 		}
 
         // Get the value of the underlying PropertySpec.
@@ -129,7 +129,7 @@ namespace SyvoLia.Baseclasses
 			if(item.DefaultValue == null && v == null)
 				return false;
 			else
-				return !v.Equals(item.DefaultValue);
+				return !Object.Equals(v, item.DefaultValue);
 		}
 		#endregion
     }
