@@ -81,7 +81,7 @@ namespace SyvoLia.Baseclasses
                 default:
                     throw new Exception("Not supported version for graphic recipient location class!");
             }
-            if (mEmptyKiloSpeedPerHour < 0)
+            if (mEmptyKiloSpeedPerHour < 0 && mEmptyKiloSpeedPerHour != -1)
                 mEmptyKiloSpeedPerHour = 1000;
         }
 
