@@ -54,6 +54,7 @@ namespace SyvoLia.Baseclasses
 					break;
 				case 2:
 					this.id = info.GetInt32("grID");
+					UniqueID.SetMinID(this.id);
 					Name = info.GetString("grName");
 					guid = (Guid)info.GetValue("grGUID",typeof(Guid));
 					shiftGuid = (Guid)info.GetValue("grShift",typeof(Guid));
