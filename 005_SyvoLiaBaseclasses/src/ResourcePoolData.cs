@@ -194,7 +194,7 @@ namespace SyvoLia.Baseclasses
 
             for (int i = 0; i < Count; i++)
             {
-                if (Resources[i].Verify(out errTmp))
+                if (!Resources[i].Verify(out errTmp))
                 {
                     error += errTmp;
                 }
@@ -210,7 +210,7 @@ namespace SyvoLia.Baseclasses
 
         public void reset()
         {
-            for (int i = 0; i < Resources.Count; i++)
+            for (int i = 0; i < Count; i++)
             {
                 this[i].reset();
             }
@@ -252,7 +252,7 @@ namespace SyvoLia.Baseclasses
             {
                 //Use first to resource to know how many times collections is done in one period
 
-                if (Resources != null && Resources.Count > 0 && Resources[0].StatisticResourceList != null)
+                if (Resources != null && Resources.Count > 0 && Resources[0].StatisticResourceList != null && Resources[0].StatisticResourceList.Count > 0)
                 {
                     return Resources[0].StatisticResourceList[0].Length;
                 }
@@ -349,7 +349,7 @@ namespace SyvoLia.Baseclasses
             get
             {
                 double temp = 0;
-                for (int i = 0; i < Resources.Count; i++)
+                for (int i = 0; i < Count; i++)
                 {
                     temp += Resources[i].TotalWorkTime;
                 }
@@ -380,7 +380,7 @@ namespace SyvoLia.Baseclasses
             set
             {
                 this.saveOutputData = value;
-                for (int i = 0; i < Resources.Count; i++)
+                for (int i = 0; i < Count; i++)
                 {
                     this.Resources[i].SaveOutputData = value;
                 }
