@@ -249,7 +249,7 @@ namespace SyvoLia.Baseclasses
 					if (bv[RockTypeSet])
 						this.RockType = (RockTypeEnum)reader.ReadOptimizedInt32();
 					if (bv[RockSubTypeSet])
-						this.RockSubType = reader.ReadOptimizedInt32();
+						this.RockSubType = reader.ReadInt32();
 					break;
 			}
 		}
