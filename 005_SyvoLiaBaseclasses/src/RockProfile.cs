@@ -118,8 +118,8 @@ namespace SyvoLia.Baseclasses
             }
 
             ActivityTypeEnum[] actTypes = new ActivityTypeEnum[6] { ActivityTypeEnum.Drilling, ActivityTypeEnum.Bolting, ActivityTypeEnum.Cablebolting, ActivityTypeEnum.LongHoleDrilling, ActivityTypeEnum.Grouting, ActivityTypeEnum.FaceBolting };
-            for (i = 0; i < drillAffection.Count; ++i)
-                drillAffection[i] = new AffectionInfo(actTypes[i], -1, 1.0);
+            for (i = 0; i < actTypes.Length; ++i)
+                drillAffection.Add(new AffectionInfo(actTypes[i], -1, 1.0));
 
             #region User defined
             if (userDefinedActivities != null)
