@@ -320,6 +320,7 @@ private static void AllPath(Vertex point1, Target target2, ArrayList routes) {
                  Vertex neighbour = connection.Opposite(v);
                  if (neighbour != x && neighbour.Open()) { // Except previous
                     neighbour.Predecessor = v; 
+                    neighbour.Weight = v.Weight + connection.Length;
                     AllPath(neighbour, target2, routes);
                  } 
              }
