@@ -1459,6 +1459,8 @@ namespace SyvoLia.Baseclasses
             if (terminalPoints.Count > 0)
             {
                 begin = null;
+                meterInterval *= scale;
+                int name = 1;
                 for (int indexTerminal = 0; indexTerminal < terminalPoints.Count; indexTerminal++)
                 {
                     begin = (Vertex)terminalPoints[indexTerminal];
@@ -1467,14 +1469,12 @@ namespace SyvoLia.Baseclasses
                         done.Add(begin);
                         jobQueue.Clear();
                         begin = (Vertex)begin;
-                        meterInterval *= scale;
                         begin.Open();
                         begin.Weight = 0.0;
                         begin.Predecessor = null;
                         jobQueue.Add(begin);
                         GraphList validObject = sec.GetGraph();
                         string basename = "AutoLoc";
-                        int name = 1;
                         while (jobQueue.Count > 0)
                         {
                             begin = jobQueue[0];
@@ -1897,13 +1897,41 @@ namespace SyvoLia.Baseclasses
                     {
                         add1 = v;
                     }
-                    if (v.CloserThan(Coordinate.Tolerance, Coordinate.VerticalTolerance, e.Begin))
+                    if (v.CloserThan(Coordinate.Tolerance, Coordinate.VerticalTolerance, e.End))
                     {
-                        add1 = v;
+                        add2 = v;
                     }
                 }
             }
-            return false;
+            if (add1 != null && add2 != null)
+            {
+                for (var k = 0; k < add1.Connections.Count; k++)
+                {
+                    var c = (Edge) add1.Connections[k];
+                    if (!ReferenceEquals(c, e) && c.EndsWith(add2))
+                    {
+                        return false;
+                    }
+                }
+            }
+            if (add1 == null)
+            {
+                scene.Add(e.Begin);
+            }
+            else if (add1 != e.Begin)
+            {
+                e.Replace(e.Begin, add1);
+            }
+            if (add2 == null)
+            {
+                scene.Add(e.End);
+            }
+            else if (add2 != e.End)
+            {
+                e.Replace(e.End, add2);
+            }
+            scene.Add(e);
+            return true;
         }
 
 		/// <summary>
@@ -2811,7 +2839,7 @@ namespace SyvoLia.Baseclasses
                                     else
                                     {
                                         Console.WriteLine("Removed the duplicate Edge \"" + deleteEdge.Handle + "\" at Section " + deleteEdge.Section.Name + ".");
-                                        cur.Section.RemoveGraphElement(cur);
+                                        deleteEdge.Section.RemoveGraphElement(deleteEdge);
                                     }
                                     RemoveGraph(deleteEdge);
                                 }
