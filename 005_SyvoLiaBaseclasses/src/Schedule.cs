@@ -167,6 +167,7 @@ namespace SyvoLia.Baseclasses {
 		/// <param name="timeInDay">The time in seconds since 00:00:00 on the day.</param>
 		public void Add(DayOfWeek day, double timeInDay) {
 			if(timeInDay < 0.0 || timeInDay >= 24.0 * 3600.0) throw new Exception("TimeSchedule: Time must be within one day!");
+			if(DayAndTimeInformation == null) DayAndTimeInformation = new List<AllowedTimeStruct>(2);
 
 			int i;
 			for(i = 0; i < DayAndTimeInformation.Count; i++) {
@@ -188,7 +189,7 @@ namespace SyvoLia.Baseclasses {
 		/// Clears all time information from this instance.
 		/// </summary>
 		public void Clear() {
-			DayAndTimeInformation.Clear();
+			if(DayAndTimeInformation != null) DayAndTimeInformation.Clear();
 		}
 
 		/// <summary>
@@ -213,8 +214,9 @@ namespace SyvoLia.Baseclasses {
 			
 			DateTime end = new DateTime(start.Year, EndDate.Month, EndDate.Day);
 			if(end < start) end = end.AddMonths(12);
+			end = end.AddDays(1);
 
-			if(date >= start && date <= end) return true;
+			if(date >= start && date < end) return true;
 			return false;
 		}
 
@@ -261,7 +263,7 @@ namespace SyvoLia.Baseclasses {
 		}
 
         public void ClearMethodData() {
-            DayAndTimeInformation.Clear();
+            if(DayAndTimeInformation != null) DayAndTimeInformation.Clear();
             Method2IntervalData = null;
         }
 
