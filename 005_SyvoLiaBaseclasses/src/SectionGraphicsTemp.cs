@@ -23,7 +23,9 @@ namespace SyvoLia.Baseclasses
             switch (ver)
             {
                 case 1:
+                    drawing_object = (DisplayGraphicsTemp)info.GetValue("secgrDrawObject", typeof(DisplayGraphicsTemp));
                     colour = (float[])info.GetValue("secgrColour", typeof(float[]));
+                    random_colour = info.GetBoolean("secgrRandomised");
                     break;
                 default:
                     throw new Exception("Not supported version for section graphics class!");
