@@ -192,6 +192,7 @@ namespace SyvoLia.Baseclasses
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
 
                     break;
@@ -220,6 +221,7 @@ namespace SyvoLia.Baseclasses
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
 
                     break;
@@ -252,6 +254,7 @@ namespace SyvoLia.Baseclasses
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
 
                     break;
@@ -281,7 +284,7 @@ namespace SyvoLia.Baseclasses
                         ActivityListIndex = reader.ReadOptimizedInt16();
                         break;
                     }
-                    catch (Exception){}
+                    catch (Exception){ throw; }
 
                     break;
             }            
