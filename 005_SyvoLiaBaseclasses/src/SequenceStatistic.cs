@@ -46,6 +46,7 @@ namespace SyvoLia.Baseclasses
 		public void reset()
 		{
 			this.Sequence.Clear();
+			this.LastFoundIndex = -1;
 		}
 
 		/// <summary>
@@ -311,6 +312,12 @@ namespace SyvoLia.Baseclasses
 		/// <returns></returns>
 		public SequenceObject GetFirst()
 		{
+			if( this.Count == 0 )
+			{
+				this.LastFoundIndex = -1;
+				return null;
+			}
+
 			this.LastFoundIndex = 0;
 			return this.Sequence[ this.LastFoundIndex ];
 		}
