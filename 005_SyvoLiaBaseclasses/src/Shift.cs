@@ -94,6 +94,7 @@ namespace SyvoLia.Baseclasses
         {
             ShiftType = ShiftTypeEnum.Normal;
             ID = UniqueID.GetID();
+            guid = Guid.NewGuid();
             //calculate the end of a shift 
             double hw = hoursPerShift * shiftPerWeek;
             int et = (int)((168 - hw) * 3600);
@@ -250,6 +251,8 @@ namespace SyvoLia.Baseclasses
                         try
                         {
                             this.extraWorkerTime = info.GetInt32("ssEWT");
+                            this.MealBreakVariation = info.GetInt32("ssMBV");
+                            this.ShiftEndVariation = info.GetInt32("ssSEV");
                         }
                         catch { }
                         break;
@@ -290,7 +293,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="sti">Shift time info</param>
         public void SetTime(int day,int index,ShiftTimeInfo sti)
         {
-            day = day % 7;
+            day = ((day % 7) + 7) % 7;
             if (ShiftTimes[day] == null)
                 ShiftTimes[day] = new List<ShiftTimeInfo>();
             while (ShiftTimes[day].Count < index)
@@ -307,7 +310,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="sti">Shift time info</param>
         public void AddTime(int day,ShiftTimeInfo sti)
         {
-            day = day % 7;
+            day = ((day % 7) + 7) % 7;
             if (ShiftTimes[day] == null)
                 ShiftTimes[day] = new List<ShiftTimeInfo>();
             //append in the end of the list
@@ -329,14 +332,14 @@ namespace SyvoLia.Baseclasses
         /// <returns>If no shift time exist then it returns null</returns>
         public ShiftTimeInfo GetTimeInfo(int Day, int Index)
         {
-            Day = Day % 7;
+            Day = ((Day % 7) + 7) % 7;
             if (ShiftTimes[Day] == null || ShiftTimes[Day].Count <= Index)
                 return null;
             return ShiftTimes[Day][Index];
         }
         public int GetTimesDuringDay(int day)
         {
-            day = day % 7;
+            day = ((day % 7) + 7) % 7;
             if (ShiftTimes[day] == null)
                 return 0;
             return ShiftTimes[day].Count;
@@ -355,6 +358,8 @@ namespace SyvoLia.Baseclasses
                     timeUntilEvent += 86400;//24 hours;
                     day++;
                     index = 0;
+                    if (timeUntilEvent > 7 * 86400)
+                        return null;
                 }
                 else
                     index++;
@@ -381,7 +386,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="day">The day index for the ending time</param>
         public double GetExtraWorkerTime(bool precieding, int day)
         {
-            day = day % 7;
+            day = ((day % 7) + 7) % 7;
             if (precieding)
             {
                 day--;
@@ -394,7 +399,7 @@ namespace SyvoLia.Baseclasses
                 if (day > 6)
                     day = 0;
             }
-            if (ShiftTimes[day] != null)
+            if (ShiftTimes[day] != null && ShiftTimes[day].Count > 0)
             {
                 int index = 0;
                 if (precieding)
@@ -572,6 +577,12 @@ namespace SyvoLia.Baseclasses
                     ShiftTimes[++dayIndex] = new List<ShiftTimeInfo>();
                 }
                 nextTime -= Clock.DayInSeconds;
+                while (nextTime >= Clock.DayInSeconds)
+                {
+                    if (dayIndex < 6)
+                        ShiftTimes[++dayIndex] = new List<ShiftTimeInfo>();
+                    nextTime -= Clock.DayInSeconds;
+                }
                 return true;
             }
             return false;
