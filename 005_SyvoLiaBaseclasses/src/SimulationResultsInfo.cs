@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses
 					case ReportLengthEnum.OneWeek:
 					{
 						//There's no subsequent change if this ends on a midnight sunday night
-						if( this.EndDate.DayOfWeek != DayOfWeek.Monday )
+						if( this.EndDate.DayOfWeek != DayOfWeek.Monday || this.EndDate.TimeOfDay != TimeSpan.Zero )
 						{
 							int dayDiff = (int)this.EndDate.DayOfWeek - 1;
 							if( dayDiff < 0 )
@@ -78,15 +78,15 @@ namespace SyvoLia.Baseclasses
 						ts = new TimeSpan( this.EndDate.Day - 1, this.EndDate.Hour, this.EndDate.Minute,
 							this.EndDate.Second, this.EndDate.Millisecond );
 
-						this.EndDate = this.EndDate.AddDays( -ts.TotalDays );
+						DateTime monthStart = this.EndDate.AddDays( -ts.TotalDays );
 						
 						//Set both to the first of the current/selected month so if it isn't the first of the 
 						//year, we can adjust for the previous quarter not being finished
 						totalSec = -ts.TotalSeconds;
 
-						if( this.EndDate.Month % 3 != 0 )
+						if( monthStart.Month % 3 != 0 )
 						{
-							ts = this.EndDate - this.EndDate.AddMonths( -this.EndDate.Month % 3 );
+							ts = monthStart - monthStart.AddMonths( -monthStart.Month % 3 );
 							totalSec -= ts.TotalSeconds;
 						}
 						return totalSec;
