@@ -161,6 +161,7 @@ namespace SyvoLia.Baseclasses
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
@@ -214,7 +215,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
             }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
         }
         private void Deserialize(SerializationReader reader, object context)
         {
@@ -249,7 +250,7 @@ namespace SyvoLia.Baseclasses
                         break;
                 }
             }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
         }
     }
 }
