@@ -45,6 +45,7 @@ namespace SyvoLia.Baseclasses
                     numberOfPasses = info.GetInt32("gsplPasses");
                     fillRateInKilosPerHour = (DistributionInfoList)info.GetValue("gsplFillRate", typeof(DistributionInfoList));
                     FillOrder = (int[])info.GetValue("gsplFillOrder", typeof(int[]));
+                    Dependencies = new List<int>[numberOfPasses];
                     if (version == 3)
                     {
                         Area = info.GetInt32("gsplMineArea");
@@ -583,7 +584,7 @@ namespace SyvoLia.Baseclasses
                     {
                         var passNr = FillOrder[j1];
                         for (i = j1 + 1; i < numberOfPasses && (FillOrder[i] >= 0 && FillOrder[i] < numberOfPasses && FillOrder[i] != passNr); i++) ;
-                        if (i < numberOfPasses)
+                        if (i < numberOfPasses || passNr < 0 || passNr >= numberOfPasses)
                         {
                             error += "Fill order must contain a valid pass number and a unique pass number!\n";
                         }
