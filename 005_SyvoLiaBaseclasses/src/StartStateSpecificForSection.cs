@@ -8,6 +8,7 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Contains start state specific for a certain section. This class is put in the astar search manager of a section
     /// </summary>
+    [Serializable]
     public class StartStateSpecificForSection : IOwnedDataSerializable, ISerializable
     {
         /// <summary>
