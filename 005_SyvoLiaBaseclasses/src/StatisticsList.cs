@@ -90,7 +90,7 @@ namespace SyvoLia.Baseclasses
                     double periodStart = ts.TotalSeconds;
                     realtimeEnd = (realtimeEndPeriod - simulationStartTime).TotalSeconds;
 
-                    while (stats[i].SimulationTime >= realtimeEnd)
+                    while (stats[i].SimulationTime >= realtimeEnd && realtimeEndPeriod < simulationEndTime)
                     {
                         list.Add(0d);
                         realtimeStart = realtimeEndPeriod;
