@@ -460,6 +460,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                throw;
             }
             
         }
@@ -492,6 +493,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                throw;
             }
         }
         #endregion
@@ -607,6 +609,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -642,6 +645,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                throw;
             }
         }
         #endregion
