@@ -114,7 +114,7 @@ namespace SyvoLia.Baseclasses
 
                 if (this.OtherActivityTimes == null)
                 {
-                    this.OtherActivityTimes = this.CreateActivityTimesType(true, value, ValueBasisEnum.AsSet);
+                    this.OtherActivityTimes = this.CreateActivityTimesType(true, value, ValueBasisEnum.PerMeter);
                 }
                 else
                 {
@@ -669,7 +669,7 @@ namespace SyvoLia.Baseclasses
                     for (int j = 0; j < this.Functions[i].ActivityTimes.Length; j++)
                     {
                         if (this.Functions[i].ActivityTimes[j] == null)
-                            this.Functions[i].ActivityTimes[j] = new DistributionInfoList((ValueBasisEnum)this.ActivityTimeType, true);
+                            this.Functions[i].ActivityTimes[j] = new DistributionInfoList((ValueBasisEnum)this.Functions[i].ActivityTimeType, true);
                         if (this.Functions[i].ActivityTimes[j] != null)
                             this.Functions[i].ActivityTimes[j].DistributionType = value;
                     }
