@@ -110,7 +110,7 @@ namespace SyvoLia.Baseclasses
 					if (DieselHourCosts.Length != DieselHourCostCount)
 					{ //Make it all right...
 						TempDieselHourCosts = new double[DieselHourCostCount];
-						Array.Copy(DieselHourCosts,0,TempDieselHourCosts, 0, DieselHourCosts.Length);
+						Array.Copy(DieselHourCosts,0,TempDieselHourCosts, 0, DieselHourCosts.Length > DieselHourCostCount ? DieselHourCostCount : DieselHourCosts.Length);
 						DieselHourCosts = TempDieselHourCosts;
 					}
 					break;
