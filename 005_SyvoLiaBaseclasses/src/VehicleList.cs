@@ -419,6 +419,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return count;
         }
@@ -539,6 +540,8 @@ namespace SyvoLia.Baseclasses
 
             int index = 0;
             for (; index < Count && this[index].TypeGUID != guid; ++index) ;
+            if (index >= Count)
+                return null;
 
             return this[index].GetValue(treeInfo, atIndex);
         }
@@ -777,6 +780,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -809,6 +813,7 @@ namespace SyvoLia.Baseclasses
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
