@@ -40,6 +40,7 @@ namespace SyvoLia.Baseclasses
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
