@@ -49,6 +49,7 @@ namespace SyvoLia.Baseclasses
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
