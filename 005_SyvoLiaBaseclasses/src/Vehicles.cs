@@ -64,6 +64,7 @@ namespace SyvoLia.Baseclasses
 			 = true)]
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
+			base.GetObjectData(info, context);
 			info.AddValue("BoomLength", m_BoomLength);
 			info.AddValue("DrillSlack", drillSlack);
 			info.AddValue("Booms", booms);
@@ -547,13 +548,13 @@ namespace SyvoLia.Baseclasses
 			penetrationRates = (PenetrationRateInfoList)info.GetValue("abRates", typeof(PenetrationRateInfoList));
 			try
 			{
-				possibleWorkDistance = info.GetDouble("abWorkDist");
 				if (timeData.Length < 4) // Only needed for backward compatibility...
 				{
 					double[] newTimes = new double[4];
 					Array.Copy(timeData, 0, newTimes, 0, 3);
 					timeData = newTimes;
 				}
+				possibleWorkDistance = info.GetDouble("abWorkDist");
 				drillSlack = info.GetDouble("abDrillSlack");
 				workSpanLength = info.GetDouble("abSpan");
 				maxBoltsInCarousel = info.GetInt32("abBolts");
@@ -835,14 +836,14 @@ namespace SyvoLia.Baseclasses
 			penetrationRates = (PenetrationRateInfoList)info.GetValue("acbRates", typeof(PenetrationRateInfoList));
 			try
 			{
-				drillSlack = info.GetDouble("DrillSlack");
-
 				if (timeData.Length < 9)
 				{
 					double[] newTimes = new double[9];
 					Array.Copy(timeData, 0, newTimes, 0, timeData.Length);
 					timeData = newTimes;
 				}
+
+				drillSlack = info.GetDouble("DrillSlack");
 				numberOfBooms = info.GetInt32("acbBooms");
 				energyLossPerJoint = info.GetDouble("acbEnLoss");
 				workSpanLength = info.GetDouble("acbSpan");
