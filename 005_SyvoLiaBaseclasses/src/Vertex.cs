@@ -183,9 +183,10 @@ namespace SyvoLia.Baseclasses
                     connectionIDs = tempconnectionIDs;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                Console.WriteLine("jh");
+                logger.Error("Unable to deserialize vertex data.", ex);
+                throw;
             }
         }
 
