@@ -14,7 +14,7 @@ namespace SyvoLia.Baseclasses
             WorkAtLocationInfo info = null;
             for (int i = 0; i < Count; ++i)
 			{
-                info = (this[i] as WorkAtLocationStatisticsForPeriod).WorkAtLocationsStatistics.Find(segmentID, WorkAtLocationInfo.WorkTypeEnum.Work);
+                info = (this[i] as WorkAtLocationStatisticsForPeriod).WorkAtLocationsStatistics.Find(segmentID, timeType);
                 if(info != null)
 				    totalTime += info.WorkTime;
 			}
