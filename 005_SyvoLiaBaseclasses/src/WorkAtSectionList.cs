@@ -19,8 +19,8 @@ namespace SyvoLia.Baseclasses
 			int i = 0;
 			for (; i < this.Count; i++) 
 			{
-			    if (workType != WorkAtSectionInfo.WorkTypeEnum.Any &&
-			        this[i].WorkType == workType && this[i].SectionID == sectionID)
+			    if ((workType == WorkAtSectionInfo.WorkTypeEnum.Any ||
+			        this[i].WorkType == workType) && this[i].SectionID == sectionID)
 			        break;
 			}
 			if(i < this.Count)
