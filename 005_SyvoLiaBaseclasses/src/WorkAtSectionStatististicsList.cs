@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses
 
             for (int i = 0; i < this.Count; i++)
             {
-                wasi = this[i].WorkAtSectionStatistics.Find(segmentID, WorkAtSectionInfo.WorkTypeEnum.Work);
+                wasi = this[i].WorkAtSectionStatistics.Find(segmentID, timeType);
                 if (wasi != null)
                     totalTime += wasi.WorkTime;
             }
