@@ -244,6 +244,11 @@ namespace SyvoLia.Core.Settings
 				string err = ex.Message;
 				error = true;
 			}
+			finally
+			{
+				if (k != null)
+					k.Close();
+			}
 			return null;
 		}
 		/// <summary>
@@ -272,6 +277,11 @@ namespace SyvoLia.Core.Settings
 				string err = ex.Message;
 				success = false;
 			}
+			finally
+			{
+				if (k != null)
+					k.Close();
+			}
 			return success;
 		}
 		/// <summary>
@@ -296,6 +306,11 @@ namespace SyvoLia.Core.Settings
 			{
 				string err = ex.Message;
 				success = false;
+			}
+			finally
+			{
+				if (k != null)
+					k.Close();
 			}
 			return success;
 		}
