@@ -284,7 +284,7 @@ namespace SyvoLia.Core
 					{
 						valueChangedList = kvp.Value;
 
-						valueChanged = valueChangedList.Find(vc => vc.AttributeChanged == attributeAsInt && vc.Value.Equals(currentValue) == true);
+						valueChanged = valueChangedList.Find(vc => vc.AttributeChanged == attributeAsInt && object.Equals(vc.Value, currentValue) == true);
 						if (valueChanged != null)
 						{
 							valueChangedList.Remove(valueChanged);
