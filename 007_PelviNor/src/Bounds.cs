@@ -69,7 +69,7 @@ namespace PelviNor
 		
 		public override void Display(GraphList edges)
 		{
-			double padding = SizeType == 0 ? this.padding : this.padding / Scale;
+			double padding = SizeType == 0 ? this.padding / Scale : this.padding;
 			Cube cube = Cube.CreateFromCoordinates( Coordinate.ExtractCoordinates( edges ) );
 			
 			double[]lb = cube.LowerBounds;
@@ -145,7 +145,7 @@ namespace PelviNor
 		
 		public void Display(Cube boundingBox)
 		{
-			double padding = SizeType == 0 ? this.padding : this.padding / Scale;
+			double padding = SizeType == 0 ? this.padding / Scale : this.padding;
 
 			double[]lb = boundingBox.LowerBounds;
 			double[]ub = boundingBox.UpperBounds;
