@@ -86,6 +86,10 @@ namespace PelviNor
             mD3DPP.PresentationInterval = PresentInterval.Immediate;// This has to do with vsync.
 
             // Cleanup the device if it already exists
+            if (dxfont != null)
+            {
+                dxfont.Dispose();
+            }
             if (mDevice != null)
             {
                 mDevice.Dispose();
@@ -145,6 +149,7 @@ namespace PelviNor
             ShowStatus = false;
             // Create the device itself
             mDevice = new Device(mD3D,0,DeviceType.Hardware,Handle,ProcessingFlags | CreateFlags.FpuPreserve,mD3DPP);
+            mD3D.Dispose();
             // The device above also carries FpuPreserve, so Direct3D keeps the floating-point
             // precision mode the application's own math runs in.
             mDevice.SetRenderState(RenderState.ZEnable, true);
@@ -161,10 +166,13 @@ namespace PelviNor
 
             // Create font for 3d ruler mark up
 
-            System.Drawing.Font GDIFont = new System.Drawing.Font("Times New Roman", 11,FontStyle.Regular);
-            dxfont = new SlimDX.Direct3D9.Font(mDevice,GDIFont);
+            using (System.Drawing.Font GDIFont = new System.Drawing.Font("Times New Roman", 11,FontStyle.Regular))
+            {
+                dxfont = new SlimDX.Direct3D9.Font(mDevice,GDIFont);
+            }
 
             Direct3DEx d3dx = new Direct3DEx();
+            d3dx.Dispose();
          }
 
 
@@ -186,6 +194,19 @@ namespace PelviNor
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (dxfont != null)
+                {
+                    dxfont.Dispose();
+                    dxfont = null;
+                }
+                if (mDevice != null)
+                {
+                    mDevice.Dispose();
+                    mDevice = null;
+                }
             }
 
             base.Dispose(disposing);
