@@ -17,6 +17,7 @@ namespace PelviNor
         private bool bDeviceLost = false;
         private ArrayList oEdgeArray;
         private ArrayList oFaceArray;
+        private Direct3D mDirect3D;
 
         public DirectXControl()
         {
@@ -35,6 +36,8 @@ namespace PelviNor
             {
                 if (disposing && components != null)
                     components.Dispose();
+                if (disposing && mDirect3D != null)
+                    mDirect3D.Dispose();
                 base.Dispose(disposing);
                 Logger.WriteLog(MessageTypeEnum.Info, "ViewPanel.Dispose(): OK");
             }
@@ -188,8 +191,9 @@ namespace PelviNor
                 PrimitiveType pType = PrimitiveType.LineStrip;
                 mDevice.DrawPrimitives(pType, 0, primitivecount);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.WriteLog(MessageTypeEnum.Error, "DirectXControl.Draw(): Exception " + ex.Message);
             }
         }
 
@@ -283,6 +287,7 @@ namespace PelviNor
 
         public void DrawLine(double[] from, double[] to, float[] col)
         {
+                OpenGL.GL.glColor4fv(col);
                 OpenGL.GL.glBegin(0x0001);
                 OpenGL.GL.glVertex3dv(from);
                 OpenGL.GL.glVertex3dv(to);
@@ -344,6 +349,7 @@ namespace PelviNor
 
         public void DrawEdge(Edge e, float[] col)
         {
+                OpenGL.GL.glColor4fv(col);
                 OpenGL.GL.glBegin(0x0001);
                 OpenGL.GL.glVertex3dv(e.Begin.Coord);
                 OpenGL.GL.glVertex3dv(e.End.Coord);
@@ -714,10 +720,15 @@ namespace PelviNor
                 PresentationInterval = PresentInterval.Immediate
             };
 
+            if (dxfont != null)
+                dxfont.Dispose();
+
             if (mDevice != null)
                 mDevice.Dispose();
 
-            Direct3D dx = new Direct3D();
+            if (mDirect3D != null)
+                mDirect3D.Dispose();
+            Direct3D dx = mDirect3D = new Direct3D();
              Capabilities capDevice = dx.GetDeviceCaps(0, DeviceType.Hardware);
             CreateFlags _behaviorFlags;
             string capInfo = "";
@@ -779,9 +790,10 @@ namespace PelviNor
 
             bInit = true;
 
-            Font font = new Font("Times New Roman", 11, FontStyle.Regular);
-
-            dxfont = new SlimDX.Direct3D9.Font(mDevice, font);
+            using (Font font = new Font("Times New Roman", 11, FontStyle.Regular))
+            {
+                dxfont = new SlimDX.Direct3D9.Font(mDevice, font);
+            }
         }
 
         protected override void BaseResizeGL(object sender, EventArgs e)
