@@ -273,7 +273,7 @@ namespace PelviNor
 						Face	end2 = Face.CreateFromCoordinates(area2);
 						surfaces.Add(end2);
 						if (toward == null)
-							end2.Predecessor = end2;
+							end2.Predecessor = Face.CreateFromCoordinates(area2);
 					}
 				}
 			}
