@@ -177,17 +177,31 @@ namespace PelviNor
 		/// <returns>True if the two are identical.</returns>
 		public bool Equals(Grid other)
 		{
-			bool same = (colour == other.colour) && (gridSize == other.gridSize) &&
+			bool same = SameValues(colour, other.colour) && (gridSize == other.gridSize) &&
 						(gridLineInterval == other.gridLineInterval) && 
 						(groundLevel == other.groundLevel) && 
 						(autoSize == other.autoSize) && absoluteSize == other.absoluteSize;
-			for (int iTmp = 0; iTmp < gridCentre.Length; ++iTmp)
-				same = same && (gridCentre[iTmp] == other.gridCentre[iTmp]);
+			same = same && SameValues(gridCentre, other.gridCentre);
 			for (int iTmp = 0; iTmp < visibleGrid.Length; ++iTmp)
 				same = same && visibleGrid[iTmp] == other.visibleGrid[iTmp]; 			
 
 			return same;
 		}		
+
+		/// <summary>
+		/// Compares two arrays element by element.
+		/// </summary>
+		private static bool SameValues<T>(T[] a, T[] b)
+		{
+			if (a == b)
+				return true;
+			if (a == null || b == null || a.Length != b.Length)
+				return false;
+			for (int i = 0; i < a.Length; ++i)
+				if (!a[i].Equals(b[i]))
+					return false;
+			return true;
+		}
 
 		/// <summary>
 		/// Gets the grid centre position.
