@@ -61,6 +61,7 @@ namespace PelviNor
 			byte[] _raw = File.ReadAllBytes(name);
 			MakeCheckImage();			
 			x = 256; y = 256;
+			if (_raw.Length < x * y * 3) Array.Resize(ref _raw, x * y * 3);
 
 			// Generate The Texture
 			OpenGL.GL.glTexImage2D (GL_TEXTURE_2D, 0, (int)GL_RGB,  x, y, 0, GL_RGB, GL_UNSIGNED_BYTE, _raw);
