@@ -139,6 +139,10 @@ namespace PelviNor
                 {
                     Logger.WriteLog( MessageTypeEnum.Fatal, string.Format( "ViewPanel.clearScreen(): Exception {0}", exc1.Message ) );
                 }
+                else
+                {
+                    Logger.WriteLog( MessageTypeEnum.Fatal, string.Format( "ViewPanel.clearScreen(): Exception {0}", exc1 ) );
+                }
             }
         }
 
