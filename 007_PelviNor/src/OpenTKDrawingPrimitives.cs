@@ -100,12 +100,27 @@ namespace PelviNor
     /// </summary>
     public override void DrawTriangles(double[] point1, double[] point2, double[] point3, double[] normal)
     {
-      GL.Begin(PrimitiveType.Triangles);
-      GL.Normal3(normal);
-      GL.Vertex3(point1);
-      GL.Vertex3(point2);
-      GL.Vertex3(point3);
-      GL.End();
+      if (Optimized == Optimization.BufferObjects && DrawingToBuffer)
+      {
+        triangleCache.AddRange(colourLastUsed);
+        triangleCache.AddRange(Cast(normal));
+        triangleCache.AddRange(Cast(point1));
+        triangleCache.AddRange(colourLastUsed);
+        triangleCache.AddRange(Cast(normal));
+        triangleCache.AddRange(Cast(point2));
+        triangleCache.AddRange(colourLastUsed);
+        triangleCache.AddRange(Cast(normal));
+        triangleCache.AddRange(Cast(point3));
+      }
+      else
+      {
+        GL.Begin(PrimitiveType.Triangles);
+        GL.Normal3(normal);
+        GL.Vertex3(point1);
+        GL.Vertex3(point2);
+        GL.Vertex3(point3);
+        GL.End();
+      }
     }
 
     /// <summary>
