@@ -53,6 +53,7 @@ namespace PelviNor
       // The 3D world uses units of one meter. The texture spans WidthInMeter units in width;
       // its height in units follows from the bitmap's aspect ratio.
       HeightInMeter = (WidthInMeter / (float)bitmap.Width * (float)bitmap.Height);
+      bitmap.Dispose();
       return texId;
     }
 
