@@ -418,9 +418,9 @@ namespace PelviNor
 			else
 			{
 				if (e.vertex1 == start) start = e.vertex2;
-				if (e.vertex2 == start) start = e.vertex1;
-				if (e.vertex1 == stop) stop = e.vertex2;
-				if (e.vertex2 == stop) stop = e.vertex1;
+				else if (e.vertex2 == start) start = e.vertex1;
+				else if (e.vertex1 == stop) stop = e.vertex2;
+				else if (e.vertex2 == stop) stop = e.vertex1;
 			}
 		}
 
