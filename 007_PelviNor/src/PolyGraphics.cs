@@ -97,8 +97,8 @@ namespace PelviNor
          if (profile is PolyGraphics)
          {
             PolyGraphics subject = (PolyGraphics)profile;
-            return subject.layer1.Equals(layer1) &&
-                   subject.layer2.Equals(layer2);
+            return (subject.layer1 == null ? layer1 == null : subject.layer1.Equals(layer1)) &&
+                   (subject.layer2 == null ? layer2 == null : subject.layer2.Equals(layer2));
          }
          else
             return false;
