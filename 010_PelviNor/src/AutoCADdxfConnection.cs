@@ -30,7 +30,7 @@ namespace PelviNor
             {
                 if (Path.GetExtension(path).ToLower() != FileFormatSuffix)
                 {
-                    return data;
+                    continue;
                 }
 
                 SectionData section = handler.CreateSection();
@@ -42,7 +42,11 @@ namespace PelviNor
                 }
 
                 DXFReader dxfReader = new DXFReader();
-                if (dxfReader.Open(path, progressStatus, layerDictionary))
+                // Open throws only before a stream exists, so there is nothing to close then
+                bool opened = dxfReader.Open(path, progressStatus, layerDictionary);
+                try
+                {
+                if (opened)
                 {
                     try
                     {
@@ -91,7 +95,11 @@ namespace PelviNor
                 {
                     Logger.WriteLog(MessageTypeEnum.Error, "File format not accepted.");
                 }
-                dxfReader.Close();
+                }
+                finally
+                {
+                    dxfReader.Close();
+                }
 
                 if (!section.IsEmpty())
                 {
