@@ -120,10 +120,10 @@ namespace PelviNor
 			int endIndex = right;
 			Vertex pivotValue = null;
 
-			while (pivotIndex < array.Count && array[pivotIndex] is Edge) {
+			while (pivotIndex <= right && pivotIndex < array.Count && array[pivotIndex] is Edge) {
 				pivotIndex++;
 			}
-			if (pivotIndex >= array.Count){
+			if (pivotIndex > right || pivotIndex >= array.Count){
 				return -1;
 			}
 
