@@ -117,7 +117,7 @@ namespace PelviNor
 									{
 										if (edge.Section != null) edge.Section.RemoveGraphElement(edge);
 
-										op = vert.Connections[k + 1].Opposite(vert);
+										op = vert.Connections[(k + 1) % vert.Connections.Count].Opposite(vert);
 										if (edge.Replace(vert, op))
 										{
 											edge.Opposite(op).Section.AddGraphElement(edge);
@@ -160,12 +160,12 @@ namespace PelviNor
 
 			if (selected.Count == 0 && sceneGraph.GetSelection().GetGraph().Count > 0)
 			{
-				selected.AddRange(sceneGraph.GetSelection().GetGraph());
+				selected.AddRange(sceneGraph.GetSelection().GetGraph().Select(o => o.Value).ToList());
 			}
 
 			if (selected.Count == 0)
 			{
-				selected.AddRange(sceneGraph.GetGraph());
+				selected.AddRange(sceneGraph.GetGraph().Select(o => o.Value).ToList());
 			}
 
 			var vertices = selected.OfType<Vertex>().ToList();
@@ -405,11 +405,17 @@ namespace PelviNor
 		public void SaveFile(string path)
 		{
 			DXFWriter writer = new DXFWriter();
-			if (writer.Open(path))
+			try
 			{
-				writer.WriteGraphicalObject(sceneGraph.GetGraph(), true);
+				if (writer.Open(path))
+				{
+					writer.WriteGraphicalObject(sceneGraph.GetGraph(), true);
+				}
 			}
-			writer.Close();
+			finally
+			{
+				writer.Close();
+			}
 		}
 
 		/// <summary>
@@ -825,7 +831,7 @@ namespace PelviNor
 
 		public void PopSelection()
 		{
-			sceneGraph.GetSelection().GetSections().AddRange(AlternateRoutes);
+			if (AlternateRoutes != null) sceneGraph.GetSelection().GetSections().AddRange(AlternateRoutes);
 		}
 
 		public void MergeSections()
