@@ -180,7 +180,7 @@ namespace PelviNor
 
 
                     // Compare all edges with edges in the list if distance between points is small
-                    if (edge.IsVisible())
+                    if (edge.IsVisible() && searchInfo.EdgesToCompareAgainst != null)
                     {
                         for (int j = 0; j < searchInfo.EdgesToCompareAgainst.Count; j++)
                         {
@@ -838,7 +838,11 @@ namespace PelviNor
                 int count = sceneGraph.SectionCount;
                 for (int i = 0; i < count; i++)
                 {
-                    ((Extrusion) ViewPanel.GetGraphicsByIdFromProfiles(sceneGraph.GetSection(i).ProfileID)).ShowNormals(visible);
+                    Extrusion sectionExtrude = ViewPanel.GetGraphicsByIdFromProfiles(sceneGraph.GetSection(i).ProfileID) as Extrusion;
+                    if (sectionExtrude != null)
+                    {
+                        sectionExtrude.ShowNormals(visible);
+                    }
                 }
             }
         }
