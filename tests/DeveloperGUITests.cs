@@ -138,6 +138,12 @@ namespace SyvoLia.Tests
                 Assert.InRange(Math.Sqrt(Math.Pow(x[0] - o[0], 2) + Math.Pow(x[1] - o[1], 2)), across - 2, across + 2);
                 double turned = Math.Abs(Math.Atan2(x[1] - o[1], x[0] - o[0])) * 180 / Math.PI;
                 Assert.InRange(turned, 180.0 * 100 / view.WinSize.Height - 1, 180.0 * 100 / view.WinSize.Height + 1);
+
+                // a frame that slips a pixel sideways has no height: it leaves the zoom as it was
+                double zoom = view.ViewFactor;
+                Click(gui, "Zoom by frame");
+                Drag(view, 300, 300, 301, 300);
+                Assert.Equal(zoom, view.ViewFactor);
             }
         }
 

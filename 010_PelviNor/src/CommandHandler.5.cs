@@ -82,8 +82,11 @@ namespace PelviNor
 			if (accept)
 			{
 				Centre(currentView, mouseTracker.X + (mouseTracker.Width / 2), mouseTracker.Y + (mouseTracker.Height / 2));
-				Double factor = Math.Abs((Double) currentView.ClientSize.Height/mouseTracker.Height);
-				currentView.ZoomBy(factor);
+				if (mouseTracker.Height != 0)
+				{
+					Double factor = Math.Abs((Double) currentView.ClientSize.Height/mouseTracker.Height);
+					currentView.ZoomBy(factor);
+				}
 			}
 			((ViewGraphics)currentView.GetGraphics(ViewFeatures.ZoomWindow)).SetVisible(false);
 		}
@@ -374,13 +377,13 @@ namespace PelviNor
 				}
 				break;
 			case 1:
-				if (!tmp.Equals(previousSelection))
+				if (previousSelection == null || !tmp.SequenceEqual(previousSelection))
 				{
 					SetSelection(tmp);
 				}
 				break;
 			default:
-				if (tmp.Equals(previousSelection))
+				if (previousSelection != null && tmp.SequenceEqual(previousSelection))
 				{
 					int sel = selectionIndex + 1;
 					if (sel >= previousSelection.Length)
@@ -481,6 +484,10 @@ namespace PelviNor
 					Section tmpAlternateRoute = CreateSelection(0);
 					tmpAlternateRoute.AddGraph(tmp.GetGraph());
 					toCreate = tmp;
+					if (AlternateRoutes == null)
+					{
+						AlternateRoutes = new List<Section>();
+					}
 					AlternateRoutes.Add(tmpAlternateRoute);
 					vertices = new GraphList(tmp.GetBoundary());
 					ClearSelection();
@@ -670,7 +677,10 @@ namespace PelviNor
 		public void OpenStation(string path, List<int[]> colourTable)
 		{
 			MovingObject station = new MovingObject(Path.GetFileName(path));
-			OpenStation(station, new StreamReader(path), colourTable);
+			using (StreamReader source = new StreamReader(path))
+			{
+				OpenStation(station, source, colourTable);
+			}
 			ViewPanel.NormaliseGraph(station.GetGraph(), 2.0,false);
 			Console.WriteLine("Opened " + path);
 		}
@@ -832,7 +842,7 @@ namespace PelviNor
 			{
 				if (sceneGraph.GetObject(counter).ID == selected.ID)
 				{
-					sceneGraph.GetObject(counter).Selected = true;
+					sceneGraph.GetObject(counter).Selected = !(multipleSelect && (index >= 0));
 				}
 			}
 		}
