@@ -687,7 +687,7 @@ namespace PelviNor
 
     public void EndMoveStation(bool accept)
     {
-      if (toCreate != null)
+      if ((toCreate != null) && (vertices != null) && (vertices.Count > 0))
       {
         MovingObject inst;
         Vertex p1, p2;
