@@ -166,7 +166,7 @@ namespace PelviNor
                 {
                     if (sceneGraph.GetSection(i).ID == selected.ID)
                     {
-                        sceneGraph.GetSection(i).Selected = true;
+                        sceneGraph.GetSection(i).Selected = sceneGraph.GetSelection().GetSections().Contains(selected);
                     }
                 }
             }
@@ -478,7 +478,7 @@ namespace PelviNor
             {
                 if (elementsCount > 0)
                 {
-                    if (Object.Equals(elements, this.previousSelection))
+                    if ((this.previousSelection != null) && elements.SequenceEqual(this.previousSelection))
                     {
                         if (elementsCount > 1)
                         {
