@@ -247,7 +247,7 @@ namespace PelviNor
 				{
 					Console.WriteLine(tab + tab + tab + "Vertex: " + g.Handle);
 					List<Edge> connections = ((Vertex)g).Connections;
-					Console.Write(tab + tab + tab + tab + "Connecting " + connections.Count + " lines: " + connections[0].Handle);
+					Console.Write(tab + tab + tab + tab + "Connecting " + connections.Count + " lines: " + (connections.Count > 0 ? "" + connections[0].Handle : ""));
 					for(int j = 1; j < connections.Count; j++)
 					{
 						Console.Write(", " + connections[j].Handle);
@@ -315,6 +315,10 @@ namespace PelviNor
 							if(edge.End.ID != vertexToRemove.ID)
 							{
 								MergePoints(new List<Edge> { edge });
+							}
+							else
+							{
+								continue;
 							}
 						}
 						else
