@@ -18,7 +18,7 @@ namespace PelviNor
         private void Detach()
         {
             ElementList velist = sceneGraph.GetGraph();
-            for (int n = velist.Count, i = 0; i < n; i++)
+            for (int n = velist.Count, i = n - 1; i >= 0; i--)
             {
                 Graph g = velist[i];
 
@@ -248,14 +248,18 @@ namespace PelviNor
                         Logger.WriteLog(MessageTypeEnum.Error, string.Format("File format not accepted. ({0})", excp.Message));
                         newSection.GetGraph().Clear();
                     }
+                    finally
+                    {
+                        // close the file
+                        dxfReader.Close();
+                    }
                 }
                 else
                 {
                     Logger.WriteLog(MessageTypeEnum.Error, "File format not accepted.");
+                    // close the file
+                    dxfReader.Close();
                 }
-
-                // close the file
-                dxfReader.Close();
             }
             return newSection;
         }
