@@ -148,6 +148,8 @@ namespace PelviNor
             }
             catch (Exception)
             {
+                if (segments != null)
+                    sceneGraph.GetGraph().CloseAll();
                 return null;
             }
         }
@@ -626,7 +628,7 @@ namespace PelviNor
                 sceneGraph.ValidateObjects();
                 return badRefs.Count;
             }
-            catch (Exception) { return 0; }
+            catch (Exception) { throw; }
         }
         #endregion
         #region Future Code
