@@ -86,6 +86,13 @@ namespace SyvoLia.Tests
             Assert.Equal("Layout", section.Name);
             Assert.Equal("0,0,0 10,0,-2 20,0,5 20,10,5 30,10,5", Points(section));
             Assert.Equal(new[] { "0,0,0 10,0,-2", "20,0,5 20,10,5", "20,10,5 30,10,5" }, Lines(layout));
+
+            // an inserted block brings all its lines
+            layout = Import(TempDxf("  0\nSECTION\n  2\nBLOCKS\n  0\nBLOCK\n  8\n0\n  2\nBay\n 10\n0\n 20\n0\n 30\n0\n" +
+                "  0\nLINE\n  8\n0\n 10\n0\n 20\n0\n 30\n0\n 11\n4\n 21\n0\n 31\n0\n" +
+                "  0\nLINE\n  8\n0\n 10\n4\n 20\n0\n 30\n0\n 11\n4\n 21\n3\n 31\n0\n  0\nENDBLK\n  0\nENDSEC\n" +
+                "  0\nSECTION\n  2\nENTITIES\n  0\nINSERT\n  8\nBays\n  2\nBay\n 10\n100\n 20\n0\n 30\n0\n  0\nENDSEC\n  0\nEOF\n"));
+            Assert.Equal(new[] { "100,0,0 104,0,0", "104,0,0 104,3,0" }, Lines(layout));
         }
 
         [Fact]

@@ -88,7 +88,16 @@ namespace PelviNor {
       while (Seek(tag_block, tag_endsec)) { // "BLOCK" or "ENDSEC"
         if (Seek("2", tag_endblk)) { // "NAME" or "ENDBLK"
           string blockname = ReadLine();
-          items = ReadGraphicalObject(out int _);
+          items = new ArrayList();
+          List<Face> blockFaces = null;
+          for (ArrayList part = ReadGraphicalObject(out int _); part != null; part = ReadGraphicalObject(out int _)) {
+            if (part.Count > 0 && part[0] is Vertex partFirst && partFirst.Section != null) {
+              if (blockFaces == null) blockFaces = new List<Face>();
+              blockFaces.AddRange(partFirst.Section.GetGraph().OfType<Face>());
+              partFirst.Section = null;
+            }
+            items.AddRange(part);
+          }
           if (items != null && items.Count > 0) {
             // The items in the collection are considered a single 'block'
             // Make them all a single object
@@ -102,10 +111,8 @@ namespace PelviNor {
 
             // All items are considered a single block of graphical items
             // Once the items are added to a graph, they will be considered separate items
-            Vertex first = (Vertex)items[0];
-            if (first.Section != null) { // Forcefully add the faces (if present) to the movingobject
-              obj.SetFaces(first.Section.GetGraph().OfType<Face>().ToList());
-              first.Section = null;
+            if (blockFaces != null) { // Forcefully add the faces (if present) to the movingobject
+              obj.SetFaces(blockFaces);
             }
 
             blocks.Add(obj);
