@@ -28,12 +28,17 @@ namespace PelviNor {
         WriteCodeValuePair("0", tag_endsec);
         WriteCodeValuePair("0", tag_eof);
       } catch {
+        try {
+          this.writer.Close();
+        } catch {
+        }
+        throw;
       }
 
       try {
         this.writer.Close();
       } catch {
-
+        throw;
       }
     }
 
