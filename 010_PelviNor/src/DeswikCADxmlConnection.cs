@@ -631,7 +631,8 @@ namespace PelviNor
             List<DCADPolyface> polyfaceList = new List<DCADPolyface>();
 
             XmlTextReader reader = new XmlTextReader(file) { XmlResolver = null };
-
+            try
+            {
             while (reader.Read())
             {
                 string curTagLow = reader.Name.ToLower();
@@ -676,7 +677,11 @@ namespace PelviNor
                 }
             }
 
-            reader.Close();
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             DCADFile dcadFile = new DCADFile { path = file };
             if(polylineList.Count > 0)
@@ -700,7 +705,7 @@ namespace PelviNor
         /// <returns>See above.</returns>
         private List<DCADTask> ConvertToTasks(List<DCADPolyline> polylineList)
         {
-            int listSize = polylineList.Count;
+            int listSize = polylineList == null ? 0 : polylineList.Count;
             List<DCADTask> result = new List<DCADTask>(listSize);
             VectorTransforms vectoranalysis = VectorSpace.LinearAlgebra();
             for (int i = 0; i < listSize; i++)
@@ -801,7 +806,7 @@ namespace PelviNor
             error = null;
             message = null;
             
-            int listSize = polylineList.Count;
+            int listSize = polylineList == null ? 0 : polylineList.Count;
             int dependencyNotFound = 0;
             List<DCADDependency> result = new List<DCADDependency>();
 
@@ -926,7 +931,7 @@ namespace PelviNor
                 DCADPolyline line = centrelineList[lineIndex];
                 string name;
                 bool nameExists;
-                if (!line.XProperties.TryGetValue(this.tagName, out name))
+                if (line.XProperties == null || !line.XProperties.TryGetValue(this.tagName, out name))
                 {
                     name = "Polyline " + (lineIndex + 1).ToString();
                     nameExists = false;
@@ -1460,7 +1465,11 @@ namespace PelviNor
                             DCADXProperty xProperty = this.ReadXProperty(reader);
                             while (xProperty != null)
                             {
-                                pface.XProperties.Add(xProperty.Name, xProperty.Value);
+                                if (!pface.XProperties.ContainsKey(xProperty.Name))
+                                {
+                                    pface.XProperties.Add(xProperty.Name, xProperty.Value);
+                                }
+
                                 xProperty = this.ReadXProperty(reader);
                             }
                         }
@@ -1869,9 +1878,14 @@ namespace PelviNor
         {
             Dictionary<string, List<string>> result = new Dictionary<string, List<string>>();
 
-            int count = taskList.Count;
+            int count = taskList == null ? 0 : taskList.Count;
             for (int i = 0; i < count; i++)
             {
+                if (taskList[i].XProperties == null)
+                {
+                    continue;
+                }
+
                 foreach (KeyValuePair<string, string> att in taskList[i].XProperties)
                 {
                     List<string> values;
@@ -2168,7 +2182,7 @@ namespace PelviNor
                 }
 
                 // If nothing found for this task, count it
-                if (lineCount >= centrelineList.Count)
+                if (lineCount >= centrelineList.Count && task.Centreline == null)
                 {
                     taskNoCentrelineCount++;
                 }
