@@ -27,6 +27,11 @@ namespace PelviNor {
                         // The view leaves room for the panel, e.g. 712 - 232 = 480 wide.
                         viewPanel.Size = new Size(Width - itemPropertyControl.Width, Height);
                         itemPropertyControl.Location = new Point(viewPanel.Right, 0);
+                        if (itemPropertyControl.Parent is Form) {
+                            Form floatingForm = (Form) itemPropertyControl.Parent;
+                            floatingForm.Controls.Remove(itemPropertyControl);
+                            floatingForm.Close();
+                        }
                         if (!Controls.Contains(itemPropertyControl)) {
                             Controls.Add(itemPropertyControl);
                         }
@@ -46,6 +51,7 @@ namespace PelviNor {
 
                         itemPropertyControl.Dock = DockStyle.Fill;
                         Form f = CreateForm("Item properties", itemPropertyControl);
+                        f.FormClosed += delegate { f.Controls.Remove(itemPropertyControl); };
                         f.Show();
                         break;
                 }
