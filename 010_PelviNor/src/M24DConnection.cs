@@ -250,8 +250,10 @@ namespace PelviNor
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception x)
             {
+                error = x.Message;
+                return false;
             }
 
             return true;
@@ -998,6 +1000,8 @@ namespace PelviNor
                 }
 
                 int previousStringID = -1;
+                int otherStringID = -1;
+                string lastSegment = null;
                 M24DString M24DString = null;
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
@@ -1021,14 +1025,18 @@ namespace PelviNor
                             stringID = Convert.ToInt32(segment.Substring(2, 5));
                             break;
                         case 'C':
+                            if (segment != lastSegment) stringID = --otherStringID;
                             break;
                         case 'E':
+                            if (segment != lastSegment) stringID = --otherStringID;
                             break;
                         case 'S':
+                            if (segment != lastSegment) stringID = --otherStringID;
                             break;
                         default:
                             break;
                     }
+                    lastSegment = segment;
 
                     if (stringID == previousStringID)
                     {
