@@ -911,6 +911,8 @@ namespace PelviNor
                 }
 
                 int strId = -1;
+                int otherSid = -1;
+                string lastSegment = null;
                 M24DString pointString = null;
 
                 for (int i = 0; i < dsPoints.Tables[0].Rows.Count; i++)
@@ -942,17 +944,21 @@ namespace PelviNor
                             }
                         case 'C':
                             {
+                                if (segment != lastSegment) sid = --otherSid;
                                 break;
                             }
                         case 'E':
                             {
+                                if (segment != lastSegment) sid = --otherSid;
                                 break;
                             }
                         case 'S':
                             {
+                                if (segment != lastSegment) sid = --otherSid;
                                 break;
                             }
                     }
+                    lastSegment = segment;
 
                     if (sid == strId)
                     {
