@@ -48,7 +48,9 @@ namespace PelviNor {
                 data = (ImportData)ImportInfo.UserData;
             // The clear-layout warning and the update option show only when a layout already
             // exists, since an empty layout has nothing to clear.
-            panelWarning.Visible = checkBoxUpdateExistingLayout.Visible = !data.IsCurrentLayoutEmpty;
+            checkBoxUpdateExistingLayout.Visible = !data.IsCurrentLayoutEmpty;
+            checkBoxUpdateExistingLayout.Checked = data.MergeSections;
+            panelWarning.Visible = !data.IsCurrentLayoutEmpty && !data.MergeSections;
             checkBoxDependencies.Checked = data.ReadDependencies; ;
             checkBoxAutoAttach.Checked = data.AutoAttach;
             // A UnitLength of exactly 1 selects metres (index 0); any other value, such as 0.3048,
