@@ -154,7 +154,8 @@ namespace PelviNor
 		public void OpenImageFile(string path, string desc, List<int[]> colourTable) {
 			MovingObject mo = (MovingObject)sceneGraph.GetDefaults().BaseLocationDefinition.InstanceOf();
 			mo.Name = desc;
-			OpenStation(mo, new StreamReader(path), colourTable);
+			using (StreamReader source = new StreamReader(path))
+				OpenStation(mo, source, colourTable);
 
 			mo.GetSpace().SetPosition(new Vertex(new double[3]));
 			mo.GetSpace().GetPosition().Handle = MovingObject.ImagePositionHandle + mo.Name; 
