@@ -485,12 +485,14 @@ namespace Extensions
         /// </summary>
         private void SetColour()
         {
-            ColorDialog colourDialog = new ColorDialog();
-            colourDialog.Color = Colour.FromRGBA(currentGrid.GetColour());
-
-            if (colourDialog.ShowDialog() == DialogResult.OK)
+            using (ColorDialog colourDialog = new ColorDialog())
             {
-                SetColour(colourDialog.Color);
+                colourDialog.Color = Colour.FromRGBA(currentGrid.GetColour());
+
+                if (colourDialog.ShowDialog() == DialogResult.OK)
+                {
+                    SetColour(colourDialog.Color);
+                }
             }
         }
 
@@ -504,10 +506,17 @@ namespace Extensions
             }
 
             Bitmap icon = new Bitmap(16, 16);
-            System.Drawing.Graphics icongraphics = System.Drawing.Graphics.FromImage(icon);
-            Brush brush = new SolidBrush(colour);
-            icongraphics.FillRectangle(brush, 0, 0, 15, 15);
+            using (System.Drawing.Graphics icongraphics = System.Drawing.Graphics.FromImage(icon))
+            using (Brush brush = new SolidBrush(colour))
+            {
+                icongraphics.FillRectangle(brush, 0, 0, 15, 15);
+            }
+            Image old = buttonColour.Image;
             buttonColour.Image = icon;
+            if (old != null)
+            {
+                old.Dispose();
+            }
             buttonColour.Refresh();
         }
 
