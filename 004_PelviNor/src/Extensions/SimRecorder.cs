@@ -104,6 +104,7 @@ namespace Extensions
 			else {
 				File.Delete(fn);
 			}
+			dlg.Dispose();
 		}
 
 		public void SimFinished(bool bSave)
