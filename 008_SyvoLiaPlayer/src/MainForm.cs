@@ -493,6 +493,7 @@ namespace SyvoLiaPlayer
                 // and the window is updated only in RunWorkerCompleted.
                 this.backgroundWorker1.RunWorkerAsync(fd.FileName);                                              
             }
+            fd.Dispose();
         }
 
         protected void UpdateScene()
