@@ -364,6 +364,7 @@ namespace PelviNor
                     path = openDialog.FileName;
                     formatReaderPlugin = pList[openDialog.FilterIndex - 1];
                 }
+                openDialog.Dispose();
             }
             else
             {
