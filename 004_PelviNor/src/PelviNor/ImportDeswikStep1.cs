@@ -150,13 +150,14 @@ namespace PelviNor {
         #endregion
 
         private void buttonCentrelineFile_Click(object sender, EventArgs e) {
-            OpenFileDialog openDialog = new OpenFileDialog();
-            // The centreline, task and dependency pickers all use the same filter and allow only
-            // one file.
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
-            openDialog.Multiselect = false;
-            if (openDialog.ShowDialog() == DialogResult.OK)
-                textBoxCentrelineFile.Text = openDialog.FileName;
+            using (OpenFileDialog openDialog = new OpenFileDialog()) {
+                // The centreline, task and dependency pickers all use the same filter and allow only
+                // one file.
+                openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
+                openDialog.Multiselect = false;
+                if (openDialog.ShowDialog() == DialogResult.OK)
+                    textBoxCentrelineFile.Text = openDialog.FileName;
+            }
         }
 
         /// <summary>
@@ -168,20 +169,22 @@ namespace PelviNor {
         }
 
         private void buttonDependencyFile_Click(object sender, EventArgs e) {
-            OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
-            openDialog.Multiselect = false;
-            if (openDialog.ShowDialog() == DialogResult.OK)
-                textBoxDependencyFile.Text = openDialog.FileName;
+            using (OpenFileDialog openDialog = new OpenFileDialog()) {
+                openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
+                openDialog.Multiselect = false;
+                if (openDialog.ShowDialog() == DialogResult.OK)
+                    textBoxDependencyFile.Text = openDialog.FileName;
+            }
 
         }
 
         private void buttonTaskFile_Click(object sender, EventArgs e) {
-            OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
-            openDialog.Multiselect = false;
-            if (openDialog.ShowDialog() == DialogResult.OK)
-                textBoxTaskFile.Text = openDialog.FileName;
+            using (OpenFileDialog openDialog = new OpenFileDialog()) {
+                openDialog.Filter = ImportData.FileFilterOf(ImportData.Format.DeswikCADxml);
+                openDialog.Multiselect = false;
+                if (openDialog.ShowDialog() == DialogResult.OK)
+                    textBoxTaskFile.Text = openDialog.FileName;
+            }
         }
 
         private void checkBoxApplyTasks_CheckedChanged(object sender, EventArgs e) {
