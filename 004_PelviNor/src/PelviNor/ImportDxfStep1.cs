@@ -193,6 +193,7 @@ namespace PelviNor
             }
             catch
             {
+                openDialog.Dispose();
                 return;
             }
 
@@ -210,6 +211,7 @@ namespace PelviNor
                 }
                 textBoxCentrelineFile.Text = file;
             }
+            openDialog.Dispose();
         }
 
         /// <summary>
