@@ -106,12 +106,14 @@ namespace PelviNor
 
         private void buttonCentrelineFile_Click(object sender, EventArgs e)
         {
-            SaveFileDialog d = new SaveFileDialog();
-            d.Filter = ImportData.FileFilterOf(ImportData.Format.AutoCADdxf);
-            DialogResult r = d.ShowDialog();
-            // Cancelling the dialog leaves the current path unchanged.
-            if (r == System.Windows.Forms.DialogResult.OK)
-                textBoxCentrelineFile.Text = d.FileName;
+            using (SaveFileDialog d = new SaveFileDialog())
+            {
+                d.Filter = ImportData.FileFilterOf(ImportData.Format.AutoCADdxf);
+                DialogResult r = d.ShowDialog();
+                // Cancelling the dialog leaves the current path unchanged.
+                if (r == System.Windows.Forms.DialogResult.OK)
+                    textBoxCentrelineFile.Text = d.FileName;
+            }
         }
     }
 }
