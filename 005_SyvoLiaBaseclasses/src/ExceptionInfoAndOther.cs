@@ -118,7 +118,7 @@ namespace SyvoLia.Baseclasses
                     {
                         error += String.Format("For VCR: At cycle {0}: {1}", i + 1, tempStr);
                     }
-                    if (Cycles[i].Cycle.FindActivity(ActivityTypeEnum.Backfill) != null)
+                    if (Cycles[i].Cycle != null && Cycles[i].Cycle.FindActivity(ActivityTypeEnum.Backfill) != null)
                     {
                         error += String.Format("For VCR: At cycle {0}: This production method cannot contain bacfill activity. Use backfill production method if backfill is required!", i + 1);
                     }
@@ -209,13 +209,13 @@ namespace SyvoLia.Baseclasses
 
             for (int i = 0; i < cycles.Count; i++)
             {
-                Act = cycles[i].Cycle.FindActivity(ActivityTypeEnum.LongHoleDrilling);
+                Act = cycles[i].Cycle != null ? cycles[i].Cycle.FindActivity(ActivityTypeEnum.LongHoleDrilling) : null;
                 if (Act != null)
                 {
                     error += "Long hole drilling cannot be part of any activity cycle for backfilling!\n";
                 }
 
-                if (Backfill == false)
+                if (Backfill == false && cycles[i].Cycle != null)
                 {
                     Act = cycles[i].Cycle.FindActivity(ActivityTypeEnum.Backfill);
                     if (Act != null)
