@@ -264,6 +264,11 @@ namespace SyvoLia.Baseclasses
           {
             LoadingAndTransportActivity.LTInfo[i, 1].TransportDestinationID = toID;
           }
+          if (!LoadingAndTransportActivity.LTInfo.JustOreWaste &&
+              LoadingAndTransportActivity.LTInfo[i, 2].TransportDestinationID == fromID)
+          {
+            LoadingAndTransportActivity.LTInfo[i, 2].TransportDestinationID = toID;
+          }
         }
       }
     }
