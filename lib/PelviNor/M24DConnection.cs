@@ -1025,11 +1025,7 @@ namespace PelviNor
                             stringID = Convert.ToInt32(segment.Substring(2, 5));
                             break;
                         case 'C':
-                            if (segment != lastSegment) stringID = --otherStringID;
-                            break;
                         case 'E':
-                            if (segment != lastSegment) stringID = --otherStringID;
-                            break;
                         case 'S':
                             if (segment != lastSegment) stringID = --otherStringID;
                             break;

@@ -943,15 +943,7 @@ namespace PelviNor
                                 break;
                             }
                         case 'C':
-                            {
-                                if (segment != lastSegment) sid = --otherSid;
-                                break;
-                            }
                         case 'E':
-                            {
-                                if (segment != lastSegment) sid = --otherSid;
-                                break;
-                            }
                         case 'S':
                             {
                                 if (segment != lastSegment) sid = --otherSid;

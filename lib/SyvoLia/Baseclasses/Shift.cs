@@ -286,6 +286,14 @@ namespace SyvoLia.Baseclasses
         #endregion
         #region Setter and getter methods for attributes, includes a guid getter
         /// <summary>
+        /// The index 0-6 in the week of a day that may lie before or after it, e.g. -1 gives 6.
+        /// </summary>
+        private static int WeekDay(int day)
+        {
+            return ((day % 7) + 7) % 7;
+        }
+
+        /// <summary>
         /// Set a new time in the shift 
         /// </summary>
         /// <param name="day">The day in the week (0-6, but could also go above or below)</param>
@@ -293,7 +301,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="sti">Shift time info</param>
         public void SetTime(int day,int index,ShiftTimeInfo sti)
         {
-            day = ((day % 7) + 7) % 7;
+            day = WeekDay(day);
             if (ShiftTimes[day] == null)
                 ShiftTimes[day] = new List<ShiftTimeInfo>();
             while (ShiftTimes[day].Count < index)
@@ -310,7 +318,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="sti">Shift time info</param>
         public void AddTime(int day,ShiftTimeInfo sti)
         {
-            day = ((day % 7) + 7) % 7;
+            day = WeekDay(day);
             if (ShiftTimes[day] == null)
                 ShiftTimes[day] = new List<ShiftTimeInfo>();
             //append in the end of the list
@@ -332,14 +340,14 @@ namespace SyvoLia.Baseclasses
         /// <returns>If no shift time exist then it returns null</returns>
         public ShiftTimeInfo GetTimeInfo(int Day, int Index)
         {
-            Day = ((Day % 7) + 7) % 7;
+            Day = WeekDay(Day);
             if (ShiftTimes[Day] == null || ShiftTimes[Day].Count <= Index)
                 return null;
             return ShiftTimes[Day][Index];
         }
         public int GetTimesDuringDay(int day)
         {
-            day = ((day % 7) + 7) % 7;
+            day = WeekDay(day);
             if (ShiftTimes[day] == null)
                 return 0;
             return ShiftTimes[day].Count;
@@ -386,7 +394,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="day">The day index for the ending time</param>
         public double GetExtraWorkerTime(bool precieding, int day)
         {
-            day = ((day % 7) + 7) % 7;
+            day = WeekDay(day);
             if (precieding)
             {
                 day--;
