@@ -98,7 +98,7 @@ namespace PelviNor {
             }
             items.AddRange(part);
           }
-          if (items != null && items.Count > 0) {
+          if (items.Count > 0) {
             // The items in the collection are considered a single 'block'
             // Make them all a single object
             MovingObject obj = new MovingObject(null)

@@ -35,11 +35,7 @@ namespace PelviNor {
         throw;
       }
 
-      try {
-        this.writer.Close();
-      } catch {
-        throw;
-      }
+      this.writer.Close();
     }
 
     public void WriteGraphicalObject(ElementList entity, bool individual) {

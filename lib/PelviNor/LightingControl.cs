@@ -25,8 +25,10 @@ namespace PelviNor
         // The light model and the switch as they were when the page was opened
         private float[][] original;
         private bool originalEnable;
-        // Light 0's position as last applied from the boxes: x, y, z and w (0 directional, 1 positional)
-        private float[] position = { 1.0f, 1.0f, 1.0f, 0.0f };
+        // Light 0's position as last applied from the boxes: x, y, z and w (0 directional, 1 positional);
+        // the boxes open at the default
+        private static readonly float[] DefaultPosition = { 1.0f, 1.0f, 1.0f, 0.0f };
+        private float[] position = DefaultPosition;
 
         public LightingControl()
         {
@@ -91,7 +93,7 @@ namespace PelviNor
             CurrentLighting.LightDiffuse = original[1];
             CurrentLighting.LightSpecular = original[2];
             Enable = originalEnable;
-            position = new[] { 1.0f, 1.0f, 1.0f, 0.0f };
+            position = DefaultPosition;
             ApplyToViews();
         }
 
