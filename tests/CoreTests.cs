@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Animation;
 using PelviNor;
@@ -22,6 +23,9 @@ namespace SyvoLia.Tests
             Assert.Equal("120", SettingsRepository.Read("Window", "Left", "0"));
             SettingsRepository.Remove("Window", "Left");
             Assert.Equal("0", SettingsRepository.Read("Window", "Left", "0"));
+            SettingsRepository.Source = SourceType.File;    // no INI file
+            Assert.Equal("0", SettingsRepository.Read("Window", "Left", "0"));
+            SettingsRepository.Source = SourceType.Registry;
         }
 
         [Serializable]
@@ -87,6 +91,10 @@ namespace SyvoLia.Tests
             ChangeGroup group = Assert.Single(settings.StartStatesForSections);
             ValueChanged change = Assert.Single(group.ChangeList[segment]);
             Assert.Equal(12.0, change.Value);
+            // the value travels as bytes, which are read back only as the program's own kinds of value
+            change.ValueData = change.ValueData;
+            Assert.Equal(12.0, change.Value);
+            Assert.Throws<SerializationException>(() => change.ValueData = new ValueChanged(0, new Version(1, 0), "peer").ValueData);
             Assert.True(settings.Dirty);
         }
 

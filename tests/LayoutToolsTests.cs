@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
 using Extensions;
@@ -124,6 +126,11 @@ namespace SyvoLia.Tests
                     Assert.NotEqual(original.ID, copy.ID);
                     Assert.Equal(Points(original), Points(copy));
                 }
+                // what another program puts on the clipboard under the same format name is not built
+                MemoryStream foreign = new MemoryStream();
+                new BinaryFormatter().Serialize(foreign, new Version(1, 0));
+                Clipboard.SetDataObject(new DataObject(CopyPasteTool.SMFormat.Name, foreign.ToArray()));
+                Assert.Throws<SerializationException>(() => gui.TriggerEvent(commands[1]));
                 gui.FindForm().Close();
             }
         }

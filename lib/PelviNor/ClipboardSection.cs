@@ -245,6 +245,7 @@ namespace PelviNor
             if (b != null)
             {
                 BinaryFormatter bf2 = new BinaryFormatter();
+                bf2.Binder = new SyvoLia.Core.KnownTypesBinder();
                 ms = new MemoryStream(b);
                 clipArray = (ClipboardSection)bf2.Deserialize(ms);
             }

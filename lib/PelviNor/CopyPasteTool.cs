@@ -245,6 +245,7 @@ namespace PelviNor
             {
                       
                 BinaryFormatter serializer = new BinaryFormatter();
+                serializer.Binder = new SyvoLia.Core.KnownTypesBinder();
                 ms = new MemoryStream(data);
 
                 drawingModel = (SceneGraph)serializer.Deserialize(ms);

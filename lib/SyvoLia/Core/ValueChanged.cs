@@ -44,6 +44,7 @@ namespace SyvoLia.Core
             {
                 System.IO.MemoryStream ms = new System.IO.MemoryStream(value);
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                binf.Binder = new KnownTypesBinder();
                 Value = binf.Deserialize(ms);
             }
         }

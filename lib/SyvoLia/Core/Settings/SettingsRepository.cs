@@ -146,13 +146,12 @@ namespace SyvoLia.Core.Settings
 						access = temp;
 					}
 				}
-				// defaultValue is applied only on the registry path; the INI branch returns what
-				// ReadIniFile gives, which is a string, or null when the file or line is missing.
-				if (val == null)
-					val = defaultValue;
 			}
 			else
 				val = ReadIniFile(valueName);
+			// A value that is not stored (no registry value, no INI file or line) gives defaultValue.
+			if (val == null)
+				val = defaultValue;
 			return val;
 		}
 		/// <summary>
