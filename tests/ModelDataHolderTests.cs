@@ -32,6 +32,14 @@ namespace SyvoLia.Tests
             Assert.False(readLoader.IsActive);
             Assert.Equal(true, read.UserData[(int)ModelDataHolder.UserDataTypeEnum.UseAnimation]);
             Assert.False(read.UserData.ContainsKey((int)ModelDataHolder.UserDataTypeEnum.ViewSettingsFor3D));
+
+            // the parts of a model keep what was set on them
+            RockInfo rock = new RockInfo(RockTypeEnum.Waste, 90) { RockPropertyID = 4, BackfillRockType = RockTypeEnum.BackFill };
+            Assert.True(rock.EqualsTo((RockInfo)PelviNor.Cloning.BinaryClone(rock)));
+            StartState state = new StartState { ActivityStatusData = new byte[] { 1, 2, 3 } };
+            Assert.Equal(state.ActivityStatusData, ((StartState)PelviNor.Cloning.BinaryClone(state)).ActivityStatusData);
+            ResourceInfoData resource = new ResourceInfoData(Guid.Empty, 0) { ShiftMode = ResourceInfoData.ShiftModeEnum.OwnSchedule };
+            Assert.Equal(ResourceInfoData.ShiftModeEnum.OwnSchedule, ((ResourceInfoData)PelviNor.Cloning.BinaryClone(resource)).ShiftMode);
         }
     }
 }

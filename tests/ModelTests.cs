@@ -154,6 +154,34 @@ namespace SyvoLia.Tests
 
             movable.ReachDestination();
             Assert.Same(end, movable.Vehicle.GetSpace().GetPosition());
+            movable.ReachDestination(end, end);
+            Assert.Same(end, movable.Vehicle.GetSpace().GetPosition());
+        }
+
+        [Fact]
+        public void LocationsDistributionsAndMineAreasAreTakenAsTheUserSetsThem()
+        {
+            LayoutData layout = Layout(Drift("Raise", 0, 10));
+            BTPData bottom = new BTPData();
+            TopTransferPassData top = new TopTransferPassData();
+            layout.AddObject(top);
+            bottom.AddTopTransferPass(top, layout);
+            Assert.Same(top, Assert.Single(bottom.TransferPassConfiguration).Location);
+            bottom.RemoveTopTransferPass(top, layout);
+            Assert.Empty(bottom.TransferPassConfiguration);
+            bottom.GetAssignedTopTransferPasses(new LayoutData());   // a layout without top transfer passes
+            Assert.Empty(bottom.TransferPassConfiguration);
+
+            // a list without an active distribution differs from one with, with face profiles or without
+            foreach (bool faces in new[] { true, false })
+            {
+                DistributionInfoList empty = new DistributionInfoList(ValueBasisEnum.AsSet, faces), one = new DistributionInfoList(ValueBasisEnum.AsSet, faces);
+                one.Add(new DistributionInfo(one.DistributionType) { FaceInfo = new FaceProfileInfo(Guid.NewGuid()) });
+                Assert.False(empty.EqualsTo(one));
+            }
+
+            // a mine area that is no number is refused, not taken as all areas
+            Assert.Throws<FormatException>(() => new BlastInfo().ConvertMineAreas2Values("1,x"));
         }
     }
 }

@@ -211,7 +211,10 @@ namespace Transport
             {
                 Init(origin, destination);
             }
-            ReachDestination();
+            if (route == null)
+                ReachDestination(destination);
+            else
+                ReachDestination();
         }
 
         public void SetPosition(Vertex basePos, Vertex direction, double distance)

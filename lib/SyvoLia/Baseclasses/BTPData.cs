@@ -145,7 +145,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public void GetAssignedTopTransferPasses(LayoutData ml)
         {
-            List<LocationData> ttps = ml.FindLocations(LocationEnum.TTP);
+            List<LocationData> ttps = ml.FindLocations(LocationEnum.TTP) ?? new List<LocationData>();
             ttps.Sort(BTPData.CompareZDepth);
             TransferPassConfiguration.Clear();
             TopTransferPassData ttp = null;
@@ -190,17 +190,17 @@ namespace SyvoLia.Baseclasses
             return result;
         }
 
-        public void AddTopTransferPass(TopTransferPassData loc)
+        public void AddTopTransferPass(TopTransferPassData loc, LayoutData layout)
         {
             loc.EndLocationID = ID;
-            GetAssignedTopTransferPasses(null); //sort it!
+            GetAssignedTopTransferPasses(layout); //sort it!
         }
 
-        public void RemoveTopTransferPass(TopTransferPassData loc)
+        public void RemoveTopTransferPass(TopTransferPassData loc, LayoutData layout)
         {
             loc.EndLocationID = -1;
             loc.UnlimitedCapacity = true;
-            GetAssignedTopTransferPasses(null); //sort it!
+            GetAssignedTopTransferPasses(layout); //sort it!
         }
 
         /// <summary>

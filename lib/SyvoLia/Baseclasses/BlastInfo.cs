@@ -193,7 +193,7 @@ namespace SyvoLia.Baseclasses
 			}
 			catch
 			{
-				return null;
+				throw;
 			}
 
 			return null;

@@ -646,7 +646,7 @@ namespace SyvoLia.Baseclasses
                     l2 = obj.GetDistributions(true);
                     l1 = this.GetDistributions(true);
                     if (l1 == null || l2 == null)
-                        return l1 == null;
+                        return l1 == l2;
                     List<DistributionInfo> l3 = l1.Except(l2, new Cmp1()).ToList();
                     if (l3.Count > 0)
                         return false;
@@ -660,7 +660,7 @@ namespace SyvoLia.Baseclasses
                     if (obj != null)
                         di2 = obj.GetDistribution(Guid.Empty);
                     if (di == null)
-                        return true;
+                        return di2 == null;
                     else
                     {
                         if (di.EqualsTo(di2) == false)

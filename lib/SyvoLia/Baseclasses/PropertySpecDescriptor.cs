@@ -119,7 +119,14 @@ namespace SyvoLia.Baseclasses
         // Sets the value of the underlying PropertySpec.
         public override void SetValue(object component, object value)
         {
-            BaseProp.SetValue(component, value);
+            if (BaseProp != null)
+            {
+                BaseProp.SetValue(component, value);
+            }
+            else
+            {
+                ((IPropertySpec)component).SetPropertyValue(item.Name, value);
+            }
         }
 
         // Determines whether the value should be persisted.

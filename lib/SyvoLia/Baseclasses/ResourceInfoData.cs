@@ -71,6 +71,11 @@ namespace SyvoLia.Baseclasses
 						this.TotalWorkTime = info.GetDouble("ResWork");
 						this.StatisticUtilization = info.GetDouble("ResUtil");
 					}
+					try
+					{
+						this.ShiftMode = (ShiftModeEnum)info.GetValue("riSM", typeof(ShiftModeEnum));
+					}
+					catch { }
 					break;
 				default:
 					break;
@@ -93,6 +98,7 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("rSOD", SaveOutputData);
 			info.AddValue("rA", this.availability);
 			info.AddValue("rPA", this.PossibleActivities);
+			info.AddValue("riSM", this.ShiftMode);
 			if(this.SaveOutputData)
 			{
 				info.AddValue("riRSL", this.StatisticResourceList);

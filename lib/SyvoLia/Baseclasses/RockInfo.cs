@@ -11,6 +11,8 @@ namespace SyvoLia.Baseclasses
 		private static readonly int FillFactorExist = BitVector32.CreateMask(FragmentationExist);
 		private static readonly int RockTypeSet = BitVector32.CreateMask(FillFactorExist);
 		private static readonly int RockSubTypeSet = BitVector32.CreateMask(RockTypeSet);
+		private static readonly int RockPropertySet = BitVector32.CreateMask(RockSubTypeSet);
+		private static readonly int BackfillRockTypeSet = BitVector32.CreateMask(RockPropertySet);
 		public RockTypeEnum RockType;
 		public int RockSubType = -1; //Rock type, dolomite, limestone etc...
 		public int RockPropertyID = -1; //the rock data id
@@ -220,6 +222,8 @@ namespace SyvoLia.Baseclasses
 			bv[FillFactorExist] = this.fillFactors[0] != 100 || this.fillFactors[1] != 100;
 			bv[RockTypeSet] = this.RockType != RockTypeEnum.Ore;
 			bv[RockSubTypeSet] = this.RockSubType != -1;
+			bv[RockPropertySet] = this.RockPropertyID != -1;
+			bv[BackfillRockTypeSet] = this.BackfillRockType != RockTypeEnum.None;
 
 			writer.WriteOptimized(bv);
 			writer.WriteOptimized(this.m_Amount);
@@ -231,6 +235,10 @@ namespace SyvoLia.Baseclasses
 				writer.WriteOptimized((int)this.RockType);
 			if (bv[RockSubTypeSet])
 				writer.Write(this.RockSubType);
+			if (bv[RockPropertySet])
+				writer.Write(this.RockPropertyID);
+			if (bv[BackfillRockTypeSet])
+				writer.WriteOptimized((int)this.BackfillRockType);
 
 		}
 
@@ -250,6 +258,10 @@ namespace SyvoLia.Baseclasses
 						this.RockType = (RockTypeEnum)reader.ReadOptimizedInt32();
 					if (bv[RockSubTypeSet])
 						this.RockSubType = reader.ReadInt32();
+					if (bv[RockPropertySet])
+						this.RockPropertyID = reader.ReadInt32();
+					if (bv[BackfillRockTypeSet])
+						this.BackfillRockType = (RockTypeEnum)reader.ReadOptimizedInt32();
 					break;
 			}
 		}

@@ -17,6 +17,7 @@ namespace SyvoLia.Baseclasses
         private bool continueWithActivityInProgress = true;
         private static readonly int TimeLeftExist = BitVector32.CreateMask();
         private static readonly int RockAtLocExist = BitVector32.CreateMask(TimeLeftExist);
+        private static readonly int ActivityStatusExist = BitVector32.CreateMask(RockAtLocExist);
 
         /// <summary>
         /// Initialize the start state
@@ -232,6 +233,7 @@ namespace SyvoLia.Baseclasses
             BitVector32 bv = new BitVector32();
             bv[TimeLeftExist] = TimeLeftForActivity != -1;
             bv[RockAtLocExist] = RockAtStart != null;
+            bv[ActivityStatusExist] = ActivityStatusData != null;
             writer.WriteOptimized(bv);
             writer.WriteOptimized(activityCycleIndex);
             writer.WriteOptimized(round);
@@ -251,6 +253,11 @@ namespace SyvoLia.Baseclasses
                 {
                     RockAtStart[i].SerializeOwnedData(writer, context);
                 }
+            }
+            if (bv[ActivityStatusExist])
+            {
+                writer.WriteOptimized(ActivityStatusData.Length);
+                writer.Write(ActivityStatusData);
             }
         }
 
@@ -312,6 +319,10 @@ namespace SyvoLia.Baseclasses
                             rock.DeserializeOwnedData(reader, context);
                             RockAtStart.Add(rock);
                         }
+                    }
+                    if (bv[ActivityStatusExist])
+                    {
+                        ActivityStatusData = reader.ReadBytes(reader.ReadOptimizedInt32());
                     }
                     break;
                 default:
