@@ -878,7 +878,8 @@ namespace SyvoLiaPlayer
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.ribbonProgressBar1.Visible = false;
-            // On error the status bar tells why, and the playback controls stay disabled.
+            // On error the status bar tells why, and the playback controls are disabled, also
+            // after an earlier recording was loaded.
             this.ribbonLabelStatus.Text = e.Error == null ? "" : e.Error.Message;
             if (e.Error == null)
             {
@@ -922,6 +923,11 @@ namespace SyvoLiaPlayer
                 {
                     sliderTime.LargeChange = length/10;
                 }  
+            }
+            else
+            {
+                c1ToolBar2.Enabled = false;
+                sliderTime.Enabled = false;
             }
         }
 

@@ -157,6 +157,15 @@ namespace SyvoLia.Tests
             Assert.Equal(new[] { "Drive", "Ramp", "Shaft" }, Names(layout));
             Assert.Equal(lines, Lines(layout));
             gui.FindForm().Close();
+
+            // merging that comes with the data stays set, although the option is hidden then
+            ImportData merge = new ImportData(ImportData.Format.AutoCADdxf, false, ImportMethodEnum.AsFoundRoutes) { MergeSections = true };
+            ImportDxfStep1 step = new ImportDxfStep1();
+            step.Initialize(merge);
+            step.InitializeData(new ImportExportDataHolder());
+            step.LoadData();
+            step.SaveData();
+            Assert.True(merge.MergeSections);
         }
 
         static string Polylines(params string[] polylines)

@@ -23,6 +23,7 @@ namespace SyvoLia.Tests
         {
             public Recorder(SceneGraph scene, ModelDataHolder model) : base(scene, model, "Test mine") { }
             public string File { get { return fn; } }
+            public Thread Worker { get { return recordThread; } }
         }
 
         static SimEvent Event(SimEvent.SimEventEnum kind, SectionData section, double time, double meters)
@@ -51,6 +52,12 @@ namespace SyvoLia.Tests
             recorder.UpdateGraphics(new List<SimEvent> { Event(SimEvent.SimEventEnum.AddMeters, north, 3600, 10), move });
             recorder.UpdateGraphics(new List<SimEvent> { Event(SimEvent.SimEventEnum.AddMeters, east, 10800, 10) });
             recorder.SimFinished(true);
+
+            // a recorder disposed before the run finished ends its worker, which completes its file
+            Recorder unfinished = new Recorder(layout, model);
+            unfinished.Dispose();
+            Assert.False(unfinished.Worker.IsAlive);
+            File.Delete(unfinished.File);
             return recorder.File;
         }
 
@@ -124,6 +131,10 @@ namespace SyvoLia.Tests
                 }
                 Assert.Equal(new double[] { 0, 0 }, Metered(player.Layout));
                 Assert.Equal("2026-01-05 00:00:00", time.Text);
+
+                // a file that is no recording, opened after one that is, disables the playback again
+                Assert.False(Load(form, Path.GetTempFileName()));
+                Assert.False(slider.Enabled);
                 form.Close();
             }
             File.Delete(file);

@@ -59,8 +59,13 @@ namespace Extensions
 			GC.SuppressFinalize(this);
 		}
 
+		/// <summary>
+		/// A recorder disposed while it still records ends its worker, which completes the file.
+		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
+			if (recordIsOn)
+				SimFinished(false);
 		}
 
 		#region SimRecorder Members

@@ -140,7 +140,7 @@ namespace PelviNor
 			}
 			catch (Exception)
 			{
-				return 0;
+				throw;
 			}
 
 

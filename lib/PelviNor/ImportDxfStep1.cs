@@ -65,6 +65,8 @@ namespace PelviNor
         public void LoadData()
         {
             ImportData importData =  (ImportDataInfo != null)? ImportDataInfo : (ImportData)ImportInfo.UserData ;
+            // The update option is kept as the data holds it, also where it is hidden.
+            this.checkBoxUpdateExistingLayout.Checked = importData.MergeSections;
             // The warning and the update option show only when the current layout has content and,
             // for data given through Initialize, merging is not already set.
             this.panelWarning.Visible = this.checkBoxUpdateExistingLayout.Visible =
