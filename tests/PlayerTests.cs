@@ -133,8 +133,9 @@ namespace SyvoLia.Tests
                 Assert.Equal("2026-01-05 00:00:00", time.Text);
 
                 // a file that is no recording, opened after one that is, disables the playback again
+                Assert.True(Field<Control>(form, "c1ToolBar2").Enabled);
                 Assert.False(Load(form, Path.GetTempFileName()));
-                Assert.False(slider.Enabled);
+                Assert.False(Field<Control>(form, "c1ToolBar2").Enabled);
                 form.Close();
             }
             File.Delete(file);
